@@ -1,0 +1,23 @@
+using ProtoBuf;
+
+namespace Com.NordeVo.Calls.Dto
+{
+	/// <summary>
+	/// Request with no fields.
+	/// </summary>
+	[ProtoContract]
+	public class CAIGetEvents
+	{
+					
+		public CAIGetEvents(){}
+	
+		public override string ToString()
+		{
+			string str = "{\n";
+
+			str += "}\n";
+
+			return str;			
+		}	
+    }
+}

@@ -1,0 +1,30 @@
+using ProtoBuf;
+
+namespace Com.NordeVo.Calls.Dto
+{
+	[ProtoContract]
+	public class CAIGetScoutedTerritoryResultTutorial
+	{
+			
+		/// <summary>
+		/// Tutorial variant carrying only the territory id.
+		/// </summary>
+		[ProtoMember(1, IsRequired = true, Name = "territory_id")]
+		public long territory_id;
+					
+		public CAIGetScoutedTerritoryResultTutorial(){}
+	
+		public override string ToString()
+		{
+			string str = "{\n";
+
+			str += "territory_id:";
+			str += " " + territory_id;
+			str += "\n";
+
+			str += "}\n";
+
+			return str;			
+		}	
+    }
+}

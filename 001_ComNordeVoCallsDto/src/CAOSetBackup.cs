@@ -1,0 +1,23 @@
+using scg = global::System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto {
+  #region Messages
+
+  /// <summary>
+  /// Empty acknowledgement for setting the backup.
+  /// </summary>
+  [global::ProtoBuf.ProtoContractAttribute()]
+  public class CAOSetBackup {
+  
+    public CAOSetBackup() {}
+    
+    public override string ToString() {
+      string proto_string = "{\n";
+
+      proto_string += "}\n";
+      return proto_string;
+    }
+  }
+
+  #endregion
+  
+}

@@ -1,0 +1,23 @@
+using scg = global::System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto {
+  #region Messages
+
+  /// <summary>
+  /// Empty acknowledgement for syncing the inventory; it carries no fields.
+  /// </summary>
+  [global::ProtoBuf.ProtoContractAttribute()]
+  public class CAOSyncInventory {
+  
+    public CAOSyncInventory() {}
+    
+    public override string ToString() {
+      string proto_string = "{\n";
+
+      proto_string += "}\n";
+      return proto_string;
+    }
+  }
+
+  #endregion
+  
+}

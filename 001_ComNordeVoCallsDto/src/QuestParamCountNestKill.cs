@@ -1,0 +1,24 @@
+namespace Com.NordeVo.Calls.Dto
+{
+	/// <summary>
+	/// Goal parameter with a required target count of nests.
+	/// </summary>
+	[global::ProtoBuf.ProtoContract()]
+	public class QuestParamCountNestKill
+	{
+		[global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"target")]
+		public int target;
+
+		public override string ToString()
+		{
+			string serialization = "{\n";
+
+			serialization += "target:";
+			serialization += " " + target;
+			serialization += "\n";
+			serialization += "}\n";
+
+			return serialization;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System.Text;
+
+
+using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto {
+/// <summary>
+/// Quest goal that carries only a count. The wire layout must keep tag 1, because tag numbers, not
+/// field names, identify values.
+/// </summary>
+[ProtoContractAttribute()]
+public class QuestParamCountScoutAcceleration
+{
+  [ProtoMember(1, IsRequired = true, Name = @"target")]
+  public int target;
+
+  public QuestParamCountScoutAcceleration() {
+  }
+
+  /// <summary>
+  /// Prints a readable one-field dump; it has no effect on serialization.
+  /// </summary>
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("{\n");
+    __sb.Append("target: ");
+    __sb.Append(target);
+    __sb.Append("\n");
+    __sb.Append("}\n");
+    return __sb.ToString();
+  }
+
+}
+
+}

@@ -1,0 +1,32 @@
+using System.Text;
+
+
+using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto {
+/// <summary>
+/// Quest goal that carries only a count. Tag 1 is required, so a zero target is still sent.
+/// </summary>
+[ProtoContractAttribute()]
+public class QuestParamCountZombieKill
+{
+  [ProtoMember(1, IsRequired = true, Name = @"target")]
+  public int target;
+
+  public QuestParamCountZombieKill() {
+  }
+
+  /// <summary>
+  /// Prints a readable one-field dump; it has no effect on serialization.
+  /// </summary>
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("{\n");
+    __sb.Append("target: ");
+    __sb.Append(target);
+    __sb.Append("\n");
+    __sb.Append("}\n");
+    return __sb.ToString();
+  }
+
+}
+
+}

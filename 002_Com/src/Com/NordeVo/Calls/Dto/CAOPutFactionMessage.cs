@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace Com.NordeVo.Calls.Dto
+{
+	[ProtoContract()]
+	public partial class CAOPutFactionMessage
+	{
+	}
+
+}

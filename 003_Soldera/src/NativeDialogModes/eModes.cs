@@ -1,0 +1,7 @@
+namespace NativeDialogModes
+{
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE,
+		FAST_APP_SWITCH_SHARE_DIALOG,
+	}
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using HQ;
+using Troops;
+
+namespace Quests
+{
+    public interface IQuestParam
+    {
+        int ParametersCount{ get; }
+        /// <summary>
+        /// Settable, so code can change the goal after loading.
+        /// </summary>
+        int TargetValue{ get; set; }
+        string[] LocalizedParameters{ get; }
+    }
+
+    public interface IQuestParamCompleteAllDailyTasks : IQuestParam
+    {
+        List<int> DailyQuestsIds{ get; }
+        bool IsContainsDailyQuestId(int questId);
+    }
+
+    public interface IQuestParamCountVehicleTypeBuild : IQuestParam
+    {
+        VehicleType VehicleType{ get; }
+    }
+
+    public interface IQuestParamCountZombieTypeKill : IQuestParam
+    {
+        TroopType ZombieType{ get; }
+    }
+
+    public interface IQuestParamKillBoss : IQuestParam
+    {
+        int BossIndex{ get; }
+    }
+
+    public interface IQuestParamUpgradeVehicleType : IQuestParam
+    {
+        VehicleType VehicleType{ get; }
+    }
+
+    public interface IQuestParamUpgradeGrade : IQuestParam
+    {
+        int GradeIndex{ get; }
+        int DivisionIndex{ get; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Quests
+{
+	public interface IQuestsListData
+	{
+		IEnumerator<IQuestData> GetQuestsData();
+		int GetQuestsDataCount();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Shop
+{
+    public interface IInAppPurchaseListener
+    {
+        void OnPurchaseResult(IInAppPurchasable purchased, InAppPurchaseResult state);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Soldera.CommRoom
+{
+    public enum DialogTransition
+    {
+        Appear,
+        Bump,
+        None
+    }
+}

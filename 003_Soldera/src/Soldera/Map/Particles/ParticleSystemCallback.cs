@@ -1,0 +1,4 @@
+namespace Soldera.Map.Particles
+{
+    public delegate void ParticleSystemCallback(SolderaParticle particle);
+}

@@ -1,0 +1,20 @@
+using Com.NordeVo.Calls.Dto;
+using Com.NordeVo.Core;
+using Com.NordeVo.Game.Map;
+
+namespace SOLDERA.Map
+{
+    public static class TerritoryStateTypeUtility
+    {
+        //do not use, territoryState usage deprecated
+        public static TerritoryStateType FromDtoNext(TerritoryNextState dto)
+        {
+            return TerritoryStateType.SCOUTED;
+        }
+
+        public static TerritoryNextState ToDtoNext(TerritoryStateType type)
+        {
+            return TerritoryNextState.SCOUTED;
+        }
+    }
+}

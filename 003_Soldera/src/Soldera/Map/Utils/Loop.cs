@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace SOLDERA.Map.Utils
+{
+	public class Loop
+	{
+		public delegate void ForEachFunction<T>(T item);
+		
+		/// <summary>
+		/// A null collection throws; the enumerator is disposed even if action throws.
+		/// </summary>
+		public static void forEach<T>(IEnumerable<T> collection, ForEachFunction<T> action)
+		{
+			using (IEnumerator<T> enumerator = collection.GetEnumerator())
+			{
+				enumerator.Reset();
+				
+				while(enumerator.MoveNext())
+				{
+					action(enumerator.Current);
+				}
+			}
+		}
+	}
+}

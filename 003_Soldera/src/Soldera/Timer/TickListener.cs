@@ -1,0 +1,6 @@
+namespace SOLDERA.Timer {
+	/// <summary>
+	/// Countdown tick event listener.
+	/// </summary>
+	public delegate void TickListener(Countdown countdown);
+}

@@ -1,0 +1,10 @@
+namespace SOLDERA.UI
+{
+    public enum UIAnimationType
+    {
+        NoAnimation,
+        ScaleAnimation,
+        RotateAnimation,
+        OffsetAnimation
+    }
+}

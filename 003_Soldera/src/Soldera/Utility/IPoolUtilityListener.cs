@@ -1,0 +1,8 @@
+namespace SOLDERA.Utility {
+	
+	public interface IPoolUtilityListener {
+		void OnStartPreload( PoolUtility utility );
+		void OnEndPreload( PoolUtility utility );
+	}
+
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using Com.NordeVo.Calls.Dto;
+using Com.NordeVo.Localization;
+using Fight;
+
+namespace Troops
+{
+	/// <summary>
+	/// Read-only troop definition built from a database Troop entry, holding one entry per level in
+	/// the order the entry gives them.
+	/// </summary>
+	public class TroopData : ITroopData
+	{
+		private TroopType _type;
+
+		private List<ITroopLevelData> _levels;
+
+		public List<ITroopLevelData> Levels
+		{
+			get
+			{
+				return _levels;
+			}
+		}
+
+		public TroopType Type
+		{
+			get
+			{
+				return _type;
+			}
+		}
+
+		private TroopData()
+		{
+		}
+
+		public static TroopData FromDto(Troop dto, ILocalizer localizer)
+		{
+			if (dto == null)
+			{
+				return null;
+			}
+			TroopData troopData = new TroopData();
+			troopData._type = TroopTypeUtility.FromDto(dto.type);
+			troopData._levels = new List<ITroopLevelData>();
+			// A null levels list gives a troop with no levels rather than an error.
+			int num = ((dto.levels != null) ? dto.levels.Count : 0);
+			int num2 = 0;
+			num2 = 0;
+			IFighterFavorites favourites = FighterFavorites.FromDto(dto);
+			for (; num2 < num; num2++)
+			{
+				// The fourth argument is true for every level except the last, so only the last
+				// level reports no level above it.
+				troopData._levels.Add(TroopLevelData.FromDto(dto.levels[num2], troopData._type, num2, num2 < num - 1, favourites, localizer));
+			}
+			return troopData;
+		}
+	}
+}
