@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
   private static void Write (global::Com.NordeVo.Calls.Dto.ZombieNestOut obj, ProtoWriter writer) {
@@ -299,7 +300,7 @@ public sealed partial class ProtoSerializer : TypeModel {
     // Only earnings is writable. Any other value of the enum throws instead of being written.
     switch (type)
     {
-      case global::Com.NordeVo.Calls.Dto.ScoutedResultType.earnings:
+      case (global::Com.NordeVo.Calls.Dto.ScoutedResultType)1:
         ProtoWriter.WriteInt32((int)type, writer);
         break;
       default:
@@ -359,7 +360,7 @@ public sealed partial class ProtoSerializer : TypeModel {
               reader.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.ScoutedResultType), val32);
               break;
             case 1:
-              obj.type = global::Com.NordeVo.Calls.Dto.ScoutedResultType.earnings;
+              obj.type = (global::Com.NordeVo.Calls.Dto.ScoutedResultType)1;
               break;
           }
           continue;

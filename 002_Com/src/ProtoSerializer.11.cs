@@ -2,6 +2,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 #pragma warning disable CSE0003, CS1591, CS8981, IDE1006
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
@@ -97,7 +98,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             // Scalars are written even when zero, so every message carries territory_id. The
             // header for field 1 as varint is (1 << 3) | 0 = 0x08. For example, territory_id 300
             // goes out as 08 AC 02. A negative value takes ten bytes as a varint.
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt64(num, b);
         }
         {
@@ -162,7 +163,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (((object)a).GetType() != typeof(global::Com.NordeVo.Calls.Dto.CAOSetTroopArmy)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.CAOSetTroopArmy), ((object)a).GetType());
         {
             long num = a.territory_id;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt64(num, b);
         }
     }
@@ -270,51 +271,51 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (((object)a).GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTroopLevel)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTroopLevel), ((object)a).GetType());
         {
             global::Com.NordeVo.Calls.Dto.TroopType troopType = a.type;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             // Each TroopType maps to a fixed wire number from 1 to 14. These numbers, not the
             // enum's own values, are what both sides must agree on, so they must not be
             // renumbered. Any value without a case throws instead of being written.
             switch (troopType) {
-                case global::Com.NordeVo.Calls.Dto.TroopType.BasicSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)1:
                     ProtoWriter.WriteInt32(1, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.GoldenSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)2:
                     ProtoWriter.WriteInt32(2, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)3:
                     ProtoWriter.WriteInt32(3, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.CursedSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)4:
                     ProtoWriter.WriteInt32(4, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.AngelSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)5:
                     ProtoWriter.WriteInt32(5, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.FishSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)6:
                     ProtoWriter.WriteInt32(6, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.RoseSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)7:
                     ProtoWriter.WriteInt32(7, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.OrcSkull:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)8:
                     ProtoWriter.WriteInt32(8, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadWoodenStick:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)9:
                     ProtoWriter.WriteInt32(9, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadRockDeathWithoutMage:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)10:
                     ProtoWriter.WriteInt32(10, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadRockDeath:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)11:
                     ProtoWriter.WriteInt32(11, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadDeviousMage:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)12:
                     ProtoWriter.WriteInt32(12, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.UndeadClockworkCrossbowman:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)13:
                     ProtoWriter.WriteInt32(13, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.TroopType.FootFortress:
+                case (global::Com.NordeVo.Calls.Dto.TroopType)14:
                     ProtoWriter.WriteInt32(14, b);
                     break;
                 default:
@@ -324,13 +325,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             // The level indexes and delayed_time are sent as given, zero included, with no range
             // check.
             int num = a.current_level_index;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteInt32(num, b);
             int num2 = a.delayed_level_index;
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
             ProtoWriter.WriteInt32(num2, b);
             long num3 = a.delayed_time;
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
             ProtoWriter.WriteInt64(num3, b);
         }
     }
@@ -352,46 +353,46 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                         global::Com.NordeVo.Calls.Dto.TroopType troopType = default(global::Com.NordeVo.Calls.Dto.TroopType);
                         switch (num2) {
                             case 1:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.BasicSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)1;
                                 break;
                             case 2:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.GoldenSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)2;
                                 break;
                             case 3:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)3;
                                 break;
                             case 4:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.CursedSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)4;
                                 break;
                             case 5:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.AngelSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)5;
                                 break;
                             case 6:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.FishSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)6;
                                 break;
                             case 7:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.RoseSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)7;
                                 break;
                             case 8:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.OrcSkull;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)8;
                                 break;
                             case 9:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadWoodenStick;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)9;
                                 break;
                             case 10:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadRockDeathWithoutMage;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)10;
                                 break;
                             case 11:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadRockDeath;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)11;
                                 break;
                             case 12:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadDeviousMage;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)12;
                                 break;
                             case 13:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.UndeadClockworkCrossbowman;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)13;
                                 break;
                             case 14:
-                                troopType = global::Com.NordeVo.Calls.Dto.TroopType.FootFortress;
+                                troopType = (global::Com.NordeVo.Calls.Dto.TroopType)14;
                                 break;
                             default:
                                 b.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.TroopType), num2);
@@ -562,22 +563,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (((object)a).GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserBuildingLevel)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserBuildingLevel), ((object)a).GetType());
         {
             long num = a.territory_id;
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt64(num, b);
         }
         {
             int num2 = a.current_level_index;
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteInt32(num2, b);
         }
         {
             int num3 = a.delayed_level_index;
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
             ProtoWriter.WriteInt32(num3, b);
         }
         {
             long num4 = a.delayed_time;
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
             ProtoWriter.WriteInt64(num4, b);
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -15,7 +16,7 @@ public sealed partial class ProtoSerializer : TypeModel
             // wire. A negative value takes the full ten varint bytes.
             Int64 tmp = model.territory_id;
             // The tag for field 1 as a varint is (1 << 3) | 0, which is the single byte 0x08.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64(tmp, dest);
         }
         // A null troop_army writes nothing, and the reader then leaves that property as it already
@@ -112,7 +113,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             // level_index is written even when it is zero.
             Int32 tmp = model.level_index;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32(tmp, dest);
         }
     }
@@ -172,17 +173,17 @@ public sealed partial class ProtoSerializer : TypeModel
             // All three fields are always written, zero values included, in the order 1, 2, 3. The
             // reader accepts them in any order.
             Int32 tmp = model.current_level_index;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32(tmp, dest);
         }
         {
             Int32 tmp = model.delayed_level_index;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32(tmp, dest);
         }
         {
             Int64 tmp = model.delayed_time;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64(tmp, dest);
         }
     }
@@ -254,13 +255,13 @@ public sealed partial class ProtoSerializer : TypeModel
         if(model.GetType() != typeof(Com.NordeVo.Calls.Dto.CAIGetNewTasks))ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.CAIGetNewTasks), model.GetType());
         {
             Int64 tmp = model.territory_id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64(tmp, dest);
         }
         {
             // false is still written, as the varint 0 after the tag byte 0x10.
             Boolean tmp = model.is_accelerated;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteBoolean(tmp, dest);
         }
     }
@@ -299,7 +300,7 @@ public sealed partial class ProtoSerializer : TypeModel
         if(model.GetType() != typeof(Com.NordeVo.Calls.Dto.CAOGetNewTasks))ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.CAOGetNewTasks), model.GetType());
         {
             Int64 tmp = model.territory_id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt64(tmp, dest);
         }
         // A null list and an empty list both write nothing, so the reader cannot tell them apart
@@ -321,7 +322,7 @@ public sealed partial class ProtoSerializer : TypeModel
             // expiration_time_sec follows all tasks on the wire; the reader does not depend on
             // this order.
             Int32 tmp = model.expiration_time_sec;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
             ProtoBuf.ProtoWriter.WriteInt32(tmp, dest);
         }
     }
@@ -537,21 +538,21 @@ public sealed partial class ProtoSerializer : TypeModel
             {
                 // Each status is its own field-2 varint entry with tag byte 0x10. The values are
                 // not packed.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
                 // Wire values come from this switch, not from the enum's numeric values. For
                 // example, DECREASE is written as 0x10 0x04.
                 switch(status)
                 {
-                    case Com.NordeVo.Calls.Dto.IapStatus.SUCCESS:
+                    case (Com.NordeVo.Calls.Dto.IapStatus)1:
                         ProtoBuf.ProtoWriter.WriteInt32((Int32)1, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.IapStatus.FAIL:
+                    case (Com.NordeVo.Calls.Dto.IapStatus)2:
                         ProtoBuf.ProtoWriter.WriteInt32((Int32)2, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.IapStatus.ERROR:
+                    case (Com.NordeVo.Calls.Dto.IapStatus)3:
                         ProtoBuf.ProtoWriter.WriteInt32((Int32)3, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.IapStatus.DECREASE:
+                    case (Com.NordeVo.Calls.Dto.IapStatus)4:
                         ProtoBuf.ProtoWriter.WriteInt32((Int32)4, dest);
                         break;
                     // Any value without a case throws, so a new IapStatus member needs its own

@@ -3,6 +3,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -50,16 +51,16 @@ public sealed partial class ProtoSerializer : TypeModel
               switch (value)
               {
                 case 1:
-                  iapStatus = IapStatus.IAP_STATUS_NEW;
+                  iapStatus = (IapStatus)1;
                   break;
                 case 2:
-                  iapStatus = IapStatus.IAP_STATUS_VALIDATED;
+                  iapStatus = (IapStatus)2;
                   break;
                 case 3:
-                  iapStatus = IapStatus.IAP_STATUS_UNVALIDATED;
+                  iapStatus = (IapStatus)3;
                   break;
                 case 4:
-                  iapStatus = IapStatus.IAP_STATUS_ERRORED;
+                  iapStatus = (IapStatus)4;
                   break;
                 default:
                   b.ThrowEnumException(typeof (IapStatus), value);
@@ -80,16 +81,16 @@ public sealed partial class ProtoSerializer : TypeModel
               switch (value)
               {
                 case 1:
-                  iapStatus = IapStatus.IAP_STATUS_NEW;
+                  iapStatus = (IapStatus)1;
                   break;
                 case 2:
-                  iapStatus = IapStatus.IAP_STATUS_VALIDATED;
+                  iapStatus = (IapStatus)2;
                   break;
                 case 3:
-                  iapStatus = IapStatus.IAP_STATUS_UNVALIDATED;
+                  iapStatus = (IapStatus)3;
                   break;
                 case 4:
-                  iapStatus = IapStatus.IAP_STATUS_ERRORED;
+                  iapStatus = (IapStatus)4;
                   break;
                 default:
                   b.ThrowEnumException(typeof (IapStatus), value);
@@ -159,16 +160,16 @@ public sealed partial class ProtoSerializer : TypeModel
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
     switch (a)
     {
-      case IapStatus.IAP_STATUS_NEW:
+      case (IapStatus)1:
         ProtoWriter.WriteInt32(1, b);
         break;
-      case IapStatus.IAP_STATUS_VALIDATED:
+      case (IapStatus)2:
         ProtoWriter.WriteInt32(2, b);
         break;
-      case IapStatus.IAP_STATUS_UNVALIDATED:
+      case (IapStatus)3:
         ProtoWriter.WriteInt32(3, b);
         break;
-      case IapStatus.IAP_STATUS_ERRORED:
+      case (IapStatus)4:
         ProtoWriter.WriteInt32(4, b);
         break;
       default:
@@ -188,16 +189,16 @@ public sealed partial class ProtoSerializer : TypeModel
     switch (value)
     {
       case 1:
-        iapStatus1 = IapStatus.IAP_STATUS_NEW;
+        iapStatus1 = (IapStatus)1;
         break;
       case 2:
-        iapStatus1 = IapStatus.IAP_STATUS_VALIDATED;
+        iapStatus1 = (IapStatus)2;
         break;
       case 3:
-        iapStatus1 = IapStatus.IAP_STATUS_UNVALIDATED;
+        iapStatus1 = (IapStatus)3;
         break;
       case 4:
-        iapStatus1 = IapStatus.IAP_STATUS_ERRORED;
+        iapStatus1 = (IapStatus)4;
         break;
       default:
         b.ThrowEnumException(typeof (IapStatus), value);

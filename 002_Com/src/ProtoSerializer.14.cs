@@ -1,3 +1,4 @@
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
     /// <summary>
     /// Fills the given instance, or a new one when it is null, from fields 1 to 3. A repeated field
@@ -33,7 +34,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // StartSubItem limits reading to the length-prefixed block. EndSubItem must be
                     // called with the same token to return to the outer message.
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard2 = global::ProtoSerializer.Read(leaderboard, source);
+                    global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard2 = ProtoSerializer.Read(leaderboard, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard3 = leaderboard2;
                     // A null result leaves any leaderboard already on the instance in place.
@@ -116,7 +117,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             // StartSubItem reserves a length prefix for the nested message. It must be closed by
             // EndSubItem with this token before anything else is written at this level.
             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(leaderboard, dest);
-            global::ProtoSerializer.Write(leaderboard, dest);
+            ProtoSerializer.Write(leaderboard, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
     }
@@ -132,7 +133,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     }
                     global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard = instance.leaderboard;
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard2 = global::ProtoSerializer.Read(leaderboard, source);
+                    global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard2 = ProtoSerializer.Read(leaderboard, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.Leaderboard leaderboard3 = leaderboard2;
                     bool flag2 = leaderboard3 != null;
@@ -200,7 +201,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // give three field 1 headers, each followed by a length-prefixed body.
                     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(factionOnSector, dest);
-                    global::ProtoSerializer.Write(factionOnSector, dest);
+                    ProtoSerializer.Write(factionOnSector, dest);
                     ProtoBuf.ProtoWriter.EndSubItem(token, dest);
                 }
             }
@@ -236,7 +237,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
                         // Each element is read into a fresh object, because null is passed.
                         // Elements are never merged with existing list entries.
-                        global::Com.NordeVo.Calls.Dto.FactionOnSector item = global::ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.FactionOnSector)null, source);
+                        global::Com.NordeVo.Calls.Dto.FactionOnSector item = ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.FactionOnSector)null, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         list3.Add(item);
                     } while (source.TryReadFieldHeader(field));
@@ -366,7 +367,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (!flag2) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(enemy, dest);
-            global::ProtoSerializer.Write(enemy, dest);
+            ProtoSerializer.Write(enemy, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
     }
@@ -393,7 +394,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // one object.
                     global::Com.NordeVo.Calls.Dto.Enemy enemy = instance.enemy;
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.Enemy enemy2 = global::ProtoSerializer.Read(enemy, source);
+                    global::Com.NordeVo.Calls.Dto.Enemy enemy2 = ProtoSerializer.Read(enemy, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.Enemy enemy3 = enemy2;
                     bool flag3 = enemy3 != null;
@@ -592,7 +593,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (!flag3) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(troops_levels, dest);
-            global::ProtoSerializer.Write(troops_levels, dest);
+            ProtoSerializer.Write(troops_levels, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         global::Com.NordeVo.Calls.Dto.CAISetBuildingLevel territories = obj.territories;
@@ -600,7 +601,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (!flag4) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoWriter.StartSubItem(territories, dest);
-            global::ProtoSerializer.Write(territories, dest);
+            ProtoSerializer.Write(territories, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token2, dest);
         }
         global::Com.NordeVo.Calls.Dto.CAISetRVLevel rv = obj.rv;
@@ -608,7 +609,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if (!flag5) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoWriter.StartSubItem(rv, dest);
-            global::ProtoSerializer.Write(rv, dest);
+            ProtoSerializer.Write(rv, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token3, dest);
         }
     }
@@ -643,7 +644,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // object rather than replacing it.
                     global::Com.NordeVo.Calls.Dto.CAISetTroopLevel troops_levels = instance.troops_levels;
                     ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.CAISetTroopLevel caisetTroopLevel = global::ProtoSerializer.Read(troops_levels, source);
+                    global::Com.NordeVo.Calls.Dto.CAISetTroopLevel caisetTroopLevel = ProtoSerializer.Read(troops_levels, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.CAISetTroopLevel caisetTroopLevel2 = caisetTroopLevel;
                     bool flag4 = caisetTroopLevel2 != null;
@@ -661,7 +662,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // The same merge rule applies to territories under field 3.
                     global::Com.NordeVo.Calls.Dto.CAISetBuildingLevel territories = instance.territories;
                     ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.CAISetBuildingLevel caisetBuildingLevel = global::ProtoSerializer.Read(territories, source);
+                    global::Com.NordeVo.Calls.Dto.CAISetBuildingLevel caisetBuildingLevel = ProtoSerializer.Read(territories, source);
                     ProtoBuf.ProtoReader.EndSubItem(token2, source);
                     global::Com.NordeVo.Calls.Dto.CAISetBuildingLevel caisetBuildingLevel2 = caisetBuildingLevel;
                     bool flag6 = caisetBuildingLevel2 != null;
@@ -680,7 +681,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // previous value.
                     global::Com.NordeVo.Calls.Dto.CAISetRVLevel rv = instance.rv;
                     ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.CAISetRVLevel caisetRVLevel = global::ProtoSerializer.Read(rv, source);
+                    global::Com.NordeVo.Calls.Dto.CAISetRVLevel caisetRVLevel = ProtoSerializer.Read(rv, source);
                     ProtoBuf.ProtoReader.EndSubItem(token3, source);
                     global::Com.NordeVo.Calls.Dto.CAISetRVLevel caisetRVLevel2 = caisetRVLevel;
                     bool flag8 = caisetRVLevel2 != null;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 {
@@ -133,14 +134,14 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             // the header is 1<<3|0 = 8, then 300 in 7-bit groups, low group first with the
             // continuation bit set. A negative id takes 10 bytes.
             long num = instance.central_sector_id;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         }
         {
             // Field 2 has header byte 0x10, so a radius of 0 is still written as 10 00. A negative
             // radius is sign-extended and takes 10 bytes.
             int num = instance.radius;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
     }
@@ -462,7 +463,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         }
         {
             long num = instance.sector_id;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         }
     }
@@ -698,13 +699,13 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         }
         {
             long num = instance.sector_id;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         }
         {
             // fight_uuid is a signed 64-bit varint, so a negative value takes 10 bytes.
             long num = instance.fight_uuid;
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt64(num, dest);
         }
     }

@@ -2,6 +2,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
 		/// <summary>
@@ -253,7 +254,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				{
 					// Header 0x10 (field 2, varint). A negative int32 as a plain varint takes 10
 					// bytes. For example, 300 takes 2 bytes (0xAC 0x02), while -1 takes 10.
-					ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt32(sector_id_for_my_faction, dest);
 				}
 			}
@@ -273,7 +274,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				// object already had.
 				if(shield_end_timestamp != default(long))
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt64(shield_end_timestamp, dest);
 				}
 			}
@@ -281,7 +282,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				long attack_date_timestamp = obj.attack_date_timestamp;
 				if(attack_date_timestamp != default(long))
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt64(attack_date_timestamp, dest);
 				}
 			}
@@ -299,7 +300,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				int my_territories_count = obj.my_territories_count;
 				if(my_territories_count != default(int))
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt32(my_territories_count, dest);
 				}
 			}
@@ -435,12 +436,12 @@ public sealed partial class ProtoSerializer : TypeModel {
 				long fight_timestamp_ms = obj.fight_timestamp_ms;
 					// No default check here, so a zero timestamp is still sent. Its header is 0x08
 					// followed by the single byte 0x00.
-					ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt64(fight_timestamp_ms, dest);
 			}
 			{
 				long fight_uuid = obj.fight_uuid;
-					ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt64(fight_uuid, dest);
 			}
 			{
@@ -449,7 +450,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				// existing value.
 				if(my_tc_reward != default(int))
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt32(my_tc_reward, dest);
 				}
 			}
@@ -457,7 +458,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				long sector_id = obj.sector_id;
 				if(sector_id != default(long))
 				{
-					ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+					ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
 					ProtoBuf.ProtoWriter.WriteInt64(sector_id, dest);
 				}
 			}

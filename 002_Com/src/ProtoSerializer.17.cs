@@ -1,6 +1,7 @@
 using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -41,19 +42,19 @@ public sealed partial class ProtoSerializer : TypeModel
         // earlier.
         switch (resultType)
         {
-            case global::Com.NordeVo.Calls.Dto.FactionFightResultType.AttackerVictory:
+            case (global::Com.NordeVo.Calls.Dto.FactionFightResultType)1:
                 ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.FactionFightResultType.DefenderVictory:
+            case (global::Com.NordeVo.Calls.Dto.FactionFightResultType)2:
                 ProtoWriter.WriteInt32(2, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.FactionFightResultType.Draw:
+            case (global::Com.NordeVo.Calls.Dto.FactionFightResultType)3:
                 ProtoWriter.WriteInt32(3, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.FactionFightResultType.DefenderShielded:
+            case (global::Com.NordeVo.Calls.Dto.FactionFightResultType)4:
                 ProtoWriter.WriteInt32(4, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.FactionFightResultType.Cancelled:
+            case (global::Com.NordeVo.Calls.Dto.FactionFightResultType)5:
                 ProtoWriter.WriteInt32(5, writer);
                 break;
             default:
@@ -148,19 +149,19 @@ public sealed partial class ProtoSerializer : TypeModel
                 switch (rawValue)
                 {
                     case 1:
-                        resultType = global::Com.NordeVo.Calls.Dto.FactionFightResultType.AttackerVictory;
+                        resultType = (global::Com.NordeVo.Calls.Dto.FactionFightResultType)1;
                         break;
                     case 2:
-                        resultType = global::Com.NordeVo.Calls.Dto.FactionFightResultType.DefenderVictory;
+                        resultType = (global::Com.NordeVo.Calls.Dto.FactionFightResultType)2;
                         break;
                     case 3:
-                        resultType = global::Com.NordeVo.Calls.Dto.FactionFightResultType.Draw;
+                        resultType = (global::Com.NordeVo.Calls.Dto.FactionFightResultType)3;
                         break;
                     case 4:
-                        resultType = global::Com.NordeVo.Calls.Dto.FactionFightResultType.DefenderShielded;
+                        resultType = (global::Com.NordeVo.Calls.Dto.FactionFightResultType)4;
                         break;
                     case 5:
-                        resultType = global::Com.NordeVo.Calls.Dto.FactionFightResultType.Cancelled;
+                        resultType = (global::Com.NordeVo.Calls.Dto.FactionFightResultType)5;
                         break;
                     // An unknown result number ends the read with an exception instead of storing
                     // an undefined enum value.
@@ -757,16 +758,16 @@ public sealed partial class ProtoSerializer : TypeModel
             // values.
             switch (role)
             {
-                case global::Com.NordeVo.Calls.Dto.Role.Normal:
+                case (global::Com.NordeVo.Calls.Dto.Role)1:
                     ProtoWriter.WriteInt32(1, writer);
                     break;
-                case global::Com.NordeVo.Calls.Dto.Role.Officer:
+                case (global::Com.NordeVo.Calls.Dto.Role)2:
                     ProtoWriter.WriteInt32(2, writer);
                     break;
-                case global::Com.NordeVo.Calls.Dto.Role.Chief:
+                case (global::Com.NordeVo.Calls.Dto.Role)3:
                     ProtoWriter.WriteInt32(3, writer);
                     break;
-                case global::Com.NordeVo.Calls.Dto.Role.SubChief:
+                case (global::Com.NordeVo.Calls.Dto.Role)4:
                     ProtoWriter.WriteInt32(4, writer);
                     break;
                 default:

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 /// <summary>
 /// TypeModel with one Read/Write pair per message type. The field numbers and wire types in each
 /// Write must match the case labels in the matching Read, or values land in the wrong property or
 /// are skipped.
 /// </summary>
-public sealed class ProtoSerializer : TypeModel {
+public sealed partial class ProtoSerializer : TypeModel {
 	/// <summary>
 	/// Fills obj if one is passed, otherwise creates one at the first field. Fields absent from the
 	/// message keep their existing values.
@@ -104,16 +105,16 @@ public sealed class ProtoSerializer : TypeModel {
 					// ThrowEnumException.
 					switch (roleValue) {
 						case 1:
-							role = global::Com.NordeVo.Calls.Dto.Role.R_MILITARY;
+							role = (global::Com.NordeVo.Calls.Dto.Role)1;
 							break;
 						case 2:
-							role = global::Com.NordeVo.Calls.Dto.Role.R_LOGISTIC;
+							role = (global::Com.NordeVo.Calls.Dto.Role)2;
 							break;
 						case 3:
-							role = global::Com.NordeVo.Calls.Dto.Role.R_SABOTAGE;
+							role = (global::Com.NordeVo.Calls.Dto.Role)3;
 							break;
 						case 4:
-							role = global::Com.NordeVo.Calls.Dto.Role.R_FREERUN;
+							role = (global::Com.NordeVo.Calls.Dto.Role)4;
 							break;
 						default:
 							reader.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.Role), roleValue);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {

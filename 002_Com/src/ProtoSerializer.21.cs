@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 	/// <summary>
@@ -171,7 +172,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 					global::ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					// A null target is passed on purpose, so every field-1 entry becomes a new
 					// result instead of being merged into the previous one.
-					global::Com.NordeVo.Calls.Dto.SearchFactionsResult item = Read(null, source);
+					global::Com.NordeVo.Calls.Dto.SearchFactionsResult item = Read((global::Com.NordeVo.Calls.Dto.SearchFactionsResult)null, source);
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 					obj.Add(item);
 				}
@@ -222,13 +223,13 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 		default:
 			global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, recruitment_type);
 			break;
-		case global::Com.NordeVo.Calls.Dto.RecruitmentType.FREE:
+		case (global::Com.NordeVo.Calls.Dto.RecruitmentType)1:
 			global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 			break;
-		case global::Com.NordeVo.Calls.Dto.RecruitmentType.BY_APPLICATION:
+		case (global::Com.NordeVo.Calls.Dto.RecruitmentType)2:
 			global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 			break;
-		case global::Com.NordeVo.Calls.Dto.RecruitmentType.INVITATION_ONLY:
+		case (global::Com.NordeVo.Calls.Dto.RecruitmentType)3:
 			global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 			break;
 		}
@@ -310,13 +311,13 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 					source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.RecruitmentType), num2);
 					break;
 				case 1:
-					recruitmentType = global::Com.NordeVo.Calls.Dto.RecruitmentType.FREE;
+					recruitmentType = (global::Com.NordeVo.Calls.Dto.RecruitmentType)1;
 					break;
 				case 2:
-					recruitmentType = global::Com.NordeVo.Calls.Dto.RecruitmentType.BY_APPLICATION;
+					recruitmentType = (global::Com.NordeVo.Calls.Dto.RecruitmentType)2;
 					break;
 				case 3:
-					recruitmentType = global::Com.NordeVo.Calls.Dto.RecruitmentType.INVITATION_ONLY;
+					recruitmentType = (global::Com.NordeVo.Calls.Dto.RecruitmentType)3;
 					break;
 				}
 				value.recruitment_type = recruitmentType;

@@ -2,6 +2,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
 	/// <summary>
@@ -244,7 +245,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 		Com.NordeVo.Calls.Dto.ScoutedResultType type2 = type;
 		// The wire number is 1 for NONE, not the enum's own numeric value. Any other member
 		// throws, because NONE is the only mapping here.
-		if (type2 == Com.NordeVo.Calls.Dto.ScoutedResultType.NONE) {
+		if (type2 == (Com.NordeVo.Calls.Dto.ScoutedResultType)1) {
 			ProtoWriter.WriteInt32((int)1, dest);
 		} else {
 			ProtoWriter.ThrowEnumException(dest, type2);
@@ -302,7 +303,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				    // Only wire value 1 is accepted. Any other number throws, matching the single
 				    // mapping in Write.
 				    if (num3 == 1) {
-				        type4 = Com.NordeVo.Calls.Dto.ScoutedResultType.NONE;
+				        type4 = (Com.NordeVo.Calls.Dto.ScoutedResultType)1;
 				    } else {
 				        source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.ScoutedResultType), num3);
 				    }
@@ -550,9 +551,9 @@ public sealed partial class ProtoSerializer : TypeModel {
 	/// </summary>
 	static void Write(Com.NordeVo.Calls.Dto.TaskType obj, ProtoWriter dest) {
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-		if (obj == Com.NordeVo.Calls.Dto.TaskType.MILITARY) {
+		if (obj == (Com.NordeVo.Calls.Dto.TaskType)1) {
 			ProtoWriter.WriteInt32((int)1, dest);
-		} else if (obj == Com.NordeVo.Calls.Dto.TaskType.EXPLORATION) {
+		} else if (obj == (Com.NordeVo.Calls.Dto.TaskType)2) {
 			ProtoWriter.WriteInt32((int)2, dest);
 		} else {
 			ProtoWriter.ThrowEnumException(dest, obj);
@@ -566,9 +567,9 @@ public sealed partial class ProtoSerializer : TypeModel {
 		Com.NordeVo.Calls.Dto.TaskType result;
 		int num = source.ReadInt32();
 		if (num == 1) {
-			result = Com.NordeVo.Calls.Dto.TaskType.MILITARY;
+			result = (Com.NordeVo.Calls.Dto.TaskType)1;
 		} else if (num == 2) {
-			result = Com.NordeVo.Calls.Dto.TaskType.EXPLORATION;
+			result = (Com.NordeVo.Calls.Dto.TaskType)2;
 		} else {
 			source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TaskType), num);
 			// This assignment only gives result a value on every path; the call above throws.
@@ -589,9 +590,9 @@ public sealed partial class ProtoSerializer : TypeModel {
 		Com.NordeVo.Calls.Dto.TaskType type = obj.type;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		Com.NordeVo.Calls.Dto.TaskType type2 = type;
-		if (type2 == Com.NordeVo.Calls.Dto.TaskType.MILITARY) {
+		if (type2 == (Com.NordeVo.Calls.Dto.TaskType)1) {
 			ProtoWriter.WriteInt32((int)1, dest);
-		} else if (type2 == Com.NordeVo.Calls.Dto.TaskType.EXPLORATION) {
+		} else if (type2 == (Com.NordeVo.Calls.Dto.TaskType)2) {
 			ProtoWriter.WriteInt32((int)2, dest);
 		} else {
 			ProtoWriter.ThrowEnumException(dest, type2);

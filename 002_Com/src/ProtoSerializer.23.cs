@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
 	/// <summary>
@@ -40,10 +41,10 @@ public sealed partial class ProtoSerializer : TypeModel {
 							source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TaskType), value);
 							break;
 						case 1:
-							type = Com.NordeVo.Calls.Dto.TaskType.Timed;
+							type = (Com.NordeVo.Calls.Dto.TaskType)1;
 							break;
 						case 2:
-							type = Com.NordeVo.Calls.Dto.TaskType.Collective;
+							type = (Com.NordeVo.Calls.Dto.TaskType)2;
 							break;
 					}
 					result.type = type;
@@ -128,7 +129,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 			TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.ZombieAttack), obj.GetType());
 		// attack_date is written even when it is 0.
 		long attackDate = obj.attack_date;
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		ProtoWriter.WriteInt64(attackDate, dest);
 		// Each fight is written as its own length-delimited field 2 entry, in list order.
 		List<Com.NordeVo.Calls.Dto.Fight> fights = obj.zombie_attacks;
@@ -264,10 +265,10 @@ public sealed partial class ProtoSerializer : TypeModel {
 		if (obj.GetType() != typeof(Com.NordeVo.Calls.Dto.LostTerritory))
 			TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.LostTerritory), obj.GetType());
 		long territoryId = obj.territory_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		ProtoWriter.WriteInt64(territoryId, dest);
 		int influencePoints = obj.influence_points;
-		ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 		ProtoWriter.WriteInt32(influencePoints, dest);
 	}
 
@@ -317,13 +318,13 @@ public sealed partial class ProtoSerializer : TypeModel {
 	/// </summary>
 	private static void Write(Com.NordeVo.Calls.Dto.ScoutedResultType obj, ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (obj)
 		{
 		default:
 			ProtoWriter.ThrowEnumException(dest, obj);
 			break;
-		case Com.NordeVo.Calls.Dto.ScoutedResultType.Created:
+		case (Com.NordeVo.Calls.Dto.ScoutedResultType)1:
 			ProtoWriter.WriteInt32(1, dest);
 			break;
 		}
@@ -341,7 +342,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 				source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.ScoutedResultType), raw);
 				break;
 			case 1:
-				result = Com.NordeVo.Calls.Dto.ScoutedResultType.Created;
+				result = (Com.NordeVo.Calls.Dto.ScoutedResultType)1;
 				break;
 		}
 		return result;
@@ -362,16 +363,16 @@ public sealed partial class ProtoSerializer : TypeModel {
 			ProtoWriter.EndSubItem(token, dest);
 		}
 		int remainingCount = obj.remaining_count;
-		ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 		ProtoWriter.WriteInt32(remainingCount, dest);
 		int remainingDefense = obj.remaining_defense;
-		ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 		ProtoWriter.WriteInt32(remainingDefense, dest);
 		int sustainedDamages = obj.sustained_damages;
 		// When this field is absent, the reader leaves sustained_damages at its default, so a
 		// value of 0 still reads back as 0.
 		if (sustainedDamages != 0) {
-			ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 			ProtoWriter.WriteInt32(sustainedDamages, dest);
 		}
 	}
@@ -441,7 +442,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 		if (obj.GetType() != typeof(Com.NordeVo.Calls.Dto.FightTurn))
 			TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.FightTurn), obj.GetType());
 		bool opponentAttacks = obj.opponent_attacks;
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		ProtoWriter.WriteBoolean(opponentAttacks, dest);
 		Com.NordeVo.Calls.Dto.FighterId attacker = obj.attacker;
 		if (attacker != null) {
@@ -550,7 +551,7 @@ public sealed partial class ProtoSerializer : TypeModel {
 			ProtoWriter.EndSubItem(token, dest);
 		}
 		int count = obj.count;
-		ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+		ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 		ProtoWriter.WriteInt32(count, dest);
 		string ownerId = obj.ownerId;
 		if (ownerId != null) {

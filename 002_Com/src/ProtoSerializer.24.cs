@@ -1,6 +1,7 @@
 using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer : TypeModel
 {
 
@@ -17,7 +18,7 @@ public sealed partial class ProtoSerializer : TypeModel
         // costs at least two bytes. For this field that is the header byte 0x08, (1 << 3) | 0 for
         // varint, followed by the value.
         bool val = instance.opponent_wins;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(val, dest);
         // A null list and an empty list both write nothing. After Read, the property keeps
         // whatever the target instance held (null on a fresh one), so an empty list cannot be told
@@ -68,12 +69,12 @@ public sealed partial class ProtoSerializer : TypeModel
             }
         }
         long val0 = instance.@time;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
         // Int64 is a plain varint, not zigzag. A value such as 300 takes two bytes (0xAC 0x02),
         // but any negative value takes ten.
         ProtoBuf.ProtoWriter.WriteInt64(val0, dest);
         long val1 = instance.territory_id;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteInt64(val1, dest);
         if(instance.turns != null)
         {
@@ -293,7 +294,7 @@ public sealed partial class ProtoSerializer : TypeModel
         System.Type type = instance.GetType();
         if (type != typeof(Com.NordeVo.Calls.Dto.ConversionDb)) TypeModel.ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.ConversionDb), type);
         int val = instance.version;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         // WriteInt32 sign-extends negatives, so a negative value here or in any list below takes
         // ten bytes plus its header.
         ProtoBuf.ProtoWriter.WriteInt32(val, dest);
@@ -301,7 +302,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.scout_distance)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -309,7 +310,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.scout_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -317,7 +318,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.scout_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -325,7 +326,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.scout_tc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -333,7 +334,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.send_troops_distance)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -341,7 +342,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.send_troops_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -349,7 +350,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.send_troops_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -357,7 +358,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.tasks_list_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -365,7 +366,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.tasks_list_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -373,7 +374,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.timed_task_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -381,7 +382,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.timed_task_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -389,7 +390,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.building_upgrade_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -397,7 +398,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.building_upgrade_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -405,7 +406,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.vehicle_upgrade_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -415,7 +416,7 @@ public sealed partial class ProtoSerializer : TypeModel
             {
                 // Fields 16 and up need a two-byte header: (16 << 3) | 0 = 128 encodes as 0x80
                 // 0x01.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -423,7 +424,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.troop_upgrade_duration_seconds)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }
@@ -431,7 +432,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             foreach(int subval in instance.troop_upgrade_sc)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(subval, dest);
             }
         }

@@ -3,6 +3,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
  public sealed partial class ProtoSerializer : TypeModel {
   /// <summary>
   /// Reads one ConversionDb, merging into obj when one is passed in. Field 1 is the version, fields

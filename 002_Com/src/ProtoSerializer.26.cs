@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
     /// <summary>

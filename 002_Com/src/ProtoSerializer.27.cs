@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using System;
+namespace Com.NordeVo.Calls.Dto;
 
 /// <summary>
 /// Protocol buffer serializer provides buffer encoding and decoding for Dto objects.
@@ -19,19 +20,19 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 		// Zero is omitted, so a reader merging into an existing object keeps its old value when
 		// the sender holds 0. A negative value still goes out as a ten-byte varint; for example,
 		// -1 costs 11 bytes including the header.
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.players_on_map_refresh_minimal_distance;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.faction_members_seconds_before_inactivity;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.players_on_map_seconds_before_inactivity;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.faction_players_on_map_refresh_rate_seconds;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.faction_players_on_map_retry_on_error_secs;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 		num = obj.players_on_map_retry_on_error_secs;
-		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
+		if (num != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest); }
 	}
 	/// <summary>
 	/// Fields may arrive in any order. If a field repeats, the last occurrence wins.
@@ -113,9 +114,9 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 		num = obj.fps_check_median_check_time;
 		if (num != (double)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Fixed64, dest); ProtoBuf.ProtoWriter.WriteDouble(num, dest); }
 		int i32 = obj.fps_check_median_check_fps_limit;
-		if (i32 != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(i32, dest); }
+		if (i32 != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(i32, dest); }
 		i32 = obj.fps_check_median_check_count;
-		if (i32 != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(i32, dest); }
+		if (i32 != (int)(0)) { ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(i32, dest); }
 	}
 	/// <summary>
 	/// The shape matches the settings reader: the last occurrence of a field wins, and unknown
@@ -213,11 +214,11 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 		int num = obj.version;
 		// Unlike the settings types, these fields are always written, zero included. A version of
 		// 0 costs two bytes: one header byte and one varint byte.
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 		num = obj.secured_zone_visibility_range;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 		num = obj.scout_invisible_zone_duration_multiplier;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 	}
 	private static global::Com.NordeVo.Calls.Dto.GameplaySettingsDb Read(global::Com.NordeVo.Calls.Dto.GameplaySettingsDb obj, ProtoBuf.ProtoReader source)
 	{
@@ -256,7 +257,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 	{
 		if (((object)(obj.GetType())) != ((object)(typeof(global::Com.NordeVo.Calls.Dto.XpDb)))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.XpDb), obj.GetType());
 		int num = obj.version;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 		System.Collections.Generic.List<global::Com.NordeVo.Calls.Dto.XpLevel> list = obj.levels;
 		// A null list and an empty list both write nothing, and a reader cannot tell them apart.
 		if (list != null)
@@ -331,7 +332,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 		if (((object)(obj.GetType())) != ((object)(typeof(global::Com.NordeVo.Calls.Dto.XpLevel)))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.XpLevel), obj.GetType());
 		int num = obj.points;
 		// points is always written, so a zero-point level still occupies two bytes.
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 	}
 	private static global::Com.NordeVo.Calls.Dto.XpLevel Read(global::Com.NordeVo.Calls.Dto.XpLevel obj, ProtoBuf.ProtoReader source)
 	{
@@ -363,7 +364,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 	{
 		if (((object)(obj.GetType())) != ((object)(typeof(global::Com.NordeVo.Calls.Dto.LeaderboardDb)))) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.LeaderboardDb), obj.GetType());
 		int num = obj.version;
-		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+		ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest); ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 		global::Com.NordeVo.Calls.Dto.GradeDb subObj = obj.grade;
 		if (subObj != null)
 		{

@@ -5,6 +5,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer : TypeModel
 {
 	/// <summary>
@@ -127,10 +128,10 @@ public sealed partial class ProtoSerializer : TypeModel
 		// Both counts are always written, even when zero, so they appear in every encoded
 		// subdivision.
 		int min_territories_count = obj.min_territories_count;
-		ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+		ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(min_territories_count, writer);
 		int daily_bonus_sc = obj.daily_bonus_sc;
-		ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+		ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(daily_bonus_sc, writer);
 	}
 
@@ -214,7 +215,7 @@ public sealed partial class ProtoSerializer : TypeModel
 		// version is always written. A null list and an empty list both write nothing, so the two
 		// cannot be told apart after a round trip.
 		int version = obj.version;
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(version, writer);
 		List<global::Com.NordeVo.Calls.Dto.QuestsList> daily_quests = obj.daily_quests;
 		if (daily_quests != null)
@@ -372,118 +373,118 @@ public sealed partial class ProtoSerializer : TypeModel
 	/// </summary>
 	private static void Write(global::Com.NordeVo.Calls.Dto.QuestType obj, ProtoWriter dest)
 	{
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.DailyLogin)
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)1)
 		{
 			ProtoWriter.WriteInt32(1, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FitnessHappyHour)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)2)
 		{
 			ProtoWriter.WriteInt32(2, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FitnessVraazhki)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)3)
 		{
 			ProtoWriter.WriteInt32(3, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FitnessSteps)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)4)
 		{
 			ProtoWriter.WriteInt32(4, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FitnessRuns)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)5)
 		{
 			ProtoWriter.WriteInt32(5, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FitnessKM)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)6)
 		{
 			ProtoWriter.WriteInt32(6, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.AdventureProtocol)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)7)
 		{
 			ProtoWriter.WriteInt32(7, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.BlockCapture)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)8)
 		{
 			ProtoWriter.WriteInt32(8, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.ChampionShip)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)9)
 		{
 			ProtoWriter.WriteInt32(9, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.BattleOfClans)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)10)
 		{
 			ProtoWriter.WriteInt32(10, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.BattleOfBlocks)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)11)
 		{
 			ProtoWriter.WriteInt32(11, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.Kilometer)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)12)
 		{
 			ProtoWriter.WriteInt32(12, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.MarathonOfIndustries)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)13)
 		{
 			ProtoWriter.WriteInt32(13, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.Nothing)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)14)
 		{
 			ProtoWriter.WriteInt32(14, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.MapPoint)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)15)
 		{
 			ProtoWriter.WriteInt32(15, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.MapCapture)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)16)
 		{
 			ProtoWriter.WriteInt32(16, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.MapKm)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)17)
 		{
 			ProtoWriter.WriteInt32(17, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.TimeLimit)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)18)
 		{
 			ProtoWriter.WriteInt32(18, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.SignalSearch)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)19)
 		{
 			ProtoWriter.WriteInt32(19, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.SignalPlace)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)20)
 		{
 			ProtoWriter.WriteInt32(20, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.FinalCapture)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)21)
 		{
 			ProtoWriter.WriteInt32(21, dest);
 			return;
 		}
-		if (obj == global::Com.NordeVo.Calls.Dto.QuestType.WarMax)
+		if (obj == (global::Com.NordeVo.Calls.Dto.QuestType)22)
 		{
 			ProtoWriter.WriteInt32(22, dest);
 			return;
 		}
-		if (obj != global::Com.NordeVo.Calls.Dto.QuestType.BossBattle)
+		if (obj != (global::Com.NordeVo.Calls.Dto.QuestType)23)
 		{
 			ProtoWriter.ThrowEnumException(dest, obj);
 			return;
@@ -502,51 +503,51 @@ public sealed partial class ProtoSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 1:
-			return global::Com.NordeVo.Calls.Dto.QuestType.DailyLogin;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)1;
 		case 2:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FitnessHappyHour;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)2;
 		case 3:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FitnessVraazhki;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)3;
 		case 4:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FitnessSteps;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)4;
 		case 5:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FitnessRuns;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)5;
 		case 6:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FitnessKM;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)6;
 		case 7:
-			return global::Com.NordeVo.Calls.Dto.QuestType.AdventureProtocol;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)7;
 		case 8:
-			return global::Com.NordeVo.Calls.Dto.QuestType.BlockCapture;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)8;
 		case 9:
-			return global::Com.NordeVo.Calls.Dto.QuestType.ChampionShip;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)9;
 		case 10:
-			return global::Com.NordeVo.Calls.Dto.QuestType.BattleOfClans;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)10;
 		case 11:
-			return global::Com.NordeVo.Calls.Dto.QuestType.BattleOfBlocks;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)11;
 		case 12:
-			return global::Com.NordeVo.Calls.Dto.QuestType.Kilometer;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)12;
 		case 13:
-			return global::Com.NordeVo.Calls.Dto.QuestType.MarathonOfIndustries;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)13;
 		case 14:
-			return global::Com.NordeVo.Calls.Dto.QuestType.Nothing;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)14;
 		case 15:
-			return global::Com.NordeVo.Calls.Dto.QuestType.MapPoint;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)15;
 		case 16:
-			return global::Com.NordeVo.Calls.Dto.QuestType.MapCapture;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)16;
 		case 17:
-			return global::Com.NordeVo.Calls.Dto.QuestType.MapKm;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)17;
 		case 18:
-			return global::Com.NordeVo.Calls.Dto.QuestType.TimeLimit;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)18;
 		case 19:
-			return global::Com.NordeVo.Calls.Dto.QuestType.SignalSearch;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)19;
 		case 20:
-			return global::Com.NordeVo.Calls.Dto.QuestType.SignalPlace;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)20;
 		case 21:
-			return global::Com.NordeVo.Calls.Dto.QuestType.FinalCapture;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)21;
 		case 22:
-			return global::Com.NordeVo.Calls.Dto.QuestType.WarMax;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)22;
 		case 23:
-			return global::Com.NordeVo.Calls.Dto.QuestType.BossBattle;
+			return (global::Com.NordeVo.Calls.Dto.QuestType)23;
 		}
 		source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.QuestType), wireValue);
 		// Never reached, since ThrowEnumException throws; it is here only so that every path

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection.Emit;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -31,29 +32,29 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         // falls to default and throws, so each member added to the enum needs a matching case.
         switch (questType)
         {
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_NEST_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_NEST_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_BOSS_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SCOUT_BOSS_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_RECRUIT_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_RECRUIT_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SECURED_ZONE_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_SECURED_ZONE_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_TERRITORY_SIZE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_TERRITORY_SIZE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_ECPERIENCE_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_ECPERIENCE_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_TYPE_ZOMBIE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_TYPE_ZOMBIE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_ZOMBIE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_ZOMBIE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_NEST: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_NEST, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_BOSS: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_KILL_BOSS, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_BUILD_VEHICULE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_BUILD_VEHICULE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_BUILD_BUILDING: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_BUILD_BUILDING, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_VEHICULE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_VEHICULE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_BUILDING: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_BUILDING, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_PLAYER_LEVEL: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_PLAYER_LEVEL, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_RANK: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_RANK, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_GRADE: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_UPGRADE_GRADE, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_CHECK_IP_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_CHECK_IP_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_CHECK_IP_DAILY_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_CHECK_IP_DAILY_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_COMPLETE_ALL_DAILY_MISSIONS: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_COMPLETE_ALL_DAILY_MISSIONS, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_INSTANT_TASK_COUNT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_INSTANT_TASK_COUNT, writer); break;
-            case Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_ACCELERATE_SCOUT: ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.QuestType.QUEST_TYPE_ACCELERATE_SCOUT, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)1: ProtoBuf.ProtoWriter.WriteInt32(1, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)2: ProtoBuf.ProtoWriter.WriteInt32(2, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)3: ProtoBuf.ProtoWriter.WriteInt32(3, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)4: ProtoBuf.ProtoWriter.WriteInt32(4, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)5: ProtoBuf.ProtoWriter.WriteInt32(5, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)6: ProtoBuf.ProtoWriter.WriteInt32(6, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)7: ProtoBuf.ProtoWriter.WriteInt32(7, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)8: ProtoBuf.ProtoWriter.WriteInt32(8, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)9: ProtoBuf.ProtoWriter.WriteInt32(9, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)10: ProtoBuf.ProtoWriter.WriteInt32(10, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)11: ProtoBuf.ProtoWriter.WriteInt32(11, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)12: ProtoBuf.ProtoWriter.WriteInt32(12, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)13: ProtoBuf.ProtoWriter.WriteInt32(13, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)14: ProtoBuf.ProtoWriter.WriteInt32(14, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)15: ProtoBuf.ProtoWriter.WriteInt32(15, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)16: ProtoBuf.ProtoWriter.WriteInt32(16, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)17: ProtoBuf.ProtoWriter.WriteInt32(17, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)18: ProtoBuf.ProtoWriter.WriteInt32(18, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)19: ProtoBuf.ProtoWriter.WriteInt32(19, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)20: ProtoBuf.ProtoWriter.WriteInt32(20, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)21: ProtoBuf.ProtoWriter.WriteInt32(21, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)22: ProtoBuf.ProtoWriter.WriteInt32(22, writer); break;
+            case (Com.NordeVo.Calls.Dto.QuestType)23: ProtoBuf.ProtoWriter.WriteInt32(23, writer); break;
             default: ProtoBuf.ProtoWriter.ThrowEnumException(writer, questType); break;
         }
         // Nested messages are length-prefixed. StartSubItem opens the prefix and EndSubItem closes

@@ -2,6 +2,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
    public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
@@ -171,19 +172,19 @@ private static void Write(global::Com.NordeVo.Calls.Dto.Inject obj,ProtoBuf.Prot
 		global::ProtoBuf.ProtoWriter.WriteFieldHeader(5,global::ProtoBuf.WireType.Variant, dest);
 		switch(platform)
 		{
-			case global::Com.NordeVo.Calls.Dto.Platform.Android:
+			case (global::Com.NordeVo.Calls.Dto.Platform)1:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.Platform.iOs:
+			case (global::Com.NordeVo.Calls.Dto.Platform)2:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.Platform.web:
+			case (global::Com.NordeVo.Calls.Dto.Platform)3:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.Platform.Windows:
+			case (global::Com.NordeVo.Calls.Dto.Platform)4:
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.Platform.Linux:
+			case (global::Com.NordeVo.Calls.Dto.Platform)5:
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
 				break;
 			default:
@@ -330,19 +331,19 @@ private static void Write(global::Com.NordeVo.Calls.Dto.Inject obj,ProtoBuf.Prot
 					switch(val)
 					{
 						case 1:
-							obj.platform=global::Com.NordeVo.Calls.Dto.Platform.Android;
+							obj.platform=(global::Com.NordeVo.Calls.Dto.Platform)1;
 							break;
 						case 2:
-							obj.platform=global::Com.NordeVo.Calls.Dto.Platform.iOs;
+							obj.platform=(global::Com.NordeVo.Calls.Dto.Platform)2;
 							break;
 						case 3:
-							obj.platform=global::Com.NordeVo.Calls.Dto.Platform.web;
+							obj.platform=(global::Com.NordeVo.Calls.Dto.Platform)3;
 							break;
 						case 4:
-							obj.platform=global::Com.NordeVo.Calls.Dto.Platform.Windows;
+							obj.platform=(global::Com.NordeVo.Calls.Dto.Platform)4;
 							break;
 						case 5:
-							obj.platform=global::Com.NordeVo.Calls.Dto.Platform.Linux;
+							obj.platform=(global::Com.NordeVo.Calls.Dto.Platform)5;
 							break;
 						default:
 							{
@@ -509,13 +510,13 @@ private static void Write(global::Com.NordeVo.Calls.Dto.SocialIdType obj, ProtoB
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1,global::ProtoBuf.WireType.Variant, dest);
 		switch(obj)
 		{
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Google:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)1:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Facebook:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)2:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Apple:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)3:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 				break;
 			default:
@@ -538,11 +539,11 @@ private static void Write(global::Com.NordeVo.Calls.Dto.SocialIdType obj, ProtoB
 			switch(token)
 			{
 				case 1:
-					return global::Com.NordeVo.Calls.Dto.SocialIdType.Google;
+					return (global::Com.NordeVo.Calls.Dto.SocialIdType)1;
 				case 2:
-					return global::Com.NordeVo.Calls.Dto.SocialIdType.Facebook;
+					return (global::Com.NordeVo.Calls.Dto.SocialIdType)2;
 				case 3:
-					return global::Com.NordeVo.Calls.Dto.SocialIdType.Apple;
+					return (global::Com.NordeVo.Calls.Dto.SocialIdType)3;
 				default:
 					{
 						source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.SocialIdType), token);
@@ -574,13 +575,13 @@ private static void Write(global::Com.NordeVo.Calls.Dto.SocialIdType obj, ProtoB
 		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2,global::ProtoBuf.WireType.Variant, dest);
 		switch(socialIdType)
 		{
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Google:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)1:
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Facebook:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)2:
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
 				break;
-			case global::Com.NordeVo.Calls.Dto.SocialIdType.Apple:
+			case (global::Com.NordeVo.Calls.Dto.SocialIdType)3:
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
 				break;
 			default:
@@ -621,13 +622,13 @@ private static void Write(global::Com.NordeVo.Calls.Dto.SocialIdType obj, ProtoB
 					switch(val)
 					{
 						case 1:
-							obj.type=global::Com.NordeVo.Calls.Dto.SocialIdType.Google;
+							obj.type=(global::Com.NordeVo.Calls.Dto.SocialIdType)1;
 							break;
 						case 2:
-							obj.type=global::Com.NordeVo.Calls.Dto.SocialIdType.Facebook;
+							obj.type=(global::Com.NordeVo.Calls.Dto.SocialIdType)2;
 							break;
 						case 3:
-							obj.type=global::Com.NordeVo.Calls.Dto.SocialIdType.Apple;
+							obj.type=(global::Com.NordeVo.Calls.Dto.SocialIdType)3;
 							break;
 						default:
 							{

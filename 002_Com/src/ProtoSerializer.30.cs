@@ -1,3 +1,4 @@
+namespace Com.NordeVo.Calls.Dto;
 #pragma warning disable CS1591, CS0612
 #pragma warning disable 618
 
@@ -40,73 +41,73 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                     switch (fieldValue = source.ReadInt32())
                     {
                         case 1:
-                            num = Com.NordeVo.Calls.Dto.QuestType.daily;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)1;
                             break;
                         case 2:
-                            num = Com.NordeVo.Calls.Dto.QuestType.weekly;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)2;
                             break;
                         case 3:
-                            num = Com.NordeVo.Calls.Dto.QuestType.cumulative;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)3;
                             break;
                         case 4:
-                            num = Com.NordeVo.Calls.Dto.QuestType.story;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)4;
                             break;
                         case 5:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_scout;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)5;
                             break;
                         case 6:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_scout_nest;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)6;
                             break;
                         case 7:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_scout_boss;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)7;
                             break;
                         case 8:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_recruit;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)8;
                             break;
                         case 9:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_secured_zone;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)9;
                             break;
                         case 10:
-                            num = Com.NordeVo.Calls.Dto.QuestType.territory_size;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)10;
                             break;
                         case 11:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_zombie_type_kill;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)11;
                             break;
                         case 12:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_zombie_kill;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)12;
                             break;
                         case 13:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_nest_kill;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)13;
                             break;
                         case 14:
-                            num = Com.NordeVo.Calls.Dto.QuestType.kill_boss;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)14;
                             break;
                         case 15:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_vehicle_type_build;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)15;
                             break;
                         case 16:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_building_build;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)16;
                             break;
                         case 17:
-                            num = Com.NordeVo.Calls.Dto.QuestType.upgrade_vehicle_type;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)17;
                             break;
                         case 18:
-                            num = Com.NordeVo.Calls.Dto.QuestType.upgrade_building;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)18;
                             break;
                         case 19:
-                            num = Com.NordeVo.Calls.Dto.QuestType.upgrade_player;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)19;
                             break;
                         case 20:
-                            num = Com.NordeVo.Calls.Dto.QuestType.upgrade_rank;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)20;
                             break;
                         case 21:
-                            num = Com.NordeVo.Calls.Dto.QuestType.upgrade_grade;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)21;
                             break;
                         case 22:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_ip;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)22;
                             break;
                         case 23:
-                            num = Com.NordeVo.Calls.Dto.QuestType.count_ip_daily;
+                            num = (Com.NordeVo.Calls.Dto.QuestType)23;
                             break;
                         default:
                             // An enum number with no case throws instead of being stored. A

@@ -2,6 +2,7 @@ using System.Runtime.Versioning;
 using Com.NordeVo.Calls.Dto;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer: TypeModel {
     /// <summary>
     /// Reads one QuestParamCountScoutBoss message. ReadFieldHeader returns 0 at the end of the

@@ -1,5 +1,6 @@
 using ProtoBuf.Meta;
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {

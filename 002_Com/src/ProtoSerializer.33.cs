@@ -1,6 +1,7 @@
 using System;
 using Com.NordeVo.Calls.Dto;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {

@@ -1,4 +1,5 @@
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -13,10 +14,10 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         // Every boolean is written even when false, so fields 1, 2, 6, 7, 8 and 9 always appear.
         // For example, edit_faction = true is encoded as header 0x08 followed by 0x01.
         var editFaction = obj.edit_faction;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(editFaction, dest);
         var answerApplication = obj.answer_application;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(answerApplication, dest);
         var upgrade = obj.upgrade;
         // A null list and an empty list both write nothing, so the reader cannot tell them apart.
@@ -28,20 +29,20 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                 // Varint gives the header byte (3 << 3) | 0 = 0x18. The header is written before
                 // the value is checked, so when the default branch throws, the output already
                 // holds a dangling header and must be discarded.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 switch(role)
                 {
-                    case Com.NordeVo.Calls.Dto.Role.No_role:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.No_role, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)1:
+                        ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Chief:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Chief, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)2:
+                        ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Candidate:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Candidate, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)3:
+                        ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Traitor:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Traitor, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)4:
+                        ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                         break;
                     default:
                         // Any value outside the four named roles throws here. This keeps the
@@ -57,20 +58,20 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             foreach(var role in downgrade)
             {
                 // Same unpacked layout as field 3, with header byte (4 << 3) | 0 = 0x20.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 switch(role)
                 {
-                    case Com.NordeVo.Calls.Dto.Role.No_role:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.No_role, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)1:
+                        ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Chief:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Chief, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)2:
+                        ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Candidate:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Candidate, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)3:
+                        ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Traitor:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Traitor, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)4:
+                        ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, role);
@@ -84,20 +85,20 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             foreach(var role in exclude)
             {
                 // Same unpacked layout as field 3, with header byte (5 << 3) | 0 = 0x28.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
                 switch(role)
                 {
-                    case Com.NordeVo.Calls.Dto.Role.No_role:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.No_role, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)1:
+                        ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Chief:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Chief, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)2:
+                        ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Candidate:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Candidate, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)3:
+                        ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                         break;
-                    case Com.NordeVo.Calls.Dto.Role.Traitor:
-                        ProtoBuf.ProtoWriter.WriteInt32((int)Com.NordeVo.Calls.Dto.Role.Traitor, dest);
+                    case (Com.NordeVo.Calls.Dto.Role)4:
+                        ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                         break;
                     default:
                         ProtoBuf.ProtoWriter.ThrowEnumException(dest, role);
@@ -106,16 +107,16 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             }
         }
         var launchFight = obj.launch_fight;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(launchFight, dest);
         var invite = obj.invite;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(invite, dest);
         var contributeFight = obj.contribute_fight;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(contributeFight, dest);
         var chat = obj.chat;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteBoolean(chat, dest);
     }
     /// <summary>
@@ -183,17 +184,17 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                             // receives an unmapped value.
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -210,22 +211,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                         // end, and EndSubItem checks that exactly the prefixed length was
                         // consumed.
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Varint, source))
+                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Variant, source))
                         {
                             int value;
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -264,17 +265,17 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                             int value;
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -288,22 +289,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                     {
                         int num = 0;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Varint, source))
+                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Variant, source))
                         {
                             int value;
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -340,17 +341,17 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                             int value;
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -364,22 +365,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                     {
                         int num = 0;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Varint, source))
+                        while(ProtoBuf.ProtoReader.HasSubValue(WireType.Variant, source))
                         {
                             int value;
                             switch(value = source.ReadInt32())
                             {
-                                case (int)Com.NordeVo.Calls.Dto.Role.No_role:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.No_role;
+                                case 1:
+                                    num = 1;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Chief:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Chief;
+                                case 2:
+                                    num = 2;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Candidate:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Candidate;
+                                case 3:
+                                    num = 3;
                                     break;
-                                case (int)Com.NordeVo.Calls.Dto.Role.Traitor:
-                                    num = (int)Com.NordeVo.Calls.Dto.Role.Traitor;
+                                case 4:
+                                    num = 4;
                                     break;
                                 default:
                                     source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.Role), value);
@@ -457,7 +458,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         }
         // version is always written, even when it is 0. For example, 3 is encoded as 0x08 0x03.
         var version = obj.version;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         ProtoBuf.ProtoWriter.WriteInt32(version, dest);
         var linear = obj.linear;
         if(linear != null)
@@ -495,7 +496,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                 // Hint lists are written unpacked, one header per value, with no range check on
                 // the values. For example, 5 in field 4 is encoded as 0x20 0x05. A negative value
                 // is sign-extended to a 10-byte varint.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }
@@ -506,7 +507,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var hint in hintsNoFactionVehicule)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }
@@ -515,7 +516,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var hint in hintsFactionVehicule)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }
@@ -524,7 +525,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var hint in hintsFunFacts)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }
@@ -533,7 +534,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var hint in hintsFirstLaunch)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }
@@ -542,7 +543,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var hint in hintsTutorialNotComplete)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Varint, dest);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
                 ProtoBuf.ProtoWriter.WriteInt32(hint, dest);
             }
         }

@@ -2,6 +2,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
     /// <summary>
@@ -11,34 +12,34 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
     private static Com.NordeVo.Calls.Dto.TutorialId Read(Com.NordeVo.Calls.Dto.TutorialId value, ProtoBuf.ProtoReader source) {
         int tutorialIdValue = source.ReadInt32();
         switch (tutorialIdValue) {
-            case 1: value = Com.NordeVo.Calls.Dto.TutorialId.TRAINING; break;
-            case 2: value = Com.NordeVo.Calls.Dto.TutorialId.SIGNAL_EXPLAIN; break;
-            case 3: value = Com.NordeVo.Calls.Dto.TutorialId.EFFECTS_EXPLAIN; break;
-            case 4: value = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_FIRST_ATTACK; break;
-            case 5: value = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_INVOKE_KRAKEN; break;
-            case 6: value = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_EQUIP; break;
-            case 7: value = Com.NordeVo.Calls.Dto.TutorialId.FRIENDS; break;
-            case 8: value = Com.NordeVo.Calls.Dto.TutorialId.AUTOPILOT; break;
-            case 9: value = Com.NordeVo.Calls.Dto.TutorialId.HEROES; break;
-            case 10: value = Com.NordeVo.Calls.Dto.TutorialId.ALLINONE; break;
-            case 11: value = Com.NordeVo.Calls.Dto.TutorialId.CUSTOM_ARENA_INTRO; break;
-            case 12: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID; break;
-            case 13: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_EVENTS; break;
-            case 14: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FREE_MOVES; break;
-            case 15: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_POST_BATTLE; break;
-            case 16: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_CARD_SUMMON; break;
-            case 17: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FOG; break;
-            case 18: value = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_MIDDLE_FOG; break;
-            case 19: value = Com.NordeVo.Calls.Dto.TutorialId.TOURNAMENT_ENTER; break;
-            case 20: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR; break;
-            case 21: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_BASE; break;
-            case 22: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CAMP; break;
-            case 23: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_ATTACK; break;
-            case 24: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CHOOSE_RELIC_BUFF; break;
-            case 25: value = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_WIN; break;
-            case 26: value = Com.NordeVo.Calls.Dto.TutorialId.BLITZ; break;
-            case 27: value = Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_SELECT_DUNGEON; break;
-            case 28: value = Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_FIGHT; break;
+            case 1: value = (Com.NordeVo.Calls.Dto.TutorialId)1; break;
+            case 2: value = (Com.NordeVo.Calls.Dto.TutorialId)2; break;
+            case 3: value = (Com.NordeVo.Calls.Dto.TutorialId)3; break;
+            case 4: value = (Com.NordeVo.Calls.Dto.TutorialId)4; break;
+            case 5: value = (Com.NordeVo.Calls.Dto.TutorialId)5; break;
+            case 6: value = (Com.NordeVo.Calls.Dto.TutorialId)6; break;
+            case 7: value = (Com.NordeVo.Calls.Dto.TutorialId)7; break;
+            case 8: value = (Com.NordeVo.Calls.Dto.TutorialId)8; break;
+            case 9: value = (Com.NordeVo.Calls.Dto.TutorialId)9; break;
+            case 10: value = (Com.NordeVo.Calls.Dto.TutorialId)10; break;
+            case 11: value = (Com.NordeVo.Calls.Dto.TutorialId)11; break;
+            case 12: value = (Com.NordeVo.Calls.Dto.TutorialId)12; break;
+            case 13: value = (Com.NordeVo.Calls.Dto.TutorialId)13; break;
+            case 14: value = (Com.NordeVo.Calls.Dto.TutorialId)14; break;
+            case 15: value = (Com.NordeVo.Calls.Dto.TutorialId)15; break;
+            case 16: value = (Com.NordeVo.Calls.Dto.TutorialId)16; break;
+            case 17: value = (Com.NordeVo.Calls.Dto.TutorialId)17; break;
+            case 18: value = (Com.NordeVo.Calls.Dto.TutorialId)18; break;
+            case 19: value = (Com.NordeVo.Calls.Dto.TutorialId)19; break;
+            case 20: value = (Com.NordeVo.Calls.Dto.TutorialId)20; break;
+            case 21: value = (Com.NordeVo.Calls.Dto.TutorialId)21; break;
+            case 22: value = (Com.NordeVo.Calls.Dto.TutorialId)22; break;
+            case 23: value = (Com.NordeVo.Calls.Dto.TutorialId)23; break;
+            case 24: value = (Com.NordeVo.Calls.Dto.TutorialId)24; break;
+            case 25: value = (Com.NordeVo.Calls.Dto.TutorialId)25; break;
+            case 26: value = (Com.NordeVo.Calls.Dto.TutorialId)26; break;
+            case 27: value = (Com.NordeVo.Calls.Dto.TutorialId)27; break;
+            case 28: value = (Com.NordeVo.Calls.Dto.TutorialId)28; break;
             default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TutorialId), tutorialIdValue); break;
         }
         return value;
@@ -73,34 +74,34 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             // values. This mapping must match the read switches in both Read methods that decode
             // TutorialId, or values will round-trip to the wrong member.
             switch (tutorial_id__0) {
-                case Com.NordeVo.Calls.Dto.TutorialId.TRAINING: ProtoWriter.WriteInt32(1, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.SIGNAL_EXPLAIN: ProtoWriter.WriteInt32(2, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.EFFECTS_EXPLAIN: ProtoWriter.WriteInt32(3, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.TRAINING_FIRST_ATTACK: ProtoWriter.WriteInt32(4, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.TRAINING_INVOKE_KRAKEN: ProtoWriter.WriteInt32(5, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.TRAINING_EQUIP: ProtoWriter.WriteInt32(6, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.FRIENDS: ProtoWriter.WriteInt32(7, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.AUTOPILOT: ProtoWriter.WriteInt32(8, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.HEROES: ProtoWriter.WriteInt32(9, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.ALLINONE: ProtoWriter.WriteInt32(10, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CUSTOM_ARENA_INTRO: ProtoWriter.WriteInt32(11, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID: ProtoWriter.WriteInt32(12, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_EVENTS: ProtoWriter.WriteInt32(13, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FREE_MOVES: ProtoWriter.WriteInt32(14, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_POST_BATTLE: ProtoWriter.WriteInt32(15, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_CARD_SUMMON: ProtoWriter.WriteInt32(16, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FOG: ProtoWriter.WriteInt32(17, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_MIDDLE_FOG: ProtoWriter.WriteInt32(18, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.TOURNAMENT_ENTER: ProtoWriter.WriteInt32(19, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR: ProtoWriter.WriteInt32(20, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_BASE: ProtoWriter.WriteInt32(21, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CAMP: ProtoWriter.WriteInt32(22, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_ATTACK: ProtoWriter.WriteInt32(23, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CHOOSE_RELIC_BUFF: ProtoWriter.WriteInt32(24, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_WIN: ProtoWriter.WriteInt32(25, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.BLITZ: ProtoWriter.WriteInt32(26, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_SELECT_DUNGEON: ProtoWriter.WriteInt32(27, dest); break;
-                case Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_FIGHT: ProtoWriter.WriteInt32(28, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)1: ProtoWriter.WriteInt32(1, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)2: ProtoWriter.WriteInt32(2, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)3: ProtoWriter.WriteInt32(3, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)4: ProtoWriter.WriteInt32(4, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)5: ProtoWriter.WriteInt32(5, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)6: ProtoWriter.WriteInt32(6, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)7: ProtoWriter.WriteInt32(7, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)8: ProtoWriter.WriteInt32(8, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)9: ProtoWriter.WriteInt32(9, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)10: ProtoWriter.WriteInt32(10, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)11: ProtoWriter.WriteInt32(11, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)12: ProtoWriter.WriteInt32(12, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)13: ProtoWriter.WriteInt32(13, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)14: ProtoWriter.WriteInt32(14, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)15: ProtoWriter.WriteInt32(15, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)16: ProtoWriter.WriteInt32(16, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)17: ProtoWriter.WriteInt32(17, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)18: ProtoWriter.WriteInt32(18, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)19: ProtoWriter.WriteInt32(19, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)20: ProtoWriter.WriteInt32(20, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)21: ProtoWriter.WriteInt32(21, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)22: ProtoWriter.WriteInt32(22, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)23: ProtoWriter.WriteInt32(23, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)24: ProtoWriter.WriteInt32(24, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)25: ProtoWriter.WriteInt32(25, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)26: ProtoWriter.WriteInt32(26, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)27: ProtoWriter.WriteInt32(27, dest); break;
+                case (Com.NordeVo.Calls.Dto.TutorialId)28: ProtoWriter.WriteInt32(28, dest); break;
                 default: ProtoWriter.ThrowEnumException(dest, tutorial_id__0); break;
             }
         }
@@ -166,34 +167,34 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // throws instead of being kept as a raw integer.
                     int tutorialIdValue = source.ReadInt32();
                     switch (tutorialIdValue) {
-                        case 1: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.TRAINING; break;
-                        case 2: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.SIGNAL_EXPLAIN; break;
-                        case 3: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.EFFECTS_EXPLAIN; break;
-                        case 4: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_FIRST_ATTACK; break;
-                        case 5: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_INVOKE_KRAKEN; break;
-                        case 6: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.TRAINING_EQUIP; break;
-                        case 7: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.FRIENDS; break;
-                        case 8: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.AUTOPILOT; break;
-                        case 9: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.HEROES; break;
-                        case 10: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.ALLINONE; break;
-                        case 11: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CUSTOM_ARENA_INTRO; break;
-                        case 12: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID; break;
-                        case 13: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_EVENTS; break;
-                        case 14: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FREE_MOVES; break;
-                        case 15: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_POST_BATTLE; break;
-                        case 16: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_CARD_SUMMON; break;
-                        case 17: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_FOG; break;
-                        case 18: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.CONQUER_GRID_MIDDLE_FOG; break;
-                        case 19: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.TOURNAMENT_ENTER; break;
-                        case 20: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR; break;
-                        case 21: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_BASE; break;
-                        case 22: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CAMP; break;
-                        case 23: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_ATTACK; break;
-                        case 24: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_CHOOSE_RELIC_BUFF; break;
-                        case 25: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.LEGION_WAR_WIN; break;
-                        case 26: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.BLITZ; break;
-                        case 27: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_SELECT_DUNGEON; break;
-                        case 28: obj.tutorial_id = Com.NordeVo.Calls.Dto.TutorialId.GUILD_TRIAL_FIGHT; break;
+                        case 1: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)1; break;
+                        case 2: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)2; break;
+                        case 3: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)3; break;
+                        case 4: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)4; break;
+                        case 5: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)5; break;
+                        case 6: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)6; break;
+                        case 7: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)7; break;
+                        case 8: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)8; break;
+                        case 9: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)9; break;
+                        case 10: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)10; break;
+                        case 11: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)11; break;
+                        case 12: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)12; break;
+                        case 13: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)13; break;
+                        case 14: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)14; break;
+                        case 15: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)15; break;
+                        case 16: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)16; break;
+                        case 17: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)17; break;
+                        case 18: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)18; break;
+                        case 19: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)19; break;
+                        case 20: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)20; break;
+                        case 21: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)21; break;
+                        case 22: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)22; break;
+                        case 23: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)23; break;
+                        case 24: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)24; break;
+                        case 25: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)25; break;
+                        case 26: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)26; break;
+                        case 27: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)27; break;
+                        case 28: obj.tutorial_id = (Com.NordeVo.Calls.Dto.TutorialId)28; break;
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TutorialId), tutorialIdValue); break;
                     }
                     break;
@@ -243,12 +244,12 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         // throws, so every section needs one of them before it is written.
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (_type) {
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.DIALOG: ProtoWriter.WriteInt32(1, dest); break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.ARROW: ProtoWriter.WriteInt32(2, dest); break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.BATTLE: ProtoWriter.WriteInt32(3, dest); break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.EVENT: ProtoWriter.WriteInt32(4, dest); break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.ACTION: ProtoWriter.WriteInt32(5, dest); break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.WAIT: ProtoWriter.WriteInt32(6, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)1: ProtoWriter.WriteInt32(1, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)2: ProtoWriter.WriteInt32(2, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)3: ProtoWriter.WriteInt32(3, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)4: ProtoWriter.WriteInt32(4, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)5: ProtoWriter.WriteInt32(5, dest); break;
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)6: ProtoWriter.WriteInt32(6, dest); break;
             default: ProtoWriter.ThrowEnumException(dest, _type); break;
         }
         // Steps are written in list order as repeated field-2 records. The reader appends them in
@@ -287,12 +288,12 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     }
                     int typeValue = source.ReadInt32();
                     switch (typeValue) {
-                        case 1: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.DIALOG; break;
-                        case 2: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.ARROW; break;
-                        case 3: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.BATTLE; break;
-                        case 4: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.EVENT; break;
-                        case 5: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.ACTION; break;
-                        case 6: obj.type = Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.WAIT; break;
+                        case 1: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)1; break;
+                        case 2: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)2; break;
+                        case 3: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)3; break;
+                        case 4: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)4; break;
+                        case 5: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)5; break;
+                        case 6: obj.type = (Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)6; break;
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TutorialsLinearSectionType), typeValue); break;
                     }
                     break;

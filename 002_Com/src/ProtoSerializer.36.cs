@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using ProtoBuf;
 using ProtoBuf.Serializers;
+namespace Com.NordeVo.Calls.Dto;
 
 sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -104,7 +105,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     static void Write(global::Com.NordeVo.Calls.Dto.NotificationId obj, ProtoWriter dest)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (obj)
         {
             case (global::Com.NordeVo.Calls.Dto.NotificationId)19: ProtoWriter.WriteInt32(19, dest); break;
@@ -168,7 +169,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.Currency)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.Currency), obj.GetType());
 
         var tmp0 = obj.type;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (tmp0)
         {
             // Only values 1–5 can be written. A type of 0, the default for an enum, reaches the
@@ -206,7 +207,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             foreach(var item in (List<int>)tmp3)
             {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(item, dest);
             }
         }
@@ -267,7 +268,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                     if (source.WireType == ProtoBuf.WireType.String)
                     {
                         var tok3 = ProtoReader.StartSubItem(source);
-                        while (ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, source))
+                        while (ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
                         {
                             tmp4.Add(source.ReadInt32());
                         }
@@ -320,7 +321,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         // version is written even when it is 0, unlike fields 4 and 5 below. It therefore always
         // appears on the wire.
         var tmp1 = obj.version;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
         ProtoWriter.WriteInt32(tmp1, dest);
         if (obj.shop_products is global::System.Collections.Generic.List<global::Com.NordeVo.Calls.Dto.ShopProduct> tmp2)
         {
@@ -337,7 +338,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         // the earlier value in place, and only a new instance ends up with 0.
         if (tmp3 != 0)
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(tmp3, dest);
         }
         var tmp4 = obj.starter_pack_pass_ratio;
@@ -431,7 +432,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     static void Write(global::Com.NordeVo.Calls.Dto.ShopCategory obj, ProtoWriter dest)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (obj)
         {
             case (global::Com.NordeVo.Calls.Dto.ShopCategory)1: ProtoWriter.WriteInt32(1, dest); break;
@@ -460,7 +461,7 @@ sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     static void Write(global::Com.NordeVo.Calls.Dto.ShopProductHighlightType obj, ProtoWriter dest)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (obj)
         {
             case (global::Com.NordeVo.Calls.Dto.ShopProductHighlightType)1: ProtoWriter.WriteInt32(1, dest); break;

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 {
@@ -34,9 +35,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             // out as 0x10 (field 2, varint) then 0x03. An undefined value throws.
             switch(tmp2)
             {
-                case global::Com.NordeVo.Calls.Dto.ShopCategory.CURRENCY: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
-                case global::Com.NordeVo.Calls.Dto.ShopCategory.PRODUCT: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
-                case global::Com.NordeVo.Calls.Dto.ShopCategory.PROMO: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.ShopCategory)1: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.ShopCategory)2: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.ShopCategory)3: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmp2); break;
             }
             
@@ -47,7 +48,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             // other value throws, and the reader enforces the same rule for field 3.
             switch(tmp3)
             {
-                case global::Com.NordeVo.Calls.Dto.ShopProductHighlightType.NONE: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.ShopProductHighlightType)1: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmp3); break;
             }
             
@@ -148,9 +149,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                         // or 3 throws instead of producing an undefined ShopCategory.
                         switch(tmp26)
                         {
-                            case 1: tmp26 = (int) global::Com.NordeVo.Calls.Dto.ShopCategory.CURRENCY; break;
-                            case 2: tmp26 = (int) global::Com.NordeVo.Calls.Dto.ShopCategory.PRODUCT; break;
-                            case 3: tmp26 = (int) global::Com.NordeVo.Calls.Dto.ShopCategory.PROMO; break;
+                            case 1: tmp26 = 1; break;
+                            case 2: tmp26 = 2; break;
+                            case 3: tmp26 = 3; break;
                             default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.ShopCategory), tmp26); break;
                         }
                         global::Com.NordeVo.Calls.Dto.ShopCategory tmp25 = (global::Com.NordeVo.Calls.Dto.ShopCategory) tmp26;
@@ -162,7 +163,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                         
                         switch(tmp24)
                         {
-                            case 1: tmp24 = (int) global::Com.NordeVo.Calls.Dto.ShopProductHighlightType.NONE; break;
+                            case 1: tmp24 = 1; break;
                             default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.ShopProductHighlightType), tmp24); break;
                         }
                         global::Com.NordeVo.Calls.Dto.ShopProductHighlightType tmp23 = (global::Com.NordeVo.Calls.Dto.ShopProductHighlightType) tmp24;
@@ -472,9 +473,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             switch(obj)
             {
-                case global::Com.NordeVo.Calls.Dto.LevelType.LVL: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
-                case global::Com.NordeVo.Calls.Dto.LevelType.CARDS: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
-                case global::Com.NordeVo.Calls.Dto.LevelType.CLAN_LVL: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)1: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)2: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)3: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, obj); break;
             }
         }
@@ -489,9 +490,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             
             switch(tmp3)
             {
-                case 1: tmp3 = (int) global::Com.NordeVo.Calls.Dto.LevelType.LVL; break;
-                case 2: tmp3 = (int) global::Com.NordeVo.Calls.Dto.LevelType.CARDS; break;
-                case 3: tmp3 = (int) global::Com.NordeVo.Calls.Dto.LevelType.CLAN_LVL; break;
+                case 1: tmp3 = 1; break;
+                case 2: tmp3 = 2; break;
+                case 3: tmp3 = 3; break;
                 default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.LevelType), tmp3); break;
             }
             global::Com.NordeVo.Calls.Dto.LevelType tmp2 = (global::Com.NordeVo.Calls.Dto.LevelType) tmp3;
@@ -508,9 +509,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             // when a level type is added.
             switch(tmp1)
             {
-                case global::Com.NordeVo.Calls.Dto.LevelType.LVL: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
-                case global::Com.NordeVo.Calls.Dto.LevelType.CARDS: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
-                case global::Com.NordeVo.Calls.Dto.LevelType.CLAN_LVL: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)1: global::ProtoBuf.ProtoWriter.WriteInt32((int) 1, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)2: global::ProtoBuf.ProtoWriter.WriteInt32((int) 2, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.LevelType)3: global::ProtoBuf.ProtoWriter.WriteInt32((int) 3, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmp1); break;
             }
             
@@ -538,9 +539,9 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                         
                         switch(tmp5)
                         {
-                            case 1: tmp5 = (int) global::Com.NordeVo.Calls.Dto.LevelType.LVL; break;
-                            case 2: tmp5 = (int) global::Com.NordeVo.Calls.Dto.LevelType.CARDS; break;
-                            case 3: tmp5 = (int) global::Com.NordeVo.Calls.Dto.LevelType.CLAN_LVL; break;
+                            case 1: tmp5 = 1; break;
+                            case 2: tmp5 = 2; break;
+                            case 3: tmp5 = 3; break;
                             default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.LevelType), tmp5); break;
                         }
                         global::Com.NordeVo.Calls.Dto.LevelType tmp4 = (global::Com.NordeVo.Calls.Dto.LevelType) tmp5;

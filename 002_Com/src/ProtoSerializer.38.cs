@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 {
@@ -317,10 +318,10 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         switch (value)
         {
-            case global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND:
+            case (global::Com.NordeVo.Calls.Dto.SpecialtyType)1:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK:
+            case (global::Com.NordeVo.Calls.Dto.SpecialtyType)2:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                 break;
             default:
@@ -341,10 +342,10 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         switch (raw)
         {
             case 1:
-                result = global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND;
+                result = (global::Com.NordeVo.Calls.Dto.SpecialtyType)1;
                 break;
             case 2:
-                result = global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK;
+                result = (global::Com.NordeVo.Calls.Dto.SpecialtyType)2;
                 break;
             default:
                 // A number other than 1 or 2 throws, so a stream that holds a type number not
@@ -363,7 +364,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
     {
         if (((object)obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.SpecialtyDef)))
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.SpecialtyDef), obj.GetType());
-        { global::Com.NordeVo.Calls.Dto.SpecialtyType type = obj.type; global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); switch (type) { case global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND: global::ProtoBuf.ProtoWriter.WriteInt32(1, writer); break; case global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK: global::ProtoBuf.ProtoWriter.WriteInt32(2, writer); break; default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object)type); break; } }
+        { global::Com.NordeVo.Calls.Dto.SpecialtyType type = obj.type; global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); switch (type) { case (global::Com.NordeVo.Calls.Dto.SpecialtyType)1: global::ProtoBuf.ProtoWriter.WriteInt32(1, writer); break; case (global::Com.NordeVo.Calls.Dto.SpecialtyType)2: global::ProtoBuf.ProtoWriter.WriteInt32(2, writer); break; default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object)type); break; } }
         { global::Com.NordeVo.Calls.Dto.Description desc = obj.desc; if (desc != null) { global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer); global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(desc, writer); Write(desc, writer); global::ProtoBuf.ProtoWriter.EndSubItem(token, writer); } }
     }
 
@@ -387,10 +388,10 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                         switch (raw)
                         {
                             case 1:
-                                type = global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND;
+                                type = (global::Com.NordeVo.Calls.Dto.SpecialtyType)1;
                                 break;
                             case 2:
-                                type = global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK;
+                                type = (global::Com.NordeVo.Calls.Dto.SpecialtyType)2;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.SpecialtyType), raw);
@@ -430,7 +431,7 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
     {
         if (((object)obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.Specialty)))
             global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.Specialty), obj.GetType());
-        { global::Com.NordeVo.Calls.Dto.SpecialtyType type = obj.type; global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); switch (type) { case global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND: global::ProtoBuf.ProtoWriter.WriteInt32(1, writer); break; case global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK: global::ProtoBuf.ProtoWriter.WriteInt32(2, writer); break; default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object)type); break; } }
+        { global::Com.NordeVo.Calls.Dto.SpecialtyType type = obj.type; global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); switch (type) { case (global::Com.NordeVo.Calls.Dto.SpecialtyType)1: global::ProtoBuf.ProtoWriter.WriteInt32(1, writer); break; case (global::Com.NordeVo.Calls.Dto.SpecialtyType)2: global::ProtoBuf.ProtoWriter.WriteInt32(2, writer); break; default: global::ProtoBuf.ProtoWriter.ThrowEnumException(writer, (object)type); break; } }
 
         {
             int specialtyValue = obj.value;
@@ -457,10 +458,10 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                         switch (raw)
                         {
                             case 1:
-                                type = global::Com.NordeVo.Calls.Dto.SpecialtyType.DEFEND;
+                                type = (global::Com.NordeVo.Calls.Dto.SpecialtyType)1;
                                 break;
                             case 2:
-                                type = global::Com.NordeVo.Calls.Dto.SpecialtyType.ATTACK;
+                                type = (global::Com.NordeVo.Calls.Dto.SpecialtyType)2;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.SpecialtyType), raw);

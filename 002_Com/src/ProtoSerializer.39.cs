@@ -1,6 +1,7 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE0079, IDE1006
 
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 {
@@ -161,43 +162,43 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
             case global::Com.NordeVo.Calls.Dto.TroopType.SOLDIER:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.FIGHTER:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)2:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.ZOMBIE:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)3:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.RAID:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)4:
                 global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.BOSS:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)5:
                 global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.BATTLE_HQ:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)6:
                 global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.CARGO:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)7:
                 global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.KID:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)8:
                 global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.RECON:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)9:
                 global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.QUEST:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)10:
                 global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.GUARDIAN:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)11:
                 global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.BIG_BATTLE:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)12:
                 global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.TRAINING_DUMMY:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)13:
                 global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TroopType.WALK_AROUND:
+            case (global::Com.NordeVo.Calls.Dto.TroopType)14:
                 global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
                 break;
             default:
@@ -295,43 +296,43 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
                             type = global::Com.NordeVo.Calls.Dto.TroopType.SOLDIER;
                             break;
                         case 2:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.FIGHTER;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)2;
                             break;
                         case 3:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.ZOMBIE;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)3;
                             break;
                         case 4:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.RAID;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)4;
                             break;
                         case 5:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.BOSS;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)5;
                             break;
                         case 6:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.BATTLE_HQ;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)6;
                             break;
                         case 7:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.CARGO;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)7;
                             break;
                         case 8:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.KID;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)8;
                             break;
                         case 9:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.RECON;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)9;
                             break;
                         case 10:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.QUEST;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)10;
                             break;
                         case 11:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.GUARDIAN;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)11;
                             break;
                         case 12:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.BIG_BATTLE;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)12;
                             break;
                         case 13:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.TRAINING_DUMMY;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)13;
                             break;
                         case 14:
-                            type = global::Com.NordeVo.Calls.Dto.TroopType.WALK_AROUND;
+                            type = (global::Com.NordeVo.Calls.Dto.TroopType)14;
                             break;
                         default:
                             source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.TroopType), value);
@@ -688,13 +689,13 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
         switch (obj)
         {
-            case global::Com.NordeVo.Calls.Dto.EnemyType.ZOMBIE:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)1:
                 global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.EnemyType.TROOPERBOT:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)2:
                 global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                 break;
-            case global::Com.NordeVo.Calls.Dto.EnemyType.NEW_ZOMBIE:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)3:
                 global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
                 break;
             default:
@@ -716,13 +717,13 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
         switch (value)
         {
             case 1:
-                result = global::Com.NordeVo.Calls.Dto.EnemyType.ZOMBIE;
+                result = (global::Com.NordeVo.Calls.Dto.EnemyType)1;
                 break;
             case 2:
-                result = global::Com.NordeVo.Calls.Dto.EnemyType.TROOPERBOT;
+                result = (global::Com.NordeVo.Calls.Dto.EnemyType)2;
                 break;
             case 3:
-                result = global::Com.NordeVo.Calls.Dto.EnemyType.NEW_ZOMBIE;
+                result = (global::Com.NordeVo.Calls.Dto.EnemyType)3;
                 break;
             default:
                 // ThrowEnumException throws, so the default result is never returned for an

@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -18,15 +19,15 @@ public sealed partial class ProtoSerializer : TypeModel
             global::Com.NordeVo.Calls.Dto.EnemyType enemyType = value.type;
             // The type is written even for the default enum value, unlike the int fields below.
             // EASY goes out as header 0x08 ((1 << 3) | Varint) followed by 0x02.
-            ProtoWriter.WriteFieldHeader (1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (1, WireType.Variant, writer);
             switch (enemyType) {
-            case global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_NEUTRAL:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)1:
                 ProtoWriter.WriteInt32 (1, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_EASY:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)2:
                 ProtoWriter.WriteInt32 (2, writer);
                 break;
-            case global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_BOSS:
+            case (global::Com.NordeVo.Calls.Dto.EnemyType)3:
                 ProtoWriter.WriteInt32 (3, writer);
                 break;
             // Any enum value outside the three mapped ones throws. Adding an EnemyType member
@@ -50,33 +51,33 @@ public sealed partial class ProtoSerializer : TypeModel
         // Zero is treated as "absent" and is not written. A reader therefore cannot tell an
         // explicit 0 from a missing field; both leave the default.
         if (lifeTimeSec != 0) {
-            ProtoWriter.WriteFieldHeader (5, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (5, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (lifeTimeSec, writer);
         }
         int attackRange = value.attack_range;
         if (attackRange != 0) {
-            ProtoWriter.WriteFieldHeader (6, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (6, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (attackRange, writer);
         }
         int bossIndex = value.boss_index;
         if (bossIndex != 0) {
-            ProtoWriter.WriteFieldHeader (7, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (7, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (bossIndex, writer);
         }
         long lifeEndTimestamp = value.enemy_life_end_timestamp;
         // Written as a plain int64 varint, so a negative timestamp takes ten bytes on the wire.
         if (lifeEndTimestamp != 0L) {
-            ProtoWriter.WriteFieldHeader (8, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (8, WireType.Variant, writer);
             ProtoWriter.WriteInt64 (lifeEndTimestamp, writer);
         }
         int initialAttackRange = value.enemy_initial_attack_range;
         if (initialAttackRange != 0) {
-            ProtoWriter.WriteFieldHeader (9, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (9, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (initialAttackRange, writer);
         }
         int initialLifePoints = value.enemy_initial_life_points;
         if (initialLifePoints != 0) {
-            ProtoWriter.WriteFieldHeader (10, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (10, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (initialLifePoints, writer);
         }
     }
@@ -101,13 +102,13 @@ public sealed partial class ProtoSerializer : TypeModel
                     int rawType = reader.ReadInt32 ();
                     switch (rawType) {
                     case 1:
-                        enemyType = global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_NEUTRAL;
+                        enemyType = (global::Com.NordeVo.Calls.Dto.EnemyType)1;
                         break;
                     case 2:
-                        enemyType = global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_EASY;
+                        enemyType = (global::Com.NordeVo.Calls.Dto.EnemyType)2;
                         break;
                     case 3:
-                        enemyType = global::Com.NordeVo.Calls.Dto.EnemyType.ENEMY_TYPE_BOSS;
+                        enemyType = (global::Com.NordeVo.Calls.Dto.EnemyType)3;
                         break;
                     // Wire values other than 1–3 throw instead of being stored as an unknown enum
                     // number.
@@ -276,7 +277,7 @@ public sealed partial class ProtoSerializer : TypeModel
         {
             // Version is always written, even when it is 0, unlike the zero-skipped ints in Enemy.
             int version = value.version;
-            ProtoWriter.WriteFieldHeader (2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (2, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (version, writer);
         }
         {
@@ -560,7 +561,7 @@ public sealed partial class ProtoSerializer : TypeModel
         }
         {
             int version = value.version;
-            ProtoWriter.WriteFieldHeader (2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader (2, WireType.Variant, writer);
             ProtoWriter.WriteInt32 (version, writer);
         }
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -606,13 +607,13 @@ public sealed partial class ProtoSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (instance)
         {
-            case VehicleCategType.Troop:
+            case (VehicleCategType)1:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case VehicleCategType.Fences:
+            case (VehicleCategType)2:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
-            case VehicleCategType.Neutral:
+            case (VehicleCategType)3:
                 ProtoWriter.WriteInt32(3, dest);
                 break;
             // Any value outside the three named members throws instead of writing an unmapped
@@ -632,13 +633,13 @@ public sealed partial class ProtoSerializer : TypeModel
         switch (value)
         {
             case 1:
-                result = VehicleCategType.Troop;
+                result = (VehicleCategType)1;
                 break;
             case 2:
-                result = VehicleCategType.Fences;
+                result = (VehicleCategType)2;
                 break;
             case 3:
-                result = VehicleCategType.Neutral;
+                result = (VehicleCategType)3;
                 break;
             default:
                 source.ThrowEnumException(typeof(VehicleCategType), value);
@@ -665,13 +666,13 @@ public sealed partial class ProtoSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch (categ_type)
         {
-            case VehicleCategType.Troop:
+            case (VehicleCategType)1:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case VehicleCategType.Fences:
+            case (VehicleCategType)2:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
-            case VehicleCategType.Neutral:
+            case (VehicleCategType)3:
                 ProtoWriter.WriteInt32(3, dest);
                 break;
             default:
@@ -701,55 +702,55 @@ public sealed partial class ProtoSerializer : TypeModel
                     ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                     switch (item)
                     {
-                        case VehicleType.Militia:
+                        case (VehicleType)1:
                             ProtoWriter.WriteInt32(1, dest);
                             break;
-                        case VehicleType.Archer:
+                        case (VehicleType)2:
                             ProtoWriter.WriteInt32(2, dest);
                             break;
-                        case VehicleType.Cav_Archer:
+                        case (VehicleType)3:
                             ProtoWriter.WriteInt32(3, dest);
                             break;
-                        case VehicleType.Musket:
+                        case (VehicleType)4:
                             ProtoWriter.WriteInt32(4, dest);
                             break;
-                        case VehicleType.Cannon:
+                        case (VehicleType)5:
                             ProtoWriter.WriteInt32(5, dest);
                             break;
-                        case VehicleType.Cavalerie:
+                        case (VehicleType)6:
                             ProtoWriter.WriteInt32(6, dest);
                             break;
-                        case VehicleType.Scout:
+                        case (VehicleType)7:
                             ProtoWriter.WriteInt32(7, dest);
                             break;
-                        case VehicleType.Mouflon:
+                        case (VehicleType)8:
                             ProtoWriter.WriteInt32(8, dest);
                             break;
-                        case VehicleType.Green_Zombie:
+                        case (VehicleType)9:
                             ProtoWriter.WriteInt32(9, dest);
                             break;
-                        case VehicleType.Red_Zombie:
+                        case (VehicleType)10:
                             ProtoWriter.WriteInt32(10, dest);
                             break;
-                        case VehicleType.Zombie_Lord:
+                        case (VehicleType)11:
                             ProtoWriter.WriteInt32(11, dest);
                             break;
-                        case VehicleType.Wooden_Palisade:
+                        case (VehicleType)12:
                             ProtoWriter.WriteInt32(12, dest);
                             break;
-                        case VehicleType.Simple_Palisade:
+                        case (VehicleType)13:
                             ProtoWriter.WriteInt32(13, dest);
                             break;
-                        case VehicleType.Metallic_Palisade:
+                        case (VehicleType)14:
                             ProtoWriter.WriteInt32(14, dest);
                             break;
-                        case VehicleType.Wooden_Fences:
+                        case (VehicleType)15:
                             ProtoWriter.WriteInt32(15, dest);
                             break;
-                        case VehicleType.Composite_Fences:
+                        case (VehicleType)16:
                             ProtoWriter.WriteInt32(16, dest);
                             break;
-                        case VehicleType.Metallic_Fences:
+                        case (VehicleType)17:
                             ProtoWriter.WriteInt32(17, dest);
                             break;
                         // An unlisted vehicle value throws partway through the list, after fields

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
     /// <summary>
@@ -14,29 +15,29 @@ public sealed partial class ProtoSerializer : TypeModel {
         if (type != typeof(global::Com.NordeVo.Calls.Dto.Vehicle)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.Vehicle), type);
         {   // type
             global::Com.NordeVo.Calls.Dto.VehicleType val = instance.type;
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             // The wire numbers are fixed here, independent of the enum's own values. Reordering
             // the enum members keeps old data readable, but changing a number here breaks it. Any
             // member not listed throws, so a new member needs a case here and in the reader.
             // Example: BikeGarage becomes header 0x08 followed by 0x03.
             switch (val) {
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeStandard: ProtoWriter.WriteInt32(1, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeFuelStation: ProtoWriter.WriteInt32(2, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeGarage: ProtoWriter.WriteInt32(3, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeRepairKit: ProtoWriter.WriteInt32(4, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyArmoredGlass: ProtoWriter.WriteInt32(5, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyAutonomousTurbo: ProtoWriter.WriteInt32(6, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyBulletproofGlass: ProtoWriter.WriteInt32(7, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyEmergencyRepair: ProtoWriter.WriteInt32(8, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyFlyingModule: ProtoWriter.WriteInt32(9, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyGravityBarrier: ProtoWriter.WriteInt32(10, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyMilitarySpecial: ProtoWriter.WriteInt32(11, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertySelfHealing: ProtoWriter.WriteInt32(12, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyShockWave: ProtoWriter.WriteInt32(13, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyStealthMode: ProtoWriter.WriteInt32(14, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyTimeMachine: ProtoWriter.WriteInt32(15, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeRefundable: ProtoWriter.WriteInt32(16, dest); break;
-                case global::Com.NordeVo.Calls.Dto.VehicleType.BikeUniversal: ProtoWriter.WriteInt32(17, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)1: ProtoWriter.WriteInt32(1, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)2: ProtoWriter.WriteInt32(2, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)3: ProtoWriter.WriteInt32(3, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)4: ProtoWriter.WriteInt32(4, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)5: ProtoWriter.WriteInt32(5, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)6: ProtoWriter.WriteInt32(6, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)7: ProtoWriter.WriteInt32(7, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)8: ProtoWriter.WriteInt32(8, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)9: ProtoWriter.WriteInt32(9, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)10: ProtoWriter.WriteInt32(10, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)11: ProtoWriter.WriteInt32(11, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)12: ProtoWriter.WriteInt32(12, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)13: ProtoWriter.WriteInt32(13, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)14: ProtoWriter.WriteInt32(14, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)15: ProtoWriter.WriteInt32(15, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)16: ProtoWriter.WriteInt32(16, dest); break;
+                case (global::Com.NordeVo.Calls.Dto.VehicleType)17: ProtoWriter.WriteInt32(17, dest); break;
                 default: ProtoWriter.ThrowEnumException(dest, val); break;
             }
         }
@@ -55,7 +56,7 @@ public sealed partial class ProtoSerializer : TypeModel {
         }
         {   // max_count_rv_depend
             bool val = instance.max_count_rv_depend;
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteBoolean(val, dest);
         }
     }
@@ -89,7 +90,7 @@ public sealed partial class ProtoSerializer : TypeModel {
             // A varint. A negative version takes ten bytes on the wire, while small positive ones
             // take one or two.
             int val = instance.version;
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(val, dest);
         }
         {   // upgrade_refund_coeff
@@ -115,7 +116,7 @@ public sealed partial class ProtoSerializer : TypeModel {
         }
         {   // saved_on_server
             bool val = instance.saved_on_server;
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteBoolean(val, dest);
         }
     }
@@ -141,23 +142,23 @@ public sealed partial class ProtoSerializer : TypeModel {
                         // Every wire value outside 1..17, including 0, throws. The default
                         // assigned to val is never stored for unknown input.
                         switch (raw) {
-                            case 1: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeStandard; break;
-                            case 2: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeFuelStation; break;
-                            case 3: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeGarage; break;
-                            case 4: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeRepairKit; break;
-                            case 5: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyArmoredGlass; break;
-                            case 6: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyAutonomousTurbo; break;
-                            case 7: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyBulletproofGlass; break;
-                            case 8: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyEmergencyRepair; break;
-                            case 9: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyFlyingModule; break;
-                            case 10: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyGravityBarrier; break;
-                            case 11: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyMilitarySpecial; break;
-                            case 12: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertySelfHealing; break;
-                            case 13: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyShockWave; break;
-                            case 14: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyStealthMode; break;
-                            case 15: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikePropertyTimeMachine; break;
-                            case 16: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeRefundable; break;
-                            case 17: val = global::Com.NordeVo.Calls.Dto.VehicleType.BikeUniversal; break;
+                            case 1: val = (global::Com.NordeVo.Calls.Dto.VehicleType)1; break;
+                            case 2: val = (global::Com.NordeVo.Calls.Dto.VehicleType)2; break;
+                            case 3: val = (global::Com.NordeVo.Calls.Dto.VehicleType)3; break;
+                            case 4: val = (global::Com.NordeVo.Calls.Dto.VehicleType)4; break;
+                            case 5: val = (global::Com.NordeVo.Calls.Dto.VehicleType)5; break;
+                            case 6: val = (global::Com.NordeVo.Calls.Dto.VehicleType)6; break;
+                            case 7: val = (global::Com.NordeVo.Calls.Dto.VehicleType)7; break;
+                            case 8: val = (global::Com.NordeVo.Calls.Dto.VehicleType)8; break;
+                            case 9: val = (global::Com.NordeVo.Calls.Dto.VehicleType)9; break;
+                            case 10: val = (global::Com.NordeVo.Calls.Dto.VehicleType)10; break;
+                            case 11: val = (global::Com.NordeVo.Calls.Dto.VehicleType)11; break;
+                            case 12: val = (global::Com.NordeVo.Calls.Dto.VehicleType)12; break;
+                            case 13: val = (global::Com.NordeVo.Calls.Dto.VehicleType)13; break;
+                            case 14: val = (global::Com.NordeVo.Calls.Dto.VehicleType)14; break;
+                            case 15: val = (global::Com.NordeVo.Calls.Dto.VehicleType)15; break;
+                            case 16: val = (global::Com.NordeVo.Calls.Dto.VehicleType)16; break;
+                            case 17: val = (global::Com.NordeVo.Calls.Dto.VehicleType)17; break;
                             default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.VehicleType), raw); break;
                         }
                         instance.type = val;

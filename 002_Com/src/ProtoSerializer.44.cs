@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer: TypeModel {
   /// <summary>
@@ -427,11 +428,11 @@ public sealed partial class ProtoSerializer: TypeModel {
       // numbers stay the same even if the enum's numeric values change. Any other value throws
       // rather than writing an unreadable number.
       switch (_platform) {
-        case global::Com.NordeVo.Calls.Dto.Platform.ANDROID	 : ProtoWriter.WriteInt32((int) 1, writer); break;
-        case global::Com.NordeVo.Calls.Dto.Platform.IOS	 : ProtoWriter.WriteInt32((int) 2, writer); break;
-        case global::Com.NordeVo.Calls.Dto.Platform.IOSJB	 : ProtoWriter.WriteInt32((int) 3, writer); break;
-        case global::Com.NordeVo.Calls.Dto.Platform.WEB	 : ProtoWriter.WriteInt32((int) 4, writer); break;
-        case global::Com.NordeVo.Calls.Dto.Platform.WIN	 : ProtoWriter.WriteInt32((int) 5, writer); break;
+        case (global::Com.NordeVo.Calls.Dto.Platform)1	 : ProtoWriter.WriteInt32((int) 1, writer); break;
+        case (global::Com.NordeVo.Calls.Dto.Platform)2	 : ProtoWriter.WriteInt32((int) 2, writer); break;
+        case (global::Com.NordeVo.Calls.Dto.Platform)3	 : ProtoWriter.WriteInt32((int) 3, writer); break;
+        case (global::Com.NordeVo.Calls.Dto.Platform)4	 : ProtoWriter.WriteInt32((int) 4, writer); break;
+        case (global::Com.NordeVo.Calls.Dto.Platform)5	 : ProtoWriter.WriteInt32((int) 5, writer); break;
         default: ProtoWriter.ThrowEnumException(writer, _platform); break;
       }
     }
@@ -472,11 +473,11 @@ public sealed partial class ProtoSerializer: TypeModel {
           // This switch is the reverse of the mapping in Write. Wire value 3 becomes IOSJB, and
           // each pair must be changed on both sides together.
           switch (value) {
-            case 1: value = (int)global::Com.NordeVo.Calls.Dto.Platform.ANDROID	; break;
-            case 2: value = (int)global::Com.NordeVo.Calls.Dto.Platform.IOS	; break;
-            case 3: value = (int)global::Com.NordeVo.Calls.Dto.Platform.IOSJB	; break;
-            case 4: value = (int)global::Com.NordeVo.Calls.Dto.Platform.WEB	; break;
-            case 5: value = (int)global::Com.NordeVo.Calls.Dto.Platform.WIN	; break;
+            case 1: value = 1	; break;
+            case 2: value = 2	; break;
+            case 3: value = 3	; break;
+            case 4: value = 4	; break;
+            case 5: value = 5	; break;
             // A wire value outside 1 to 5 throws, so one bad platform value fails the whole backup
             // read instead of storing an undefined enum.
             default: reader.ThrowEnumException(typeof (global::Com.NordeVo.Calls.Dto.Platform), value); break;

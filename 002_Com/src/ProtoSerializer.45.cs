@@ -3,6 +3,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 #pragma warning disable CS1591, CS0612
 

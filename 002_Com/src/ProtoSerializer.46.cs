@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -49,88 +50,88 @@ public sealed partial class ProtoSerializer : TypeModel
                     // tutorial.
                     switch (tutorialId)
                     {
-                        case Com.NordeVo.Calls.Dto.TutorialId.FirstMatch:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)1:
                             ProtoWriter.WriteInt32(1, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.FirstDuel:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)2:
                             ProtoWriter.WriteInt32(2, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.UpgradeTalents:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)3:
                             ProtoWriter.WriteInt32(3, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.ResetResources:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)4:
                             ProtoWriter.WriteInt32(4, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.UpgradeExpertise:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)5:
                             ProtoWriter.WriteInt32(5, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.ConquerPlanet:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)6:
                             ProtoWriter.WriteInt32(6, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.IncomeGival:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)7:
                             ProtoWriter.WriteInt32(7, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.BuildFort:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)8:
                             ProtoWriter.WriteInt32(8, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.BuildSurfaceSpecialBuilding:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)9:
                             ProtoWriter.WriteInt32(9, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.BuildBattle:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)10:
                             ProtoWriter.WriteInt32(10, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.CraftScientificTechnology:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)11:
                             ProtoWriter.WriteInt32(11, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.Diplomacy:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)12:
                             ProtoWriter.WriteInt32(12, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.EnterSocialPlace:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)13:
                             ProtoWriter.WriteInt32(13, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified360:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)14:
                             ProtoWriter.WriteInt32(14, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified361:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)15:
                             ProtoWriter.WriteInt32(15, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified362:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)16:
                             ProtoWriter.WriteInt32(16, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)17:
                             ProtoWriter.WriteInt32(17, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)18:
                             ProtoWriter.WriteInt32(18, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)19:
                             ProtoWriter.WriteInt32(19, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363000:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)20:
                             ProtoWriter.WriteInt32(20, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363100:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)21:
                             ProtoWriter.WriteInt32(21, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365000:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)22:
                             ProtoWriter.WriteInt32(22, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4800:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)23:
                             ProtoWriter.WriteInt32(23, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4700:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)24:
                             ProtoWriter.WriteInt32(24, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4500:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)25:
                             ProtoWriter.WriteInt32(25, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4600:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)26:
                             ProtoWriter.WriteInt32(26, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364000:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)27:
                             ProtoWriter.WriteInt32(27, writer);
                             break;
-                        case Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364100:
+                        case (Com.NordeVo.Calls.Dto.TutorialId)28:
                             ProtoWriter.WriteInt32(28, writer);
                             break;
                         default:
@@ -228,88 +229,88 @@ public sealed partial class ProtoSerializer : TypeModel
                             switch (rawValue)
                             {
                                 case 1:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.FirstMatch;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)1;
                                     break;
                                 case 2:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.FirstDuel;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)2;
                                     break;
                                 case 3:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.UpgradeTalents;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)3;
                                     break;
                                 case 4:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.ResetResources;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)4;
                                     break;
                                 case 5:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.UpgradeExpertise;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)5;
                                     break;
                                 case 6:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.ConquerPlanet;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)6;
                                     break;
                                 case 7:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.IncomeGival;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)7;
                                     break;
                                 case 8:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildFort;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)8;
                                     break;
                                 case 9:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildSurfaceSpecialBuilding;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)9;
                                     break;
                                 case 10:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildBattle;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)10;
                                     break;
                                 case 11:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.CraftScientificTechnology;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)11;
                                     break;
                                 case 12:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.Diplomacy;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)12;
                                     break;
                                 case 13:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.EnterSocialPlace;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)13;
                                     break;
                                 case 14:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified360;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)14;
                                     break;
                                 case 15:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified361;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)15;
                                     break;
                                 case 16:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified362;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)16;
                                     break;
                                 case 17:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)17;
                                     break;
                                 case 18:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)18;
                                     break;
                                 case 19:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)19;
                                     break;
                                 case 20:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)20;
                                     break;
                                 case 21:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363100;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)21;
                                     break;
                                 case 22:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)22;
                                     break;
                                 case 23:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4800;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)23;
                                     break;
                                 case 24:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4700;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)24;
                                     break;
                                 case 25:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4500;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)25;
                                     break;
                                 case 26:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4600;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)26;
                                     break;
                                 case 27:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)27;
                                     break;
                                 case 28:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364100;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)28;
                                     break;
                                 default:
                                     reader.ThrowEnumException(typeof (Com.NordeVo.Calls.Dto.TutorialId), rawValue);
@@ -332,88 +333,88 @@ public sealed partial class ProtoSerializer : TypeModel
                             switch (rawValue)
                             {
                                 case 1:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.FirstMatch;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)1;
                                     break;
                                 case 2:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.FirstDuel;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)2;
                                     break;
                                 case 3:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.UpgradeTalents;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)3;
                                     break;
                                 case 4:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.ResetResources;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)4;
                                     break;
                                 case 5:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.UpgradeExpertise;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)5;
                                     break;
                                 case 6:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.ConquerPlanet;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)6;
                                     break;
                                 case 7:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.IncomeGival;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)7;
                                     break;
                                 case 8:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildFort;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)8;
                                     break;
                                 case 9:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildSurfaceSpecialBuilding;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)9;
                                     break;
                                 case 10:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.BuildBattle;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)10;
                                     break;
                                 case 11:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.CraftScientificTechnology;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)11;
                                     break;
                                 case 12:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.Diplomacy;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)12;
                                     break;
                                 case 13:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.EnterSocialPlace;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)13;
                                     break;
                                 case 14:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified360;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)14;
                                     break;
                                 case 15:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified361;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)15;
                                     break;
                                 case 16:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified362;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)16;
                                     break;
                                 case 17:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)17;
                                     break;
                                 case 18:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)18;
                                     break;
                                 case 19:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)19;
                                     break;
                                 case 20:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)20;
                                     break;
                                 case 21:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified363100;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)21;
                                     break;
                                 case 22:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified365000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)22;
                                     break;
                                 case 23:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4800;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)23;
                                     break;
                                 case 24:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4700;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)24;
                                     break;
                                 case 25:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4500;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)25;
                                     break;
                                 case 26:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified4600;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)26;
                                     break;
                                 case 27:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364000;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)27;
                                     break;
                                 case 28:
-                                    tutorialId = Com.NordeVo.Calls.Dto.TutorialId.NotSpecified364100;
+                                    tutorialId = (Com.NordeVo.Calls.Dto.TutorialId)28;
                                     break;
                                 default:
                                     reader.ThrowEnumException(typeof (Com.NordeVo.Calls.Dto.TutorialId), rawValue);
@@ -640,103 +641,103 @@ public sealed partial class ProtoSerializer : TypeModel
         // meaning of stored steps.
         switch (stepType)
         {
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradeManufactory:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)1:
                 ProtoWriter.WriteInt32(1, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FinishUpgradeManufactory:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)2:
                 ProtoWriter.WriteInt32(2, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradeExplorers:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)3:
                 ProtoWriter.WriteInt32(3, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CraftExplorers:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)4:
                 ProtoWriter.WriteInt32(4, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AssignExplorers:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)5:
                 ProtoWriter.WriteInt32(5, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SetRate:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)6:
                 ProtoWriter.WriteInt32(6, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.StartFriendlyBattle:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)7:
                 ProtoWriter.WriteInt32(7, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.BuildBattles:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)8:
                 ProtoWriter.WriteInt32(8, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradeBattle:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)9:
                 ProtoWriter.WriteInt32(9, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FinishUpgradeBattle:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)10:
                 ProtoWriter.WriteInt32(10, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ArrangeArmy:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)11:
                 ProtoWriter.WriteInt32(11, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradeSquad:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)12:
                 ProtoWriter.WriteInt32(12, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CraftSquad:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)13:
                 ProtoWriter.WriteInt32(13, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DecreaseRate:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)14:
                 ProtoWriter.WriteInt32(14, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UnassignExplorers:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)15:
                 ProtoWriter.WriteInt32(15, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AttackEnemy:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)16:
                 ProtoWriter.WriteInt32(16, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.BuildSurfaceSpecial:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)17:
                 ProtoWriter.WriteInt32(17, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ArrangeArmy2:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)18:
                 ProtoWriter.WriteInt32(18, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.BuildMutagen:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)19:
                 ProtoWriter.WriteInt32(19, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.StartScientific:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)20:
                 ProtoWriter.WriteInt32(20, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FeedMutagen:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)21:
                 ProtoWriter.WriteInt32(21, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AttackEnemy2:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)22:
                 ProtoWriter.WriteInt32(22, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AttackEnemy3:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)23:
                 ProtoWriter.WriteInt32(23, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UnassignExplorers2:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)24:
                 ProtoWriter.WriteInt32(24, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UnassignExplorers3:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)25:
                 ProtoWriter.WriteInt32(25, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CraftSquad2:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)26:
                 ProtoWriter.WriteInt32(26, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradeSquad2:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)27:
                 ProtoWriter.WriteInt32(27, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ArrangeArmy3:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)28:
                 ProtoWriter.WriteInt32(28, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DuelPvp:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)29:
                 ProtoWriter.WriteInt32(29, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NotSpecified123:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)30:
                 ProtoWriter.WriteInt32(30, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NotSpecified123000:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)31:
                 ProtoWriter.WriteInt32(31, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NotSpecified12300:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)32:
                 ProtoWriter.WriteInt32(32, writer);
                 break;
-            case Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NotSpecified1230:
+            case (Com.NordeVo.Calls.Dto.TutorialsLinearStepType)33:
                 ProtoWriter.WriteInt32(33, writer);
                 break;
             // A step type not listed here throws after the field 2 header is already written.

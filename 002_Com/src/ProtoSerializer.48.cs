@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
 
@@ -72,7 +73,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
                         // Each element is read with a null instance, so it is always a new object;
                         // existing elements are never reused or matched by key.
-                        global::Com.NordeVo.Calls.Dto.UserNotificationSetting subVal2 = global::ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserNotificationSetting)null, source);
+                        global::Com.NordeVo.Calls.Dto.UserNotificationSetting subVal2 = ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserNotificationSetting)null, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         subVal.Add(subVal2);
                     } while (source.TryReadFieldHeader(fieldNumber));
@@ -204,7 +205,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                 // Write calls GetType on each one.
                 ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item, dest);
-                global::ProtoSerializer.Write(item, dest);
+                ProtoSerializer.Write(item, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
         }
@@ -235,7 +236,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     do {
                         List<global::Com.NordeVo.Calls.Dto.HasSeenData> subVal = list;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        global::Com.NordeVo.Calls.Dto.HasSeenData subVal2 = global::ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.HasSeenData)null, source);
+                        global::Com.NordeVo.Calls.Dto.HasSeenData subVal2 = ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.HasSeenData)null, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         subVal.Add(subVal2);
                     } while (source.TryReadFieldHeader(fieldNumber));
@@ -281,14 +282,14 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
         if(val_daily != null) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val_daily, dest);
-            global::ProtoSerializer.Write(val_daily, dest);
+            ProtoSerializer.Write(val_daily, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
         global::Com.NordeVo.Calls.Dto.UserQuestsDataSurvival val_survival = instance.survival;
         if(val_survival != null) {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
             ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val_survival, dest);
-            global::ProtoSerializer.Write(val_survival, dest);
+            ProtoSerializer.Write(val_survival, dest);
             ProtoBuf.ProtoWriter.EndSubItem(token, dest);
         }
     }
@@ -312,7 +313,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     val_daily = instance.daily;
                     ProtoBuf.SubItemToken token;
                     token = ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::Com.NordeVo.Calls.Dto.UserQuestsDataDaily newVal_val_daily = global::ProtoSerializer.Read(val_daily, source);
+                    global::Com.NordeVo.Calls.Dto.UserQuestsDataDaily newVal_val_daily = ProtoSerializer.Read(val_daily, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.UserQuestsDataDaily newVal = newVal_val_daily;
                     if(newVal != null) {
@@ -333,7 +334,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     // The existing survival object is passed in, so incoming fields update it in
                     // place and its lists grow. Read for this type never returns null, so the
                     // assignment below always happens.
-                    global::Com.NordeVo.Calls.Dto.UserQuestsDataSurvival newVal_val_survival = global::ProtoSerializer.Read(val_survival, source);
+                    global::Com.NordeVo.Calls.Dto.UserQuestsDataSurvival newVal_val_survival = ProtoSerializer.Read(val_survival, source);
                     ProtoBuf.ProtoReader.EndSubItem(token, source);
                     global::Com.NordeVo.Calls.Dto.UserQuestsDataSurvival newVal = newVal_val_survival;
                     if(newVal != null) {
@@ -383,7 +384,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             foreach(var item in list) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item, dest);
-                global::ProtoSerializer.Write(item, dest);
+                ProtoSerializer.Write(item, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
         }
@@ -439,7 +440,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     do {
                         List<global::Com.NordeVo.Calls.Dto.UserQuestProgression> subVal = list;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        global::Com.NordeVo.Calls.Dto.UserQuestProgression subVal2 = global::ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserQuestProgression)null, source);
+                        global::Com.NordeVo.Calls.Dto.UserQuestProgression subVal2 = ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserQuestProgression)null, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         subVal.Add(subVal2);
                     } while (source.TryReadFieldHeader(fieldNumber));
@@ -537,7 +538,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
             foreach(var item in list) {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(item, dest);
-                global::ProtoSerializer.Write(item, dest);
+                ProtoSerializer.Write(item, dest);
                 ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
         }
@@ -596,7 +597,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel {
                     do {
                         List<global::Com.NordeVo.Calls.Dto.UserQuestProgression> subVal = list;
                         ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-                        global::Com.NordeVo.Calls.Dto.UserQuestProgression subVal2 = global::ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserQuestProgression)null, source);
+                        global::Com.NordeVo.Calls.Dto.UserQuestProgression subVal2 = ProtoSerializer.Read((global::Com.NordeVo.Calls.Dto.UserQuestProgression)null, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         subVal.Add(subVal2);
                     } while (source.TryReadFieldHeader(fieldNumber));

@@ -1,6 +1,7 @@
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -214,7 +215,7 @@ public sealed partial class ProtoSerializer : TypeModel
 			long current10 = enumerator10.Current;
 			// The ids are written unpacked, with one header and one varint per id. Read accepts
 			// this form and the packed form.
-			ProtoWriter.WriteFieldHeader(10, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(10, WireType.Variant, b);
 			ProtoWriter.WriteInt64(current10, b);
 		}
 	}
@@ -260,7 +261,7 @@ public sealed partial class ProtoSerializer : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(b);
 					// Each element is read into a fresh object (null is passed in), so elements
 					// are never merged with existing ones.
-					Com.NordeVo.Calls.Dto.UserTerritoryOwned userTerritoryOwned = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryOwned userTerritoryOwned = Read((Com.NordeVo.Calls.Dto.UserTerritoryOwned)null, b);
 					ProtoReader.EndSubItem(token, b);
 					list4.Add(userTerritoryOwned);
 				}
@@ -293,7 +294,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryScouting> list7 = list5;
 					SubItemToken token2 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryScouting userTerritoryScouting = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryScouting userTerritoryScouting = Read((Com.NordeVo.Calls.Dto.UserTerritoryScouting)null, b);
 					ProtoReader.EndSubItem(token2, b);
 					list7.Add(userTerritoryScouting);
 				}
@@ -324,7 +325,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryCleaned> list10 = list8;
 					SubItemToken token3 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryCleaned userTerritoryCleaned = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryCleaned userTerritoryCleaned = Read((Com.NordeVo.Calls.Dto.UserTerritoryCleaned)null, b);
 					ProtoReader.EndSubItem(token3, b);
 					list10.Add(userTerritoryCleaned);
 				}
@@ -355,7 +356,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryHostile> list13 = list11;
 					SubItemToken token4 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryHostile userTerritoryHostile = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryHostile userTerritoryHostile = Read((Com.NordeVo.Calls.Dto.UserTerritoryHostile)null, b);
 					ProtoReader.EndSubItem(token4, b);
 					list13.Add(userTerritoryHostile);
 				}
@@ -386,7 +387,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryHostileAttackResult> list16 = list14;
 					SubItemToken token5 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryHostileAttackResult userTerritoryHostileAttackResult = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryHostileAttackResult userTerritoryHostileAttackResult = Read((Com.NordeVo.Calls.Dto.UserTerritoryHostileAttackResult)null, b);
 					ProtoReader.EndSubItem(token5, b);
 					list16.Add(userTerritoryHostileAttackResult);
 				}
@@ -417,7 +418,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsArrived> list19 = list17;
 					SubItemToken token6 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsArrived userTerritoryHostileTroopsArrived = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsArrived userTerritoryHostileTroopsArrived = Read((Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsArrived)null, b);
 					ProtoReader.EndSubItem(token6, b);
 					list19.Add(userTerritoryHostileTroopsArrived);
 				}
@@ -448,7 +449,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing> list22 = list20;
 					SubItemToken token7 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing item = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing item = Read((Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing)null, b);
 					ProtoReader.EndSubItem(token7, b);
 					list22.Add(item);
 				}
@@ -479,7 +480,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryLoading> list25 = list23;
 					SubItemToken token8 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryLoading item2 = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryLoading item2 = Read((Com.NordeVo.Calls.Dto.UserTerritoryLoading)null, b);
 					ProtoReader.EndSubItem(token8, b);
 					list25.Add(item2);
 				}
@@ -510,7 +511,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					System.Collections.Generic.List<Com.NordeVo.Calls.Dto.UserTerritoryScouted> list28 = list26;
 					SubItemToken token9 = ProtoReader.StartSubItem(b);
-					Com.NordeVo.Calls.Dto.UserTerritoryScouted userTerritoryScouted = Read(null, b);
+					Com.NordeVo.Calls.Dto.UserTerritoryScouted userTerritoryScouted = Read((Com.NordeVo.Calls.Dto.UserTerritoryScouted)null, b);
 					ProtoReader.EndSubItem(token9, b);
 					list28.Add(userTerritoryScouted);
 				}
@@ -552,7 +553,7 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 					SubItemToken token10 = ProtoReader.StartSubItem(b);
 					// Reads varints until the packed block's bytes are used up.
-					while (ProtoReader.HasSubValue(WireType.Varint, b))
+					while (ProtoReader.HasSubValue(WireType.Variant, b))
 					{
 						list.Add(b.ReadInt64());
 					}
@@ -599,7 +600,7 @@ public sealed partial class ProtoSerializer : TypeModel
 			ThrowUnexpectedSubtype(typeof(Com.NordeVo.Calls.Dto.UserTerritoryScouted), ((object)a).GetType());
 		}
 		long territory_id = a.territory_id;
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
 		ProtoWriter.WriteInt64(territory_id, b);
 		Wallet rewards = a.rewards;
 		if (rewards != null)
@@ -623,13 +624,13 @@ public sealed partial class ProtoSerializer : TypeModel
 		int difficulty = a.difficulty;
 		if (difficulty != 0)
 		{
-			ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
 			ProtoWriter.WriteInt32(difficulty, b);
 		}
 		int reward_influence_points = a.reward_influence_points;
 		if (reward_influence_points != 0)
 		{
-			ProtoWriter.WriteFieldHeader(6, WireType.Varint, b);
+			ProtoWriter.WriteFieldHeader(6, WireType.Variant, b);
 			ProtoWriter.WriteInt32(reward_influence_points, b);
 		}
 	}
@@ -750,8 +751,8 @@ public sealed partial class ProtoSerializer : TypeModel
 	/// </summary>
 	private static void Write(TerritoryNextState a, ProtoWriter b)
 	{
-		ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
-		if (a == TerritoryNextState.TERRITORY_NEXT_STATE_UNKNOWN)
+		ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
+		if (a == (TerritoryNextState)1)
 		{
 			ProtoWriter.WriteInt32(1, b);
 			return;
@@ -770,6 +771,6 @@ public sealed partial class ProtoSerializer : TypeModel
 		{
 			b.ThrowEnumException(typeof(TerritoryNextState), num);
 		}
-		return TerritoryNextState.TERRITORY_NEXT_STATE_UNKNOWN;
+		return (TerritoryNextState)1;
 	}
 }

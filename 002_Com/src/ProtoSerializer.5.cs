@@ -1,4 +1,5 @@
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -41,190 +42,190 @@ public sealed partial class ProtoSerializer : TypeModel
 				{
 				// Actions 1 to 5 have no payload field of a matching name in this message.
 				case 1:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_CREATE_USER;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)1;
 					break;
 				case 2:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_RESTORE_EXIST_USER;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)2;
 					break;
 				case 3:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_START_LOCATION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)3;
 					break;
 				case 4:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_USE_SECTOR_ACTION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)4;
 					break;
 				case 5:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_USE_USER_ACTION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)5;
 					break;
 				case 6:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_TOKEN;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)6;
 					break;
 				case 7:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_TERRITORIES;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)7;
 					break;
 				case 8:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_DBS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)8;
 					break;
 				case 9:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_INIT_GAME;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)9;
 					break;
 				case 11:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_ZOMBIE_NIGHT_ATTACKS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)11;
 					break;
 				case 12:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_SCOUTED_TERRITORY_RESULT;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)12;
 					break;
 				case 15:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ATTACK_HOSTILE_TERRITORY;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)15;
 					break;
 				case 16:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_TROOP_ARMY;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)16;
 					break;
 				case 17:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_TROOP_LEVEL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)17;
 					break;
 				case 18:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_BUILDING_LEVEL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)18;
 					break;
 				case 19:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_XP_LEVEL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)19;
 					break;
 				case 20:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_RV_LEVEL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)20;
 					break;
 				case 21:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ATTACK_ZOMBIE_TASK;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)21;
 					break;
 				case 22:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_DAILY_REWARDS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)22;
 					break;
 				case 23:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_LINK_SOCIAL_ID;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)23;
 					break;
 				case 24:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_BACKUP;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)24;
 					break;
 				case 25:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_NEW_TASKS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)25;
 					break;
 				case 26:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_VERIFY_IAP;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)26;
 					break;
 				case 27:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_LEADERBOARD_LOCAL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)27;
 					break;
 				case 28:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_LEADERBOARD_GRADE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)28;
 					break;
 				case 29:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_LEADERBOARD_WORLD;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)29;
 					break;
 				case 30:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_INIT_RV_LOCATION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)30;
 					break;
 				case 31:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_START_ENEMY_TIMER;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)31;
 					break;
 				case 32:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_ZOMBIE_NESTS_ATTACKS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)32;
 					break;
 				case 33:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_SCOUTED_TERRITORY_RESULT_TUTORIAL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)33;
 					break;
 				case 34:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ATTACK_HOSTILE_TERRITORY_TUTORIAL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)34;
 					break;
 				case 35:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_USERNAME;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)35;
 					break;
 				case 36:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_BACKUP;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)36;
 					break;
 				case 37:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ACTIVATE_INSTALL;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)37;
 					break;
 				case 38:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_FACTION_CHAT;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)38;
 					break;
 				case 39:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_PUT_FACTION_MESSAGE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)39;
 					break;
 				case 40:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_SECTORS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)40;
 					break;
 				case 41:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_FACTIONS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)41;
 					break;
 				case 42:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_QUIT_FACTION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)42;
 					break;
 				case 43:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_EXCLUDE_FACTION_MEMBER;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)43;
 					break;
 				case 44:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_EDIT_FACTION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)44;
 					break;
 				case 45:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_PLAYER_SEND_FACTION_CANDIDATURE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)45;
 					break;
 				case 46:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_FACTION_MEMBER_ROLE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)46;
 					break;
 				case 47:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ANSWER_TO_FACTION_INVITATION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)47;
 					break;
 				case 48:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_ANSWER_TO_FACTION_APPLICATION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)48;
 					break;
 				case 49:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_FACTION_SEND_PLAYER_INVITATION;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)49;
 					break;
 				case 50:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_FACTION_VEHICLE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)50;
 					break;
 				case 51:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SEARCH_FACTIONS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)51;
 					break;
 				case 52:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_MY_SECTORS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)52;
 					break;
 				case 53:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_SECTOR_DETAILS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)53;
 					break;
 				case 54:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SYNC_INVENTORY;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)54;
 					break;
 				case 55:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_START_FACTION_SECTOR_WAR;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)55;
 					break;
 				case 56:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_TROOP_ARMY_ON_SECTOR;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)56;
 					break;
 				case 57:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_FACTION_FIGHTS_HISTORY;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)57;
 					break;
 				case 58:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SET_LINEAR_TUTO_COMPLETE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)58;
 					break;
 				case 59:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_FACTIONS_WORLD_LEADERBOARD;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)59;
 					break;
 				case 60:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_FACTION_FIGHT_RESULT;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)60;
 					break;
 				case 61:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SEND_ANALYTICS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)61;
 					break;
 				case 62:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_SEND_SINGLE_REWARD_MESSAGE;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)62;
 					break;
 				case 63:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_MY_FACTION_MEMBERS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)63;
 					break;
 				case 64:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_NEAR_BY_USERS;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)64;
 					break;
 				case 65:
-					value.action_type = global::Com.NordeVo.Calls.Dto.ActionType.ACTION_GET_LOCAL_CHAT;
+					value.action_type = (global::Com.NordeVo.Calls.Dto.ActionType)65;
 					break;
 				default:
 					// Any wire number without a case is rejected by a throw instead of being

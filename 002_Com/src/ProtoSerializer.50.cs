@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -15,15 +16,15 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 
             // Field 1 goes out even when territory_id is zero. Its header byte is (1 << 3) | 0 =
             // 0x08, and an id of 300 follows as the varint bytes 0xAC 0x02.
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.territory_id, dest);
-            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             // The wire number is fixed per member rather than taken from the C# enum value: Idle
             // is sent as 1. Any other member throws here, so a new member needs a case in this
             // switch and in the matching Read.
             switch(obj.next_state_type)
             {
-                case global::Com.NordeVo.Calls.Dto.TerritoryNextState.Idle:
+                case (global::Com.NordeVo.Calls.Dto.TerritoryNextState)1:
                     ProtoWriter.WriteInt32(1, dest);
                     break;
                 default:
@@ -33,7 +34,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             // Only true is sent. False is left off the wire, and Read then leaves
             // should_check_territory_state untouched.
             if(obj.should_check_territory_state != default(bool)) {
-                ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
                 ProtoWriter.WriteBoolean(obj.should_check_territory_state, dest);
             }
         }
@@ -69,7 +70,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                         switch(num2)
                         {
                             case 1:
-                                num5 = global::Com.NordeVo.Calls.Dto.TerritoryNextState.Idle;
+                                num5 = (global::Com.NordeVo.Calls.Dto.TerritoryNextState)1;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.TerritoryNextState), num2);
@@ -115,7 +116,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryHostileTroopsComing), obj.GetType());
 
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.territory_id, dest);
             // A null enemy is left off the wire entirely, and the reader then keeps whatever enemy
             // it already holds.
@@ -137,11 +138,11 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             // The scalars after the sub-messages are always written, zeros included. The int32
             // fields are plain varints, so a negative travel_duration_sec or difficulty costs 10
             // bytes.
-            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.travel_start_timestamp, dest);
-            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.travel_duration_sec, dest);
-            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.difficulty, dest);
         }
         /// <summary>
@@ -234,7 +235,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryOwned)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryOwned), obj.GetType());
 
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.territory_id, dest);
             if(obj.level != null) {
                 ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
@@ -254,7 +255,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                 Write(obj.troops, dest);
                 ProtoWriter.EndSubItem(tok, dest);
             }
-            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.influence_points_base, dest);
             // prod is a repeated field: each entry gets its own field 7 header and length prefix,
             // so three entries produce three headers. A null list writes nothing, the same as an
@@ -379,25 +380,25 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryProduction)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryProduction), obj.GetType());
 
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             // The wire numbers are fixed per member: Gold 1, Food 2, Wood 3, Stone 4, Iron 5. Any
             // other value throws before the field body is written, and the numbers must stay in
             // step with the switch in Read.
             switch(obj.currency_type)
             {
-                case global::Com.NordeVo.Calls.Dto.CurrencyType.Gold:
+                case (global::Com.NordeVo.Calls.Dto.CurrencyType)1:
                     ProtoWriter.WriteInt32(1, dest);
                     break;
-                case global::Com.NordeVo.Calls.Dto.CurrencyType.Food:
+                case (global::Com.NordeVo.Calls.Dto.CurrencyType)2:
                     ProtoWriter.WriteInt32(2, dest);
                     break;
-                case global::Com.NordeVo.Calls.Dto.CurrencyType.Wood:
+                case (global::Com.NordeVo.Calls.Dto.CurrencyType)3:
                     ProtoWriter.WriteInt32(3, dest);
                     break;
-                case global::Com.NordeVo.Calls.Dto.CurrencyType.Stone:
+                case (global::Com.NordeVo.Calls.Dto.CurrencyType)4:
                     ProtoWriter.WriteInt32(4, dest);
                     break;
-                case global::Com.NordeVo.Calls.Dto.CurrencyType.Iron:
+                case (global::Com.NordeVo.Calls.Dto.CurrencyType)5:
                     ProtoWriter.WriteInt32(5, dest);
                     break;
                 default:
@@ -408,7 +409,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             // of the IEEE 754 value, whatever the number.
             ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Fixed64, dest);
             ProtoWriter.WriteDouble(obj.prod, dest);
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.start_time, dest);
         }
         /// <summary>
@@ -433,19 +434,19 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                         switch(num2)
                         {
                             case 1:
-                                num5 = global::Com.NordeVo.Calls.Dto.CurrencyType.Gold;
+                                num5 = (global::Com.NordeVo.Calls.Dto.CurrencyType)1;
                                 break;
                             case 2:
-                                num5 = global::Com.NordeVo.Calls.Dto.CurrencyType.Food;
+                                num5 = (global::Com.NordeVo.Calls.Dto.CurrencyType)2;
                                 break;
                             case 3:
-                                num5 = global::Com.NordeVo.Calls.Dto.CurrencyType.Wood;
+                                num5 = (global::Com.NordeVo.Calls.Dto.CurrencyType)3;
                                 break;
                             case 4:
-                                num5 = global::Com.NordeVo.Calls.Dto.CurrencyType.Stone;
+                                num5 = (global::Com.NordeVo.Calls.Dto.CurrencyType)4;
                                 break;
                             case 5:
-                                num5 = global::Com.NordeVo.Calls.Dto.CurrencyType.Iron;
+                                num5 = (global::Com.NordeVo.Calls.Dto.CurrencyType)5;
                                 break;
                             default:
                                 source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.CurrencyType), num2);
@@ -490,7 +491,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryScouting)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryScouting), obj.GetType());
 
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.territory_id, dest);
             if(obj.vehicle != null) {
                 ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, dest);
@@ -498,9 +499,9 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                 Write(obj.vehicle, dest);
                 ProtoWriter.EndSubItem(tok, dest);
             }
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.travel_start_timestamp, dest);
-            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.travel_duration_sec, dest);
         }
         /// <summary>
@@ -571,9 +572,9 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         {
             if (obj.GetType() != typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryCleaned)) ThrowUnexpectedSubtype(typeof(global::Com.NordeVo.Calls.Dto.UserTerritoryCleaned), obj.GetType());
 
-            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt64(obj.territory_id, dest);
-            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.influence_points_base, dest);
         }
         /// <summary>

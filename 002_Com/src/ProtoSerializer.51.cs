@@ -1,5 +1,6 @@
 using ProtoBuf;
 using ProtoBuf.Meta;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -559,22 +560,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		switch (value)
 		{
-		case Com.NordeVo.Calls.Dto.LocationState.Classic:
+		case (Com.NordeVo.Calls.Dto.LocationState)1:
 			ProtoWriter.WriteInt32(1, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationState.WarningEnemyLocation:
+		case (Com.NordeVo.Calls.Dto.LocationState)2:
 			ProtoWriter.WriteInt32(2, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationState.WarningExtraPath:
+		case (Com.NordeVo.Calls.Dto.LocationState)3:
 			ProtoWriter.WriteInt32(3, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationState.WarningLock:
+		case (Com.NordeVo.Calls.Dto.LocationState)4:
 			ProtoWriter.WriteInt32(4, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationState.WarningNoAccess:
+		case (Com.NordeVo.Calls.Dto.LocationState)5:
 			ProtoWriter.WriteInt32(5, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationState.PlaceWork:
+		case (Com.NordeVo.Calls.Dto.LocationState)6:
 			ProtoWriter.WriteInt32(6, writer);
 			break;
 		default:
@@ -594,22 +595,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		switch (number)
 		{
 		case 1:
-			result = Com.NordeVo.Calls.Dto.LocationState.Classic;
+			result = (Com.NordeVo.Calls.Dto.LocationState)1;
 			break;
 		case 2:
-			result = Com.NordeVo.Calls.Dto.LocationState.WarningEnemyLocation;
+			result = (Com.NordeVo.Calls.Dto.LocationState)2;
 			break;
 		case 3:
-			result = Com.NordeVo.Calls.Dto.LocationState.WarningExtraPath;
+			result = (Com.NordeVo.Calls.Dto.LocationState)3;
 			break;
 		case 4:
-			result = Com.NordeVo.Calls.Dto.LocationState.WarningLock;
+			result = (Com.NordeVo.Calls.Dto.LocationState)4;
 			break;
 		case 5:
-			result = Com.NordeVo.Calls.Dto.LocationState.WarningNoAccess;
+			result = (Com.NordeVo.Calls.Dto.LocationState)5;
 			break;
 		case 6:
-			result = Com.NordeVo.Calls.Dto.LocationState.PlaceWork;
+			result = (Com.NordeVo.Calls.Dto.LocationState)6;
 			break;
 		default:
 			reader.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.LocationState), number);
@@ -627,13 +628,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		switch (value)
 		{
-		case Com.NordeVo.Calls.Dto.LocationMode.Move:
+		case (Com.NordeVo.Calls.Dto.LocationMode)1:
 			ProtoWriter.WriteInt32(1, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationMode.PlayerAtHome:
+		case (Com.NordeVo.Calls.Dto.LocationMode)2:
 			ProtoWriter.WriteInt32(2, writer);
 			break;
-		case Com.NordeVo.Calls.Dto.LocationMode.PlayerGone:
+		case (Com.NordeVo.Calls.Dto.LocationMode)3:
 			ProtoWriter.WriteInt32(3, writer);
 			break;
 		default:
@@ -653,13 +654,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		switch (number)
 		{
 		case 1:
-			result = Com.NordeVo.Calls.Dto.LocationMode.Move;
+			result = (Com.NordeVo.Calls.Dto.LocationMode)1;
 			break;
 		case 2:
-			result = Com.NordeVo.Calls.Dto.LocationMode.PlayerAtHome;
+			result = (Com.NordeVo.Calls.Dto.LocationMode)2;
 			break;
 		case 3:
-			result = Com.NordeVo.Calls.Dto.LocationMode.PlayerGone;
+			result = (Com.NordeVo.Calls.Dto.LocationMode)3;
 			break;
 		default:
 			reader.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.LocationMode), number);

@@ -1,6 +1,7 @@
 using Com.NordeVo.Calls.Dto;
 using System;
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -35,27 +36,27 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 			Com.NordeVo.Calls.Dto.LocationState num2 = num;
 			// Wire numbers are fixed here, not taken from the enum's underlying values. A new
 			// state needs a branch here and a matching one in Read.
-			if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedGeo)
+			if (num2 == (Com.NordeVo.Calls.Dto.LocationState)1)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, b);
 			}
-			else if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedBluetooth)
+			else if (num2 == (Com.NordeVo.Calls.Dto.LocationState)2)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, b);
 			}
-			else if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedOther)
+			else if (num2 == (Com.NordeVo.Calls.Dto.LocationState)3)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, b);
 			}
-			else if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedFailZone)
+			else if (num2 == (Com.NordeVo.Calls.Dto.LocationState)4)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(4, b);
 			}
-			else if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedBadAccuracy)
+			else if (num2 == (Com.NordeVo.Calls.Dto.LocationState)5)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(5, b);
 			}
-			else if (num2 == Com.NordeVo.Calls.Dto.LocationState.StateLockedReducedAccuracy)
+			else if (num2 == (Com.NordeVo.Calls.Dto.LocationState)6)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(6, b);
 			}
@@ -71,15 +72,15 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		{
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, b);
 			Com.NordeVo.Calls.Dto.LocationMode num4 = num3;
-			if (num4 == Com.NordeVo.Calls.Dto.LocationMode.ModeAuto)
+			if (num4 == (Com.NordeVo.Calls.Dto.LocationMode)1)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(1, b);
 			}
-			else if (num4 == Com.NordeVo.Calls.Dto.LocationMode.ModeGeolocator)
+			else if (num4 == (Com.NordeVo.Calls.Dto.LocationMode)2)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(2, b);
 			}
-			else if (num4 == Com.NordeVo.Calls.Dto.LocationMode.ModeBluetoothLp)
+			else if (num4 == (Com.NordeVo.Calls.Dto.LocationMode)3)
 			{
 				global::ProtoBuf.ProtoWriter.WriteInt32(3, b);
 			}
@@ -167,27 +168,27 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 				int num4 = b.ReadInt32();
 				if (1 == num4)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedGeo;
+					num = (Com.NordeVo.Calls.Dto.LocationState)1;
 				}
 				else if (num4 == 2)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedBluetooth;
+					num = (Com.NordeVo.Calls.Dto.LocationState)2;
 				}
 				else if (num4 == 3)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedOther;
+					num = (Com.NordeVo.Calls.Dto.LocationState)3;
 				}
 				else if (num4 == 4)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedFailZone;
+					num = (Com.NordeVo.Calls.Dto.LocationState)4;
 				}
 				else if (num4 == 5)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedBadAccuracy;
+					num = (Com.NordeVo.Calls.Dto.LocationState)5;
 				}
 				else if (num4 == 6)
 				{
-					num = Com.NordeVo.Calls.Dto.LocationState.StateLockedReducedAccuracy;
+					num = (Com.NordeVo.Calls.Dto.LocationState)6;
 				}
 				else
 				{
@@ -210,15 +211,15 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 				int num6 = b.ReadInt32();
 				if (1 == num6)
 				{
-					num2 = Com.NordeVo.Calls.Dto.LocationMode.ModeAuto;
+					num2 = (Com.NordeVo.Calls.Dto.LocationMode)1;
 				}
 				else if (num6 == 2)
 				{
-					num2 = Com.NordeVo.Calls.Dto.LocationMode.ModeGeolocator;
+					num2 = (Com.NordeVo.Calls.Dto.LocationMode)2;
 				}
 				else if (num6 == 3)
 				{
-					num2 = Com.NordeVo.Calls.Dto.LocationMode.ModeBluetoothLp;
+					num2 = (Com.NordeVo.Calls.Dto.LocationMode)3;
 				}
 				else
 				{

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -10,18 +11,18 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     if (((object) value).GetType() != typeof (Com.NordeVo.Calls.Dto.ZombieAttackResult))
       ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (Com.NordeVo.Calls.Dto.ZombieAttackResult), ((object) value).GetType());
     long zombieAttackTimestamp = value.zombie_attack_timestamp;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
     // This is a signed int64 varint. Values below zero cost ten bytes, and a positive value up to
     // 2^35 - 1 fits in five.
     ProtoBuf.ProtoWriter.WriteInt64(zombieAttackTimestamp, writer);
     int zombiesKilled = value.zombies_killed;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(zombiesKilled, writer);
     int troopsKilled = value.troops_killed;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(troopsKilled, writer);
     long attackId = value.attack_id;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt64(attackId, writer);
   }
 
@@ -146,15 +147,15 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     // fields 1 to 3 and 5 to 7, in ascending order with the repeated field 4 between them. The
     // reader accepts the fields in any order.
     int troopCapacity = value.troop_capacity;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
     // Int32 goes out as a plain varint, so negative values are sign-extended to ten bytes. For
     // example, -1 takes ten bytes after the header, while 300 takes two.
     ProtoBuf.ProtoWriter.WriteInt32(troopCapacity, writer);
     int troopSlotsCount = value.troop_slots_count;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(troopSlotsCount, writer);
     int level = value.level;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(level, writer);
     // A null list and an empty list both write no field 4. A reader cannot tell them apart and
     // leaves the target's resources as they were.
@@ -171,14 +172,14 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
       }
     }
     bool isUpgrading = value.is_upgrading;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
     // Booleans go out as a one-byte varint, 0 or 1, and are written even when false.
     ProtoBuf.ProtoWriter.WriteBoolean(isUpgrading, writer);
     bool isSearching = value.is_searching;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteBoolean(isSearching, writer);
     bool isDeactivated = value.is_deactivated;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteBoolean(isDeactivated, writer);
   }
 
@@ -314,19 +315,19 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     if (((object) value).GetType() != typeof (Com.NordeVo.Calls.Dto.BuildingResourceInfo))
       ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (Com.NordeVo.Calls.Dto.BuildingResourceInfo), ((object) value).GetType());
     Com.NordeVo.Calls.Dto.ResourceType resourceType = value.resource_type;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
     // Enum members map to fixed wire numbers 1 to 3, so changing the numeric values of the C# enum
     // does not change the encoding. A new member needs a case here, in the Read below, and in the
     // standalone ResourceType pair. Any value not listed throws instead of being written.
     switch (resourceType)
     {
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_DENYS:
+      case (Com.NordeVo.Calls.Dto.ResourceType)1:
         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
         break;
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_MOON_STONE:
+      case (Com.NordeVo.Calls.Dto.ResourceType)2:
         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
         break;
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_REIKI:
+      case (Com.NordeVo.Calls.Dto.ResourceType)3:
         ProtoBuf.ProtoWriter.WriteInt32(3, writer);
         break;
       default:
@@ -334,10 +335,10 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         break;
     }
     int resourceProduction = value.resource_production;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(resourceProduction, writer);
     int resourceCapacity = value.resource_capacity;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(resourceCapacity, writer);
   }
 
@@ -366,13 +367,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
           switch (rawType)
           {
             case 1:
-              resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_DENYS;
+              resourceType = (Com.NordeVo.Calls.Dto.ResourceType)1;
               break;
             case 2:
-              resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_MOON_STONE;
+              resourceType = (Com.NordeVo.Calls.Dto.ResourceType)2;
               break;
             case 3:
-              resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_REIKI;
+              resourceType = (Com.NordeVo.Calls.Dto.ResourceType)3;
               break;
             default:
               reader.ThrowEnumException(typeof (Com.NordeVo.Calls.Dto.ResourceType), rawType);
@@ -429,16 +430,16 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
   /// </summary>
   private static void Write(Com.NordeVo.Calls.Dto.ResourceType value, ProtoBuf.ProtoWriter writer)
   {
-    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
     switch (value)
     {
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_DENYS:
+      case (Com.NordeVo.Calls.Dto.ResourceType)1:
         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
         break;
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_MOON_STONE:
+      case (Com.NordeVo.Calls.Dto.ResourceType)2:
         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
         break;
-      case Com.NordeVo.Calls.Dto.ResourceType.RT_REIKI:
+      case (Com.NordeVo.Calls.Dto.ResourceType)3:
         ProtoBuf.ProtoWriter.WriteInt32(3, writer);
         break;
       default:
@@ -462,13 +463,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     switch (rawType)
     {
       case 1:
-        resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_DENYS;
+        resourceType = (Com.NordeVo.Calls.Dto.ResourceType)1;
         break;
       case 2:
-        resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_MOON_STONE;
+        resourceType = (Com.NordeVo.Calls.Dto.ResourceType)2;
         break;
       case 3:
-        resourceType = Com.NordeVo.Calls.Dto.ResourceType.RT_REIKI;
+        resourceType = (Com.NordeVo.Calls.Dto.ResourceType)3;
         break;
       default:
         reader.ThrowEnumException(typeof (Com.NordeVo.Calls.Dto.ResourceType), rawType);
@@ -482,51 +483,51 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     if (((object) value).GetType() != typeof (Com.NordeVo.Calls.Dto.TroopInfo))
       ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof (Com.NordeVo.Calls.Dto.TroopInfo), ((object) value).GetType());
     Com.NordeVo.Calls.Dto.TroopType troopType = value.troop_type;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
     // Troop types map to fixed wire numbers 1 to 14. A new member needs a case here and in the
     // Read below, or writing it throws.
     switch (troopType)
     {
-      case Com.NordeVo.Calls.Dto.TroopType.TT_ELF:
+      case (Com.NordeVo.Calls.Dto.TroopType)1:
         ProtoBuf.ProtoWriter.WriteInt32(1, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_BLACK_SOLDIER:
+      case (Com.NordeVo.Calls.Dto.TroopType)2:
         ProtoBuf.ProtoWriter.WriteInt32(2, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_MASKED_SOLDIER:
+      case (Com.NordeVo.Calls.Dto.TroopType)3:
         ProtoBuf.ProtoWriter.WriteInt32(3, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_KNIGHT:
+      case (Com.NordeVo.Calls.Dto.TroopType)4:
         ProtoBuf.ProtoWriter.WriteInt32(4, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_MAGICIAN:
+      case (Com.NordeVo.Calls.Dto.TroopType)5:
         ProtoBuf.ProtoWriter.WriteInt32(5, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_SIREN:
+      case (Com.NordeVo.Calls.Dto.TroopType)6:
         ProtoBuf.ProtoWriter.WriteInt32(6, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_ARCHER:
+      case (Com.NordeVo.Calls.Dto.TroopType)7:
         ProtoBuf.ProtoWriter.WriteInt32(7, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_GOLEM:
+      case (Com.NordeVo.Calls.Dto.TroopType)8:
         ProtoBuf.ProtoWriter.WriteInt32(8, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_CENTAUR:
+      case (Com.NordeVo.Calls.Dto.TroopType)9:
         ProtoBuf.ProtoWriter.WriteInt32(9, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_WARRIOR:
+      case (Com.NordeVo.Calls.Dto.TroopType)10:
         ProtoBuf.ProtoWriter.WriteInt32(10, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_SWORDSMAN:
+      case (Com.NordeVo.Calls.Dto.TroopType)11:
         ProtoBuf.ProtoWriter.WriteInt32(11, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_DWARF:
+      case (Com.NordeVo.Calls.Dto.TroopType)12:
         ProtoBuf.ProtoWriter.WriteInt32(12, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_MAN_EATER_FLOWER:
+      case (Com.NordeVo.Calls.Dto.TroopType)13:
         ProtoBuf.ProtoWriter.WriteInt32(13, writer);
         break;
-      case Com.NordeVo.Calls.Dto.TroopType.TT_BLOOD_EATER_FLOWER:
+      case (Com.NordeVo.Calls.Dto.TroopType)14:
         ProtoBuf.ProtoWriter.WriteInt32(14, writer);
         break;
       default:
@@ -534,10 +535,10 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         break;
     }
     int troopCount = value.troop_count;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
     ProtoBuf.ProtoWriter.WriteInt32(troopCount, writer);
     long troopArrivalTime = value.troop_arrival_time;
-    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+    ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
     // The arrival time goes out as a signed int64 varint. Any value up to 2^63 - 1 fits, and
     // negative values take ten bytes.
     ProtoBuf.ProtoWriter.WriteInt64(troopArrivalTime, writer);
@@ -566,46 +567,46 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
           switch (rawType)
           {
             case 1:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_ELF;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)1;
               break;
             case 2:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_BLACK_SOLDIER;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)2;
               break;
             case 3:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_MASKED_SOLDIER;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)3;
               break;
             case 4:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_KNIGHT;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)4;
               break;
             case 5:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_MAGICIAN;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)5;
               break;
             case 6:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_SIREN;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)6;
               break;
             case 7:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_ARCHER;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)7;
               break;
             case 8:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_GOLEM;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)8;
               break;
             case 9:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_CENTAUR;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)9;
               break;
             case 10:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_WARRIOR;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)10;
               break;
             case 11:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_SWORDSMAN;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)11;
               break;
             case 12:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_DWARF;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)12;
               break;
             case 13:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_MAN_EATER_FLOWER;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)13;
               break;
             case 14:
-              troopType = Com.NordeVo.Calls.Dto.TroopType.TT_BLOOD_EATER_FLOWER;
+              troopType = (Com.NordeVo.Calls.Dto.TroopType)14;
               break;
             default:
               reader.ThrowEnumException(typeof (Com.NordeVo.Calls.Dto.TroopType), rawType);

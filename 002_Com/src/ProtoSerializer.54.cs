@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
@@ -276,11 +277,11 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
       ProtoWriter.WriteInt32(1, writer);
     else if (obj == Platform.ANDROID)
       ProtoWriter.WriteInt32(2, writer);
-    else if (obj == Platform.FACEBOOK)
+    else if (obj == (Platform)3)
       ProtoWriter.WriteInt32(3, writer);
-    else if (obj == Platform.KONGREGATE)
+    else if (obj == (Platform)4)
       ProtoWriter.WriteInt32(4, writer);
-    else if (obj == Platform.VK_COM)
+    else if (obj == (Platform)5)
       ProtoWriter.WriteInt32(5, writer);
     else
       ProtoWriter.ThrowEnumException(writer, (object) obj);
@@ -302,13 +303,13 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         platform = Platform.ANDROID;
         break;
       case 3:
-        platform = Platform.FACEBOOK;
+        platform = (Platform)3;
         break;
       case 4:
-        platform = Platform.KONGREGATE;
+        platform = (Platform)4;
         break;
       case 5:
-        platform = Platform.VK_COM;
+        platform = (Platform)5;
         break;
       default:
         reader.ThrowEnumException(typeof (Platform), value);
@@ -324,15 +325,15 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
   private static void Write(CurrencyType obj, ProtoWriter writer)
   {
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-    if (obj == CurrencyType.GOLD)
+    if (obj == (CurrencyType)1)
       ProtoWriter.WriteInt32(1, writer);
-    else if (obj == CurrencyType.COINS)
+    else if (obj == (CurrencyType)2)
       ProtoWriter.WriteInt32(2, writer);
-    else if (obj == CurrencyType.GEMS)
+    else if (obj == (CurrencyType)3)
       ProtoWriter.WriteInt32(3, writer);
-    else if (obj == CurrencyType.RESOURCES)
+    else if (obj == (CurrencyType)4)
       ProtoWriter.WriteInt32(4, writer);
-    else if (obj == CurrencyType.XP)
+    else if (obj == (CurrencyType)5)
       ProtoWriter.WriteInt32(5, writer);
     else
       ProtoWriter.ThrowEnumException(writer, (object) obj);
@@ -348,19 +349,19 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     switch (value)
     {
       case 1:
-        currencyType = CurrencyType.GOLD;
+        currencyType = (CurrencyType)1;
         break;
       case 2:
-        currencyType = CurrencyType.COINS;
+        currencyType = (CurrencyType)2;
         break;
       case 3:
-        currencyType = CurrencyType.GEMS;
+        currencyType = (CurrencyType)3;
         break;
       case 4:
-        currencyType = CurrencyType.RESOURCES;
+        currencyType = (CurrencyType)4;
         break;
       case 5:
-        currencyType = CurrencyType.XP;
+        currencyType = (CurrencyType)5;
         break;
       default:
         reader.ThrowEnumException(typeof (CurrencyType), value);
@@ -376,39 +377,39 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
   private static void Write(VehicleType obj, ProtoWriter writer)
   {
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-    if (obj == VehicleType.SUPER_MEGA_TANK)
+    if (obj == (VehicleType)1)
       ProtoWriter.WriteInt32(1, writer);
-    else if (obj == VehicleType.SUPER_TANK)
+    else if (obj == (VehicleType)2)
       ProtoWriter.WriteInt32(2, writer);
-    else if (obj == VehicleType.FREE_TANK)
+    else if (obj == (VehicleType)3)
       ProtoWriter.WriteInt32(3, writer);
-    else if (obj == VehicleType.OBJECT_861)
+    else if (obj == (VehicleType)4)
       ProtoWriter.WriteInt32(4, writer);
-    else if (obj == VehicleType.T_34_85_N)
+    else if (obj == (VehicleType)5)
       ProtoWriter.WriteInt32(5, writer);
-    else if (obj == VehicleType.IS_2)
+    else if (obj == (VehicleType)6)
       ProtoWriter.WriteInt32(6, writer);
-    else if (obj == VehicleType.T_34_1943)
+    else if (obj == (VehicleType)7)
       ProtoWriter.WriteInt32(7, writer);
-    else if (obj == VehicleType.M4_SHERMAN)
+    else if (obj == (VehicleType)8)
       ProtoWriter.WriteInt32(8, writer);
-    else if (obj == VehicleType.T_34_1941)
+    else if (obj == (VehicleType)9)
       ProtoWriter.WriteInt32(9, writer);
-    else if (obj == VehicleType.M2A2_BRADLEY)
+    else if (obj == (VehicleType)10)
       ProtoWriter.WriteInt32(10, writer);
-    else if (obj == VehicleType.M1025_HUMVEE)
+    else if (obj == (VehicleType)11)
       ProtoWriter.WriteInt32(11, writer);
-    else if (obj == VehicleType.BA_64)
+    else if (obj == (VehicleType)12)
       ProtoWriter.WriteInt32(12, writer);
-    else if (obj == VehicleType.BT_5)
+    else if (obj == (VehicleType)13)
       ProtoWriter.WriteInt32(13, writer);
-    else if (obj == VehicleType.T_70)
+    else if (obj == (VehicleType)14)
       ProtoWriter.WriteInt32(14, writer);
-    else if (obj == VehicleType.ART)
+    else if (obj == (VehicleType)15)
       ProtoWriter.WriteInt32(15, writer);
-    else if (obj == VehicleType.AAA)
+    else if (obj == (VehicleType)16)
       ProtoWriter.WriteInt32(16, writer);
-    else if (obj == VehicleType.OT_450)
+    else if (obj == (VehicleType)17)
       ProtoWriter.WriteInt32(17, writer);
     else
       ProtoWriter.ThrowEnumException(writer, (object) obj);
@@ -424,55 +425,55 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     switch (value)
     {
       case 1:
-        vehicleType = VehicleType.SUPER_MEGA_TANK;
+        vehicleType = (VehicleType)1;
         break;
       case 2:
-        vehicleType = VehicleType.SUPER_TANK;
+        vehicleType = (VehicleType)2;
         break;
       case 3:
-        vehicleType = VehicleType.FREE_TANK;
+        vehicleType = (VehicleType)3;
         break;
       case 4:
-        vehicleType = VehicleType.OBJECT_861;
+        vehicleType = (VehicleType)4;
         break;
       case 5:
-        vehicleType = VehicleType.T_34_85_N;
+        vehicleType = (VehicleType)5;
         break;
       case 6:
-        vehicleType = VehicleType.IS_2;
+        vehicleType = (VehicleType)6;
         break;
       case 7:
-        vehicleType = VehicleType.T_34_1943;
+        vehicleType = (VehicleType)7;
         break;
       case 8:
-        vehicleType = VehicleType.M4_SHERMAN;
+        vehicleType = (VehicleType)8;
         break;
       case 9:
-        vehicleType = VehicleType.T_34_1941;
+        vehicleType = (VehicleType)9;
         break;
       case 10:
-        vehicleType = VehicleType.M2A2_BRADLEY;
+        vehicleType = (VehicleType)10;
         break;
       case 11:
-        vehicleType = VehicleType.M1025_HUMVEE;
+        vehicleType = (VehicleType)11;
         break;
       case 12:
-        vehicleType = VehicleType.BA_64;
+        vehicleType = (VehicleType)12;
         break;
       case 13:
-        vehicleType = VehicleType.BT_5;
+        vehicleType = (VehicleType)13;
         break;
       case 14:
-        vehicleType = VehicleType.T_70;
+        vehicleType = (VehicleType)14;
         break;
       case 15:
-        vehicleType = VehicleType.ART;
+        vehicleType = (VehicleType)15;
         break;
       case 16:
-        vehicleType = VehicleType.AAA;
+        vehicleType = (VehicleType)16;
         break;
       case 17:
-        vehicleType = VehicleType.OT_450;
+        vehicleType = (VehicleType)17;
         break;
       default:
         reader.ThrowEnumException(typeof (VehicleType), value);
@@ -488,33 +489,33 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
   private static void Write(TroopType obj, ProtoWriter writer)
   {
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-    if (obj == TroopType.RIFLEMAN)
+    if (obj == (TroopType)1)
       ProtoWriter.WriteInt32(1, writer);
-    else if (obj == TroopType.GRENADE_LAUNCHER)
+    else if (obj == (TroopType)2)
       ProtoWriter.WriteInt32(2, writer);
-    else if (obj == TroopType.FLAMETHROWER)
+    else if (obj == (TroopType)3)
       ProtoWriter.WriteInt32(3, writer);
-    else if (obj == TroopType.ROCKET_LAUNCHER)
+    else if (obj == (TroopType)4)
       ProtoWriter.WriteInt32(4, writer);
-    else if (obj == TroopType.SNIPER)
+    else if (obj == (TroopType)5)
       ProtoWriter.WriteInt32(5, writer);
-    else if (obj == TroopType.MACHINEGUNNER)
+    else if (obj == (TroopType)6)
       ProtoWriter.WriteInt32(6, writer);
-    else if (obj == TroopType.AIRBORNE)
+    else if (obj == (TroopType)7)
       ProtoWriter.WriteInt32(7, writer);
-    else if (obj == TroopType.COMMANDO)
+    else if (obj == (TroopType)8)
       ProtoWriter.WriteInt32(8, writer);
-    else if (obj == TroopType.HEAVY_FIRE)
+    else if (obj == (TroopType)9)
       ProtoWriter.WriteInt32(9, writer);
-    else if (obj == TroopType.CHIEF)
+    else if (obj == (TroopType)10)
       ProtoWriter.WriteInt32(10, writer);
-    else if (obj == TroopType.SHOCK_INFANTRY)
+    else if (obj == (TroopType)11)
       ProtoWriter.WriteInt32(11, writer);
-    else if (obj == TroopType.ATTACK_CHOPPER)
+    else if (obj == (TroopType)12)
       ProtoWriter.WriteInt32(12, writer);
-    else if (obj == TroopType.EASTERN_SNIPER)
+    else if (obj == (TroopType)13)
       ProtoWriter.WriteInt32(13, writer);
-    else if (obj == TroopType.EASTERN_CHIEF)
+    else if (obj == (TroopType)14)
       ProtoWriter.WriteInt32(14, writer);
     else
       ProtoWriter.ThrowEnumException(writer, (object) obj);
@@ -530,46 +531,46 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     switch (value)
     {
       case 1:
-        troopType = TroopType.RIFLEMAN;
+        troopType = (TroopType)1;
         break;
       case 2:
-        troopType = TroopType.GRENADE_LAUNCHER;
+        troopType = (TroopType)2;
         break;
       case 3:
-        troopType = TroopType.FLAMETHROWER;
+        troopType = (TroopType)3;
         break;
       case 4:
-        troopType = TroopType.ROCKET_LAUNCHER;
+        troopType = (TroopType)4;
         break;
       case 5:
-        troopType = TroopType.SNIPER;
+        troopType = (TroopType)5;
         break;
       case 6:
-        troopType = TroopType.MACHINEGUNNER;
+        troopType = (TroopType)6;
         break;
       case 7:
-        troopType = TroopType.AIRBORNE;
+        troopType = (TroopType)7;
         break;
       case 8:
-        troopType = TroopType.COMMANDO;
+        troopType = (TroopType)8;
         break;
       case 9:
-        troopType = TroopType.HEAVY_FIRE;
+        troopType = (TroopType)9;
         break;
       case 10:
-        troopType = TroopType.CHIEF;
+        troopType = (TroopType)10;
         break;
       case 11:
-        troopType = TroopType.SHOCK_INFANTRY;
+        troopType = (TroopType)11;
         break;
       case 12:
-        troopType = TroopType.ATTACK_CHOPPER;
+        troopType = (TroopType)12;
         break;
       case 13:
-        troopType = TroopType.EASTERN_SNIPER;
+        troopType = (TroopType)13;
         break;
       case 14:
-        troopType = TroopType.EASTERN_CHIEF;
+        troopType = (TroopType)14;
         break;
       default:
         reader.ThrowEnumException(typeof (TroopType), value);
@@ -587,33 +588,33 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     TroopType num1 = obj.type;
     ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
     TroopType troopType = num1;
-    if (troopType == TroopType.RIFLEMAN)
+    if (troopType == (TroopType)1)
       ProtoWriter.WriteInt32(1, writer);
-    else if (troopType == TroopType.GRENADE_LAUNCHER)
+    else if (troopType == (TroopType)2)
       ProtoWriter.WriteInt32(2, writer);
-    else if (troopType == TroopType.FLAMETHROWER)
+    else if (troopType == (TroopType)3)
       ProtoWriter.WriteInt32(3, writer);
-    else if (troopType == TroopType.ROCKET_LAUNCHER)
+    else if (troopType == (TroopType)4)
       ProtoWriter.WriteInt32(4, writer);
-    else if (troopType == TroopType.SNIPER)
+    else if (troopType == (TroopType)5)
       ProtoWriter.WriteInt32(5, writer);
-    else if (troopType == TroopType.MACHINEGUNNER)
+    else if (troopType == (TroopType)6)
       ProtoWriter.WriteInt32(6, writer);
-    else if (troopType == TroopType.AIRBORNE)
+    else if (troopType == (TroopType)7)
       ProtoWriter.WriteInt32(7, writer);
-    else if (troopType == TroopType.COMMANDO)
+    else if (troopType == (TroopType)8)
       ProtoWriter.WriteInt32(8, writer);
-    else if (troopType == TroopType.HEAVY_FIRE)
+    else if (troopType == (TroopType)9)
       ProtoWriter.WriteInt32(9, writer);
-    else if (troopType == TroopType.CHIEF)
+    else if (troopType == (TroopType)10)
       ProtoWriter.WriteInt32(10, writer);
-    else if (troopType == TroopType.SHOCK_INFANTRY)
+    else if (troopType == (TroopType)11)
       ProtoWriter.WriteInt32(11, writer);
-    else if (troopType == TroopType.ATTACK_CHOPPER)
+    else if (troopType == (TroopType)12)
       ProtoWriter.WriteInt32(12, writer);
-    else if (troopType == TroopType.EASTERN_SNIPER)
+    else if (troopType == (TroopType)13)
       ProtoWriter.WriteInt32(13, writer);
-    else if (troopType == TroopType.EASTERN_CHIEF)
+    else if (troopType == (TroopType)14)
       ProtoWriter.WriteInt32(14, writer);
     else
       ProtoWriter.ThrowEnumException(writer, (object) troopType);

@@ -2,6 +2,7 @@ using System;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 /// <summary>
 /// Generated Serializer
@@ -83,17 +84,17 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	global::ProtoBuf.ProtoWriter.ThrowEnumException(writeTo, local21);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.CIVIL:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.CIVIL, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)1:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(1, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.PIRATE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.PIRATE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)2:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(2, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.GRUNT:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.GRUNT, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)3:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(3, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.CHIEF:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.CHIEF, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)4:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(4, writeTo);
         	break;
         }
         } else {
@@ -252,17 +253,17 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         			default:
         				readFrom.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.Role), num0);
         				break;
-        			case (int)global::Com.NordeVo.Calls.Dto.Role.CIVIL:
-        				local3 = global::Com.NordeVo.Calls.Dto.Role.CIVIL;
+        			case 1:
+        				local3 = (global::Com.NordeVo.Calls.Dto.Role)1;
         				break;
-        			case (int)global::Com.NordeVo.Calls.Dto.Role.PIRATE:
-        				local3 = global::Com.NordeVo.Calls.Dto.Role.PIRATE;
+        			case 2:
+        				local3 = (global::Com.NordeVo.Calls.Dto.Role)2;
         				break;
-        			case (int)global::Com.NordeVo.Calls.Dto.Role.GRUNT:
-        				local3 = global::Com.NordeVo.Calls.Dto.Role.GRUNT;
+        			case 3:
+        				local3 = (global::Com.NordeVo.Calls.Dto.Role)3;
         				break;
-        			case (int)global::Com.NordeVo.Calls.Dto.Role.CHIEF:
-        				local3 = global::Com.NordeVo.Calls.Dto.Role.CHIEF;
+        			case 4:
+        				local3 = (global::Com.NordeVo.Calls.Dto.Role)4;
         				break;
         			}
         			global::Com.NordeVo.Calls.Dto.Role val = local3;
@@ -355,17 +356,17 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	global::ProtoBuf.ProtoWriter.ThrowEnumException(writeTo, local2);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.CIVIL:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.CIVIL, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)1:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(1, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.PIRATE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.PIRATE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)2:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(2, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.GRUNT:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.GRUNT, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)3:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(3, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.Role.CHIEF:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.CHIEF, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.Role)4:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(4, writeTo);
         	break;
         }
     }
@@ -384,17 +385,17 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	readFrom.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.Role), num);
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.Role.CIVIL:
-        	result = global::Com.NordeVo.Calls.Dto.Role.CIVIL;
+        case 1:
+        	result = (global::Com.NordeVo.Calls.Dto.Role)1;
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.Role.PIRATE:
-        	result = global::Com.NordeVo.Calls.Dto.Role.PIRATE;
+        case 2:
+        	result = (global::Com.NordeVo.Calls.Dto.Role)2;
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.Role.GRUNT:
-        	result = global::Com.NordeVo.Calls.Dto.Role.GRUNT;
+        case 3:
+        	result = (global::Com.NordeVo.Calls.Dto.Role)3;
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.Role.CHIEF:
-        	result = global::Com.NordeVo.Calls.Dto.Role.CHIEF;
+        case 4:
+        	result = (global::Com.NordeVo.Calls.Dto.Role)4;
         	break;
         }
         return result;
@@ -413,14 +414,14 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	global::ProtoBuf.ProtoWriter.ThrowEnumException(writeTo, local2);
         	break;
-        case global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_FREE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_FREE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.RecruitmentType)1:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(1, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_CLOSED:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_CLOSED, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.RecruitmentType)2:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(2, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_BY_INVITATION:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_BY_INVITATION, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.RecruitmentType)3:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(3, writeTo);
         	break;
         }
     }
@@ -438,14 +439,14 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	readFrom.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.RecruitmentType), num);
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_FREE:
-        	result = global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_FREE;
+        case 1:
+        	result = (global::Com.NordeVo.Calls.Dto.RecruitmentType)1;
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_CLOSED:
-        	result = global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_CLOSED;
+        case 2:
+        	result = (global::Com.NordeVo.Calls.Dto.RecruitmentType)2;
         	break;
-        case (int)global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_BY_INVITATION:
-        	result = global::Com.NordeVo.Calls.Dto.RecruitmentType.RECRUITMENT_BY_INVITATION;
+        case 3:
+        	result = (global::Com.NordeVo.Calls.Dto.RecruitmentType)3;
         	break;
         }
         return result;
@@ -602,110 +603,110 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
         default:
         	global::ProtoBuf.ProtoWriter.ThrowEnumException(writeTo, local2);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.UNKNOWN:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.UNKNOWN, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)1:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(1, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.ERROR:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.ERROR, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)2:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(2, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_INFO:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_INFO, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)101:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(101, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_PLAYER:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_PLAYER, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)102:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(102, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_ID_FROM_NAME:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_ID_FROM_NAME, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)103:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(103, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_LAST_CONNEXION:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_LAST_CONNEXION, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)104:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(104, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_NAME:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_NAME, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)105:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(105, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_LAST_CONNEXION:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_LAST_CONNEXION, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)106:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(106, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_FACTION_ROLE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USER_FACTION_ROLE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)107:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(107, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_FACTION_ROLE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_USERS_FACTION_ROLE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)108:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(108, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_FOT_SECTORS_MAP:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_FOT_SECTORS_MAP, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)109:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(109, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_FOT_SECTORS_MAP_AROUND_SOMEONE:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_FOT_SECTORS_MAP_AROUND_SOMEONE, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)110:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(110, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_FIND_ENEMIES:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_FIND_ENEMIES, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)111:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(111, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_FIND_ENEMIES_FROM_SECTOR:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_FIND_ENEMIES_FROM_SECTOR, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)112:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(112, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_PLAYERS_MAP:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_SEARCH_PLAYERS_MAP, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)113:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(113, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RProposal:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RProposal, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)201:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(201, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesRequest:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesRequest, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)202:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(202, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesCancel:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesCancel, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)203:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(203, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RBackFromJail:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RBackFromJail, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)204:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(204, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RAcceptOrCancelJailProposal:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RAcceptOrCancelJailProposal, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)205:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(205, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RMinePlaceProposal:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RMinePlaceProposal, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)206:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(206, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesRansom:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RHumanPiratesRansom, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)207:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(207, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RAskUsersLanguageByFactionForEvent:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RAskUsersLanguageByFactionForEvent, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)208:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(208, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RInterfactionsWar:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RInterfactionsWar, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)301:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(301, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RPersopoWar:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RPersopoWar, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)302:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(302, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.RInterfactionNap:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.RInterfactionNap, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)303:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(303, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_CREATOR_MODO_FLAG:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_CREATOR_MODO_FLAG, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)401:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(401, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_INVINCIBLE_TIMEOUT:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_INVINCIBLE_TIMEOUT, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)402:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(402, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_LOST_ALLIANCES:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_LOST_ALLIANCES, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)403:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(403, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.REQ_RV_LEVEL:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.REQ_RV_LEVEL, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)404:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(404, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.LSolicitationForAlliance:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.LSolicitationForAlliance, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)800:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(800, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.LAskForHelpA25:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.LAskForHelpA25, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)801:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(801, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.LProposalEntamerRelationDiplomatique:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.LProposalEntamerRelationDiplomatique, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)802:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(802, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.LProposalRemplacerRelationDiplomatique:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.LProposalRemplacerRelationDiplomatique, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)803:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(803, writeTo);
         	break;
-        case global::Com.NordeVo.Calls.Dto.MessageType.PUSH_QUIZ_POINTS:
-        	global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.MessageType.PUSH_QUIZ_POINTS, writeTo);
+        case (global::Com.NordeVo.Calls.Dto.MessageType)901:
+        	global::ProtoBuf.ProtoWriter.WriteInt32(901, writeTo);
         	break;
         }
     }

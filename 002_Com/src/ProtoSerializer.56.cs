@@ -1,5 +1,6 @@
 using System;
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 		/// <summary>
@@ -14,109 +15,109 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 			switch (value)
 			{
 				case 1:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.SimpleMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)1;
 					break;
 				case 2:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.RawMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)2;
 					break;
 				case 101:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionPropositionMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)101;
 					break;
 				case 102:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionRefuseMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)102;
 					break;
 				case 103:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionAcceptMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)103;
 					break;
 				case 104:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionInviteMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)104;
 					break;
 				case 105:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionInviteRefuseMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)105;
 					break;
 				case 106:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionEnterMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)106;
 					break;
 				case 107:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionLeaveMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)107;
 					break;
 				case 108:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionExpelMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)108;
 					break;
 				case 109:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionPropose2Message;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)109;
 					break;
 				case 110:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionKickedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)110;
 					break;
 				case 111:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionDisolvedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)111;
 					break;
 				case 112:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionWarDeclarationForwardMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)112;
 					break;
 				case 113:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionPeaceForwardMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)113;
 					break;
 				case 201:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightFullRewardMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)201;
 					break;
 				case 202:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightWaitingMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)202;
 					break;
 				case 203:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightAcceptedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)203;
 					break;
 				case 204:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightRefusedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)204;
 					break;
 				case 205:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightJoinedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)205;
 					break;
 				case 206:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightLeftMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)206;
 					break;
 				case 207:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightStartedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)207;
 					break;
 				case 208:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FightEndedMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)208;
 					break;
 				case 301:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleEnterMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)301;
 					break;
 				case 302:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleLeaveMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)302;
 					break;
 				case 303:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleDissmissMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)303;
 					break;
 				case 401:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.AttackComingMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)401;
 					break;
 				case 402:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.AttackNearMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)402;
 					break;
 				case 403:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.AttackOnMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)403;
 					break;
 				case 404:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.AttackEndMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)404;
 					break;
 				case 800:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.PvpHitMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)800;
 					break;
 				case 801:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.PvpDeadlyMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)801;
 					break;
 				case 802:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.PvpLaunchMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)802;
 					break;
 				case 803:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.PvpCrashMessage;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)803;
 					break;
 				case 901:
-					newObj = global::Com.NordeVo.Calls.Dto.MessageType.MemberCountUpdate;
+					newObj = (global::Com.NordeVo.Calls.Dto.MessageType)901;
 					break;
 				// Any number not listed, including 0, throws. One unknown kind therefore makes the
 				// whole message unreadable, unlike an unknown field, which is skipped.
@@ -147,109 +148,109 @@ public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel {
 			ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 			switch (val_message_type)
 			{
-				case global::Com.NordeVo.Calls.Dto.MessageType.SimpleMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)1:
 					ProtoWriter.WriteInt32(1, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.RawMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)2:
 					ProtoWriter.WriteInt32(2, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionPropositionMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)101:
 					ProtoWriter.WriteInt32(101, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionRefuseMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)102:
 					ProtoWriter.WriteInt32(102, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionAcceptMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)103:
 					ProtoWriter.WriteInt32(103, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionInviteMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)104:
 					ProtoWriter.WriteInt32(104, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionInviteRefuseMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)105:
 					ProtoWriter.WriteInt32(105, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionEnterMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)106:
 					ProtoWriter.WriteInt32(106, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionLeaveMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)107:
 					ProtoWriter.WriteInt32(107, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionExpelMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)108:
 					ProtoWriter.WriteInt32(108, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionPropose2Message:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)109:
 					ProtoWriter.WriteInt32(109, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionKickedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)110:
 					ProtoWriter.WriteInt32(110, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionDisolvedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)111:
 					ProtoWriter.WriteInt32(111, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionWarDeclarationForwardMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)112:
 					ProtoWriter.WriteInt32(112, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionPeaceForwardMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)113:
 					ProtoWriter.WriteInt32(113, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightFullRewardMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)201:
 					ProtoWriter.WriteInt32(201, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightWaitingMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)202:
 					ProtoWriter.WriteInt32(202, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightAcceptedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)203:
 					ProtoWriter.WriteInt32(203, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightRefusedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)204:
 					ProtoWriter.WriteInt32(204, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightJoinedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)205:
 					ProtoWriter.WriteInt32(205, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightLeftMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)206:
 					ProtoWriter.WriteInt32(206, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightStartedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)207:
 					ProtoWriter.WriteInt32(207, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FightEndedMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)208:
 					ProtoWriter.WriteInt32(208, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleEnterMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)301:
 					ProtoWriter.WriteInt32(301, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleLeaveMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)302:
 					ProtoWriter.WriteInt32(302, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.FactionVehicleDissmissMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)303:
 					ProtoWriter.WriteInt32(303, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.AttackComingMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)401:
 					ProtoWriter.WriteInt32(401, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.AttackNearMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)402:
 					ProtoWriter.WriteInt32(402, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.AttackOnMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)403:
 					ProtoWriter.WriteInt32(403, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.AttackEndMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)404:
 					ProtoWriter.WriteInt32(404, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.PvpHitMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)800:
 					ProtoWriter.WriteInt32(800, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.PvpDeadlyMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)801:
 					ProtoWriter.WriteInt32(801, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.PvpLaunchMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)802:
 					ProtoWriter.WriteInt32(802, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.PvpCrashMessage:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)803:
 					ProtoWriter.WriteInt32(803, dest);
 					break;
-				case global::Com.NordeVo.Calls.Dto.MessageType.MemberCountUpdate:
+				case (global::Com.NordeVo.Calls.Dto.MessageType)901:
 					ProtoWriter.WriteInt32(901, dest);
 					break;
 				// A value outside the listed members throws here, after the field 2 header has

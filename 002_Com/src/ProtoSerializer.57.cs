@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Calls;
+namespace Com.NordeVo.Calls.Dto;
 using global::System;
 using global::ProtoBuf;
 using global::ProtoBuf.Meta;
@@ -408,19 +409,19 @@ public sealed partial class ProtoSerializer : TypeModel
 	private static void Write(FactionFightResultType value, ProtoWriter dest)
 	{
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
-		if(value == FactionFightResultType.FACTION_FIGHT_RESULT_VICTORY)
+		if(value == (FactionFightResultType)1)
 		{
 			ProtoWriter.WriteInt32(1, dest);
-		} else if (value == FactionFightResultType.FACTION_FIGHT_RESULT_SURRENDER)
+		} else if (value == (FactionFightResultType)2)
 		{
 			ProtoWriter.WriteInt32(2, dest);
-		} else if (value == FactionFightResultType.FACTION_FIGHT_RESULT_ONGOING)
+		} else if (value == (FactionFightResultType)3)
 		{
 			ProtoWriter.WriteInt32(3, dest);
-		} else if (value == FactionFightResultType.FACTION_FIGHT_RESULT_PEACE)
+		} else if (value == (FactionFightResultType)4)
 		{
 			ProtoWriter.WriteInt32(4, dest);
-		} else if(value == FactionFightResultType.FACTION_FIGHT_RESULT_DEFENSE)
+		} else if(value == (FactionFightResultType)5)
 		{
 			ProtoWriter.WriteInt32(5, dest);
 		}
@@ -441,20 +442,20 @@ public sealed partial class ProtoSerializer : TypeModel
 		int num = source.ReadInt32();
 		if(num==1)
 		{
-			result = FactionFightResultType.FACTION_FIGHT_RESULT_VICTORY;
+			result = (FactionFightResultType)1;
 		} else if(num==2)
 		{
-			result = FactionFightResultType.FACTION_FIGHT_RESULT_SURRENDER;
+			result = (FactionFightResultType)2;
 		} else if(num==3)
 		{
-			result = FactionFightResultType.FACTION_FIGHT_RESULT_ONGOING;
+			result = (FactionFightResultType)3;
 		}
 		else if(num==4)
 		{
-			result = FactionFightResultType.FACTION_FIGHT_RESULT_PEACE;
+			result = (FactionFightResultType)4;
 		} else if(num==5)
 		{
-			result = FactionFightResultType.FACTION_FIGHT_RESULT_DEFENSE;
+			result = (FactionFightResultType)5;
 		}
 		else
 		{
@@ -485,19 +486,19 @@ public sealed partial class ProtoSerializer : TypeModel
 		FactionFightResultType fight_result_type = value.fight_result_type;
 		ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
 		FactionFightResultType factionFightResultType = fight_result_type;
-		if(factionFightResultType == FactionFightResultType.FACTION_FIGHT_RESULT_VICTORY)
+		if(factionFightResultType == (FactionFightResultType)1)
 		{
 			ProtoWriter.WriteInt32(1, dest);
-		} else if (factionFightResultType == FactionFightResultType.FACTION_FIGHT_RESULT_SURRENDER)
+		} else if (factionFightResultType == (FactionFightResultType)2)
 		{
 			ProtoWriter.WriteInt32(2, dest);
-		} else if (factionFightResultType == FactionFightResultType.FACTION_FIGHT_RESULT_ONGOING)
+		} else if (factionFightResultType == (FactionFightResultType)3)
 		{
 			ProtoWriter.WriteInt32(3, dest);
-		} else if (factionFightResultType == FactionFightResultType.FACTION_FIGHT_RESULT_PEACE)
+		} else if (factionFightResultType == (FactionFightResultType)4)
 		{
 			ProtoWriter.WriteInt32(4, dest);
-		} else if (factionFightResultType == FactionFightResultType.FACTION_FIGHT_RESULT_DEFENSE)
+		} else if (factionFightResultType == (FactionFightResultType)5)
 		{
 			ProtoWriter.WriteInt32( 5, dest);
 		}

@@ -1,3 +1,4 @@
+namespace Com.NordeVo.Calls.Dto;
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
 public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 {

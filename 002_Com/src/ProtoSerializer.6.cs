@@ -1,5 +1,6 @@
 using ProtoBuf.Meta;
 using ProtoBuf;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel
 {
@@ -46,190 +47,190 @@ public sealed partial class ProtoSerializer : TypeModel
 				// is added.
 				switch (enumValue) {
 				case 1:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_STATE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)1;
 					break;
 				case 2:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_STATE_TUTORIAL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)2;
 					break;
 				case 3:
-					res = Com.NordeVo.Calls.Dto.ActionType.CHANGE_LANGUAGE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)3;
 					break;
 				case 4:
-					res = Com.NordeVo.Calls.Dto.ActionType.TIMED_OUT;
+					res = (Com.NordeVo.Calls.Dto.ActionType)4;
 					break;
 				case 5:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FULL_INITIAL_STATE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)5;
 					break;
 				case 6:
-					res = Com.NordeVo.Calls.Dto.ActionType.REJOIN;
+					res = (Com.NordeVo.Calls.Dto.ActionType)6;
 					break;
 				case 7:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_TOKEN;
+					res = (Com.NordeVo.Calls.Dto.ActionType)7;
 					break;
 				case 8:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_TERRITORIES;
+					res = (Com.NordeVo.Calls.Dto.ActionType)8;
 					break;
 				case 9:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_DBS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)9;
 					break;
 				case 11:
-					res = Com.NordeVo.Calls.Dto.ActionType.INIT_GAME;
+					res = (Com.NordeVo.Calls.Dto.ActionType)11;
 					break;
 				case 12:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_ZOMBIE_NIGHT_ATTACKS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)12;
 					break;
 				case 15:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_SCOUTED_TERRITORY_RESULT;
+					res = (Com.NordeVo.Calls.Dto.ActionType)15;
 					break;
 				case 16:
-					res = Com.NordeVo.Calls.Dto.ActionType.ATTACK_HOSTILE_TERRITORY;
+					res = (Com.NordeVo.Calls.Dto.ActionType)16;
 					break;
 				case 17:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_TROOP_ARMY;
+					res = (Com.NordeVo.Calls.Dto.ActionType)17;
 					break;
 				case 18:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_TROOP_LEVEL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)18;
 					break;
 				case 19:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_BUILDING_LEVEL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)19;
 					break;
 				case 20:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_XP_LEVEL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)20;
 					break;
 				case 21:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_RV_LEVEL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)21;
 					break;
 				case 22:
-					res = Com.NordeVo.Calls.Dto.ActionType.ATTACK_ZOMBIE_TASK;
+					res = (Com.NordeVo.Calls.Dto.ActionType)22;
 					break;
 				case 23:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_DAILY_REWARDS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)23;
 					break;
 				case 24:
-					res = Com.NordeVo.Calls.Dto.ActionType.LINK_SOCIAL_ID;
+					res = (Com.NordeVo.Calls.Dto.ActionType)24;
 					break;
 				case 25:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_BACKUP;
+					res = (Com.NordeVo.Calls.Dto.ActionType)25;
 					break;
 				case 26:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_NEW_TASKS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)26;
 					break;
 				case 27:
-					res = Com.NordeVo.Calls.Dto.ActionType.VERIFY_IAP;
+					res = (Com.NordeVo.Calls.Dto.ActionType)27;
 					break;
 				case 28:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_LEADERBOARD_LOCAL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)28;
 					break;
 				case 29:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_LEADERBOARD_GRADE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)29;
 					break;
 				case 30:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_LEADERBOARD_WORLD;
+					res = (Com.NordeVo.Calls.Dto.ActionType)30;
 					break;
 				case 31:
-					res = Com.NordeVo.Calls.Dto.ActionType.INIT_RV_LOCATION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)31;
 					break;
 				case 32:
-					res = Com.NordeVo.Calls.Dto.ActionType.START_ENEMY_TIMER;
+					res = (Com.NordeVo.Calls.Dto.ActionType)32;
 					break;
 				case 33:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_ZOMBIE_NESTS_ATTACKS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)33;
 					break;
 				case 34:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_SCOUTED_TERRITORY_RESULT_TUTORIAL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)34;
 					break;
 				case 35:
-					res = Com.NordeVo.Calls.Dto.ActionType.ATTACK_HOSTILE_TERRITORY_TUTORIAL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)35;
 					break;
 				case 36:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_USERNAME;
+					res = (Com.NordeVo.Calls.Dto.ActionType)36;
 					break;
 				case 37:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_BACKUP;
+					res = (Com.NordeVo.Calls.Dto.ActionType)37;
 					break;
 				case 38:
-					res = Com.NordeVo.Calls.Dto.ActionType.ACTIVATE_INSTALL;
+					res = (Com.NordeVo.Calls.Dto.ActionType)38;
 					break;
 				case 39:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FACTION_CHAT;
+					res = (Com.NordeVo.Calls.Dto.ActionType)39;
 					break;
 				case 40:
-					res = Com.NordeVo.Calls.Dto.ActionType.PUT_FACTION_MESSAGE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)40;
 					break;
 				case 41:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_SECTORS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)41;
 					break;
 				case 42:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FACTIONS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)42;
 					break;
 				case 43:
-					res = Com.NordeVo.Calls.Dto.ActionType.QUIT_FACTION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)43;
 					break;
 				case 44:
-					res = Com.NordeVo.Calls.Dto.ActionType.EXCLUDE_FACTION_MEMBER;
+					res = (Com.NordeVo.Calls.Dto.ActionType)44;
 					break;
 				case 45:
-					res = Com.NordeVo.Calls.Dto.ActionType.EDIT_FACTION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)45;
 					break;
 				case 46:
-					res = Com.NordeVo.Calls.Dto.ActionType.PLAYER_SEND_FACTION_CANDIDATURE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)46;
 					break;
 				case 47:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_FACTION_MEMBER_ROLE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)47;
 					break;
 				case 48:
-					res = Com.NordeVo.Calls.Dto.ActionType.ANSWER_TO_FACTION_INVITATION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)48;
 					break;
 				case 49:
-					res = Com.NordeVo.Calls.Dto.ActionType.ANSWER_TO_FACTION_APPLICATION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)49;
 					break;
 				case 50:
-					res = Com.NordeVo.Calls.Dto.ActionType.FACTION_SEND_PLAYER_INVITATION;
+					res = (Com.NordeVo.Calls.Dto.ActionType)50;
 					break;
 				case 51:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_FACTION_VEHICLE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)51;
 					break;
 				case 52:
-					res = Com.NordeVo.Calls.Dto.ActionType.SEARCH_FACTIONS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)52;
 					break;
 				case 53:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_MY_SECTORS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)53;
 					break;
 				case 54:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_SECTOR_DETAILS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)54;
 					break;
 				case 55:
-					res = Com.NordeVo.Calls.Dto.ActionType.SYNC_INVENTORY;
+					res = (Com.NordeVo.Calls.Dto.ActionType)55;
 					break;
 				case 56:
-					res = Com.NordeVo.Calls.Dto.ActionType.START_FACTION_SECTOR_WAR;
+					res = (Com.NordeVo.Calls.Dto.ActionType)56;
 					break;
 				case 57:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_TROOP_ARMY_ON_SECTOR;
+					res = (Com.NordeVo.Calls.Dto.ActionType)57;
 					break;
 				case 58:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FACTION_FIGHTS_HISTORY;
+					res = (Com.NordeVo.Calls.Dto.ActionType)58;
 					break;
 				case 59:
-					res = Com.NordeVo.Calls.Dto.ActionType.SET_LINEAR_TUTO_COMPLETE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)59;
 					break;
 				case 60:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FACTIONS_WORLD_LEADERBOARD;
+					res = (Com.NordeVo.Calls.Dto.ActionType)60;
 					break;
 				case 61:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_FACTION_FIGHT_RESULT;
+					res = (Com.NordeVo.Calls.Dto.ActionType)61;
 					break;
 				case 62:
-					res = Com.NordeVo.Calls.Dto.ActionType.SEND_ANALYTICS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)62;
 					break;
 				case 63:
-					res = Com.NordeVo.Calls.Dto.ActionType.SEND_SINGLE_REWARD_MESSAGE;
+					res = (Com.NordeVo.Calls.Dto.ActionType)63;
 					break;
 				case 64:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_MY_FACTION_MEMBERS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)64;
 					break;
 				case 65:
-					res = Com.NordeVo.Calls.Dto.ActionType.GET_NEAR_BY_USERS;
+					res = (Com.NordeVo.Calls.Dto.ActionType)65;
 					break;
 				// Unmapped numbers are rejected rather than stored, so action_type only ever
 				// receives one of the members listed above.

@@ -1,3 +1,4 @@
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 {
 	#region Write methods
@@ -169,52 +170,52 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		// both readers must change together.
 		switch (obj)
 		{
-			case Com.NordeVo.Calls.Dto.DbType.db_current:
+			case (Com.NordeVo.Calls.Dto.DbType)1:
 				ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_week:
+			case (Com.NordeVo.Calls.Dto.DbType)2:
 				ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_week_old:
+			case (Com.NordeVo.Calls.Dto.DbType)3:
 				ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_month:
+			case (Com.NordeVo.Calls.Dto.DbType)4:
 				ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_month_old:
+			case (Com.NordeVo.Calls.Dto.DbType)5:
 				ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_dtp:
+			case (Com.NordeVo.Calls.Dto.DbType)6:
 				ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_fake_attackers:
+			case (Com.NordeVo.Calls.Dto.DbType)7:
 				ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_username_fraud:
+			case (Com.NordeVo.Calls.Dto.DbType)8:
 				ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_total_peacemakers:
+			case (Com.NordeVo.Calls.Dto.DbType)9:
 				ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_profiles:
+			case (Com.NordeVo.Calls.Dto.DbType)10:
 				ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_claeses:
+			case (Com.NordeVo.Calls.Dto.DbType)11:
 				ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_armies:
+			case (Com.NordeVo.Calls.Dto.DbType)12:
 				ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_noregion:
+			case (Com.NordeVo.Calls.Dto.DbType)13:
 				ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_posidelki_dtps:
+			case (Com.NordeVo.Calls.Dto.DbType)14:
 				ProtoBuf.ProtoWriter.WriteInt32(14, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_punch_types:
+			case (Com.NordeVo.Calls.Dto.DbType)15:
 				ProtoBuf.ProtoWriter.WriteInt32(15, writer);
 				break;
-			case Com.NordeVo.Calls.Dto.DbType.db_tagsgroups:
+			case (Com.NordeVo.Calls.Dto.DbType)16:
 				ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 				break;
 			default:
@@ -234,52 +235,52 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch (obj.type)
 			{
-				case Com.NordeVo.Calls.Dto.DbType.db_current:
+				case (Com.NordeVo.Calls.Dto.DbType)1:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_week:
+				case (Com.NordeVo.Calls.Dto.DbType)2:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_week_old:
+				case (Com.NordeVo.Calls.Dto.DbType)3:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_month:
+				case (Com.NordeVo.Calls.Dto.DbType)4:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_month_old:
+				case (Com.NordeVo.Calls.Dto.DbType)5:
 					ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_dtp:
+				case (Com.NordeVo.Calls.Dto.DbType)6:
 					ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_fake_attackers:
+				case (Com.NordeVo.Calls.Dto.DbType)7:
 					ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_username_fraud:
+				case (Com.NordeVo.Calls.Dto.DbType)8:
 					ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_total_peacemakers:
+				case (Com.NordeVo.Calls.Dto.DbType)9:
 					ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_profiles:
+				case (Com.NordeVo.Calls.Dto.DbType)10:
 					ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_claeses:
+				case (Com.NordeVo.Calls.Dto.DbType)11:
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_armies:
+				case (Com.NordeVo.Calls.Dto.DbType)12:
 					ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_noregion:
+				case (Com.NordeVo.Calls.Dto.DbType)13:
 					ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_posidelki_dtps:
+				case (Com.NordeVo.Calls.Dto.DbType)14:
 					ProtoBuf.ProtoWriter.WriteInt32(14, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_punch_types:
+				case (Com.NordeVo.Calls.Dto.DbType)15:
 					ProtoBuf.ProtoWriter.WriteInt32(15, writer);
 					break;
-				case Com.NordeVo.Calls.Dto.DbType.db_tagsgroups:
+				case (Com.NordeVo.Calls.Dto.DbType)16:
 					ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 					break;
 				default:
@@ -725,52 +726,52 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 		switch (value)
 		{
 			case 1:
-				result = Com.NordeVo.Calls.Dto.DbType.db_current;
+				result = (Com.NordeVo.Calls.Dto.DbType)1;
 				break;
 			case 2:
-				result = Com.NordeVo.Calls.Dto.DbType.db_week;
+				result = (Com.NordeVo.Calls.Dto.DbType)2;
 				break;
 			case 3:
-				result = Com.NordeVo.Calls.Dto.DbType.db_week_old;
+				result = (Com.NordeVo.Calls.Dto.DbType)3;
 				break;
 			case 4:
-				result = Com.NordeVo.Calls.Dto.DbType.db_month;
+				result = (Com.NordeVo.Calls.Dto.DbType)4;
 				break;
 			case 5:
-				result = Com.NordeVo.Calls.Dto.DbType.db_month_old;
+				result = (Com.NordeVo.Calls.Dto.DbType)5;
 				break;
 			case 6:
-				result = Com.NordeVo.Calls.Dto.DbType.db_dtp;
+				result = (Com.NordeVo.Calls.Dto.DbType)6;
 				break;
 			case 7:
-				result = Com.NordeVo.Calls.Dto.DbType.db_fake_attackers;
+				result = (Com.NordeVo.Calls.Dto.DbType)7;
 				break;
 			case 8:
-				result = Com.NordeVo.Calls.Dto.DbType.db_username_fraud;
+				result = (Com.NordeVo.Calls.Dto.DbType)8;
 				break;
 			case 9:
-				result = Com.NordeVo.Calls.Dto.DbType.db_total_peacemakers;
+				result = (Com.NordeVo.Calls.Dto.DbType)9;
 				break;
 			case 10:
-				result = Com.NordeVo.Calls.Dto.DbType.db_profiles;
+				result = (Com.NordeVo.Calls.Dto.DbType)10;
 				break;
 			case 11:
-				result = Com.NordeVo.Calls.Dto.DbType.db_claeses;
+				result = (Com.NordeVo.Calls.Dto.DbType)11;
 				break;
 			case 12:
-				result = Com.NordeVo.Calls.Dto.DbType.db_armies;
+				result = (Com.NordeVo.Calls.Dto.DbType)12;
 				break;
 			case 13:
-				result = Com.NordeVo.Calls.Dto.DbType.db_noregion;
+				result = (Com.NordeVo.Calls.Dto.DbType)13;
 				break;
 			case 14:
-				result = Com.NordeVo.Calls.Dto.DbType.db_posidelki_dtps;
+				result = (Com.NordeVo.Calls.Dto.DbType)14;
 				break;
 			case 15:
-				result = Com.NordeVo.Calls.Dto.DbType.db_punch_types;
+				result = (Com.NordeVo.Calls.Dto.DbType)15;
 				break;
 			case 16:
-				result = Com.NordeVo.Calls.Dto.DbType.db_tagsgroups;
+				result = (Com.NordeVo.Calls.Dto.DbType)16;
 				break;
 			default:
 				reader.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.DbType), value);
@@ -806,53 +807,53 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
 							// values, while the writers map each member to 1–16 by name. A
 							// DbVersion reads back as the same type only while every member's
 							// value equals its wire number.
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_current:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_current;
+							case 1:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)1;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_week:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_week;
+							case 2:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)2;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_week_old:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_week_old;
+							case 3:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)3;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_month:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_month;
+							case 4:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)4;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_month_old:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_month_old;
+							case 5:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)5;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_dtp:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_dtp;
+							case 6:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)6;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_fake_attackers:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_fake_attackers;
+							case 7:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)7;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_username_fraud:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_username_fraud;
+							case 8:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)8;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_total_peacemakers:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_total_peacemakers;
+							case 9:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)9;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_profiles:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_profiles;
+							case 10:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)10;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_claeses:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_claeses;
+							case 11:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)11;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_armies:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_armies;
+							case 12:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)12;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_noregion:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_noregion;
+							case 13:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)13;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_posidelki_dtps:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_posidelki_dtps;
+							case 14:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)14;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_punch_types:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_punch_types;
+							case 15:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)15;
 								break;
-							case (int)Com.NordeVo.Calls.Dto.DbType.db_tagsgroups:
-								tmp = Com.NordeVo.Calls.Dto.DbType.db_tagsgroups;
+							case 16:
+								tmp = (Com.NordeVo.Calls.Dto.DbType)16;
 								break;
 							default:
 								reader.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.DbType), num2);

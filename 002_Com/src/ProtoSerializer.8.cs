@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ProtoBuf.Meta;
 using ProtoBuf;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 public sealed partial class ProtoSerializer : TypeModel
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+namespace Com.NordeVo.Calls.Dto;
 /// <summary>
 /// A ProtoBuf Serializer capable of efficiently serializing protocol buffer data to and from objects.
 /// </summary>
@@ -435,22 +436,22 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
             // than to the enum's own values.
             ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
             switch (obj.status) {
-                case Com.NordeVo.Calls.Dto.IapStatus.UNKNOWN:
+                case (Com.NordeVo.Calls.Dto.IapStatus)1:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
                 }
-                case Com.NordeVo.Calls.Dto.IapStatus.SUCCEED:
+                case (Com.NordeVo.Calls.Dto.IapStatus)2:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 }
-                case Com.NordeVo.Calls.Dto.IapStatus.FAILED:
+                case (Com.NordeVo.Calls.Dto.IapStatus)3:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(3, writer);
                     break;
                 }
-                case Com.NordeVo.Calls.Dto.IapStatus.DUPLICATED:
+                case (Com.NordeVo.Calls.Dto.IapStatus)4:
                 {
                     ProtoBuf.ProtoWriter.WriteInt32(4, writer);
                     break;
@@ -608,16 +609,16 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
                     // like an unknown field.
                     switch (val) {
                         case 1:
-                        val = ((int)Com.NordeVo.Calls.Dto.IapStatus.UNKNOWN);
+                        val = (1);
                         break;
                         case 2:
-                        val = ((int)Com.NordeVo.Calls.Dto.IapStatus.SUCCEED);
+                        val = (2);
                         break;
                         case 3:
-                        val = ((int)Com.NordeVo.Calls.Dto.IapStatus.FAILED);
+                        val = (3);
                         break;
                         case 4:
-                        val = ((int)Com.NordeVo.Calls.Dto.IapStatus.DUPLICATED);
+                        val = (4);
                         break;
                         default:
                         reader.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.IapStatus), val);

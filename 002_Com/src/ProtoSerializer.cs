@@ -4,6 +4,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 public sealed partial class ProtoSerializer : TypeModel {
 	/// <summary>

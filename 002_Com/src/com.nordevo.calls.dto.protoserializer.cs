@@ -3,6 +3,7 @@ using ProtoBuf.Meta;
 using System;
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
+namespace Com.NordeVo.Calls.Dto;
 
 sealed public partial class ProtoSerializer : TypeModel
 {
@@ -30,20 +31,20 @@ sealed public partial class ProtoSerializer : TypeModel
                     int rawValue = source.ReadInt32();
                     switch(rawValue)
                     {
-                        case 1: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY; break;
-                        case 2: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY; break;
-                        case 3: value = Com.NordeVo.Calls.Dto.TroopType.T_ARCHER; break;
-                        case 4: value = Com.NordeVo.Calls.Dto.TroopType.T_RANGED_CAVALRY; break;
-                        case 5: value = Com.NordeVo.Calls.Dto.TroopType.T_MEELEE_SIEGE; break;
-                        case 6: value = Com.NordeVo.Calls.Dto.TroopType.T_RANGED_SIEGE; break;
-                        case 7: value = Com.NordeVo.Calls.Dto.TroopType.T_MAGIC; break;
-                        case 8: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_INFANTRY; break;
-                        case 9: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_ARCEHR; break;
-                        case 10: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_ARCEHR; break;
-                        case 11: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_RANGED_CAVALRY; break;
-                        case 12: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MEELEE_SIEGE; break;
-                        case 13: value = Com.NordeVo.Calls.Dto.TroopType.T_ARCHER_RANGED_SIEGE; break;
-                        case 14: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MAGIC; break;
+                        case 1: value = (Com.NordeVo.Calls.Dto.TroopType)1; break;
+                        case 2: value = (Com.NordeVo.Calls.Dto.TroopType)2; break;
+                        case 3: value = (Com.NordeVo.Calls.Dto.TroopType)3; break;
+                        case 4: value = (Com.NordeVo.Calls.Dto.TroopType)4; break;
+                        case 5: value = (Com.NordeVo.Calls.Dto.TroopType)5; break;
+                        case 6: value = (Com.NordeVo.Calls.Dto.TroopType)6; break;
+                        case 7: value = (Com.NordeVo.Calls.Dto.TroopType)7; break;
+                        case 8: value = (Com.NordeVo.Calls.Dto.TroopType)8; break;
+                        case 9: value = (Com.NordeVo.Calls.Dto.TroopType)9; break;
+                        case 10: value = (Com.NordeVo.Calls.Dto.TroopType)10; break;
+                        case 11: value = (Com.NordeVo.Calls.Dto.TroopType)11; break;
+                        case 12: value = (Com.NordeVo.Calls.Dto.TroopType)12; break;
+                        case 13: value = (Com.NordeVo.Calls.Dto.TroopType)13; break;
+                        case 14: value = (Com.NordeVo.Calls.Dto.TroopType)14; break;
                         // A 0 or any value above 14 is rejected instead of being cast, so an
                         // unknown troop type never reaches item.type.
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TroopType), rawValue); break;
@@ -157,10 +158,10 @@ sealed public partial class ProtoSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(instance)
         {
-            case Com.NordeVo.Calls.Dto.FighterType.FT_USER:
+            case (Com.NordeVo.Calls.Dto.FighterType)1:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.FighterType.FT_MO:
+            case (Com.NordeVo.Calls.Dto.FighterType)2:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
             default: ProtoWriter.ThrowEnumException(dest, instance); break;
@@ -176,8 +177,8 @@ sealed public partial class ProtoSerializer : TypeModel
         int rawValue = source.ReadInt32();
         switch(rawValue)
         {
-            case 1: result = Com.NordeVo.Calls.Dto.FighterType.FT_USER; break;
-            case 2: result = Com.NordeVo.Calls.Dto.FighterType.FT_MO; break;
+            case 1: result = (Com.NordeVo.Calls.Dto.FighterType)1; break;
+            case 2: result = (Com.NordeVo.Calls.Dto.FighterType)2; break;
             default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.FighterType), rawValue); break;
         }
         return result;
@@ -196,10 +197,10 @@ sealed public partial class ProtoSerializer : TypeModel
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
         switch(tmpfighter_type = instance.fighter_type)
         {
-            case Com.NordeVo.Calls.Dto.FighterType.FT_USER:
+            case (Com.NordeVo.Calls.Dto.FighterType)1:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.FighterType.FT_MO:
+            case (Com.NordeVo.Calls.Dto.FighterType)2:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
             default: ProtoWriter.ThrowEnumException(dest, tmpfighter_type); break;
@@ -212,46 +213,46 @@ sealed public partial class ProtoSerializer : TypeModel
             ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             switch(tmptroop_type)
             {
-                case Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY:
+                case (Com.NordeVo.Calls.Dto.TroopType)1:
                     ProtoWriter.WriteInt32(1, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY:
+                case (Com.NordeVo.Calls.Dto.TroopType)2:
                     ProtoWriter.WriteInt32(2, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_ARCHER:
+                case (Com.NordeVo.Calls.Dto.TroopType)3:
                     ProtoWriter.WriteInt32(3, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_RANGED_CAVALRY:
+                case (Com.NordeVo.Calls.Dto.TroopType)4:
                     ProtoWriter.WriteInt32(4, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_MEELEE_SIEGE:
+                case (Com.NordeVo.Calls.Dto.TroopType)5:
                     ProtoWriter.WriteInt32(5, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_RANGED_SIEGE:
+                case (Com.NordeVo.Calls.Dto.TroopType)6:
                     ProtoWriter.WriteInt32(6, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_MAGIC:
+                case (Com.NordeVo.Calls.Dto.TroopType)7:
                     ProtoWriter.WriteInt32(7, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_INFANTRY:
+                case (Com.NordeVo.Calls.Dto.TroopType)8:
                     ProtoWriter.WriteInt32(8, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_ARCEHR:
+                case (Com.NordeVo.Calls.Dto.TroopType)9:
                     ProtoWriter.WriteInt32(9, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_ARCEHR:
+                case (Com.NordeVo.Calls.Dto.TroopType)10:
                     ProtoWriter.WriteInt32(10, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_RANGED_CAVALRY:
+                case (Com.NordeVo.Calls.Dto.TroopType)11:
                     ProtoWriter.WriteInt32(11, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MEELEE_SIEGE:
+                case (Com.NordeVo.Calls.Dto.TroopType)12:
                     ProtoWriter.WriteInt32(12, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_ARCHER_RANGED_SIEGE:
+                case (Com.NordeVo.Calls.Dto.TroopType)13:
                     ProtoWriter.WriteInt32(13, dest);
                     break;
-                case Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MAGIC:
+                case (Com.NordeVo.Calls.Dto.TroopType)14:
                     ProtoWriter.WriteInt32(14, dest);
                     break;
                 default: ProtoWriter.ThrowEnumException(dest, tmptroop_type); break;
@@ -281,8 +282,8 @@ sealed public partial class ProtoSerializer : TypeModel
                     int rawValue = source.ReadInt32();
                     switch(rawValue)
                     {
-                        case 1: value = Com.NordeVo.Calls.Dto.FighterType.FT_USER; break;
-                        case 2: value = Com.NordeVo.Calls.Dto.FighterType.FT_MO; break;
+                        case 1: value = (Com.NordeVo.Calls.Dto.FighterType)1; break;
+                        case 2: value = (Com.NordeVo.Calls.Dto.FighterType)2; break;
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.FighterType), rawValue); break;
                     }
                     item.fighter_type = value;
@@ -294,20 +295,20 @@ sealed public partial class ProtoSerializer : TypeModel
                     int rawValue = source.ReadInt32();
                     switch(rawValue)
                     {
-                        case 1: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY; break;
-                        case 2: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY; break;
-                        case 3: value = Com.NordeVo.Calls.Dto.TroopType.T_ARCHER; break;
-                        case 4: value = Com.NordeVo.Calls.Dto.TroopType.T_RANGED_CAVALRY; break;
-                        case 5: value = Com.NordeVo.Calls.Dto.TroopType.T_MEELEE_SIEGE; break;
-                        case 6: value = Com.NordeVo.Calls.Dto.TroopType.T_RANGED_SIEGE; break;
-                        case 7: value = Com.NordeVo.Calls.Dto.TroopType.T_MAGIC; break;
-                        case 8: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_INFANTRY; break;
-                        case 9: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_ARCEHR; break;
-                        case 10: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_ARCEHR; break;
-                        case 11: value = Com.NordeVo.Calls.Dto.TroopType.T_CAVALRY_RANGED_CAVALRY; break;
-                        case 12: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MEELEE_SIEGE; break;
-                        case 13: value = Com.NordeVo.Calls.Dto.TroopType.T_ARCHER_RANGED_SIEGE; break;
-                        case 14: value = Com.NordeVo.Calls.Dto.TroopType.T_INFANTRY_MAGIC; break;
+                        case 1: value = (Com.NordeVo.Calls.Dto.TroopType)1; break;
+                        case 2: value = (Com.NordeVo.Calls.Dto.TroopType)2; break;
+                        case 3: value = (Com.NordeVo.Calls.Dto.TroopType)3; break;
+                        case 4: value = (Com.NordeVo.Calls.Dto.TroopType)4; break;
+                        case 5: value = (Com.NordeVo.Calls.Dto.TroopType)5; break;
+                        case 6: value = (Com.NordeVo.Calls.Dto.TroopType)6; break;
+                        case 7: value = (Com.NordeVo.Calls.Dto.TroopType)7; break;
+                        case 8: value = (Com.NordeVo.Calls.Dto.TroopType)8; break;
+                        case 9: value = (Com.NordeVo.Calls.Dto.TroopType)9; break;
+                        case 10: value = (Com.NordeVo.Calls.Dto.TroopType)10; break;
+                        case 11: value = (Com.NordeVo.Calls.Dto.TroopType)11; break;
+                        case 12: value = (Com.NordeVo.Calls.Dto.TroopType)12; break;
+                        case 13: value = (Com.NordeVo.Calls.Dto.TroopType)13; break;
+                        case 14: value = (Com.NordeVo.Calls.Dto.TroopType)14; break;
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.TroopType), rawValue); break;
                     }
                     item.troop_type = value;
@@ -343,19 +344,19 @@ sealed public partial class ProtoSerializer : TypeModel
         // throws.
         switch(tmptype = instance.type)
         {
-            case Com.NordeVo.Calls.Dto.CurrencyType.SOFT:
+            case (Com.NordeVo.Calls.Dto.CurrencyType)1:
                 ProtoWriter.WriteInt32(1, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.CurrencyType.HARD:
+            case (Com.NordeVo.Calls.Dto.CurrencyType)2:
                 ProtoWriter.WriteInt32(2, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.CurrencyType.WOOD:
+            case (Com.NordeVo.Calls.Dto.CurrencyType)3:
                 ProtoWriter.WriteInt32(3, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.CurrencyType.STONE:
+            case (Com.NordeVo.Calls.Dto.CurrencyType)4:
                 ProtoWriter.WriteInt32(4, dest);
                 break;
-            case Com.NordeVo.Calls.Dto.CurrencyType.FOOD:
+            case (Com.NordeVo.Calls.Dto.CurrencyType)5:
                 ProtoWriter.WriteInt32(5, dest);
                 break;
             default: ProtoWriter.ThrowEnumException(dest, tmptype); break;
@@ -381,11 +382,11 @@ sealed public partial class ProtoSerializer : TypeModel
                     int rawValue = source.ReadInt32();
                     switch(rawValue)
                     {
-                        case 1: value = Com.NordeVo.Calls.Dto.CurrencyType.SOFT; break;
-                        case 2: value = Com.NordeVo.Calls.Dto.CurrencyType.HARD; break;
-                        case 3: value = Com.NordeVo.Calls.Dto.CurrencyType.WOOD; break;
-                        case 4: value = Com.NordeVo.Calls.Dto.CurrencyType.STONE; break;
-                        case 5: value = Com.NordeVo.Calls.Dto.CurrencyType.FOOD; break;
+                        case 1: value = (Com.NordeVo.Calls.Dto.CurrencyType)1; break;
+                        case 2: value = (Com.NordeVo.Calls.Dto.CurrencyType)2; break;
+                        case 3: value = (Com.NordeVo.Calls.Dto.CurrencyType)3; break;
+                        case 4: value = (Com.NordeVo.Calls.Dto.CurrencyType)4; break;
+                        case 5: value = (Com.NordeVo.Calls.Dto.CurrencyType)5; break;
                         default: source.ThrowEnumException(typeof(Com.NordeVo.Calls.Dto.CurrencyType), rawValue); break;
                     }
                     item.type = value;

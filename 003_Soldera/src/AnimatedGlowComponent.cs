@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using SOLDERA.Map.Sprite;
+using SOLDERA.Map.Utils;
 
 
 /// <summary>

@@ -77,7 +77,7 @@ public class CmdFillUserVerticalContextualMenu : BasicController
 
         // Only message types ordered up to CHAT_EMOJIS count as user messages. This relies on the
         // declared order of ChatMessageType.
-        if (!messageData.AuthorIsMe && messageData.Type <= Chat.Dto.ChatMessageType.CHAT_EMOJIS && myFactionData.BelongsToFaction(messageData.AuthorUserId)) {
+        if (!messageData.AuthorIsMe && messageData.Type <= Chat.ChatMessageType.CHAT_EMOJIS && myFactionData.BelongsToFaction(messageData.AuthorUserId)) {
             IFactionUserDataProvider member = myFactionData.GetMember(messageData.AuthorUserId);
 
             buttonsList.Add( VerticalContextualMenuEvent.eButtonTypeVerticalMenu.CHAT );
@@ -105,7 +105,7 @@ public class CmdFillUserVerticalContextualMenu : BasicController
         IChatMessage messageData = (IChatMessage)chatItemUI.GetData();
         IFaction myFactionData = factionManager.MyFaction;
 
-        if (!messageData.AuthorIsMe && messageData.Type <= Chat.Dto.ChatMessageType.CHAT_EMOJIS) {
+        if (!messageData.AuthorIsMe && messageData.Type <= Chat.ChatMessageType.CHAT_EMOJIS) {
             if (messageData.SenderIsInvitableInAFaction && myFactionData != null 
                 && myFactionData.Me.CanInvite) {
                 buttonsList.Add(VerticalContextualMenuEvent.eButtonTypeVerticalMenu.INVITE);

@@ -190,7 +190,7 @@ public class CommRoomScreens : MonoBehaviour
 	private void Start()
 	{ 
 		// Only picks Globe if no scene has been chosen yet.
-		if (Soldera.CommRoom.CommRoom.instance.AnimatedTextureManager.CurrentScene == IntroAnimatedTexture.Scene.Undefined)
+		if (Soldera.CommRoom.CommRoom.instance.AnimatedTextureManager.CurrentScene == IntroAnimatedTexture.Scene.None)
 			Soldera.CommRoom.CommRoom.instance.SetAnimatedScreenTexture(IntroAnimatedTexture.Scene.Globe);
 	}
 

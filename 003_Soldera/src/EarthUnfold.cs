@@ -1,4 +1,5 @@
 using UnityEngine;
+using SOLDERA.Map.Utils;
 
 /// <summary>
 /// Grid mesh that blends each vertex between a hemisphere and a flat rectangle by t from the

@@ -66,7 +66,7 @@ public class EventUI : MonoBehaviour
 	{
 		if(_webviewProvider != null)
 		{
-			if( _webviewProvider.LoadingState == WebviewEventsLoadingState.NOT_INITIALIZED )
+			if( _webviewProvider.LoadingState == WebviewEventsLoadingState.UNKNOWN )
 			{
 				this.gameObject.SetActive(false);
 				return;

@@ -15,6 +15,8 @@ using SOLDERA.Sound;
 using SOLDERA.Map.UI;
 using SOLDERA.Tutorial;
 using Com.NordeVo.Calls.Dto;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using EnemyType = Troops.EnemyType;
 
 public class FightAnimation04 : MonoBehaviourDispatcher, IFightAnimation
 {
@@ -217,7 +219,7 @@ public class FightAnimation04 : MonoBehaviourDispatcher, IFightAnimation
 		if ( mode )
 		{
 			vsScale.setTarget( vsEndScaleValue, vsAnimationTime, vsAnimationDelay );
-			vsColor.setTarget( Color.white, vsAnimationTime, vsAnimationDelay );
+			vsColor.setTarget( Color.white, vsAnimationTime, vsAnimationDelay, AnimatedInterpolationMode.EaseInOut );
 			vsColor.interpolationEndedCallback = delegate()
 			{
 				showVs( false );
@@ -226,7 +228,7 @@ public class FightAnimation04 : MonoBehaviourDispatcher, IFightAnimation
 		else
 		{
 			vsScale.setTarget( vsStartScaleValue, vsAnimationTime, vsDuration );
-			vsColor.setTarget( hiddenColor, vsAnimationTime, vsDuration );
+			vsColor.setTarget( hiddenColor, vsAnimationTime, vsDuration, AnimatedInterpolationMode.EaseInOut );
 			vsColor.interpolationEndedCallback = delegate()
 			{
 				vsMeshRenderer.enabled = false;

@@ -2,7 +2,6 @@ using SOLDERA.Map;
 using SOLDERA.Map.Sprite;
 using UnityEngine;
 using SOLDERA.Map.Utils;
-using SOLDERA.Map.Weather;
 using Soldera.CommRoom;
 using SOLDERA.Tutorial;
 using Com.NordeVo.Core;

@@ -3,12 +3,9 @@ using System.Collections;
 using SOLDERA.Utils;
 using System;
 using SOLDERA.Map.Utils;
-using SOLDERA.Environment;
 using SOLDERA.Sound;
-using SOLDERA.GrowlTool;
 using SOLDERA;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Logger;
 
 
 public class MainMenuManager : CorePluginScript, IGameInitProgressAware

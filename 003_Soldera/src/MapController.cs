@@ -7,8 +7,6 @@ using SOLDERA.Map;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.UI;
 using SOLDERA.Map.Utils;
-using SOLDERA.Map.Notification;
-using SOLDERA.Map.Vehicles;
 using SOLDERA.Map.Location;
 using SOLDERA.Map.Input;
 
@@ -31,10 +29,10 @@ using SOLDERA.HQ.Callbak;
 using TutorialsLinearStepType = Com.NordeVo.Calls.Dto.TutorialsLinearStepType;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Map.Listeners;
-using SOLDERA.Map.Interface;
 using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 using Soldera.Map.Particles;
+using LocationState = SOLDERA.Map.Location.LocationState;
 
 public class MapController : CorePluginScriptDispatcher
 {

@@ -60,7 +60,7 @@ public class MapMoveBuildingUI : Com.NordeVo.Core.Event.MonoBehaviourDispatcher
         confirm.isEnabled = false;
         transform.localScale = Vector3.one;
 
-        MapController.Instance.AddEventListener(MapController.EVT_MAP_TERRITORY_SELECTED_CHANGED, SetSelected);
+        MapController.Instance.AddEventListener(MapEvent.EVT_MAP_TERRITORY_SELECTED_CHANGED, SetSelected);
 		
 		SOLDERA.Primitive.Size screenSize = SOLDERA.Utility.NGUIUtility.GetInstance().GetScreenSize();
 		// Places the panel a third of the way down (height / 3.5); on a 700-unit screen that is y
@@ -91,7 +91,7 @@ public class MapMoveBuildingUI : Com.NordeVo.Core.Event.MonoBehaviourDispatcher
                 cleanTerritories.Add(allTerritories[i]);
         }
         territoryIslandsLayer.overrideTerritoryList = cleanTerritories;
-        territoryIslandsLayer.RebuildIslands();
+        territoryIslandsLayer.RebuildCurrentIslands();
     }
 
     public void Update()
@@ -142,7 +142,7 @@ public class MapMoveBuildingUI : Com.NordeVo.Core.Event.MonoBehaviourDispatcher
 
         territoryIslandsLayer.overrideTerritoryList = list;
         Debug.Log("rebuild islands from UI");
-        territoryIslandsLayer.RebuildIslands();
+        territoryIslandsLayer.RebuildCurrentIslands();
 		
     }
 
@@ -165,7 +165,7 @@ public class MapMoveBuildingUI : Com.NordeVo.Core.Event.MonoBehaviourDispatcher
 		// test on the controller object.
 		if(mapController)
 		{
-			mapController.RemoveEventListener(MapController.EVT_MAP_TERRITORY_SELECTED_CHANGED, SetSelected);
+			mapController.RemoveEventListener(MapEvent.EVT_MAP_TERRITORY_SELECTED_CHANGED, SetSelected);
 			DispatchEvent(MOVE_BUILDING_ENDED_EVENT);
 		}
 		

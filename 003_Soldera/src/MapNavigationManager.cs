@@ -1,29 +1,13 @@
-using Calls.Dto.Weekly;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Inventory;
-using Com.NordeVo.Map.Filter;
 using Fight;
-using SOLDERA.Actors.Backpack;
-using SOLDERA.ChallengeHatching;
-using SOLDERA.Events;
-using SOLDERA.Factions;
 using SOLDERA.Map;
 using SOLDERA.Map.Location;
 using SOLDERA.Map.Utils;
-using SOLDERA.Map.Weekly;
-using SOLDERA.Network.Utils;
-using SOLDERA.Shop;
 using SOLDERA.Sound;
-using SOLDERA.Territory;
-using SOLDERA.Troops;
 using SOLDERA.UI;
-using SOLDERA.UI.Chat;
-using SOLDERA.UI.Reward;
 using SOLDERA.Utils;
-using SOLDERA.Weekly;
-using NordeVo.Localization;
 using UnityEngine;
 
 public class MapNavigationManager : MonoBehaviour {

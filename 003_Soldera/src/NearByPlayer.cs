@@ -1,5 +1,3 @@
-using SOLDERA.API;
-using SOLDERA.Events;
 using System;
 using SOLDERA.Player;
 using SOLDERA.Map;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SOLDERA.Plugin;
 using SOLDERA.Map;
 
 /// <summary>

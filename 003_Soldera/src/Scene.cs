@@ -1,7 +1,5 @@
 using UnityEngine;
 using Com.NordeVo.Core;
-using SOLDERA.Input;
-using SOLDERA.Engine;
 using Users;
 
 public class Scene : CorePluginScriptDispatcher, IScene

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using SOLDERA.Map.Utils;
-using SOLDERA.Scripts.Commons.UI.Caroussel;
 using SOLDERA.HQ;
 using SOLDERA.Sound;
 
@@ -11,10 +10,7 @@ using SOLDERA.Map.Managers;
 using Soldera.PopupManagement;
 
 using Com.NordeVo.Core;
-using SOLDERA.UI.Shortcuts;
 using Launch;
-using Soldera.Social;
-using SOLDERA.Tuto;
 using Soldera.CommRoom;
 
 /// <summary>

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public static class SolderaExceptions
 {
+	public const int SHADER_FAIL = 1;
+
 	/// <summary>
 	/// The code argument is not used. On a device, any call logs the error and quits the app.
 	/// </summary>

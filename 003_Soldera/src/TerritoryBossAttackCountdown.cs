@@ -7,12 +7,7 @@ using SOLDERA.Timer;
 using SOLDERA.Map;
 using SOLDERA.Utility;
 
-using SOLDERA.Outpost;
-using Outpost;
 
-using Battle;
-using Soldera.Battle;
-using Soldera.Multiplayer1.Outposts;
 
 /// <summary>
 /// Countdown badge shown over a territory under boss attack. It mirrors the territory enemy's

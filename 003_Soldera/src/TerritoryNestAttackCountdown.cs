@@ -7,13 +7,8 @@ using SOLDERA.Timer;
 using SOLDERA.Map;
 using SOLDERA.Utility;
 
-using SOLDERA.Outpost;
-using Outpost;
 
-using Battle;
-using Soldera.Battle;
 using System;
-using Soldera.Multiplayer1.Outposts;
 
 /// <summary>
 /// Countdown badge for a territory under nest attack. It behaves like the boss badge but also

@@ -4,7 +4,6 @@ using SOLDERA.Utility;
 using Troops;
 using UnityEngine;
 using Com.NordeVo.Core;
-using Com.NordeVo.Localization.Logic;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Tutorial;

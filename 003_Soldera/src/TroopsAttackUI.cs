@@ -13,6 +13,8 @@ using Fight;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Sound;
 using Com.NordeVo.Localization;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using EnemyType = Troops.EnemyType;
 
 /// <summary>
 /// Attack screen for one zone: shows the player's outgoing troop totals next to the enemy force,

@@ -13,6 +13,7 @@ using SOLDERA.Utility;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 using ZombieAttacks;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 /// <summary>
 /// Reinforce screen for a held zone: shows troop stats, the zone's production and the countdown to

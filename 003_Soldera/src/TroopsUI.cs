@@ -6,16 +6,11 @@ using Soldera.CommRoom;
 using SOLDERA.Utility;
 using SOLDERA.Sound;
 using SOLDERA.Map;
-using SOLDERA.Map.Building;
-using SOLDERA.Map.Fight;
 using SOLDERA.Map.UI;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Tutorial;
 using SOLDERA.UI;
 using SOLDERA.Header;
-using SOLDERA.Base;
-using SOLDERA.Base.UI;
-using SOLDERA.Base.Store;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
@@ -24,6 +19,9 @@ using Troops;
 using Shop;
 using ZombieAttacks;
 using Boss;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using TroopType = Troops.TroopType;
+using CurrencyType = Shop.CurrencyType;
 
 /// <summary>
 /// Troops UI class.

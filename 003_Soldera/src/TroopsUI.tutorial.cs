@@ -4,12 +4,12 @@ using SOLDERA.Utility;
 using SOLDERA.Sound;
 using SOLDERA.Tutorial;
 using SOLDERA.UI;
-using SOLDERA.Map.Building;
-using SOLDERA.Map.Fight;
 using SOLDERA.Map.Utils;
 using SOLDERA.Primitive;
 using Com.NordeVo.Calls.Dto;
 using Troops;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using TroopType = Troops.TroopType;
 
 /// <summary>
 /// Troops UI class.

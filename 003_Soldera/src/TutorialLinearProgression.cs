@@ -6,15 +6,13 @@ using UnityEngine;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 
-using IFacebook;
-using SOLDERA.Charts.Barchart;
 using SOLDERA.Primitive;
 using SOLDERA.Tutorial;
-using SOLDERA.Unity.Assets;
 using SOLDERA.Utility;
 using Shop;
 
 using Object = UnityEngine.Object;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 /// <summary>
 /// NGUI widget for the main linear tutorial. It draws the progress bar width between section

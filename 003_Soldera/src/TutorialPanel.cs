@@ -38,6 +38,7 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 
 using Com.NordeVo.Core.Event;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 #endregion
 
@@ -3805,7 +3806,7 @@ public class TutorialPanel : MonoBehaviour, IBubbleListener, IPopupListener
     /// Registers the provider and dispatches the start event for the tag even when no tutorial is
     /// running. The panel itself is only created or refreshed while a tutorial is active.
     /// </summary>
-    public static void Check(TutorialPanelProvider provider, string tag)
+    public static void Check(TutorialPanelProvider provider, string tag = null)
 
     {
 

@@ -8,13 +8,11 @@ using SOLDERA.Utility;
 using SOLDERA.UI;
 
 using SOLDERA.Map;
-using SOLDERA.Timeline;
 
 using Troops;
 using HQ;
 using Fight;
 using Faction;
-using NewsFeed;
 
 /// <summary>
 /// Lays out one card per troop unit under this transform, with an optional boss card first. Child

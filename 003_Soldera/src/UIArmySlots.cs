@@ -4,8 +4,8 @@ using SOLDERA.Utility;
 
 using Troops;
 using HQ;
-using SOLDERA.Timeline;
 using SOLDERA.Map;
+using SOLDERA.Primitive;
 
 /// <summary>
 /// Lays out a fixed number of troop slots. Unlocked slots show a unit or an empty board. Locked

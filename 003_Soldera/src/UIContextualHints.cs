@@ -80,7 +80,7 @@ public class UIContextualHints : MonoBehaviour {
 	}
 
 	public enum Alignment {
-		None, Right, Bottom
+		None, Right, Bottom, CENTER
 	};
 	public delegate void Callback(UIContextualHints contextualHints);
 

@@ -1,7 +1,6 @@
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Map;
-using SOLDERA.World;
 using System.Collections.Generic;
 using Troops;
 using UnityEngine;

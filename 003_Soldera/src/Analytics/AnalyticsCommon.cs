@@ -9,7 +9,9 @@ namespace Analytics
 		Unity,	// Unity analytics server
 		FB,		// FaceBook server
 		SOLDERA,	// NordeVo server
-		Adjust	// Adjust server
+		Adjust,	// Adjust server
+
+		All		// Every sender
 
 	}
 

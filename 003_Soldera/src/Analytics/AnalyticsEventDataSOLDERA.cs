@@ -12,7 +12,7 @@ namespace Analytics
 /// </summary>
 public class AnalyticsEventDataSOLDERA : IDisposable, IAnalyticsEventData, IPoolable
 {
-    private AnalyticsEvent _dto;
+    private Com.NordeVo.Calls.Dto.AnalyticsEvent _dto;
     private Dictionary<string, AnalyticsEventParamSOLDERA> _params;
     private Dictionary<string, object> _paramValues;
 
@@ -24,16 +24,16 @@ public class AnalyticsEventDataSOLDERA : IDisposable, IAnalyticsEventData, IPool
     /// </summary>
     public static AnalyticsEventDataSOLDERA Create(AnalyticsEventType type)
     {
-        return Create(new AnalyticsEvent {type = type});
+        return Create(new Com.NordeVo.Calls.Dto.AnalyticsEvent {type = type});
     }
-    public static AnalyticsEventDataSOLDERA Create(AnalyticsEvent dto)
+    public static AnalyticsEventDataSOLDERA Create(Com.NordeVo.Calls.Dto.AnalyticsEvent dto)
     {
         var evt = AnalyticsEventSOLDERAPool.GetPooledEvent();
         return evt.UpdateWithDto(dto);
     }
 
 
-    public AnalyticsEventDataSOLDERA UpdateWithDto(AnalyticsEvent dto)
+    public AnalyticsEventDataSOLDERA UpdateWithDto(Com.NordeVo.Calls.Dto.AnalyticsEvent dto)
     {
         // A null record sends this instance back to the pool and returns null, so callers must
         // check the result.
@@ -81,7 +81,7 @@ public class AnalyticsEventDataSOLDERA : IDisposable, IAnalyticsEventData, IPool
         return this;
     }
 
-    public AnalyticsEvent ToDto()
+    public Com.NordeVo.Calls.Dto.AnalyticsEvent ToDto()
     {
         return _dto;
     }

@@ -79,7 +79,12 @@ namespace Chat
 		/// <summary>
 		/// The last value; new client types would take numbers above it.
 		/// </summary>
-		EVENT_REWARD			= 33   // nordevo-uniquement
+		EVENT_REWARD			= 33,  // nordevo-uniquement
+
+		/// <summary>
+		/// The last type a player writes: NORMAL and DIRECT are the user messages.
+		/// </summary>
+		CHAT_EMOJIS				= DIRECT
     }
 
     /// <summary>

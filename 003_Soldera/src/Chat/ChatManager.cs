@@ -7,10 +7,7 @@ using UnityEngine;
 using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 
-using SOLDERA.Map.Environement;
-using Soldera.Events;
 using Soldera.Utils;
-using SOLDERA.Localization;
 
 using Com.NordeVo.Calls;
 using CallActionsUtility = Com.NordeVo.Calls.CD2.CallActionsUtility;
@@ -18,8 +15,6 @@ using Com.NordeVo.Calls.Dto;
 using ChatMessageDTO = Com.NordeVo.Calls.Dto.ChatMessage;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
-using Com.NordeVo.DebugDots;
-using Com.NordeVo.Event;
 using Com.NordeVo.Coroutine;
 using Com.NordeVo.Error;
 using Com.NordeVo.Localization;

@@ -1,12 +1,8 @@
 using Com.NordeVo.Core.Event;
-using GA.Utils;
-using GeoSpawn;
 using Soldera.Utils;
-using SOLDERA.Map.Analytics;
 using SOLDERA.Map.Location;
 using Shop;
 using System;
-using Toast;
 using UnityEngine;
 namespace Chat
 {

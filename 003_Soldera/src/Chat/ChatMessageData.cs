@@ -1,5 +1,6 @@
 using System;
 using Com.NordeVo.Calls.Dto;
+using ChatMessageDto = Com.NordeVo.Calls.Dto.ChatMessage;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Map.Location;
 using Soldera.Utils;
@@ -56,7 +57,7 @@ namespace Chat {
 		/// Returns this for chaining. A null message sends this object back to the pool and returns
 		/// null, so the caller must stop using its reference.
 		/// </summary>
-		public ChatMessageData UpdateWithDto(ChatMessage dto, bool doNotForceNonReportable = false) {
+		public ChatMessageData UpdateWithDto(ChatMessageDto dto, bool doNotForceNonReportable = false) {
 			if (dto == null) {
 				ChatMessageDataPool.ReleasePooledMessageData(this);
 				return null;

@@ -4,7 +4,7 @@ using Users;
 
 namespace Chat
 {
-	public interface IChatManager : IDisposable, IChatProvider, IGlobalChatProvider, IEventDispatcher
+	public interface IChatManager : IDisposable, IGlobalChatProvider, IEventDispatcher
 	{
 		/// <summary>
 		/// Holds the record of collected messages.

@@ -4,18 +4,14 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
 using Com.NordeVo.Coroutine;
-using Com.NordeVo.Debug;
 using Com.NordeVo.Error;
 using Com.NordeVo.Localization;
 using Faction;
 using GameSettings;
-using GeoSpawn;
-using SOLDERA.Map.Analytics;
 using SOLDERA.Map.Utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Toast;
 using UnityEngine;
 using ChatMessageDto = Com.NordeVo.Calls.Dto.ChatMessage;
 namespace Chat
@@ -25,7 +21,7 @@ namespace Chat
 	/// _maxMessagesCount, newest first, and permanent ones sit in a separate uncapped list.
 	/// _aiMessages is the merged view sorted newest first, and _dMessages indexes it by message id.
 	/// </summary>
-	public class LocalChatManager : BasicModel, IDisposable, ICallActionHandler, ILocalChatManager, ILocalChatProvider, IGlobalChatProvider
+	public class LocalChatManager : BasicModel, IDisposable, ICallActionHandler, ILocalChatProvider, IGlobalChatProvider
     {
         private ICallsMaker _callsMaker;
         private CallActionIn _caiGetMessages;
@@ -70,9 +66,9 @@ namespace Chat
             this._callsMaker = callsMaker;
             this._coroutiner = coroutiner;
             this._factionsProvider = factionsProvider;
-            this._factionsProvider.AddEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false, 0);
+            this._factionsProvider.AddEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
             this._mGameSettings = mGameSettings;
-            this._mGameSettings.AddEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false, 0);
+            this._mGameSettings.AddEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
             this._localizer = localizer;
 
             this.InitGameActor();
@@ -619,12 +615,12 @@ namespace Chat
                 this._event = null;
                 if (this._factionsProvider != null)
                 {
-                    this._factionsProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false);
+                    this._factionsProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
                     this._factionsProvider = null;
                 }
                 if (this._mGameSettings != null)
                 {
-                    this._mGameSettings.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false);
+                    this._mGameSettings.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
                     this._mGameSettings = null;
                 }
                 this._localizer = null;
@@ -697,8 +693,8 @@ namespace Chat
             {
                 return;
             }
-            this._factionsProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false);
-            this._mGameSettings.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady), false);
+            this._factionsProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
+            this._mGameSettings.RemoveEventListener("EVT_READY_FOR_GAME_INIT", new EventListener(this._checkReady));
             this._build();
         }
         /// <summary>

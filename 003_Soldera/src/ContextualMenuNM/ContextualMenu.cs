@@ -6,11 +6,6 @@ using Com.NordeVo.Core.Event;
 using ContextualMenuNM;
 using ContextualMenuButtonNM;
 
-namespace ContextualMenuNM {
-	public interface IContextualMenu {
-		
-	}
-}
 
 /// <summary>
 /// Single map-wide pop-up menu. Awake publishes the most recently woken instance as Instance.

@@ -51,8 +51,8 @@ namespace Conversion
 				return;
 
 			_dbManager = dbProvider;
-			_dbManager.AddEventListener(BasicDbManager.EVT_COMPLETE, _onDbManagerEvent);
-			_dbManager.AddEventListener(BasicDbManager.EVT_ERROR, _onDbManagerEvent);
+			_dbManager.AddEventListener(BasicEventTypes.COMPLETE, _onDbManagerEvent);
+			_dbManager.AddEventListener(BasicEventTypes.ERROR, _onDbManagerEvent);
 
 			InitGameActor();
 
@@ -221,8 +221,8 @@ namespace Conversion
 			// this manager owns the provider.
 			if (_isInit)
 			{
-				_dbManager.RemoveEventListener(BasicDbManager.EVT_COMPLETE, _onDbManagerEvent);
-				_dbManager.RemoveEventListener(BasicDbManager.EVT_ERROR, _onDbManagerEvent);
+				_dbManager.RemoveEventListener(BasicEventTypes.COMPLETE, _onDbManagerEvent);
+				_dbManager.RemoveEventListener(BasicEventTypes.ERROR, _onDbManagerEvent);
 
 				_dbManager.Dispose();
 			}
@@ -240,13 +240,13 @@ namespace Conversion
 			{
 				// All DB were successfully loaded
 				//
-				case BasicDbManager.EVT_COMPLETE:
+				case BasicEventTypes.COMPLETE:
 					_buildData();
 					break;
 
 				// An error occured during DB loading
 				//
-				case BasicDbManager.EVT_ERROR:
+				case BasicEventTypes.ERROR:
 					// Only logged. Readiness is left as it was, so before any successful build the
 					// getters keep returning null.
 					Debug.LogError("ConversionDataManager::_onDbManagerEvent:: Db loading error!");
@@ -309,7 +309,7 @@ namespace Conversion
 			}
 			else
 			{
-				DispatchEvent(DataManagerEvent.EVT_CHANGE);
+				DispatchEvent(BasicEventTypes.CHANGE);
 			}
 		}
 

@@ -8,7 +8,7 @@ namespace Faction
 	/// Wraps one pooled FactionData for game code; every getter falls back to a default (-1, 0,
 	/// false or null) while no data is attached.
 	/// </summary>
-	public class Faction : EventDispatcher, IFaction
+	public class Faction : EventDispatcher, IFaction, Soldera.Utils.IPoolable
 	{
 		private FactionData _data;
 		

@@ -3,7 +3,6 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Calls;
 using UnityEngine;
 using Soldera.Utils;
-using Soldera.Tutorial;
 namespace Faction
 {
     /// <summary>

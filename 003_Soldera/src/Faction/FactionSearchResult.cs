@@ -24,7 +24,7 @@ namespace Faction
 	/// Lighter wrapper for a search hit: no member list, no next leader, plus a territory match
 	/// flag.
 	/// </summary>
-	public class FactionSearchResult : EventDispatcher, IFactionSearchResult
+	public class FactionSearchResult : EventDispatcher, IFactionSearchResult, Soldera.Utils.IPoolable
 	{
 		private FactionDataSearchResult _data;
 		

@@ -12,6 +12,8 @@ using Com.NordeVo.Version;
 using GameSettings;
 using Intro;
 using SOLDERA.Map;
+using FactionOnSector = SOLDERA.Map.FactionOnSector;
+using CurrencyType = Shop.CurrencyType;
 using SOLDERA.Map.Location;
 using SOLDERA.Player;
 using SOLDERA.Utils;
@@ -104,14 +106,14 @@ namespace Faction {
 			_coroutiner = coroutiner;
 			dates = i_dateProvider;
 			_backupProvider = backupProvider;
-			_backupProvider.AddEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+			_backupProvider.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			_localizer = localizer;
-			_localizer.AddEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+			_localizer.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			_gameSettings = gameSettings;
-			_gameSettings.AddEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+			_gameSettings.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			_dbProvider = dbProvider;
-			_dbProvider.AddEventListener(EVT.COMPLETE, _onDbProviderEvent);
-			_dbProvider.AddEventListener(EVT.ERROR, _onDbProviderEvent);
+			_dbProvider.AddEventListener(BasicEventTypes.COMPLETE, _onDbProviderEvent);
+			_dbProvider.AddEventListener(BasicEventTypes.ERROR, _onDbProviderEvent);
 			_locationManager = i_locationManager;
 			_shopManager = shopManager;
 
@@ -170,7 +172,7 @@ namespace Faction {
 			if(factionWorldLeaderboard == null || Time.time > NextValidTimeForCall) {
 				if(!requestingFactionWorldLeaderboard) {
 					requestingFactionWorldLeaderboard = true;
-					DispatchEventToController(EVT.CTR_FACTION_REFRESH_WORLD_LEADERBOARD);
+					DispatchEventToController(FactionEvent.EVT_CTR_FACTION_REFRESH_WORLD_LEADERBOARD);
 				}
 				return null;
 			}
@@ -346,7 +348,7 @@ namespace Faction {
 					_isMyDataLoaded = false;
 					_loadFactionsFromServer();
 				}
-				DispatchEvent(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED);
+				DispatchEvent(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED);
 			}
 		}
 
@@ -380,7 +382,7 @@ namespace Faction {
 				return;
 			}
 			_stopCoroutineGetMyFactionMembersFromServer();
-			DispatchEventToController(EVT.CTR_FACTION_GET_MY_FACTION_MEMBERS);
+			DispatchEventToController(FactionEvent.EVT_CTR_FACTION_GET_MY_FACTION_MEMBERS);
 		}
 
 		private void _stopCoroutineGetFactionsFromServer() {
@@ -391,7 +393,7 @@ namespace Faction {
 		private void _startCoroutineGetFactionsFromServer(float delaySeconds = 20) {
 			_stopCoroutineGetFactionsFromServer();
 			if(_coroutiner == null) { return; }
-			_getFactionsCoroutineId = _coroutiner.StackCoroutine(_callLater(delaySeconds));
+			_getFactionsCoroutineId = _coroutiner.StackCoroutine(_callLater(delaySeconds), CoroutineChannel.DEFAULT);
 		}
 
 		public void SetNeedRefreshLeaderboard(bool i_val) {
@@ -406,7 +408,7 @@ namespace Faction {
 		private void _startCoroutineGetMyFactionMembersFromServer(float delaySeconds = 120) {
 			_stopCoroutineGetMyFactionMembersFromServer();
 			if(_coroutiner == null) { return; }
-			_getMyFactionMembersCoroutineId = _coroutiner.StackCoroutine(_callMyFactionMembersLater(delaySeconds));
+			_getMyFactionMembersCoroutineId = _coroutiner.StackCoroutine(_callMyFactionMembersLater(delaySeconds), CoroutineChannel.DEFAULT);
 		}
 
 		private IEnumerator _callMyFactionMembersLater(float delaySeconds = 120) {
@@ -440,7 +442,7 @@ namespace Faction {
 			if(_isCallAnswerForMe(result)) {
 				_caiGetFactions = null;
 				_startCoroutineGetFactionsFromServer(5);
-				DispatchEvent(EVT.FACTION_ON_ERROR);
+				DispatchEvent(FactionEvent.EVT_FACTION_ON_ERROR);
 				return;
 			}
 		}
@@ -454,7 +456,7 @@ namespace Faction {
 				// seconds and no state changes.
 				if(result.get_factions.user_id == null) {
 					_startCoroutineGetFactionsFromServer(5);
-					DispatchEvent(EVT.FACTION_ON_ERROR);
+					DispatchEvent(FactionEvent.EVT_FACTION_ON_ERROR);
 					return;
 				}
 				// Must be set before any DTO is applied, because UpdateWithDto receives _userId to
@@ -486,9 +488,9 @@ namespace Faction {
 				_isMyDataLoaded = true;
 				// FACTION_ON_UPDATE is sent before the status-change event, so status listeners
 				// already see the new data.
-				DispatchEvent(EVT.FACTION_ON_UPDATE);
+				DispatchEvent(FactionEvent.EVT_FACTION_ON_UPDATE);
 				if(userChangedStatus) {
-					DispatchEvent(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED);
+					DispatchEvent(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED);
 				}
 				// On success the factions are polled again after the default 20 seconds. This loop
 				// keeps running for as long as answers succeed.
@@ -558,16 +560,16 @@ namespace Faction {
 				_aiSearchResults = null;
 				_dSearchResults = null;
 				if(_gameSettings != null) {
-					_gameSettings.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+					_gameSettings.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 					_gameSettings = null;
 				}
 				if(_localizer != null) {
-					_localizer.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+					_localizer.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 					_localizer = null;
 				}
 				if(_dbProvider != null) {
-					_dbProvider.RemoveEventListener(EVT.COMPLETE, _onDbProviderEvent);
-					_dbProvider.RemoveEventListener(EVT.ERROR, _onDbProviderEvent);
+					_dbProvider.RemoveEventListener(BasicEventTypes.COMPLETE, _onDbProviderEvent);
+					_dbProvider.RemoveEventListener(BasicEventTypes.ERROR, _onDbProviderEvent);
 					_dbProvider = null;
 				}
 				_aCountries = null;
@@ -591,10 +593,10 @@ namespace Faction {
 				_factionWorldLeaderboardRewards = null;
 				_factionSectorLeaderReward = null;
 				if(_backupProvider != null) {
-					_backupProvider.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+					_backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 					_backupProvider = null;
 				}
-				RemoveEventListener(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED, onUserInFactionStatusChanged);
+				RemoveEventListener(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED, onUserInFactionStatusChanged);
 				if(factionFightResult != null){
 					SectorFightPool.ReleasePooledObject(factionFightResult);
 					factionFightResult = null;
@@ -692,10 +694,10 @@ namespace Faction {
 		#region _checkReady and _build
 		private void _onDbProviderEvent(string eventType) {
 			switch(eventType) {
-			case EVT.COMPLETE:
+			case BasicEventTypes.COMPLETE:
 				_checkReady();
 				break;
-			case EVT.ERROR:
+			case BasicEventTypes.ERROR:
 				Debug.LogError("FactionsManager::_onDbProviderEvent:: Db loading error!");
 				break;
 			}
@@ -707,10 +709,10 @@ namespace Faction {
 		/// </summary>
 		private void _checkReady() {
 			if(!_gameSettings.IsReady || !_localizer.IsReady || !_dbProvider.IsDbLoaded || !_backupProvider.IsReady) { return; }
-			_gameSettings.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
-			_localizer.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
-			_dbProvider.RemoveEventListener(EVT.COMPLETE, _onDbProviderEvent);
-			_backupProvider.RemoveEventListener(EVENT.READY_FOR_GAME_INIT, _checkReady);
+			_gameSettings.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			_localizer.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			_dbProvider.RemoveEventListener(BasicEventTypes.COMPLETE, _onDbProviderEvent);
+			_backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			_build();
 		}
 
@@ -868,7 +870,7 @@ namespace Faction {
 			_editableFaction = new EditableFaction(_blazonEditionPrice, _frontDispatcher, myCountry, _shopManager, _shopManager);
 
 			// Registered after the collections exist, because the handler clears zzplayerList.
-			AddEventListener(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED, onUserInFactionStatusChanged);
+			AddEventListener(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED, onUserInFactionStatusChanged);
 
             _locationManager.AddEventListener(LocationEvent.EVT_FACTION_PLAYER_MOVE_TOO_FAR, _loadMyFactionMembersFromServer);
 
@@ -888,7 +890,7 @@ namespace Faction {
 			// for the next member fetch.
 			if(UserInFactionStatus != UserInFactionStatus.IN_FACTION) {
 				zzplayerList.Clear();
-				DispatchEventToController(EVT.FACTION_ON_MY_FACTION_MEMBERS_UPDATE);
+				DispatchEventToController(FactionEvent.EVT_FACTION_ON_MY_FACTION_MEMBERS_UPDATE);
 			}
 		}
 		#endregion
@@ -897,9 +899,9 @@ namespace Faction {
 		private void onMyFactionQuit() {
 			_releaseFaction(_myFaction);
 			// Quit is followed by a status change and then by a general update, in that order.
-			DispatchEvent(EVT.FACTION_DID_QUIT_MY_FACTION);
-			DispatchEvent(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED);
-			DispatchEvent(EVT.FACTION_ON_UPDATE);
+			DispatchEvent(FactionEvent.EVT_FACTION_DID_QUIT_MY_FACTION);
+			DispatchEvent(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED);
+			DispatchEvent(FactionEvent.EVT_FACTION_ON_UPDATE);
 		}
 
 		private void onApplicationSentToFaction(string successEventType, FactionEvent factionEvt) {
@@ -910,35 +912,35 @@ namespace Faction {
 		}
 
 		private void onDidExcludeMember(FactionEvent factionEvt) {
-			DispatchEvent(EVT.FACTION_DID_EXCLUDE_MEMBER, factionEvt);
+			DispatchEvent(FactionEvent.EVT_FACTION_DID_EXCLUDE_MEMBER, factionEvt);
 			_loadFactionsFromServer();
 		}
 		
 		private void onDidInvitePlayer() {
-			DispatchEvent(EVT.FACTION_DID_SEND_INVITATION_TO_PLAYER);
+			DispatchEvent(FactionEvent.EVT_FACTION_DID_SEND_INVITATION_TO_PLAYER);
 		}
 
 		private void onAnsweredToFactionInvitation(Com.NordeVo.Calls.Dto.Faction myFaction) {
 			onDidEditMyFaction(myFaction);
-			DispatchEvent(EVT.FACTION_INVITATION_WAS_ANSWERED);
+			DispatchEvent(FactionEvent.EVT_FACTION_INVITATION_WAS_ANSWERED);
 		}
 
 		private void onAnsweredToFactionApplication(Com.NordeVo.Calls.Dto.Faction myFaction) {
 			onDidEditMyFaction(myFaction);
-			DispatchEvent(EVT.FACTION_APPLICATION_WAS_ANSWERED);
+			DispatchEvent(FactionEvent.EVT_FACTION_APPLICATION_WAS_ANSWERED);
 		}
 
 		private void onChangedMemeberRole() {
-			DispatchEvent(EVT.FACTION_MEMBER_ROLE_WAS_SET);
+			DispatchEvent(FactionEvent.EVT_FACTION_MEMBER_ROLE_WAS_SET);
 			_loadFactionsFromServer();
 		}
 
 		private void onDidEditMyFaction(Com.NordeVo.Calls.Dto.Faction myFaction) {
 			bool userChangedStatus = _handleMyFactionUpdateFromServerAndGetStatusChanged(myFaction);
 			_isMyDataLoaded = true;
-			DispatchEvent(EVT.FACTION_ON_UPDATE);
+			DispatchEvent(FactionEvent.EVT_FACTION_ON_UPDATE);
 			if(userChangedStatus) {
-				DispatchEvent(EVT.FACTION_USER_IN_FACTION_STATUS_CHANGED);
+				DispatchEvent(FactionEvent.EVT_FACTION_USER_IN_FACTION_STATUS_CHANGED);
 			}
 			_startCoroutineGetFactionsFromServer();
 		}
@@ -951,12 +953,12 @@ namespace Faction {
 					_createFactionSearchResult(serverCallResult.search_factions.factions[j]);
 				}
 			}
-			DispatchEvent(EVT.FACTION_ON_SEARCH_RESULTS_UPDATE);
+			DispatchEvent(FactionEvent.EVT_FACTION_ON_SEARCH_RESULTS_UPDATE);
 		}
 
 		private void onMakeFightResult(Com.NordeVo.Calls.Dto.CallActionOut serverCallResult) {
 			if( _myFaction == null || serverCallResult == null || serverCallResult.get_faction_fight_result == null || serverCallResult.get_faction_fight_result.fight_result == null) {
-				DispatchEvent(EVT.FACTION_DID_FAIL_FIGHT_RESULT);
+				DispatchEvent(FactionEvent.EVT_FACTION_DID_FAIL_FIGHT_RESULT);
 				return;
 			}
 			// One pooled SectorFight is reused for every result, so listeners must not keep it
@@ -967,7 +969,7 @@ namespace Faction {
 			factionFightResult.UpdateFromDto(serverCallResult.get_faction_fight_result.fight_result,  null, _myFaction.FactionTag);
 			FactionEvent evt = getEvent();
 			evt.FactionFightResult = factionFightResult;
-			DispatchEvent(EVT.FACTION_DID_PROCESS_FIGHT_RESULT, evt);
+			DispatchEvent(FactionEvent.EVT_FACTION_DID_PROCESS_FIGHT_RESULT, evt);
 		}
 
 		private void onRefreshMyFactionMembers( Com.NordeVo.Calls.Dto.CallActionOut serverCallResult ){
@@ -995,7 +997,7 @@ namespace Faction {
 				}
 			}
 			_startCoroutineGetMyFactionMembersFromServer(_gameSettings.FactionPlayersOnMapRefreshRateSeconds);
-			DispatchEventToController(EVT.FACTION_ON_MY_FACTION_MEMBERS_UPDATE);
+			DispatchEventToController(FactionEvent.EVT_FACTION_ON_MY_FACTION_MEMBERS_UPDATE);
 		}
 
 		public IEnumerator<IZZPlayer> GetMyMembers() {
@@ -1065,7 +1067,7 @@ namespace Faction {
 			requestingFactionWorldLeaderboard = false;
 			// Marks the data fresh for dataValidityTime seconds from now.
 			NextValidTimeForCall = Time.time + dataValidityTime;
-			DispatchEvent( EVT.FACTION_WORLD_LEADERBOARD_DID_UPDATE );
+			DispatchEvent( FactionEvent.EVT_FACTION_WORLD_LEADERBOARD_DID_UPDATE );
 		}
 
 		private void releaseLeaderboard() {
@@ -1100,7 +1102,7 @@ namespace Faction {
 				// A zero validity time makes the next GetFactionWorldLeaderboard call request
 				// again.
 				NextValidTimeForCall = 0;
-				DispatchEvent(EVT.FACTION_WORLD_LEADERBOARD_UPDATE_FAILED);
+				DispatchEvent(FactionEvent.EVT_FACTION_WORLD_LEADERBOARD_UPDATE_FAILED);
 				break;
 			}
 		}
@@ -1154,7 +1156,7 @@ namespace Faction {
 				break;
 			}
 			// Sent after every successful action, including ones that fall to the default case.
-			DispatchEventToController(EVT.CTR_CHAT_REFRESH); // Whatever happens in faction we want to refresh his chat as it may have change
+			DispatchEventToController(Chat.ChatEvent.EVT_CTR_CHAT_REFRESH); // Whatever happens in faction we want to refresh his chat as it may have change
 		}
 		#endregion
 

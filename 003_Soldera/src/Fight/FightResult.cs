@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Troops;
+using TroopType = Troops.TroopType;
 using Fight;
 
 namespace Fight

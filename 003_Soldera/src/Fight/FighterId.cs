@@ -4,6 +4,7 @@ using Troops;
 using Fight;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
+using TroopType = Troops.TroopType;
 
 namespace Fight
 {

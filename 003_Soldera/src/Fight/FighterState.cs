@@ -1,5 +1,7 @@
 using System;
 using Com.NordeVo.Calls.Dto;
+using TroopUnit = Troops.TroopUnit;
+using TroopType = Troops.TroopType;
 using Troops;
 using Fight;
 

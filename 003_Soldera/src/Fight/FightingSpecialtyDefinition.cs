@@ -2,6 +2,7 @@ using Com.NordeVo.Localization;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Utility;
+using Description = Com.NordeVo.Utility.Description;
 using System.Collections.Generic;
 
 namespace Fight

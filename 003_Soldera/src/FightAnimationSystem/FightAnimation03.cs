@@ -5,7 +5,6 @@ using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Map.Managers;
-using Com.NordeVo.Common;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Sound;
 using Boss;

@@ -4,7 +4,6 @@ using UnityEngine;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
-using Com.NordeVo.DataProvider;
 using Com.NordeVo.Version;
 
 namespace GameSettings {
@@ -122,8 +121,8 @@ public class GameSettingsManager : BasicModel, IDisposable, IGameSettingsProvide
     if(_isInit) return;
     
     _gameSettingsDbManager = dbProvider;
-    _gameSettingsDbManager.AddEventListener(eEvents.EVT_COMPLETE.ToString(), _onDbManagerEvent);
-    _gameSettingsDbManager.AddEventListener(eEvents.EVT_ERROR.ToString(), _onDbManagerEvent);
+    _gameSettingsDbManager.AddEventListener(BasicEventTypes.COMPLETE, _onDbManagerEvent);
+    _gameSettingsDbManager.AddEventListener(BasicEventTypes.ERROR, _onDbManagerEvent);
     
     InitGameActor();
 
@@ -279,18 +278,18 @@ public class GameSettingsManager : BasicModel, IDisposable, IGameSettingsProvide
     #region FPS CHECK
 
     if(db.fps_settings != null) {
-      FpsCheck_SessionTime = db.fps_settings.fps_check_session_time;
+      FpsCheck_SessionTime = (float)db.fps_settings.fps_check_session_time;
       if(FpsCheck_SessionTime <= 0f) {
         // The default is 300 seconds, five minutes.
         FpsCheck_SessionTime = 5f * 60f;
       }
 
-      FpsCheck_StartStopMinTime = db.fps_settings.fps_check_start_stop_min_time;
+      FpsCheck_StartStopMinTime = (float)db.fps_settings.fps_check_start_stop_min_time;
       if(FpsCheck_StartStopMinTime <= 0f) {
         FpsCheck_StartStopMinTime = 30f;
       }
 
-      FpsCheck_MedianCheckTime = db.fps_settings.fps_check_median_check_time;
+      FpsCheck_MedianCheckTime = (float)db.fps_settings.fps_check_median_check_time;
       if(FpsCheck_MedianCheckTime <= 0f) {
         FpsCheck_MedianCheckTime = 15f;
       }
@@ -382,7 +381,7 @@ public class GameSettingsManager : BasicModel, IDisposable, IGameSettingsProvide
     }
     else {
       // Dispatch change event.
-      DispatchEvent(eEvents.EVT_CHANGE.ToString());
+      DispatchEvent(BasicEventTypes.CHANGE);
     }
   }
   #endregion
@@ -584,8 +583,8 @@ public class GameSettingsManager : BasicModel, IDisposable, IGameSettingsProvide
   /// </summary>
   public override void Dispose() {
     if(_isInit) {
-      _gameSettingsDbManager.RemoveEventListener(eEvents.EVT_COMPLETE.ToString(), _onDbManagerEvent);
-      _gameSettingsDbManager.RemoveEventListener(eEvents.EVT_ERROR.ToString(), _onDbManagerEvent);
+      _gameSettingsDbManager.RemoveEventListener(BasicEventTypes.COMPLETE, _onDbManagerEvent);
+      _gameSettingsDbManager.RemoveEventListener(BasicEventTypes.ERROR, _onDbManagerEvent);
       _gameSettingsDbManager.Dispose();
     }
     base.Dispose();

@@ -9,6 +9,8 @@ using Com.NordeVo.Core.Event;
 using SOLDERA.UI;
 using Shop;
 using Analytics;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
+using Wallet = Shop.Wallet;
 
 namespace HQ
 {

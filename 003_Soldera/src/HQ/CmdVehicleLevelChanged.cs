@@ -8,6 +8,7 @@ using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Quests;
+using QuestType = Quests.QuestType;
 using SOLDERA.Tutorial;
 using SOLDERA.Map;
 

@@ -2,7 +2,6 @@ namespace HQ
 {
     // System & lib.
     using UnityEngine;
-    using Calls;
     using Com.NordeVo.Core.Event;
     using Com.NordeVo.Core.Model;
     using Com.NordeVo.Localization;

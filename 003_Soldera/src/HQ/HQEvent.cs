@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.NordeVo.Core.Event;
 using Shop;
-using Com.NordeVo.Core.Math;
 
 namespace HQ
 {

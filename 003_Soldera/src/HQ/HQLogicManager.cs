@@ -17,7 +17,6 @@ using SOLDERA.Primitive;
 namespace HQ
 {
     using Com.NordeVo.Core.Model;
-    using Com.NordeVo.Core.Plugin;
 
     public class HQLogicManager : BasicModel, IHQManager, IHQInventoryManager, IHQInventoryProvider, IHQShopManager, IHQShopProvider, IPurchaseListener
     {

@@ -6,24 +6,9 @@ namespace HQ
     using Shop;
     using Conversion;
     using Com.NordeVo.Localization;
-    using Utility;
-    using Exploration;
     using Com.NordeVo.Utility;
-    using Reward;
     using Troops;
-    using ZombieAttack;
-    using Quest;
-    using Inventory;
-    using Combat;
-    using Grid;
-    using Core;
-    using Game.Dynamics;
-    using Config;
-    using Game;
-    using Com.NordeVo.Util;
-    using Inventory.Currency;
     using Com.NordeVo.Core.Event;
-    using Utils;
 
 	/// <summary>
 	/// A vehicle offered in the shop, with ownership counts.

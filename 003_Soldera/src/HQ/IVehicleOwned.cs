@@ -7,26 +7,10 @@ namespace HQ
     using System.Collections.Generic;
     using Conversion;
     using Com.NordeVo.Localization;
-    using Utility;
-    using Exploration;
     using Com.NordeVo.Utility;
-    using Reward;
     using Troops;
-    using ZombieAttack;
-    using Quest;
-    using Inventory;
-    using Combat;
-    using Grid;
-    using Core;
-    using Game.Dynamics;
-    using Config;
-    using Game;
-    using Com.NordeVo.Util;
-    using Inventory.Currency;
     using Com.NordeVo.Core.Event;
-    using Utils;
     using SOLDERA.Timer;
-    using SOLDERA.Localization.System;
     using UI;
 
 	/// <summary>

@@ -1,6 +1,5 @@
 namespace HQ
 {
-    using Calls;
     using Com.NordeVo.Localization;
     using System.Collections.Generic;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Level;
 using SOLDERA.Primitive;
+using Index = SOLDERA.Primitive.Index;
 using Shop;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Utility;

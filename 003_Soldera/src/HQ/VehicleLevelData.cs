@@ -2,14 +2,15 @@ namespace HQ
 {
     // System & libs.
     using CodeStage.AntiCheat.ObscuredTypes;
-    using PigeonCoopToolkit.Utillities;
     using System;
     using System.Linq;
     using Com.NordeVo.Calls.Dto;
     using Com.NordeVo.Localization;
     using Com.NordeVo.Utility;
+    using Description = Com.NordeVo.Utility.Description;
     using Level;
     using Shop;
+    using CurrencyType = Shop.CurrencyType;
     using System.Collections.Generic;
 
     /// <summary>
@@ -36,7 +37,7 @@ namespace HQ
 
         public VehicleLevelData() {}
 
-        public static VehicleLevelData FromDto(VehicleLevel dto, VehicleType vehicleType, int index, bool hasNextlevel, List<VehicleType> constrainedCountTypes, ILocalizer localizer)
+        public static VehicleLevelData FromDto(Com.NordeVo.Calls.Dto.VehicleLevel dto, VehicleType vehicleType, int index, bool hasNextlevel, List<VehicleType> constrainedCountTypes, ILocalizer localizer)
         {
             if (dto == null )
                 return null;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Level;
-using SOLDERA.Debug;
 using SOLDERA.Primitive;
+using Index = SOLDERA.Primitive.Index;
 using SOLDERA.Timer;
 using Shop;
 using UnityEngine;
@@ -358,7 +358,7 @@ namespace HQ
             {
                 if (_countdown != null)
                 {
-                    _countdown.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndConstruction);
+                    _countdown.RemoveEventListener(Countdown.Event.ENDED, _onEndConstruction);
                     _countdown.RemoveTickListener(_calcAccelerationPrice);
                     _countdown.Dispose();
                     _countdown = null;
@@ -368,7 +368,7 @@ namespace HQ
 
                 if (_countdown != null)
                 {
-                    _countdown.AddEventListener(EventDispatcher.EVENT_ENDED, _onEndConstruction);
+                    _countdown.AddEventListener(Countdown.Event.ENDED, _onEndConstruction);
                     _countdown.AddTickListener(_calcAccelerationPrice, TickInterval.SECOND_1);
 
                     // A running construction makes the vehicle not upgradable. Ending it does not
@@ -432,7 +432,7 @@ namespace HQ
                 // disposed.
                 if (_countdownMove != null)
                 {
-                    _countdownMove.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndTravel);
+                    _countdownMove.RemoveEventListener(Countdown.Event.ENDED, _onEndTravel);
                     _countdownMove.RemoveTickListener(_calcAccelerationPrice);
                     _countdownMove.Dispose();
                     _countdownMove = null;
@@ -442,7 +442,7 @@ namespace HQ
 
                 if (_countdownMove != null)
                 {
-                    _countdownMove.AddEventListener(EventDispatcher.EVENT_ENDED, _onEndTravel);
+                    _countdownMove.AddEventListener(Countdown.Event.ENDED, _onEndTravel);
                     _countdownMove.AddTickListener(_calcAccelerationPrice, TickInterval.SECOND_1);
                 }
                 // Travel takes precedence in _calcAccelerationPrice, so setting it switches which
@@ -1141,7 +1141,7 @@ namespace HQ
 
                 if (_countdown != null)
                 {
-                    _countdown.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndConstruction);
+                    _countdown.RemoveEventListener(Countdown.Event.ENDED, _onEndConstruction);
                     _countdown.RemoveTickListener(_calcAccelerationPrice);
                     _countdown.Dispose();
                     _countdown = null;
@@ -1156,7 +1156,7 @@ namespace HQ
 
                 if (_countdownMove != null)
                 {
-                    _countdownMove.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndTravel);
+                    _countdownMove.RemoveEventListener(Countdown.Event.ENDED, _onEndTravel);
                     _countdownMove.RemoveTickListener(_calcAccelerationPrice);
                     _countdownMove.Dispose();
                     _countdownMove = null;
@@ -1183,7 +1183,7 @@ namespace HQ
                 _accelerationTransaction = new Transaction(
                         new List<TransactionItem>()
                         {
-                            _accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldAccelerationValue)
+                            (_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldAccelerationValue))
                         }
                 );
             }
@@ -1241,7 +1241,7 @@ namespace HQ
 
             if (_countdown != null)
             {
-                _countdown.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndConstruction);
+                _countdown.RemoveEventListener(Countdown.Event.ENDED, _onEndConstruction);
                 _countdown.RemoveTickListener(_calcAccelerationPrice);
                 _countdown.Dispose();
                 _countdown = null;
@@ -1260,7 +1260,7 @@ namespace HQ
 
             if (_countdownMove != null)
             {
-                _countdownMove.RemoveEventListener(EventDispatcher.EVENT_ENDED, _onEndTravel);
+                _countdownMove.RemoveEventListener(Countdown.Event.ENDED, _onEndTravel);
                 _countdownMove.RemoveTickListener(_calcAccelerationPrice);
                 _countdownMove.Dispose();
                 _countdownMove = null;

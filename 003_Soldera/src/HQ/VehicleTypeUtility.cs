@@ -1,9 +1,6 @@
 namespace HQ
 {
     // Systém & lib.
-    using Audio;
-    using Calls;
-    using Com.NordeVo.Common.Audio;
     using Com.NordeVo.Utility;
     using Level;
 

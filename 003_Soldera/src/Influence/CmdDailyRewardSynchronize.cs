@@ -35,8 +35,8 @@ namespace Influence
 			{
 				// Both listeners share one handler, which removes both, so whichever event fires
 				// first ends the wait.
-				_mInfluence.AddEventListener(EventController.EVT_ERROR, onInfluenceLoadResult);
-				_mInfluence.AddEventListener(EventController.EVT_COMPLETE, onInfluenceLoadResult);
+				_mInfluence.AddEventListener(BasicEventTypes.ERROR, onInfluenceLoadResult);
+				_mInfluence.AddEventListener(BasicEventTypes.COMPLETE, onInfluenceLoadResult);
 			}
 			else
 			{
@@ -47,10 +47,10 @@ namespace Influence
 		
 		private void onInfluenceLoadResult(string eventType, IEventData data)
 		{
-			_mInfluence.RemoveEventListener(EventController.EVT_ERROR, onInfluenceLoadResult);
-			_mInfluence.RemoveEventListener(EventController.EVT_COMPLETE, onInfluenceLoadResult);
+			_mInfluence.RemoveEventListener(BasicEventTypes.ERROR, onInfluenceLoadResult);
+			_mInfluence.RemoveEventListener(BasicEventTypes.COMPLETE, onInfluenceLoadResult);
 			
-			if(eventType == EventController.EVT_ERROR)
+			if(eventType == BasicEventTypes.ERROR)
 			{
 				// The failure carries the server error only when the event data is an ErrorEvent.
 				// Otherwise it is null.
@@ -74,8 +74,8 @@ namespace Influence
 			// command.
 			if(null != _mInfluence)
 			{
-				_mInfluence.RemoveEventListener(EventController.EVT_ERROR, onInfluenceLoadResult);
-				_mInfluence.RemoveEventListener(EventController.EVT_COMPLETE, onInfluenceLoadResult);
+				_mInfluence.RemoveEventListener(BasicEventTypes.ERROR, onInfluenceLoadResult);
+				_mInfluence.RemoveEventListener(BasicEventTypes.COMPLETE, onInfluenceLoadResult);
 			}
 			base.Dispose ();
 		}

@@ -248,7 +248,7 @@ namespace Influence{
 			if(_isCallAnswerForMeGetRewards(result)) {
 				_caiGetRewards = null;
 				_startCoroutineGetRewardsFromServer(_refreshFrequencySecondsWhenError);
-				DispatchEvent(EventController.EVT_ERROR, _getErrorEvent(null == result?null:result.error));
+				DispatchEvent(BasicEventTypes.ERROR, _getErrorEvent(null == result?null:result.error));
 				return;
 			}
 		}
@@ -269,10 +269,10 @@ namespace Influence{
 				// it, but EVT_COMPLETE is still dispatched.
 				if(null != _dayEnded && !_dayEnded.WillBeCollected) {
 					_dayEnded.Reward = rewards;
-					DispatchEventToController(Launch.LaunchController.EVT_CTRL_START_LAUNCH_FLOW, _evtLaunchFlow);
+					DispatchEventToController(Launch.LaunchEvent.EVT_CTRL_START_LAUNCH_FLOW, _evtLaunchFlow);
 				}
 				
-				DispatchEvent(EventController.EVT_COMPLETE);
+				DispatchEvent(BasicEventTypes.COMPLETE);
 			return;
 			}
 		}
@@ -361,7 +361,7 @@ namespace Influence{
 			_checkDays(false);
 			
 			if(!_tutoLinProvider.LinearIsComplete){
-				_tutoLinProvider.AddEventListener(TutorialLinearProvider.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _onTutoStepChanged);
+				_tutoLinProvider.AddEventListener(TutorialEvent.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _onTutoStepChanged);
 			}
 			
 			_setReadyForGameInit();
@@ -371,7 +371,7 @@ namespace Influence{
 		private void _onTutoStepChanged()
 		{
 			if(!_tutoLinProvider.LinearIsComplete){ return; }
-			_tutoLinProvider.RemoveEventListener(TutorialLinearProvider.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _onTutoStepChanged);
+			_tutoLinProvider.RemoveEventListener(TutorialEvent.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _onTutoStepChanged);
 			_checkDays(true);
 		}
 		

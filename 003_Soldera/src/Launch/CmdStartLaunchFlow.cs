@@ -2,31 +2,26 @@ using UnityEngine;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Version;
-using Com.NordeVo.Env;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Data;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Error;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.LifeCycle;
 using System;
-using Com.NordeVo.Core.Log;
 using Users;
 
 using Analytics;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
 
 using Prime31;
 
 using Quests;
 using Com.NordeVo.Dates;
-using Com.NordeVo.Dates.Dto;
 using SOLDERA.Timer;
 using SOLDERA.UI;
-using SOLDERA.UI.Popup;
+using static SOLDERA.UI.Popup;
 using Com.NordeVo.Utility;
 using Influence;
-using Influence.Community;
-using Influence.Community.Dto;
 using ZombieAttacks;
 
 using System.Collections.Generic;
@@ -174,7 +169,7 @@ namespace Launch
 			_plugin.FrontDispatcher.DispatchEvent(AnalyticsEvent.LOG_EVENT, ae);
 
 			base._onCompleteWithSuccess (data);
-			_plugin.DispatchEventToController(CTR_EVT_START);
+			_plugin.DispatchEventToController(Soldera.Map.FpsCheck.FpsCheck.FpsCheckEvent.CTR_EVT_START);
 			
 		}
   

@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using HQ;
+using VehicleType = HQ.VehicleType;
 
 namespace Level
 {

@@ -45,4 +45,52 @@ namespace Quests
         int GradeIndex{ get; }
         int DivisionIndex{ get; }
     }
+
+    public interface IQuestParamCountIP : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountScout : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountScoutNest : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountScoutBoss : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountSecuredZone : IQuestParam
+    {
+    }
+
+    public interface IQuestParamTerritorySize : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountZombieKill : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountNestKill : IQuestParam
+    {
+    }
+
+    public interface IQuestParamCountBuildingBuild : IQuestParam
+    {
+    }
+
+    public interface IQuestParamUpgradeBuilding : IQuestParam
+    {
+    }
+
+    public interface IQuestParamUpgradePlayer : IQuestParam
+    {
+    }
+
+    public interface IQuestParamUpgradeRank : IQuestParam
+    {
+    }
 }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
+using Description = Com.NordeVo.Utility.Description;
 using Com.NordeVo.Calls.Dto;
+using QuestDto = Com.NordeVo.Calls.Dto.Quest;
 using Shop;
 
 namespace Quests
@@ -21,7 +23,7 @@ namespace Quests
     /// Returns null for a null DTO or a type that maps to NONE. Callers must skip nulls, as
     /// QuestsListData does.
     /// </summary>
-    public static QuestData FromDto(Quest dto, ILocalizer localizer)
+    public static QuestData FromDto(QuestDto dto, ILocalizer localizer)
     {
       if (dto == null)
         return null;
@@ -47,7 +49,7 @@ namespace Quests
         };
     }
 
-    public Quest ToDto()
+    public QuestDto ToDto()
     {
       return _dto;
     }
@@ -115,7 +117,7 @@ namespace Quests
     }
 
     #region
-    private Quest _dto;
+    private QuestDto _dto;
     private List<int> _prerequisiteQuestIds;
     private int _questId;
     private QuestType _questType;

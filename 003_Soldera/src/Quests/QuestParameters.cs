@@ -1,6 +1,9 @@
 using Com.NordeVo.Calls.Dto;
 using Troops;
 using HQ;
+using QuestDto = Com.NordeVo.Calls.Dto.Quest;
+using TroopType = Troops.TroopType;
+using VehicleType = HQ.VehicleType;
 
 namespace Quests
 {
@@ -18,7 +21,7 @@ namespace Quests
     /// Returns null for types with no case here, such as COUNT_RECRUIT, so QuestData.QuestParam can
     /// be null for a valid quest.
     /// </summary>
-    public static QuestParameters FromDto(Quest dto, QuestType questType)
+    public static QuestParameters FromDto(QuestDto dto, QuestType questType)
     {
       switch (dto.quest_type)
       {
@@ -137,7 +140,7 @@ namespace Quests
     /// Returns null for a null DTO or a NONE type. The DTO's quest_param_count_scout must be
     /// present or this throws.
     /// </summary>
-    public static QuestParametersCountScout FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountScout FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -158,7 +161,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountScoutNest FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountScoutNest FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -179,7 +182,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountScoutBoss FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountScoutBoss FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -200,7 +203,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountSecuredZone FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountSecuredZone FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -221,7 +224,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersTerritorySize FromDto(Quest dto, QuestType questType)
+    public static QuestParametersTerritorySize FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -245,7 +248,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountZombieTypeKill FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountZombieTypeKill FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -275,7 +278,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountZombieKill FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountZombieKill FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -296,7 +299,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountNestKill FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountNestKill FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -320,7 +323,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersKillBoss FromDto(Quest dto, QuestType questType)
+    public static QuestParametersKillBoss FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -352,7 +355,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountVehicleTypeBuild FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountVehicleTypeBuild FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -381,7 +384,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountBuildingBuild FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountBuildingBuild FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -405,7 +408,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersUpgradeVehicleType FromDto(Quest dto, QuestType questType)
+    public static QuestParametersUpgradeVehicleType FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -434,7 +437,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersUpgradeBuilding FromDto(Quest dto, QuestType questType)
+    public static QuestParametersUpgradeBuilding FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -455,7 +458,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersUpgradePlayer FromDto(Quest dto, QuestType questType)
+    public static QuestParametersUpgradePlayer FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -476,7 +479,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersUpgradeRank FromDto(Quest dto, QuestType questType)
+    public static QuestParametersUpgradeRank FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -501,7 +504,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersUpgradeGrade FromDto(Quest dto, QuestType questType)
+    public static QuestParametersUpgradeGrade FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -537,7 +540,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountIP FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountIP FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -562,7 +565,7 @@ namespace Quests
 
     }
 
-    public static QuestParametersCountIPDaily FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCountIPDaily FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;
@@ -601,7 +604,7 @@ namespace Quests
     /// Reads nothing from the DTO beyond the null and NONE check, because the target depends on the
     /// other quests in the same list.
     /// </summary>
-    public static QuestParametersCompleteAllDailyTasks FromDto(Quest dto, QuestType questType)
+    public static QuestParametersCompleteAllDailyTasks FromDto(QuestDto dto, QuestType questType)
     {
       if ((dto == null) || (questType == Quests.QuestType.NONE))
         return null;

@@ -5,17 +5,11 @@ using Achievements;
 using Quests;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
-using Metagame;
 using SOLDERA.Map;
-using IntToBigInteger = Metagame.BigNumberConverter.IntToBigInteger;
 using Users;
-using Com.NordeVo.Core.Log;
-using SOLDERA.NotificationService;
 using Boss;
 using Influence;
-using Calls;
 using HQ;
-using SOLDERA.Battery;
 using Fight;
 using Shop;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SOLDERA.Engine;
 using SOLDERA.Map;
 using Users;
-using Com.NordeVo.Core.Serialization.ProtoSerializer;
 using Com.NordeVo.Core.Model;
 using Boss;
 using Influence;
@@ -69,14 +67,14 @@ namespace Quests
 			// The lists are built from this cast, so the provider is expected to be a
 			// QuestsDataManager.
 			this._dbManager = this._dbProvider as QuestsDataManager;
-			this._dbProvider.AddEventListener(CoreEvent.EVT_CHANGE, _onDbChanged);
+			this._dbProvider.AddEventListener(Com.NordeVo.Core.Event.BasicEventTypes.CHANGE, _onDbChanged);
 			
 			this._backupProvider = backupProvider;
-			this._backupProvider.AddEventListener(CoreEvent.EVT_CHANGE, _onBackupChanged);
+			this._backupProvider.AddEventListener(Com.NordeVo.Core.Event.BasicEventTypes.CHANGE, _onBackupChanged);
 			
-			this._dbProvider.AddEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-			this._backupProvider.AddEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-			this._dateManager.AddEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
+			this._dbProvider.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			this._backupProvider.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			this._dateManager.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			this._userLogicManager.AddEventListener("EVT_USER_SOCIAL_CONNECTION_CHANGED", OnChangeUserSocialConnection);
 			// The providers may already be ready, in which case their ready events may never fire
 			// for this listener, so readiness is checked once right away.
@@ -152,20 +150,20 @@ namespace Quests
 		{
 			if(this._isInit)
 			{
-				this._dbProvider.RemoveEventListener(CoreEvent.EVT_CHANGE, _onDbChanged);
-				this._dbProvider.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-				this._backupProvider.RemoveEventListener(CoreEvent.EVT_CHANGE, _onBackupChanged);
-				this._backupProvider.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-				this._dateManager.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
+				this._dbProvider.RemoveEventListener(Com.NordeVo.Core.Event.BasicEventTypes.CHANGE, _onDbChanged);
+				this._dbProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+				this._backupProvider.RemoveEventListener(Com.NordeVo.Core.Event.BasicEventTypes.CHANGE, _onBackupChanged);
+				this._backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+				this._dateManager.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 				if(this._dailyQuests != null)
 				{
-					this._dailyQuests.RemoveEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
-					this._dailyQuests.RemoveEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
+					this._dailyQuests.RemoveEventListener(QuestEvent.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
+					this._dailyQuests.RemoveEventListener(QuestEvent.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
 				}
 				if(this._survivalQuests != null)
 				{
-					this._survivalQuests.RemoveEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
-					this._survivalQuests.RemoveEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
+					this._survivalQuests.RemoveEventListener(QuestEvent.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
+					this._survivalQuests.RemoveEventListener(QuestEvent.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
 				}
 				if(this._userLogicManager != null)
 				{
@@ -196,14 +194,14 @@ namespace Quests
 			if(this._dailyQuests == null && isBuildDaily)
 			{
 				this._dailyQuests = new DailyQuestsListLogicManager(this._dbManager.GetDailyQuestsListsData(), this, this._transactionProvider, this._backupProvider, this._dateManager, this._localizer, this._hqProvider, this._mapProvider, this._userManager, this._zombieBossManager, this._influenceManager);
-				this._dailyQuests.AddEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
-				this._dailyQuests.AddEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
+				this._dailyQuests.AddEventListener(QuestEvent.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
+				this._dailyQuests.AddEventListener(QuestEvent.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
 			}
 			if(this._survivalQuests == null && isBuildSurvival)
 			{
 				this._survivalQuests = new SurvivalQuestsListLogicManager(this._dbManager.GetSurvivalQuestsListsData(), this, this._transactionProvider, this._backupProvider, this._dateManager, this._localizer, this._hqProvider, this._mapProvider, this._userManager, this._zombieBossManager, this._influenceManager);
-				this._survivalQuests.AddEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
-				this._survivalQuests.AddEventListener(QuestsListLogicManager.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
+				this._survivalQuests.AddEventListener(QuestEvent.EVT_QUESTS_LIST_CHANGED, this.OnQuestsListChanged);
+				this._survivalQuests.AddEventListener(QuestEvent.EVT_QUESTS_LIST_COLLECTABLE_COUNT_CHANGED, this.OnQuestsColletableCountChanged);
 			}
 			// This clears after creation and before the level is set, so the level setter refills
 			// a list that starts empty.
@@ -323,9 +321,9 @@ namespace Quests
 			
 			// Once all three providers are ready, the ready listeners are dropped so later ready
 			// events do not rebuild.
-			this._dbProvider.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-			this._backupProvider.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
-			this._dateManager.RemoveEventListener(CoreEvent.EVT_READY_FOR_GAME_INIT, _checkReady);
+			this._dbProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			this._backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			this._dateManager.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			
 			// Game init is flagged ready even without a level, and setting the level later
 			// triggers the build.

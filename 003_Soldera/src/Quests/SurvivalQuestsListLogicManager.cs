@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SOLDERA.Engine;
 using System.Linq;
 using SOLDERA.Map;
 using Users;

@@ -2,6 +2,7 @@ namespace Shop
 {
 	using System.Collections.Generic;
 	using Analytics;
+	using AnalyticsEvent = Analytics.AnalyticsEvent;
 	using Com.NordeVo.Calls.Dto;
 	using Com.NordeVo.Core.Controller;
 	using Com.NordeVo.Core.Event;

@@ -1,6 +1,5 @@
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Controller;
-using Com.NordeVo.Core.Debug;
 using Com.NordeVo.Calls.Dto;
 using SOLDERA.Tutorial;
 using SOLDERA.Map;
@@ -9,6 +8,8 @@ using Shop;
 using Users;
 using Com.NordeVo.Localization;
 using SOLDERA.Primitive;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using VehicleType = HQ.VehicleType;
 
 namespace Shop
 {

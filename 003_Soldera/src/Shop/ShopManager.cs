@@ -13,6 +13,7 @@
    using Users;
    using GameSettings;
    using HQ;
+   using VehicleType = HQ.VehicleType;
    using SOLDERA.Sound;
    using Analytics;
    
@@ -478,7 +479,7 @@
            
            public bool IsProductsOnSale {
                get {
-                   if (inAppPurchasables == null || !inAppPurchasables.ContainsKey(IAPShopCategory.STRONG_CURRENCY_PACKS)) {
+                   if (this.inAppPurchasables == null || !this.inAppPurchasables.ContainsKey(IAPShopCategory.STRONG_CURRENCY_PACKS)) {
                        return false;
                    }
                    IList<IInAppPurchasable> inAppPurchasables = this.inAppPurchasables[IAPShopCategory.STRONG_CURRENCY_PACKS];

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 using Com.NordeVo.Core.Event;
 

@@ -6,6 +6,8 @@ using Fight;
 using SOLDERA.Map;
 using SOLDERA.Tutorial;
 using Shop;
+using Wallet = Shop.Wallet;
+using CurrencyType = Shop.CurrencyType;
 using System.Collections.Generic;
 using System;
 

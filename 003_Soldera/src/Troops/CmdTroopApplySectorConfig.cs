@@ -2,6 +2,8 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
 using Shop;
+using Wallet = Shop.Wallet;
+using CurrencyType = Shop.CurrencyType;
 using System;
 using System.Collections.Generic;
 using Fight;

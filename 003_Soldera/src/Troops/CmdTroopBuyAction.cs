@@ -1,5 +1,6 @@
 using HQ;
 using Shop;
+using Wallet = Shop.Wallet;
 using System;
 
 using Com.NordeVo.Calls;

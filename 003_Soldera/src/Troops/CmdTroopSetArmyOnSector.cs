@@ -6,7 +6,6 @@ using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 using Fight;
 using HQ;
-using MapUpdate;
 using SOLDERA.Map;
 
 namespace Troops

@@ -6,6 +6,7 @@ using Com.NordeVo.Core.Event;
 using Fight;
 using HQ;
 using SOLDERA.Map;
+using Territory = SOLDERA.Map.Territory;
 
 namespace Troops
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
 using HQ;
+using Fight;
 using SOLDERA.Map;
 
 namespace Troops

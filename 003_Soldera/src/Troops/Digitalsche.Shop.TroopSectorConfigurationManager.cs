@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Faction;
 using SOLDERA.Map;
-using SOLDERA.Research;
 using SOLDERA.Timer;
 using Shop;
 

@@ -1,5 +1,4 @@
 using Com.NordeVo.Calls.Dto;
-using Commons;
 using Fight;
 
 namespace Troops

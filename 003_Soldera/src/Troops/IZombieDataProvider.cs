@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Unity;
 
 namespace Troops
 {

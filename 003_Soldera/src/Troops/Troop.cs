@@ -4,15 +4,11 @@ using System.Diagnostics;
 
 using SOLDERA.Timer;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Services.Config.Data;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Service.Data;
-using Com.NordeVo.Events;
 using Com.NordeVo.Utility;
 
 using Fight;
 using Level;
-using SOLDERA.Log;
 using Shop;
 using UI;
 using Debug = UnityEngine.Debug;
@@ -330,7 +326,7 @@ namespace Troops
                 // The item is assigned inside the list initializer, so _accelerationPrice and the
                 // transaction's only item are the same object that later conversions update.
                 _accelerationTransaction = new Transaction(new List<TransactionItem>() { 
-                            _accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldValue) 
+                            (_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldValue)) 
                             });
             }
             else 

@@ -8,6 +8,7 @@ namespace Troops
 	using Fight;
 
 	using Com.NordeVo.Calls;
+	using Dto = Com.NordeVo.Calls.Dto;
 	using Shop;
 	using System;
 

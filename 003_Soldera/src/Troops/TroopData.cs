@@ -35,7 +35,7 @@ namespace Troops
 		{
 		}
 
-		public static TroopData FromDto(Troop dto, ILocalizer localizer)
+		public static TroopData FromDto(Com.NordeVo.Calls.Dto.Troop dto, ILocalizer localizer)
 		{
 			if (dto == null)
 			{

@@ -6,7 +6,6 @@ using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Version;
-using Loader;
 using UnityEngine;
 
 namespace Troops
@@ -258,7 +257,7 @@ namespace Troops
 			int num = 0;
 			for (; num < count; num++)
 			{
-				Troop dto = troopDb.troops[num];
+				Com.NordeVo.Calls.Dto.Troop dto = troopDb.troops[num];
 				TroopData troopData = TroopData.FromDto(dto, _localizer);
 				// Assumes every troop has at least one level. The first level's price constraint
 				// decides at which unlocker vehicle level the troop type becomes unlocked.
@@ -285,7 +284,7 @@ namespace Troops
 			num = 0;
 			for (; num < count; num++)
 			{
-				Troop dto = troopDb.zombies[num];
+				Com.NordeVo.Calls.Dto.Troop dto = troopDb.zombies[num];
 				TroopData troopData = TroopData.FromDto(dto, _localizer);
 				if (!_dZombies.ContainsKey(troopData.Type))
 				{

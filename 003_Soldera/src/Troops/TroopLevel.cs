@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Services.Config.Data;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Service.Data;
 using Com.NordeVo.Utility;
 
 using Fight;

@@ -4,6 +4,9 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
 using Fight;
+using Description = Com.NordeVo.Utility.Description;
+using FighterId = Fight.FighterId;
+using FighterType = Fight.FighterType;
 using Level;
 using Shop;
 using UnityEngine;
@@ -37,7 +40,7 @@ namespace Troops
 		/// <param name="index">Level index.</param>
 		/// <param name="hasNextlevel">Whether a next level is defined for the troop.</param>
 		/// <param name="localizer">Localizer.</param>
-		public static TroopLevelData FromDto(TroopLevel dto, TroopType troopType, int index, bool hasNextlevel, IFighterFavorites favoritesProvider,
+		public static TroopLevelData FromDto(Com.NordeVo.Calls.Dto.TroopLevel dto, TroopType troopType, int index, bool hasNextlevel, IFighterFavorites favoritesProvider,
 			ILocalizer localizer)
 		{
 			// A missing DTO yields null rather than an empty level, so callers must check the

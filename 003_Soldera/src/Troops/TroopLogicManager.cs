@@ -2,20 +2,18 @@ using System;
 using System.Collections.Generic;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.App;
-using Com.NordeVo.Core.Net;
 
 
 using SOLDERA.Timer;
 using SOLDERA.Map;
 using Com.NordeVo.Core.Model;
-using Com.NordeVo.Core.Extensions;
 using UnityEngine;
 using Com.NordeVo.Toast;
 using Shop;
 using Users;
 using Com.NordeVo.Calls.Dto;
 using Analytics;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
 
 namespace Troops
 {
@@ -23,7 +21,7 @@ namespace Troops
 	/// A Troop logic manager must be on each Troop's Sector.
 	/// The sectors's data are managed by the hq {HQLogicManager}
 	/// </summary>
-	public class TroopLogicManager : BasicModel, ITroopLogicManager
+	public class TroopLogicManager : BasicModel, ITroopLogicManager, IPurchaseListener
 	{
 		private ITroopDataProvider _dbProvider;
 

@@ -8,6 +8,7 @@ namespace Troops
 		None, 
 		Upgrade, 
 		Acceleration,
-		Cancel
+		Cancel,
+		NONE = None
 	}
 }

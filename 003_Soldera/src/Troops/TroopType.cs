@@ -29,6 +29,9 @@ namespace Troops
 		ZOMBIE_TYPE_5, 
 		ZOMBIE_TYPE_6,
 
-		ZOMBIE_TYPE_BOSS
+		ZOMBIE_TYPE_BOSS,
+
+		None = NONE,
+		UNKNOWN = NONE
 	}
 }

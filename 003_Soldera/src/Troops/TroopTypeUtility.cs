@@ -1,4 +1,3 @@
-using Commons;
 using DtoTroopType = Com.NordeVo.Calls.Dto.TroopType;
 
 namespace Troops

@@ -2,7 +2,10 @@ using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
+using Description = Com.NordeVo.Utility.Description;
 using Fight;
+using FighterId = Fight.FighterId;
+using FighterType = Fight.FighterType;
 
 namespace Troops
 {

@@ -6,8 +6,6 @@ using SOLDERA.Map;
 using Shop;
 using HQ;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Service;
-using Utils;
 using Troops;
 
 namespace UI {
@@ -34,12 +32,12 @@ namespace UI {
 			while (buildings.MoveNext()) {
 				BuildingOwned myVBuilding = buildings.Current;
 				// NO_UPGRADABLE while upgrading, at max level (no NextLevel) or when the next
-				// level is locked. Otherwise UPGRADABLE if affordable, else SOFT_UPGRADABLE.
+				// level is locked. Otherwise UPGRADABLE if affordable, else UPGRADABLE_WITH_NEC.
 				if (myVBuilding.IsUpgrading || myVBuilding.NextLevel == null || myVBuilding.NextLevel.IsLocked) {
 					myVBuilding.UpgradableType = UpgradableTypeEvent.eUpgradableType.NO_UPGRADABLE;
 				} else {
 					myVBuilding.UpgradableType = _hasEnoughToBuy(myVBuilding.NextLevel.LevelPrice.Price) ? UpgradableTypeEvent.eUpgradableType.UPGRADABLE
-						: UpgradableTypeEvent.eUpgradableType.SOFT_UPGRADABLE;
+						: UpgradableTypeEvent.eUpgradableType.UPGRADABLE_WITH_NEC;
 				}
 			}
 
@@ -49,7 +47,7 @@ namespace UI {
 					myDVehicle.UpgradableType = UpgradableTypeEvent.eUpgradableType.NO_UPGRADABLE;
 				} else {
 					myDVehicle.UpgradableType = _hasEnoughToBuy(myDVehicle.NextLevel.LevelPrice.Price) ? UpgradableTypeEvent.eUpgradableType.UPGRADABLE
-						: UpgradableTypeEvent.eUpgradableType.SOFT_UPGRADABLE;
+						: UpgradableTypeEvent.eUpgradableType.UPGRADABLE_WITH_NEC;
 				}
 			}
 
@@ -62,7 +60,7 @@ namespace UI {
 					myTroop.UpgradableType = UpgradableTypeEvent.eUpgradableType.NO_UPGRADABLE;
 				} else {
 					myTroop.UpgradableType = _hasEnoughToBuy(myTroop.NextLevel.LevelPrice.Price) ? UpgradableTypeEvent.eUpgradableType.UPGRADABLE
-						: UpgradableTypeEvent.eUpgradableType.SOFT_UPGRADABLE;
+						: UpgradableTypeEvent.eUpgradableType.UPGRADABLE_WITH_NEC;
 				}
 			}
 		}

@@ -21,6 +21,14 @@ using SOLDERA.Sound;
 using Chat;
 using Boss;
 using Influence;
+using Territory = SOLDERA.Map.Territory;
+using Wallet = Com.NordeVo.Calls.Dto.Wallet;
+using WalletItem = Com.NordeVo.Calls.Dto.WalletItem;
+using VehicleType = HQ.VehicleType;
+using TroopArmy = Troops.TroopArmy;
+using Troop = Troops.Troop;
+using TroopType = Troops.TroopType;
+using TroopUnit = Troops.TroopUnit;
 #endregion
 
 namespace Users {
@@ -381,7 +389,7 @@ namespace Users {
 				} else {
 					tmpItemData = shopData.wallet.items[cpt];
 				}
-				tmpItemData.type = item.CurrencyType.ToDto();
+				tmpItemData.type = CurrencyTypeUtility.ToDto(item.CurrencyType);
 				tmpItemData.value = item.Amount;
 			}
 		}
@@ -442,14 +450,14 @@ namespace Users {
 			for(int vehicleCpt = 0; vehicleCpt < vehicleAmount; vehicleCpt++) {
 				vehicle = ownedVehicles[vehicleCpt];
 				bup.hq_data.vehicles.Add(vehicleData = new UserVehicleData());
-				if(vehicle.Type == VehicleType.UNKNOWN) {
+				if(vehicle.Type == VehicleType.NONE) {
 					continue;
 				}
-				vehicleData.type = vehicle.Type.ToDto();
+				vehicleData.type = VehicleTypeUtility.ToDto(vehicle.Type);
 				vehicleData.grid_coord = new GridCoord();
 				vehicleData.grid_coord.x = vehicle.GridCoord.column;
 				vehicleData.grid_coord.y = vehicle.GridCoord.row;
-				vehicleData.level = new UserDataLevel();
+				vehicleData.level = new Com.NordeVo.Calls.Dto.UserDataLevel();
 				vehicleData.level.index = vehicle.LevelIndex;
 				vehicleData.level.viewed = vehicle.IsViewed;
 				// Start time and duration are 0 unless the vehicle is under construction. A
@@ -483,11 +491,11 @@ namespace Users {
 			while(troopLoop.MoveNext()) {
 				troop = troopLoop.Current;
 				bup.troop_data.troops.Add(troopData = new UserTroopData());
-				if(troop.Type == TroopType.UNKNOWN) {
+				if(troop.Type == TroopType.NONE) {
 					continue;
 				}
-				troopData.type = troop.Type.ToDto();
-				troopData.level = new UserDataLevel();
+				troopData.type = TroopTypeUtility.ToDto(troop.Type);
+				troopData.level = new Com.NordeVo.Calls.Dto.UserDataLevel();
 				troopData.level.index = troop.LevelIndex;
 				troopData.level.viewed = troop.IsViewed;
 				troopData.level.start_time = troop.IsUnderConstruction ? DateUtils.GetTimestampUTC(troop.Countdown.GetStartDateTime()) : 0;

@@ -66,7 +66,7 @@ namespace Users
                 return;
 
             // Players in these two faction states are never asked.
-            if (factions.UserInFactionStatus == UserInFactionStatus.NO_FACTION_VEHICLE || factions.UserInFactionStatus == UserInFactionStatus.LOCALx1)
+            if (factions.UserInFactionStatus == UserInFactionStatus.NO_FACTION_VEHICLE || factions.UserInFactionStatus == UserInFactionStatus.NOT_IN_FACTION)
                 return;
 
             if (evt != null)

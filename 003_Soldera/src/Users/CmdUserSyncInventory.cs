@@ -1,5 +1,4 @@
 using ZombieAttacks;
-using SOLDERA.Tournament;
 using SOLDERA.Map;
 using Troops;
 using HQ;
@@ -7,7 +6,6 @@ using System;
 using Leaderboard;
 using Leaderboard.WorldLeaderboard;
 using Leaderboard.Grade;
-using Tournament.Config;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Controller;
 using Calls = Com.NordeVo.Calls;
@@ -91,15 +89,15 @@ namespace Users
 			if (gp.IsInvalid)
 			{
 				_debugResync("step sync inventory => _mUserLogic.ShouldSynchronizeInventory is false and grade is invalid => launching grade sync");
-				gp.AddEventListener(GradeConstants.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
-				gp.AddEventListener(GradeConstants.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
+				gp.AddEventListener(GradeEvent.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
+				gp.AddEventListener(GradeEvent.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
 				gp.RefreshData();
 			}
 			else
 			{
 				_debugResync("step sync inventory => _mUserLogic.ShouldSynchronizeInventory is false and grade is valid");
 				// Valid data takes the same path as a refresh that just succeeded.
-				_onGradeUpdate(GradeConstants.EVT_GRADE_DATA_REFRESHED);
+				_onGradeUpdate(GradeEvent.EVT_GRADE_DATA_REFRESHED);
 			}
 		}
 
@@ -110,9 +108,9 @@ namespace Users
 		private void _onGradeUpdate(string eventType, Events.IEventData data = null)
 		{
 			IGradeProvider gp = _mGrade;
-			gp.RemoveEventListener(GradeConstants.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
-			gp.RemoveEventListener(GradeConstants.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
-			if (eventType ==  GradeConstants.EVT_GRADE_DATA_REFRESH_ERROR)
+			gp.RemoveEventListener(GradeEvent.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
+			gp.RemoveEventListener(GradeEvent.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
+			if (eventType ==  GradeEvent.EVT_GRADE_DATA_REFRESH_ERROR)
 			{
 				Calls.Dto.CallError error = null;
 				// Error data is optional. Without an ErrorEvent the failure is reported with a
@@ -165,14 +163,14 @@ namespace Users
 						if(wlbProvider.IsInvalid)
 						{
 							_debugResync("step sync inventory => _onGradeUpdate SUCCESS => world leaderboard is invalid => launching world leaderboard sync");
-							wlbProvider.AddEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
-							wlbProvider.AddEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
+							wlbProvider.AddEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
+							wlbProvider.AddEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
 							wlbProvider.RefreshData();
 						}
 						else
 						{
 							_debugResync("step sync inventory => _onGradeUpdate SUCCESS => world eaderboard is valid");
-							_onWorldLBUpdate(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESHED);
+							_onWorldLBUpdate(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESHED);
 						}
 					}
 					else 
@@ -193,9 +191,9 @@ namespace Users
 		private void _onWorldLBUpdate(string eventType, Events.IEventData data = null)
 		{
 			IWorldLeaderboardProvider wlbProvider = _mWorldLB;
-			wlbProvider.RemoveEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
-			wlbProvider.RemoveEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
-			if (eventType == WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR)
+			wlbProvider.RemoveEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
+			wlbProvider.RemoveEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
+			if (eventType == WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR)
 			{
 				Calls.Dto.CallError error = null;
 				if (data != null && data is Error.ErrorEvent)
@@ -303,7 +301,7 @@ namespace Users
 					var Ttype = troop.Type;
 					switch(Ttype)
 					{
-					case TroopType.UNKNOWN:
+					case TroopType.NONE:
 						continue;
 					default:
 						// These values are reset for each troop so that one troop's upgrade data
@@ -409,14 +407,14 @@ namespace Users
 			IGradeProvider gp = _mGrade;
 			if(gp != null)
 			{
-				gp.RemoveEventListener(GradeConstants.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
-				gp.RemoveEventListener(GradeConstants.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
+				gp.RemoveEventListener(GradeEvent.EVT_GRADE_DATA_REFRESH_ERROR, _onGradeUpdate);
+				gp.RemoveEventListener(GradeEvent.EVT_GRADE_DATA_REFRESHED, _onGradeUpdate);
 			}
 			IWorldLeaderboardProvider wlbp = _mWorldLB;
 			if(wlbp != null)
 			{
-				wlbp.RemoveEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
-				wlbp.RemoveEventListener(WorldLeaderboardConstants.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
+				wlbp.RemoveEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESH_ERROR, _onWorldLBUpdate);
+				wlbp.RemoveEventListener(WorldLeaderboardEvent.EVT_WORLD_LEADERBOARD_DATA_REFRESHED, _onWorldLBUpdate);
 			}
 
 

@@ -1,4 +1,3 @@
-using Com.NordeVo.Analytics;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using UnityEngine;

@@ -4,19 +4,14 @@ using System.Collections.Generic;
 using Troops;
 using Com.NordeVo.Calls.Dto;
 using GameSettings;
-using GameContextual;
 using SOLDERA.Map;
 using HQ;
-using Pause;
 using Users;
 using Fight;
 using Leaderboard.Grade;
 using Com.NordeVo.Error;
-using SOLDERA.Tournament;
 using System.Linq;
 using Quests;
-using Pause.Abilities;
-using Notifications;
 namespace Users
 {
 	/// <summary>

@@ -4,6 +4,9 @@ using Com.NordeVo.Calls.Dto;
 using SOLDERA.Primitive;
 using Troops;
 using HQ;
+using VehicleType = HQ.VehicleType;
+using Index = SOLDERA.Primitive.Index;
+using TroopArmy = Troops.TroopArmy;
 
 namespace Users
 {

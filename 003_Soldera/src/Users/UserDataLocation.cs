@@ -1,6 +1,8 @@
 using Com.NordeVo.Calls.Dto;
 using SOLDERA.Map.Utils;
 using SOLDERA.Map.Location;
+using LocationState = SOLDERA.Map.Location.LocationState;
+using LocationMode = SOLDERA.Map.Location.LocationMode;
 
 namespace Users
 {

@@ -63,14 +63,14 @@ namespace Users
             _mCallsMaker = callsMaker;
 
             _dbDefaultManager = dbProvider;
-            _dbDefaultManager.AddEventListener(ProtoBufLoadingHelper.EVT_COMPLETE, _onDbDefaultManagerEvent);
-            _dbDefaultManager.AddEventListener(ProtoBufLoadingHelper.EVT_ERROR, _onDbDefaultManagerEvent);
+            _dbDefaultManager.AddEventListener(BasicEventTypes.COMPLETE, _onDbDefaultManagerEvent);
+            _dbDefaultManager.AddEventListener(BasicEventTypes.ERROR, _onDbDefaultManagerEvent);
 
             // The last argument is passed as true; ClearDoubleFile is later called on this helper
             // once the user is ready and on app resume.
             _localBackupManager = new LocalProtoFileHelper<LocalUserData>(pathsConfig.DevicePersistentDataPath + "/user/bup.soldera", coroutiner, true);
-            _localBackupManager.AddEventListener(ProtoBufLoadingHelper.EVT_COMPLETE, _onLocalBackupManagerEvent);
-            _localBackupManager.AddEventListener(ProtoBufLoadingHelper.EVT_ERROR, _onLocalBackupManagerEvent);
+            _localBackupManager.AddEventListener(BasicEventTypes.COMPLETE, _onLocalBackupManagerEvent);
+            _localBackupManager.AddEventListener(BasicEventTypes.ERROR, _onLocalBackupManagerEvent);
             // Loading starts before _coroutiner and _dbUserEvent are set, so this relies on
             // completion being reported later and not inside Load.
             _localBackupManager.Load();
@@ -177,7 +177,7 @@ namespace Users
             _userBackupWasLoadedFromDb = false;
             _shouldBeSavedLocally = true;
             if (_coroutineIdCheckLocalSave == null)
-                _coroutineIdCheckLocalSave = _coroutiner.StackCoroutine(_enumSaveLocalShortly());
+                _coroutineIdCheckLocalSave = _coroutiner.StackCoroutine(_enumSaveLocalShortly(), CoroutineChannel.DEFAULT);
         }
 
         public void SaveNow()
@@ -257,7 +257,7 @@ namespace Users
             _stopRelaunchServerCallCoroutine();
             // Always true after the stop above, so a single retry is scheduled.
             if (_coroutineIdRelaunchServerCall == null)
-                _coroutineIdRelaunchServerCall = _coroutiner.StackCoroutine(_enumRelaunchServerCallShortly());
+                _coroutineIdRelaunchServerCall = _coroutiner.StackCoroutine(_enumRelaunchServerCallShortly(), CoroutineChannel.DEFAULT);
         }
 
         System.Collections.IEnumerator _enumRelaunchServerCallShortly()
@@ -302,12 +302,12 @@ namespace Users
         {
             if (_isInit == true)
             {
-                _dbDefaultManager.RemoveEventListener(ProtoBufLoadingHelper.EVT_COMPLETE, _onDbDefaultManagerEvent);
-                _dbDefaultManager.RemoveEventListener(ProtoBufLoadingHelper.EVT_ERROR, _onDbDefaultManagerEvent);
+                _dbDefaultManager.RemoveEventListener(BasicEventTypes.COMPLETE, _onDbDefaultManagerEvent);
+                _dbDefaultManager.RemoveEventListener(BasicEventTypes.ERROR, _onDbDefaultManagerEvent);
                 _dbDefaultManager.Dispose();
 
-                _localBackupManager.RemoveEventListener(ProtoBufLoadingHelper.EVT_COMPLETE, _onLocalBackupManagerEvent);
-                _localBackupManager.RemoveEventListener(ProtoBufLoadingHelper.EVT_ERROR, _onLocalBackupManagerEvent);
+                _localBackupManager.RemoveEventListener(BasicEventTypes.COMPLETE, _onLocalBackupManagerEvent);
+                _localBackupManager.RemoveEventListener(BasicEventTypes.ERROR, _onLocalBackupManagerEvent);
                 _localBackupManager.Dispose();
 
                 _userHasBeenLoadedOnce = false;
@@ -445,11 +445,11 @@ namespace Users
             _defaultUserHasBeenLoadedOnce = true;
             switch (eventType)
             {
-                case ProtoBufLoadingHelper.EVT_COMPLETE:
+                case BasicEventTypes.COMPLETE:
                     _buildDefaultUser(_dbDefaultManager.GetDb<UserBackup>());
                     break;
 
-                case ProtoBufLoadingHelper.EVT_ERROR:
+                case BasicEventTypes.ERROR:
                     Debug.LogError("UserDataManager::_onDbManagerEvent:: Db loading error!");
                     break;
             }
@@ -465,7 +465,7 @@ namespace Users
 
             switch (eventType)
             {
-                case ProtoBufLoadingHelper.EVT_COMPLETE:
+                case BasicEventTypes.COMPLETE:
                     if(wasLoading == true)
                     {
                         _buildBackup(_localBackupManager.Data);
@@ -485,7 +485,7 @@ namespace Users
                     }
                     break;
 
-                case ProtoBufLoadingHelper.EVT_ERROR:
+                case BasicEventTypes.ERROR:
                     // A failed save is scheduled again; a failed load leaves _user null so
                     // defaults are used.
                     if (wasLoading == false)

@@ -1,4 +1,3 @@
-using SOLDERA.Auth;
 using Shop;
 using System.Collections.Generic;
 

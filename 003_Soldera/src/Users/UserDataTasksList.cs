@@ -1,11 +1,11 @@
 using Com.NordeVo.Calls.Dto;
 using Fight;
 using SOLDERA.Map;
-using SOLDERA.Tutorial.FX;
 using Shop;
 using System.Collections.Generic;
 using System.Security;
 using Troops;
+using Task = Com.NordeVo.Calls.Dto.Task;
 
 namespace Users
 {

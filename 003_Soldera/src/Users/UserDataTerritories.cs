@@ -4,6 +4,7 @@ using SOLDERA.Map;
 using Shop;
 using System.Collections.Generic;
 using Troops;
+using EnemyType = Troops.EnemyType;
 
 namespace Users
 {

@@ -1,4 +1,3 @@
-using Ark;
 using Com.NordeVo;
 using Com.NordeVo.Calls.Dto;
 using Fight;

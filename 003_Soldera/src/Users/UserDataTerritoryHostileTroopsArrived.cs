@@ -1,8 +1,5 @@
-using Ark;
 using Com.NordeVo;
 using Com.NordeVo.Calls.Dto;
-using Tutorials;
-using Utils;
 
 namespace Users
 {

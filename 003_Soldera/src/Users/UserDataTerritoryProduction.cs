@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using Shop;
+using CurrencyType = Shop.CurrencyType;
 
 namespace Users
 {

@@ -1,5 +1,6 @@
 using Com.NordeVo.Calls.Dto;
 using Troops;
+using TroopType = Troops.TroopType;
 
 namespace Users
 {

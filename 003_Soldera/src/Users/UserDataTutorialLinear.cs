@@ -1,7 +1,5 @@
 using Com.NordeVo.Calls.Dto;
 using SOLDERA.Tutorial;
-using SOLDERA.Tutorial.UserData;
-using SOLDERA.Tutorial.UserData.Linear;
 
 namespace Users
 {

@@ -1,5 +1,4 @@
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Serialization;
 using UnityEngine;
 
 namespace Users

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using Lang;
 using Com.NordeVo.Core.Model;
 using Com.NordeVo.Version;
 using Com.NordeVo.Calls;
@@ -10,7 +9,6 @@ using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Coroutine;
-using WebServices;
 
 namespace Users {
 	/// <summary>
@@ -50,12 +48,12 @@ namespace Users {
 			coroutiner = i_coroutiner;
 			callsMaker = i_callsMaker;
 			backupProvider = i_backupProvider;
-			backupProvider.AddEventListener(EVT_CHANGE, OnBackupChanged);
-			backupProvider.AddEventListener(EVT_READY_FOR_GAME_INIT, _checkReady);
+			backupProvider.AddEventListener(UserDataEvent.EVT_USER_ON_BACKUP_CHANGED, OnBackupChanged);
+			backupProvider.AddEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 
 			dbManager = i_dbProvider;
-			dbManager.AddEventListener(EVT_COMPLETE, _checkReady);
-			dbManager.AddEventListener(EVT_ERROR, OnDbManagerEvent);
+			dbManager.AddEventListener(BasicEventTypes.COMPLETE, _checkReady);
+			dbManager.AddEventListener(BasicEventTypes.ERROR, OnDbManagerEvent);
 
 			InitGameActor();
 			_checkReady();
@@ -124,18 +122,18 @@ namespace Users {
 		private void _checkReady() {
 			// Waits until both the XP table and the backup are ready; called by either.
 			if(dbManager.GetDb<XpDb>() == null || !backupProvider.IsReady) { return; }
-			dbManager.RemoveEventListener(EVT_COMPLETE, _checkReady);
-			dbManager.AddEventListener(EVT_COMPLETE, OnDbManagerEvent);
-			backupProvider.RemoveEventListener(EVT_READY_FOR_GAME_INIT, _checkReady);
+			dbManager.RemoveEventListener(BasicEventTypes.COMPLETE, _checkReady);
+			dbManager.AddEventListener(BasicEventTypes.COMPLETE, OnDbManagerEvent);
+			backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 
 			BuildData();
 		}
 
 		private void IgnoreDb() {
 			if(dbManager != null) {
-				dbManager.RemoveEventListener(EVT_COMPLETE, _checkReady);
-				dbManager.RemoveEventListener(EVT_COMPLETE, OnDbManagerEvent);
-				dbManager.RemoveEventListener(EVT_ERROR, OnDbManagerEvent);
+				dbManager.RemoveEventListener(BasicEventTypes.COMPLETE, _checkReady);
+				dbManager.RemoveEventListener(BasicEventTypes.COMPLETE, OnDbManagerEvent);
+				dbManager.RemoveEventListener(BasicEventTypes.ERROR, OnDbManagerEvent);
 			}
 		}
 
@@ -144,8 +142,8 @@ namespace Users {
 		 */
 		private void OnDbManagerEvent(string eventType) {
 			switch(eventType) {
-				case EVT_COMPLETE: break;
-				case EVT_ERROR: Debug.LogError("UserLevelManager::OnDbManagerEvent:: Db loading error!"); break;
+				case BasicEventTypes.COMPLETE: break;
+				case BasicEventTypes.ERROR: Debug.LogError("UserLevelManager::OnDbManagerEvent:: Db loading error!"); break;
 			}
 		}
 
@@ -156,10 +154,10 @@ namespace Users {
 			if(IsReadyForGameInit) { xpLevels.Clear(); }
 			xpLevels.AddRange(xpDb.levels);
 
-			dbManager.RemoveEventListener(EVT_COMPLETE, _checkReady);
+			dbManager.RemoveEventListener(BasicEventTypes.COMPLETE, _checkReady);
 
 			if(IsReadyForGameInit) {
-				DispatchEvent(EVT_CHANGE);
+				DispatchEvent(BasicEventTypes.CHANGE);
 				return;
 			}
 			
@@ -341,8 +339,8 @@ namespace Users {
 				if(currentLevel != null) { currentLevel.Dispose(); }
 				currentLevel = null;
 
-				backupProvider.RemoveEventListener(EVT_CHANGE, OnBackupChanged);
-				backupProvider.RemoveEventListener(EVT_READY_FOR_GAME_INIT, _checkReady);
+				backupProvider.RemoveEventListener(UserDataEvent.EVT_USER_ON_BACKUP_CHANGED, OnBackupChanged);
+				backupProvider.RemoveEventListener(Com.NordeVo.Core.GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 			}
 			
 			base.Dispose();

@@ -7,7 +7,6 @@ namespace Users {
     using Com.NordeVo.Core.Event;
     using Com.NordeVo.Core.Model;
     using Com.NordeVo.Error;
-    using Com.NordeVo.Tool;
     using GameSettings;
     using Launch;
     using SOLDERA.Player;

@@ -4,7 +4,6 @@ using Com.NordeVo.Core.Model;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Error;
 using Soldera.CommRoom;
-using SOLDERA.Debug;
 using SOLDERA.Map;
 using SOLDERA.UI;
 using SOLDERA.Utility;
@@ -100,7 +99,7 @@ namespace ZombieAttacks
 			// On sort de l'app front pour un changement de scène à cause de la destruction de l'objet
 			if(CommRoom.instance.inCommRoom)
 			{
-				CommRoom.instance.AddEventListener(CommRoom.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, ondidGoToCurrentScene);
+				CommRoom.instance.AddEventListener(CommRoomEvent.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, ondidGoToCurrentScene);
 
 				// va dans l'app principale
 				SceneManager.Instance.GoToCurrentScene();
@@ -117,7 +116,7 @@ namespace ZombieAttacks
 		{
 			// Removed at the start so a later scene change does not repeat the cleanup; harmless
 			// when no listener was added.
-			CommRoom.instance.RemoveEventListener(CommRoom.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, ondidGoToCurrentScene);
+			CommRoom.instance.RemoveEventListener(CommRoomEvent.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, ondidGoToCurrentScene);
 
 			IEnumerator<long> lastDestroyedNestIds = nestManager.LastDestroyedNestIds;
 			while (lastDestroyedNestIds.MoveNext())

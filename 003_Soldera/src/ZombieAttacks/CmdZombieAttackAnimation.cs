@@ -27,7 +27,7 @@ namespace ZombieAttacks
 		public override void HandleEvent(string eventType, IEventData data)
 		{
 			// Zombie warning and boss escape share one animation; only the mode differs.
-			if (eventType == ZombieAttackEvent.EVT_ZOMBIE_WARNING_MODE_BEGAN || eventType == EnemyCtrl.EnemyCtrlEvent.EVT_ENEMY_CTRL_BOSS_ESCAPE_BEGAN)
+			if (eventType == ZombieAttackEvent.EVT_ZOMBIE_WARNING_MODE_BEGAN || eventType == Troops.EnemyEvent.EVT_ENEMY_CTRL_BOSS_ESCAPE_BEGAN)
 			{
 				//prevent zone comptage overlap effect
 				UIContextualHintHeader.Hide();
@@ -80,7 +80,7 @@ namespace ZombieAttacks
 				anim.BeginAttack();
 
 			}
-			else if (eventType == ZombieAttackEvent.EVT_ZOMBIE_WARNING_MODE_ENDED || eventType == EnemyCtrl.EnemyCtrlEvent.EVT_ENEMY_CTRL_BOSS_ESCAPE_ENDED)
+			else if (eventType == ZombieAttackEvent.EVT_ZOMBIE_WARNING_MODE_ENDED || eventType == Troops.EnemyEvent.EVT_ENEMY_CTRL_BOSS_ESCAPE_ENDED)
 			{
 				//enable map interactions
 				if(null != MapController.Instance)

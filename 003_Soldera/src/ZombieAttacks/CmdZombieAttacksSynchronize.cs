@@ -27,8 +27,8 @@ namespace ZombieAttacks
 			}
 
 			// Register for success or error
-			_mZombieAttacks.AddEventListener(SOLDERA.EventBaseData.EVT_ERROR, onZombieAttackSyncResult);
-			_mZombieAttacks.AddEventListener(SOLDERA.EventBaseData.EVT_COMPLETE, onZombieAttackSyncResult);
+			_mZombieAttacks.AddEventListener(BasicEventTypes.ERROR, onZombieAttackSyncResult);
+			_mZombieAttacks.AddEventListener(BasicEventTypes.COMPLETE, onZombieAttackSyncResult);
 
 			// Start sync
 			_mZombieAttacks.ForceLoadAttacks();
@@ -37,11 +37,11 @@ namespace ZombieAttacks
 		private void	onZombieAttackSyncResult(string eventType, IEventData data)
 		{
 			// Remove listener for next search
-			_mZombieAttacks.RemoveEventListener(SOLDERA.EventBaseData.EVT_ERROR, onZombieAttackSyncResult);
-			_mZombieAttacks.RemoveEventListener(SOLDERA.EventBaseData.EVT_COMPLETE, onZombieAttackSyncResult);
+			_mZombieAttacks.RemoveEventListener(BasicEventTypes.ERROR, onZombieAttackSyncResult);
+			_mZombieAttacks.RemoveEventListener(BasicEventTypes.COMPLETE, onZombieAttackSyncResult);
 
 			// If error, propagate
-			if (eventType == SOLDERA.EventBaseData.EVT_ERROR)
+			if (eventType == BasicEventTypes.ERROR)
 			{
 				// Only an ErrorEvent carries an error; any other payload fails with a null error.
 				_setProcessFailure(data != null && data is ErrorEvent ? ((ErrorEvent)data).Error : null);
@@ -58,8 +58,8 @@ namespace ZombieAttacks
 		{
 			if (_mZombieAttacks != null)
 			{
-				_mZombieAttacks.RemoveEventListener(SOLDERA.EventBaseData.EVT_ERROR, onZombieAttackSyncResult);
-				_mZombieAttacks.RemoveEventListener(SOLDERA.EventBaseData.EVT_COMPLETE, onZombieAttackSyncResult);
+				_mZombieAttacks.RemoveEventListener(BasicEventTypes.ERROR, onZombieAttackSyncResult);
+				_mZombieAttacks.RemoveEventListener(BasicEventTypes.COMPLETE, onZombieAttackSyncResult);
 			}
 
 			base.Dispose();

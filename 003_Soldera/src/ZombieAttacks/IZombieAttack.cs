@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using SimpleFoolproof;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Shop;
 using Troops;
+using TroopArmy = Troops.TroopArmy;
 
 namespace ZombieAttacks
 {

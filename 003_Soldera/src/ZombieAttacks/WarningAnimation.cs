@@ -1,7 +1,6 @@
 using UnityEngine;
 using Com.NordeVo.Core;
 using Com.NordeVo.Localization;
-using SOLDERA.Debug;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Utility;
 

@@ -6,6 +6,7 @@ namespace ZombieAttacks
 	public enum WarningAnimationMode
 	{
 		WARNING,
-		ZOMBIE_ATTACK
+		ZOMBIE_ATTACK,
+		BOSS_ATTACK
 	}
 }

@@ -5,6 +5,8 @@ using Shop;
 using Fight;
 using Com.NordeVo.Calls.Dto;
 using Troops;
+using TroopArmy = Troops.TroopArmy;
+using TroopUnit = Troops.TroopUnit;
 
 namespace ZombieAttacks
 {

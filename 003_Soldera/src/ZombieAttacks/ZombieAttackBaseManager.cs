@@ -17,7 +17,7 @@ namespace ZombieAttacks
     /// Base for the night and nest raid managers: holds the shared warning-mode flow, report
     /// lifecycle and load-result events that ZombieAttackManager aggregates.
     /// </summary>
-    public class ZombieAttackBaseManager : BasicModel, ICallActionHandler, IZombieAttackAggregator
+    public class ZombieAttackBaseManager : BasicModel, ICallActionHandler, IZombieAttackAggregator, IZombieAttackManager
     {
         protected bool DEV_logAll = false;
 

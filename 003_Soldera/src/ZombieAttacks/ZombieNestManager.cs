@@ -8,10 +8,11 @@ using Com.NordeVo.Error;
 
 using SOLDERA.Map;
 
-using SOLDERA.User.Backup;
-using SOLDERA.User.Data;
 
 using Troops;
+using Enemy = Troops.Enemy;
+using EnemyType = Troops.EnemyType;
+using TroopArmy = Troops.TroopArmy;
 
 using UnityEngine;
 

@@ -6,17 +6,13 @@ using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Coroutine;
 using Com.NordeVo.Error;
-using Com.NordeVo.Timer;
 
-using SOLDERA.User.Backup;
-using SOLDERA.User.Data;
 
 using UnityEngine;
 using Soldera.Console;
 using SOLDERA.Timer;
 using Troops;
 using Com.NordeVo.Core.Event;
-using Source.Const;
 
 namespace ZombieAttacks
 {

@@ -1,5 +1,5 @@
 #pragma warning disable CS1591, CS0612, CS3021, IDE1006
-namespace ProtoBuf.Serializers
+namespace Com.NordeVo.Calls.Dto
 {
     public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
     {
@@ -682,10 +682,10 @@ namespace ProtoBuf.Serializers
                 // Owner keep the values 1, 2, 3 and 4 in that order.
                 switch (v)
                 {
-                    case global::Com.NordeVo.Calls.Dto.Role.Nonmember: global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.Nonmember, dest); break;
-                    case global::Com.NordeVo.Calls.Dto.Role.Member: global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.Member, dest); break;
-                    case global::Com.NordeVo.Calls.Dto.Role.TopModerator: global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.TopModerator, dest); break;
-                    case global::Com.NordeVo.Calls.Dto.Role.Owner: global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.Role.Owner, dest); break;
+                    case (global::Com.NordeVo.Calls.Dto.Role)1: global::ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
+                    case (global::Com.NordeVo.Calls.Dto.Role)2: global::ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
+                    case (global::Com.NordeVo.Calls.Dto.Role)3: global::ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
+                    case (global::Com.NordeVo.Calls.Dto.Role)4: global::ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
                     default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, v); break;
                 }
             }
@@ -728,10 +728,10 @@ namespace ProtoBuf.Serializers
                             // stored. For example, a 3 on field 2 becomes TopModerator.
                             switch (o)
                             {
-                                case 1: i = global::Com.NordeVo.Calls.Dto.Role.Nonmember; break;
-                                case 2: i = global::Com.NordeVo.Calls.Dto.Role.Member; break;
-                                case 3: i = global::Com.NordeVo.Calls.Dto.Role.TopModerator; break;
-                                case 4: i = global::Com.NordeVo.Calls.Dto.Role.Owner; break;
+                                case 1: i = (global::Com.NordeVo.Calls.Dto.Role)1; break;
+                                case 2: i = (global::Com.NordeVo.Calls.Dto.Role)2; break;
+                                case 3: i = (global::Com.NordeVo.Calls.Dto.Role)3; break;
+                                case 4: i = (global::Com.NordeVo.Calls.Dto.Role)4; break;
                                 default: source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.Role), o); break;
                             }
                             value.new_role = i;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
+using Description = Com.NordeVo.Utility.Description;
 using UnityEngine;
 
 namespace Leaderboard.Grade

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 
-using SOLDERA.DataProvider;
 using SOLDERA.Map;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Log;
 using Com.NordeVo.Utility;
 using Com.NordeVo.Dates;
 using System;
@@ -76,8 +74,8 @@ namespace Leaderboard.Grade
 		{
 			// Listens on both providers because initGrade only proceeds once both are ready; the
 			// final call covers the case where both already are.
-			leaderboardDataProvider.AddEventListener(NordeVoEvent.EVT_READY_FOR_GAME_INIT, initGrade);
-			_userBackupProvider.AddEventListener(NordeVoEvent.EVT_READY_FOR_GAME_INIT, initGrade);
+			leaderboardDataProvider.AddEventListener(GameActorEvent.READY_FOR_GAME_INIT, initGrade);
+			_userBackupProvider.AddEventListener(GameActorEvent.READY_FOR_GAME_INIT, initGrade);
 			initGrade();
 
 			successEvent = GradeEvent.EVT_GRADE_DATA_REFRESHED;
@@ -105,8 +103,8 @@ namespace Leaderboard.Grade
 				
 			// Unsubscribing first makes the build below run only once, even though both providers
 			// can fire.
-			leaderboardDataProvider.RemoveEventListener(NordeVoEvent.EVT_READY_FOR_GAME_INIT, initGrade);
-			_userBackupProvider.RemoveEventListener(NordeVoEvent.EVT_READY_FOR_GAME_INIT, initGrade);
+			leaderboardDataProvider.RemoveEventListener(GameActorEvent.READY_FOR_GAME_INIT, initGrade);
+			_userBackupProvider.RemoveEventListener(GameActorEvent.READY_FOR_GAME_INIT, initGrade);
 
 			//		GradeSubdivision
 			IEnumerator<IGradeData> grades = leaderboardDataProvider.GetGradesData();
@@ -278,7 +276,7 @@ namespace Leaderboard.Grade
 		#region IDisposable implementation
 		public override void Dispose ()
 		{
-			_userBackupProvider.RemoveEventListener(NordeVoEvent.EVT_READY_FOR_GAME_INIT, initGrade);
+			_userBackupProvider.RemoveEventListener(GameActorEvent.READY_FOR_GAME_INIT, initGrade);
 			base.Dispose ();
 		}
 		#endregion

@@ -1,6 +1,7 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
+using Description = Com.NordeVo.Utility.Description;
 
 namespace Leaderboard.Grade
 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using SOLDERA.DataProvider;
 using SOLDERA.Map;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Log;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
 using Com.NordeVo.Dates;

@@ -1,7 +1,6 @@
 using Com.NordeVo.Calls;
 using Com.NordeVo.Core.Event;
 using System;
-using SOLDERA.Api;
 
 namespace Leaderboard.WorldLeaderboard
 {

@@ -2,7 +2,6 @@ using Com.NordeVo.Calls;
 using Com.NordeVo.Core.Event;
 using System;
 using System.Collections.Generic;
-using SOLDERA.Api;
 
 namespace Leaderboard.WorldLeaderboard
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
-using Soldera.Map.Territories;
 using SOLDERA.Map;
 using SOLDERA.Map.Location;
 using UnityEngine;

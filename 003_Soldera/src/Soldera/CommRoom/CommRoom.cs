@@ -2,20 +2,15 @@ using UnityEngine;
 
 using SOLDERA.UI;
 using SOLDERA.Header;
-using Map.Audio;
 using Soldera.Map.FpsCheck;
 using Soldera.Map.Particles;
-using Com.NordeVo.Game;
 using SOLDERA.Map.Utils;
-using SOLDERA.Localization;
 using Soldera.Console;
 using SOLDERA.Sound;
 using SOLDERA.Map.Sprite;
 using Soldera.PopupManagement;
 
-using Soldera.Tutorial;
 
-using SOLDERA.Track;
 
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
@@ -23,11 +18,7 @@ using Users;
 
 using Com.NordeVo.Localization;
 
-using Assets.Root.OjectPoolingService.Scripts.Cores.Provider;
-using Assets.Root.OjectPoolingService.Scripts.Models.Managers;
 
-using SolderaDebug;
-using Calls;
 
 namespace Soldera.CommRoom
 {

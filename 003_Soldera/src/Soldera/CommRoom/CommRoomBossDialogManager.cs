@@ -5,11 +5,7 @@ using UnityEngine;
 using SOLDERA.UI;
 using SOLDERA.Map;
 using Com.NordeVo.Localization;
-using Message;
 using Boss;
-using Boss.Net;
-using Com.NordeVo.Graphic.Animator;
-using Com.NordeVo.Graphic.Visual;
 using SOLDERA.Map.Sprite;
 
 namespace Soldera.CommRoom

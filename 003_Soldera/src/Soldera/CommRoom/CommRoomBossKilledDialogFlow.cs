@@ -1,6 +1,5 @@
 using Com.NordeVo.Core.Event;
 using UnityEngine;
-using SOLDERA.CommRoom;
 using SOLDERA.Map.Sprite;
 using Troops;
 using Boss;

@@ -1,6 +1,7 @@
 using Soldera.CommRoom;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
+using Com.NordeVo.Core;
 
 namespace Soldera.CommRoom
 {

@@ -40,6 +40,13 @@ namespace Soldera.Console
 			
 			instance = this;
 			
+			registerConsoleCommand(new SolderaConsoleCommandHelp(commands));
+			registerConsoleCommand(new SolderaConsoleCommandCommands(commands));
+			registerConsoleCommand(new SolderaConsoleCommandExec());
+			registerConsoleCommand(new SolderaConsoleCommandFps());
+			registerConsoleCommand(new SolderaConsoleCommandResolution());
+			registerConsoleCommand(new SolderaConsoleCommandVersion());
+			
 			// Pre-filling makes the log start full at 20 lines, so from the second write on, each
 			// new line evicts the oldest.
 			for (int i = 0; i < lineNumber; ++i)
@@ -66,6 +73,9 @@ namespace Soldera.Console
 		
 		public static bool registerConsoleCommand(SolderaConsoleCommand consoleCommand)
 		{
+			// A command registered again under the same name (an actor rebuilt on reload) replaces
+			// the old one.
+			commands[consoleCommand.name] = consoleCommand;
 			return true;
 		}
 		

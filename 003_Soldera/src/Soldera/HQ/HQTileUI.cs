@@ -9,10 +9,10 @@ using SOLDERA.Tile;
 using SOLDERA.Timer;
 using SOLDERA.Utility;
 using SOLDERA.Primitive;
+using Index = SOLDERA.Primitive.Index;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Shop;
-using SOLDERA.Consts;
 using Faction;
 using SOLDERA.HQ.Callbak;
 
@@ -634,7 +634,7 @@ namespace SOLDERA.HQ
 
 		public void ShowCollectResult(Shop.CollectResult result)
 		{
-			if (result.ResultType == Shop.CollectResultType.ERROR)
+			if (result.ResultType == Shop.CollectResultType.ERROR_GENERIC)
 			{
 				string title = localizer.GetLocalizedText("TITLE_SORRY", "Sorry");
 				string message = localizer.GetLocalizedText("ERROR_OCCURED", "Error occured.");

@@ -7,7 +7,7 @@ namespace SOLDERA.Header {
     using Com.NordeVo.Localization;
     using Leaderboard.Grade;
     using HQ;
-    using HQ.UI;
+    using global::HQ;
     using Influence;
     using Map;
     using Map.UI;
@@ -18,13 +18,15 @@ namespace SOLDERA.Header {
     using Tutorial;
     using Users;
     using Utility;
-    using Invasions;
     using ZombieAttacks;
     using Map.Managers;
     using UnityEngine;
     using UI;
+    using global::UI;
     using Boss;
     using Timer;
+    using TutorialId = SOLDERA.Tutorial.TutorialId;
+    using CurrencyType = Shop.CurrencyType;
 
 	/// <summary>
 	/// Header bar controller for the top of the screen. It binds child widgets by name in Awake and
@@ -271,9 +273,9 @@ namespace SOLDERA.Header {
             localizer = plugin.GetGameActor<ILocalizer>();
 			dateProvider = plugin.GetGameActor<IDateProvider> ();
 			mapLogicProvider = plugin.GetGameActor<IMapLogicProvider>();
-			mapLogicProvider.AddEventListener(IMapLogicProvider.EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED, OnOwnedTerritoriesChanged);
+			mapLogicProvider.AddEventListener(MapEvent.EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED, OnOwnedTerritoriesChanged);
 			userLogicProvider = plugin.GetGameActor<IUserLogicProvider>();
-			userLogicProvider.AddEventListener(IUserLogicProvider.EVT_USER_CREATE_NAME_ON_SUCCESS, OnCreateUserName);
+			userLogicProvider.AddEventListener(UserLogicEvent.EVT_USER_CREATE_NAME_ON_SUCCESS, OnCreateUserName);
             
             playerUI = container.FindChild("PlayerUI");
             playerXP = playerUI.FindChild("XP");
@@ -351,11 +353,11 @@ namespace SOLDERA.Header {
             // Later purchases arrive through the promo pack events that follow.
             bool hasPass = shopManager.HasStarterPackPass;
             passIcon.SetActive(hasPass);
-            _promoPackProvider.AddEventListener(IPromoPackProvider.EVT_STARTER_PACK_BOUGHT, OnBoughtStarterPack);
+            _promoPackProvider.AddEventListener(TransactionEvent.EVT_STARTER_PACK_BOUGHT, OnBoughtStarterPack);
             // "Already has" reuses the purchase handler, because both cases need the same result:
             // show the icon and attach the countdown.
-            _promoPackProvider.AddEventListener(IPromoPackProvider.EVT_STARTER_ALREADY_HAS_STARTER_PACK, OnBoughtStarterPack);
-            _promoPackProvider.AddEventListener(IPromoPackProvider.EVT_STARTER_PACK_PASS_ENDED, OnEndStarterPackPass);
+            _promoPackProvider.AddEventListener(TransactionEvent.EVT_STARTER_ALREADY_HAS_STARTER_PACK, OnBoughtStarterPack);
+            _promoPackProvider.AddEventListener(TransactionEvent.EVT_STARTER_PACK_PASS_ENDED, OnEndStarterPackPass);
             UnityEngine.Transform progressBarTransform = passIcon.transform.FindChild("ProgressBar");
             progressBarPass = progressBarTransform.FindChild("Foreground").GetComponent<UISprite>();
             // Starts the bar empty with no text, so nothing stale shows when the player has no
@@ -368,32 +370,32 @@ namespace SOLDERA.Header {
             // The lock, amount and max events all trigger a full Load, so one change to any
             // currency redraws the whole header.
             wallet = plugin.GetGameActor<IWalletProvider>().Wallet;
-            wallet.AddEventListener(IWallet.EVT_WALLET_AMOUNT_CHANGED, OnWalletChanged);
-            wallet.AddEventListener(IWallet.EVT_WALLET_MAX_AMOUNT_CHANGED, OnWalletChanged);
-            wallet.AddEventListener(IWallet.EVT_WALLET_LOCK_STATE_CHANGED, OnWalletChanged);
-            wallet.AddEventListener(IWallet.EVT_WALLET_REFILLABLE_STATE_CHANGED, OnRefillStateChanged);
+            wallet.AddEventListener(WalletEvent.EVT_WALLET_AMOUNT_CHANGED, OnWalletChanged);
+            wallet.AddEventListener(WalletEvent.EVT_WALLET_MAX_AMOUNT_CHANGED, OnWalletChanged);
+            wallet.AddEventListener(WalletEvent.EVT_WALLET_LOCK_STATE_CHANGED, OnWalletChanged);
+            wallet.AddEventListener(WalletEvent.EVT_WALLET_REFILLABLE_STATE_CHANGED, OnRefillStateChanged);
 
             influenceProvider = plugin.GetGameActor<IPlayingDayProvider>();
-            influenceProvider.AddEventListener(IPlayingDayProvider.EVT_PLAYING_DAY_IP_CHANGED, OnInfluencePointsChanged);
+            influenceProvider.AddEventListener(PlayingDayEvent.EVT_PLAYING_DAY_IP_CHANGED, OnInfluencePointsChanged);
 
             userLevelProvider = plugin.GetGameActor<IUserLevelProvider>();
-            userLevelProvider.AddEventListener(IUserLevelProvider.EVT_USER_XP_UP, OnUserXPChanged);
-            userLevelProvider.AddEventListener(IUserLevelProvider.EVT_USER_LEVEL_UP, OnUserLevelChanged);
+            userLevelProvider.AddEventListener(UserLevelEvent.EVT_USER_XP_UP, OnUserXPChanged);
+            userLevelProvider.AddEventListener(UserLevelEvent.EVT_USER_LEVEL_UP, OnUserLevelChanged);
 
             gradeProvider = plugin.GetGameActor<IGradeProvider>();
-            gradeProvider.AddEventListener(IGradeProvider.EVT_GRADE_CHANGED, OnGradeChanged);
+            gradeProvider.AddEventListener(GradeEvent.EVT_GRADE_CHANGED, OnGradeChanged);
 			
 			zombieAttackProvider = plugin.GetGameActor<ZombieAttacks.IZombieAttackGlobalManager>();
 			zombieNightProvider = zombieAttackProvider.NightAttackProvider;
-			zombieNightProvider.AddEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_IS_IN_IMMINENT_ATTACK_CHANGED, onImminentAttackModeChanged);
-			zombieNightProvider.AddEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_HAS_NEXT_ATTACK_CHANGED, onZombieAttackCountownReady);
-			zombieNightProvider.AddEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_ATTACK_COUNTDOWN_READY, onZombieAttackCountownReady);
+			zombieNightProvider.AddEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_IS_IN_IMMINENT_ATTACK_CHANGED, onImminentAttackModeChanged);
+			zombieNightProvider.AddEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_HAS_NEXT_ATTACK_CHANGED, onZombieAttackCountownReady);
+			zombieNightProvider.AddEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_ATTACK_COUNTDOWN_READY, onZombieAttackCountownReady);
 
-            // The event name comes from IAppPurchaseProvider while the listener is attached to
+            // The event name comes from InAppPurchaseEvent while the listener is attached to
             // _shopProvider. The same pair is used for removal in OnDestroy.
-            _shopProvider.AddEventListener(IAppPurchaseProvider.EVT_INAPPPURCHASE_ON_SALE_CHANGED, OnInAppPurchaseOnSaleChanged);
+            _shopProvider.AddEventListener(InAppPurchaseEvent.EVT_INAPPPURCHASE_ON_SALE_CHANGED, OnInAppPurchaseOnSaleChanged);
 
-            _tutorialLinearProvider.AddEventListener(ITutorialLinearProvider.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _checkLinearTuto);
+            _tutorialLinearProvider.AddEventListener(TutorialEvent.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _checkLinearTuto);
 
             // These direct calls set the initial state, because the listeners above only fire on
             // later changes.
@@ -408,7 +410,7 @@ namespace SOLDERA.Header {
 			}
 
             TutorialPanel.AddProvider(this);
-            this._zombieAttackProvider.AddEventListener(IZombieAttackAggregator.EVT_ZOMBIE_ATTACK_HAS_UNSEEN_APPLYIED_REPORT_CHANGED, this.onHasUnseenApplyiedReport);
+            this._zombieAttackProvider.AddEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_HAS_UNSEEN_APPLYIED_REPORT_CHANGED, this.onHasUnseenApplyiedReport);
             onHasUnseenApplyiedReport();
 
             // Passes null because the handler ignores its event data. This paints the initial
@@ -545,7 +547,7 @@ namespace SOLDERA.Header {
 		
 		private void onUpdateZombieAttackTimer(Timer.Countdown countdown) {
 			double diffSec = countdown.GetTimeSpanToEnd().TotalSeconds;
-			TimeSpan timeSpanToEnd = Utility.DateUtils.GetSecondsToTimeSpan((int)diffSec);
+			TimeSpan timeSpanToEnd = DateUtils.GetSecondsToTimeSpan((int)diffSec);
 			this.attackWithinTimeLabel.text = this.dateProvider.GetTimeSpanToLocalizedString(timeSpanToEnd);
 		}
 		
@@ -890,7 +892,7 @@ namespace SOLDERA.Header {
         private void OnTouchYesPopupFillCurrency(Popup popup) {
             
 			// Dispatches evt, the shared event that was filled in when the popup opened.
-			plugin.DispatchEventToController(Wallet.EVT_CMD_WALLET_REFILL_WALLET_ITEM, evt);
+			plugin.DispatchEventToController(WalletEvent.EVT_CMD_WALLET_REFILL_WALLET_ITEM, evt);
             popupFillCurrency.Hide();
             popupFillCurrency = null;
         }
@@ -1102,44 +1104,44 @@ namespace SOLDERA.Header {
             evt = null;
 
             if (wallet != null) {
-                wallet.RemoveEventListener(IWallet.EVT_WALLET_AMOUNT_CHANGED, OnWalletChanged);
-                wallet.RemoveEventListener(IWallet.EVT_WALLET_MAX_AMOUNT_CHANGED, OnWalletChanged);
-                wallet.RemoveEventListener(IWallet.EVT_WALLET_LOCK_STATE_CHANGED, OnWalletChanged);
-                wallet.RemoveEventListener(IWallet.EVT_WALLET_REFILLABLE_STATE_CHANGED, OnRefillStateChanged);
+                wallet.RemoveEventListener(WalletEvent.EVT_WALLET_AMOUNT_CHANGED, OnWalletChanged);
+                wallet.RemoveEventListener(WalletEvent.EVT_WALLET_MAX_AMOUNT_CHANGED, OnWalletChanged);
+                wallet.RemoveEventListener(WalletEvent.EVT_WALLET_LOCK_STATE_CHANGED, OnWalletChanged);
+                wallet.RemoveEventListener(WalletEvent.EVT_WALLET_REFILLABLE_STATE_CHANGED, OnRefillStateChanged);
             }
             if (influenceProvider != null) {
-                influenceProvider.RemoveEventListener(IPlayingDayProvider.EVT_PLAYING_DAY_IP_CHANGED, OnInfluencePointsChanged);
+                influenceProvider.RemoveEventListener(PlayingDayEvent.EVT_PLAYING_DAY_IP_CHANGED, OnInfluencePointsChanged);
             }
             if (userLevelProvider != null) {
-                userLevelProvider.RemoveEventListener(IUserLevelProvider.EVT_USER_XP_UP, OnUserXPChanged);
-                userLevelProvider.RemoveEventListener(IUserLevelProvider.EVT_USER_LEVEL_UP, OnUserLevelChanged);
+                userLevelProvider.RemoveEventListener(UserLevelEvent.EVT_USER_XP_UP, OnUserXPChanged);
+                userLevelProvider.RemoveEventListener(UserLevelEvent.EVT_USER_LEVEL_UP, OnUserLevelChanged);
             }
             if (gradeProvider != null) {
-                gradeProvider.RemoveEventListener(IGradeProvider.EVT_GRADE_CHANGED, OnGradeChanged);
+                gradeProvider.RemoveEventListener(GradeEvent.EVT_GRADE_CHANGED, OnGradeChanged);
             }
             if (mapLogicProvider != null) {
-                mapLogicProvider.RemoveEventListener(IMapLogicProvider.EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED, OnOwnedTerritoriesChanged);
+                mapLogicProvider.RemoveEventListener(MapEvent.EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED, OnOwnedTerritoriesChanged);
             }
             if (userLogicProvider != null) {
-                userLogicProvider.RemoveEventListener(IUserLogicProvider.EVT_USER_CREATE_NAME_ON_SUCCESS, OnCreateUserName);
+                userLogicProvider.RemoveEventListener(UserLogicEvent.EVT_USER_CREATE_NAME_ON_SUCCESS, OnCreateUserName);
             }
 			
 			if(zombieNightProvider != null) {
-				zombieNightProvider.RemoveEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_IS_IN_IMMINENT_ATTACK_CHANGED, onImminentAttackModeChanged);
-				zombieNightProvider.RemoveEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_HAS_NEXT_ATTACK_CHANGED, onZombieAttackCountownReady);
-				zombieNightProvider.RemoveEventListener(IZombieNightProvider.EVT_ZOMBIE_ATTACK_ATTACK_COUNTDOWN_READY, onZombieAttackCountownReady);
+				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_IS_IN_IMMINENT_ATTACK_CHANGED, onImminentAttackModeChanged);
+				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_HAS_NEXT_ATTACK_CHANGED, onZombieAttackCountownReady);
+				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_ATTACK_COUNTDOWN_READY, onZombieAttackCountownReady);
 			}
 
             // This getter resolves the actor through plugin. If _onPluginReady never ran, plugin
             // is null and this line throws.
             if (this._zombieAttackProvider != null) {
-                this._zombieAttackProvider.RemoveEventListener(IZombieAttackAggregator.EVT_ZOMBIE_ATTACK_HAS_UNSEEN_APPLYIED_REPORT_CHANGED, this.onHasUnseenApplyiedReport);
+                this._zombieAttackProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_HAS_UNSEEN_APPLYIED_REPORT_CHANGED, this.onHasUnseenApplyiedReport);
             }
             
             if (_promoPackProvider != null) {
-                _promoPackProvider.RemoveEventListener(IPromoPackProvider.EVT_STARTER_PACK_BOUGHT, OnBoughtStarterPack);
-                _promoPackProvider.RemoveEventListener(IPromoPackProvider.EVT_STARTER_ALREADY_HAS_STARTER_PACK, OnBoughtStarterPack);
-                _promoPackProvider.RemoveEventListener(IPromoPackProvider.EVT_STARTER_PACK_PASS_ENDED, OnEndStarterPackPass);
+                _promoPackProvider.RemoveEventListener(TransactionEvent.EVT_STARTER_PACK_BOUGHT, OnBoughtStarterPack);
+                _promoPackProvider.RemoveEventListener(TransactionEvent.EVT_STARTER_ALREADY_HAS_STARTER_PACK, OnBoughtStarterPack);
+                _promoPackProvider.RemoveEventListener(TransactionEvent.EVT_STARTER_PACK_PASS_ENDED, OnEndStarterPackPass);
             }
             if (shopManager != null
                 && shopManager.StarterPack != null
@@ -1148,11 +1150,11 @@ namespace SOLDERA.Header {
             }
 
             if (_tutorialLinearProvider != null) { 
-                _tutorialLinearProvider.RemoveEventListener(ITutorialLinearProvider.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _checkLinearTuto);
+                _tutorialLinearProvider.RemoveEventListener(TutorialEvent.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _checkLinearTuto);
             }
 
             if (_shopProvider != null) {
-                _shopProvider.RemoveEventListener(IAppPurchaseProvider.EVT_INAPPPURCHASE_ON_SALE_CHANGED, OnInAppPurchaseOnSaleChanged);
+                _shopProvider.RemoveEventListener(InAppPurchaseEvent.EVT_INAPPPURCHASE_ON_SALE_CHANGED, OnInAppPurchaseOnSaleChanged);
             }
         }
         

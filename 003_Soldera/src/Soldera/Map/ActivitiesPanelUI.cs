@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-using Com.NordeVo.Tools.Logging;
 
 using SOLDERA.UI;
 using SOLDERA.Tutorial;

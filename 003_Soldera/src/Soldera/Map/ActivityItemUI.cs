@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Threading;
 
-using Com.NordeVo.Tools.Logging;
 
 namespace SOLDERA.Map
 {

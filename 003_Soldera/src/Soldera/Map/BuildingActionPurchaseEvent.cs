@@ -1,8 +1,6 @@
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
-using SOLDERA.Troops;
-using SOLDERA.Fight;
-using SOLDERA.Shop;
+using Shop;
 
 namespace SOLDERA.Map
 {

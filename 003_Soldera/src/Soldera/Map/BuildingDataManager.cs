@@ -8,9 +8,7 @@ using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
 using Com.NordeVo.Version;
 using UnityEngine;
-using SOLDERA.Fight;
-using SOLDERA.Troops;
-using SOLDERA.Level;
+using Fight;
 
 namespace SOLDERA.Map
 {

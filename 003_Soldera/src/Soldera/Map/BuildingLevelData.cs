@@ -1,10 +1,14 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
-using SOLDERA.Fight;
-using SOLDERA.Level;
-using SOLDERA.Shop;
-using SOLDERA.Troops;
+using Fight;
+using Level;
+using Shop;
+using Description = Com.NordeVo.Utility.Description;
+using FighterId = Fight.FighterId;
+using FighterType = Fight.FighterType;
+using TroopType = Troops.TroopType;
+using CurrencyType = Shop.CurrencyType;
 
 namespace SOLDERA.Map
 {
@@ -31,7 +35,7 @@ namespace SOLDERA.Map
 		/// <summary>
 		/// Returns null for a null dto; the caller adds the result to its lists as is.
 		/// </summary>
-		public static BuildingLevelData FromDto(BuildingLevel dto, int index, bool hasNextlevel, SOLDERA.Fight.IFighterFavorites favoritesProvider, ILocalizer localizer)
+		public static BuildingLevelData FromDto(Com.NordeVo.Calls.Dto.BuildingLevel dto, int index, bool hasNextlevel, global::Fight.IFighterFavorites favoritesProvider, ILocalizer localizer)
 		{
 			if (dto == null)
 				return null;

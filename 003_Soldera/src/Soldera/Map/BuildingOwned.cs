@@ -6,6 +6,9 @@ using SOLDERA.Timer;
 using Shop;
 using UI;
 using UnityEngine;
+using static SOLDERA.Map.MapEvent;
+using static SOLDERA.Map.TaskEvent;
+using static UI.UpgradableTypeEvent;
 
 namespace SOLDERA.Map
 {
@@ -297,7 +300,7 @@ namespace SOLDERA.Map
 			// AccelerationPrice and Price then always return that same item, and its value is
 			// updated in place.
 			if (_accelerationTransaction == null)
-				_accelerationTransaction = new Transaction(new List<TransactionItem> {_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldPrice)});
+				_accelerationTransaction = new Transaction(new List<TransactionItem> {(_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldPrice))});
 			else
 				oldPrice = (int) _accelerationPrice.Value;
 
@@ -305,7 +308,7 @@ namespace SOLDERA.Map
 			evtShopConversion.DurationInSeconds = (countdown == null) ? 0 : Math.Max(0, Convert.ToInt32(countdown.GetTimeSpanToEnd().TotalSeconds));
 			evtShopConversion.TransactionItem = _accelerationPrice;
 
-			const string evt = ShopEvent.EVT_SHOP_CTRL_CONVERT_TIME_TO_SC_BUILDING_UPGRADE;
+			const string evt = ShopConversionEvent.EVT_SHOP_CTRL_CONVERT_TIME_TO_SC_BUILDING_UPGRADE;
 
 			// This must run before the comparison below, because the handler sets
 			// _accelerationPrice.Value during the dispatch.
@@ -322,7 +325,7 @@ namespace SOLDERA.Map
 		private void _onNextLevelLockStateChanged()
 		{
 			DispatchEvent(EVT_MAP_BUILDING_LOCK_STATE_CHANGED);
-			_frontDispatcher.DispatchEvent(UIEvent.EVT_CTR_CHECK_UPGRADABLE_TYPES);
+			_frontDispatcher.DispatchEvent(UpgradableTypeEvent.EVT_CTR_CHECK_UPGRADABLE_TYPES);
 		}
 
 		private void _onRunningTaskChanged()
@@ -349,7 +352,7 @@ namespace SOLDERA.Map
 				_calcAccelerationPrice(null);
 			}
 
-			_frontDispatcher.DispatchEvent(UIEvent.EVT_CTR_CHECK_UPGRADABLE_TYPES);
+			_frontDispatcher.DispatchEvent(UpgradableTypeEvent.EVT_CTR_CHECK_UPGRADABLE_TYPES);
 		}
 
 

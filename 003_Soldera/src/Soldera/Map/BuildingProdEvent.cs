@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Users;
-using SOLDERA.Level;
-using SOLDERA.Troops;
+using Users;
+using TroopArmy = Troops.TroopArmy;
+using TroopType = Troops.TroopType;
 
 namespace SOLDERA.Map
 {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Service;
 using Com.NordeVo.Localization;
 using SOLDERA.Map.Managers;
 using SOLDERA.UI;
 using SOLDERA.Utility;
-using Com.NordeVo.Notification;
 using Shop;
 using SOLDERA.Map.UI;
 using SOLDERA.Timer;

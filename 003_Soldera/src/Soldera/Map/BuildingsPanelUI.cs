@@ -2,18 +2,16 @@ using UnityEngine;
 using System.Collections.Generic;
 using SOLDERA.UI;
 using SOLDERA.Map.UI;
-using SOLDERA.Map.Enum;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.Utils;
 using SOLDERA.Tutorial;
 using Com.NordeVo.Core;
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Core.Unit;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Data;
 using Com.NordeVo.Localization;
 using SOLDERA.Utility;
 using SOLDERA.Sound;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.Map
 {

@@ -4,9 +4,7 @@ using SOLDERA.Sound;
 using SOLDERA.Map;
 using SOLDERA.UI;
 using Com.NordeVo.Core;
-using Com.NordeVo.Network;
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Core.Data;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 

@@ -3,14 +3,12 @@ namespace SOLDERA.Map
     using Com.NordeVo.Core;
     using Com.NordeVo.Core.Event;
     using Com.NordeVo.Utility;
-    using Soldera.Net.Game.Faction;
     using Soldera.Map.Particles;
     using Shop;
     using Com.NordeVo.Localization;
     using Faction;
     using Leaderboard.Grade;
     using Chat;
-    using Soldera.Net.Faction;
     using UnityEngine;
     using SOLDERA.UI;
 

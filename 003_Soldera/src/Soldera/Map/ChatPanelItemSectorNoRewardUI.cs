@@ -3,11 +3,9 @@ namespace SOLDERA.Map
     using Com.NordeVo.Core;
     using Com.NordeVo.Utility;
     using Com.NordeVo.Localization;
-    using Soldera.Net.Game.Faction;
     using Faction;
     using Leaderboard.Grade;
     using Chat;
-    using Soldera.Net.Faction;
     using UnityEngine;
 
     /// <summary>

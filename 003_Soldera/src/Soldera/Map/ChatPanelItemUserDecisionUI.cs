@@ -3,13 +3,10 @@ using UnityEngine;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Extension;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Utility;
 
-using NetGame;
-using Calls;
 using Leaderboard;
 using Leaderboard.Grade;
 using Faction;

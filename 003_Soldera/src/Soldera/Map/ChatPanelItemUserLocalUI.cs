@@ -1,10 +1,8 @@
 using UnityEngine;
 
 using Chat;
-using Com.Nordevo.Communications.Location;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core;
-using Calls;
 using Leaderboard.Grade;
 
 namespace SOLDERA.Map

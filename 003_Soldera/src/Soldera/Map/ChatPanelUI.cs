@@ -2,14 +2,10 @@ using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Extension;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Utility;
 using HQ;
-using SOLDERA.Builders;
-using SOLDERA.Gameplay.PlayerStatistics;
 using SOLDERA.Loader;
-using SOLDERA.Map.Sector;
 using SOLDERA.Map.UI;
 using SOLDERA.UI;
 using SOLDERA.Utility;
@@ -17,6 +13,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using VehicleType = HQ.VehicleType;
+using Environment = System.Environment;
 
 namespace SOLDERA.Map
 {
@@ -249,9 +247,9 @@ namespace SOLDERA.Map
             }
         }
 
-        public Chat.IChatProvider __chatProvider = null;
+        public Chat.IGlobalChatProvider __chatProvider = null;
 
-        private Chat.IChatProvider _chatProvider
+        private Chat.IGlobalChatProvider _chatProvider
         {
             get
             {
@@ -260,7 +258,7 @@ namespace SOLDERA.Map
                     return __chatProvider;
                 }
 
-                return __chatProvider = _plugin.GetGameActor<Chat.IChatProvider>();
+                return __chatProvider = _plugin.GetGameActor<Chat.IGlobalChatProvider>();
             }
         }
 

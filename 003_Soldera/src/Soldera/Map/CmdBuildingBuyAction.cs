@@ -44,7 +44,7 @@ namespace SOLDERA.Map
         private BuildingActionPurchaseEvent _evt;
         private SOLDERA.UI.PopupBusy popupBusy;
         private Shop.Transaction _purchasedPrice;
-        private Analytics.AnalyticsEvent _evtAnalytics = new SOLDERA.Analytics.AnalyticsEvent();
+        private Analytics.AnalyticsEvent _evtAnalytics = new global::Analytics.AnalyticsEvent();
 
         private void ShowPopupBusy()
         {
@@ -132,7 +132,7 @@ namespace SOLDERA.Map
             {
                 Analytics.AnalyticsEventDataSOLDERA eventDataSOLDERA = Analytics.AnalyticsEventDataSOLDERA.Create(Com.NordeVo.Calls.Dto.AnalyticsEventType.BUILDING_BUILD_COMPLETE);
                 _evtAnalytics.EventData = eventDataSOLDERA;
-                _frontDispatcher.DispatchEvent(Analytics.AnalyticsEventType.LOG_EVENT.ToString(), _evtAnalytics);
+                _frontDispatcher.DispatchEvent("LOG_EVENT", _evtAnalytics);
             }
 
             if (purchaseType == MapPurchaseType.AccelerationBuilding)
@@ -148,7 +148,7 @@ namespace SOLDERA.Map
                 }
 
                 _evtAnalytics.EventData = eventDataSOLDERA;
-                _frontDispatcher.DispatchEvent(Analytics.AnalyticsEventType.LOG_EVENT.ToString(), _evtAnalytics);
+                _frontDispatcher.DispatchEvent("LOG_EVENT", _evtAnalytics);
             }
 
             if (listener != null)
@@ -385,7 +385,7 @@ namespace SOLDERA.Map
             // check, which is done earlier here.
             _cai = null;
 
-            CallActionSetBuildingLevelOut callResult = result.set_building_level;
+            CAOSetBuildingLevel callResult = result.set_building_level;
 
             // An answer without set_building_level is treated like a server error.
             if (callResult == null)

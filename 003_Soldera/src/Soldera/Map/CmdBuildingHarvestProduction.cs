@@ -6,7 +6,7 @@ namespace SOLDERA.Map {
     using Com.NordeVo.Core.Event;
     using Troops;
     using UnityEngine;
-    using HQ;
+    using global::HQ;
     using Shop;
 
     using Timestamp = System.Int64;

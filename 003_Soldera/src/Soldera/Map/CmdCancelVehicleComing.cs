@@ -1,7 +1,7 @@
 namespace SOLDERA.Map {
     using Com.NordeVo.Core.Event;
     using Com.NordeVo.Core.Controller;
-    using HQ;
+    using global::HQ;
 
     /// <summary>
     /// Cancels the travel of the vehicle heading to a territory. The territory is resolved from the

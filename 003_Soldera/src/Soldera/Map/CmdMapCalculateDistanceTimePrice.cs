@@ -4,7 +4,6 @@ using SOLDERA.Map;
 using SOLDERA.Map.Location;
 using SOLDERA.Map.Utils;
 using System.Collections.Generic;
-using SOLDERA.Map.TerritoryActions;
 using Faction;
 using Shop;
 using SOLDERA.Tutorial;

@@ -26,7 +26,7 @@ namespace SOLDERA.Map
                 SectorsPanelUI sectorDetUI = SectorsPanelUI.GetInstance();
                 if(null != sectorDetUI)
                 {
-                    sectorDetUI.OnTouchCancelInformation();
+                    sectorDetUI.OnTouchCancelInformation(null);
                 }
 
                 return;

@@ -29,7 +29,7 @@ namespace SOLDERA.Map
                 BuildingsPanelUI buildingsUi = BuildingsPanelUI.GetInstance();
                 if (null != buildingsUi)
                 {
-                    buildingsUi.OnTouchHide();
+                    buildingsUi.OnTouchHide(null);
                 }
                 return;
             }

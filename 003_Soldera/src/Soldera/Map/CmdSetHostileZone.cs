@@ -4,8 +4,8 @@ using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Fight;
-using SOLDERA.Troops;
+using Enemy = Troops.Enemy;
+using EnemyType = Troops.EnemyType;
 
 namespace SOLDERA.Map
 {

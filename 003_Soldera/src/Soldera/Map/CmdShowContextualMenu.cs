@@ -2,8 +2,6 @@ using UnityEngine;
 using SOLDERA.Sound;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Service;
-using SOLDERA.Time.Managers;
 using SOLDERA.Map.Managers;
 using Faction;
 using System.Collections.Generic;

@@ -3,13 +3,9 @@ using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Core.Model;
-using SOLDERA.Social.FB;
 using SOLDERA.Sound;
 using SOLDERA.Timer;
-using SOLDERA.Fight;
-using SOLDERA.Troops;
-using SOLDERA.Shop;
-using SOLDERA.Quests;
+using Shop;
 using SOLDERA.Map;
 
 namespace SOLDERA.Map
@@ -23,7 +19,7 @@ namespace SOLDERA.Map
         private IEventDispatcher _frontDistacher;
         private ITransactionProvider _transactionProvider;
         private ICallsMaker _callsMaker;
-        private SOLDERA.Troops.ITroopLogicProvider _troopsLogicProvider;
+        private global::Troops.ITroopLogicProvider _troopsLogicProvider;
         private SOLDERA.Timer.ICountdownProvider _countdownProvider;
         private IDateProvider _dates;
         private ITerritoriesProvider _territoriesProvider;
@@ -32,7 +28,7 @@ namespace SOLDERA.Map
             IEventDispatcher frontDispatcher
             , ITransactionProvider transactionProvider
             , ICallsMaker callsMaker
-            , SOLDERA.Troops.ITroopLogicProvider troopsLogicProvider
+            , global::Troops.ITroopLogicProvider troopsLogicProvider
             , ICountdownProvider countdownProvider
             , IDateProvider dates
             , ITerritoriesProvider territoriesProvider

@@ -7,10 +7,7 @@ using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Core.Model;
 using Leaderboard.Grade;
 using Quests;
-using Notifications;
 using Soldera.CommRoom;
-using Nordevo.UI;
-using SOLDERA.Social.FB;
 using Social;
 using SOLDERA.Map;
 

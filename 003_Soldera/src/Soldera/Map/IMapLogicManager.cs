@@ -1,7 +1,6 @@
 using Com.NordeVo.Core.Event;
 using HQ;
 using Leaderboard;
-using SOLDERA.Localytics;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Player;
 using Shop;

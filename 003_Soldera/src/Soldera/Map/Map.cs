@@ -1,15 +1,5 @@
 using System.Collections.Generic;
-using Com.NordeVo.Core.Config;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Log;
-using Com.NordeVo.Core.Plugin;
-using Com.NordeVo.Core.Root;
-using Com.NordeVo.Debug;
-using SOLDERA.Camera;
-using SOLDERA.FightAnimation;
-using SOLDERA.FightAnimation03;
-using SOLDERA.FightAnimation04;
-using SOLDERA.Find;
 using SOLDERA.HQ;
 using SOLDERA.Map.Input;
 using SOLDERA.Map.Location;
@@ -18,14 +8,11 @@ using SOLDERA.Map.Sprite;
 using SOLDERA.Map.UI;
 using SOLDERA.Map.Utils;
 using SOLDERA.Player;
-using SOLDERA.Resource.Event;
 using SOLDERA.Tile;
 using SOLDERA.UI;
-using SOLDERA.UI.Popup;
+using static SOLDERA.UI.Popup;
 using UnityEngine;
 using Soldera.CommRoom;
-using SOLDERA.UI.VContainers;
-using SOLDERA.UI.AssetManager;
 using SOLDERA.Header;
 using Object = UnityEngine.Object;
 
@@ -946,7 +933,7 @@ namespace SOLDERA.Map
 
                 //##### ZOOM #####//
 
-                if (ZoomLevelUpdate == ZoomLevelUpdateMode.AtEachUpdate)
+                if (ZoomLevelUpdate == ZoomLevelUpdateMode.AtUpdate)
                 {
                     UpdateZoomLevel();
                 }

@@ -1,6 +1,6 @@
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
-using SOLDERA.Shop;
+using Shop;
 using Com.NordeVo.Utility;
 
 namespace SOLDERA.Map

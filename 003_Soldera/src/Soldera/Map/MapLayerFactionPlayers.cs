@@ -30,7 +30,7 @@ namespace SOLDERA.Map
 		private MapSpriteNearbyPlayerSubscriber nearbyPlayerSubscriber;
 		
 		private IMapLogicProvider mapLogicProvider;
-		private SOLDERA.Faction.IFactionsProvider factionsProvider;
+		private global::Faction.IFactionsProvider factionsProvider;
 
 		private FloatInterpolator currentScaleInterpolator = new FloatInterpolator(MainScale);
 
@@ -361,7 +361,7 @@ namespace SOLDERA.Map
 				mapLogicProvider.AddEventListener("EVT_UPDATE_SHOW_ME_TO_OTHERS_PLAYERS", displayOtherPlayers);
 			}
 
-			factionsProvider = Com.NordeVo.Core.Plugin.Instance.GetGameActor<SOLDERA.Faction.IFactionsProvider>();
+			factionsProvider = Com.NordeVo.Core.Plugin.Instance.GetGameActor<global::Faction.IFactionsProvider>();
 
 			// Applies the current show-others setting once at startup, since the event only fires
 			// on later changes.

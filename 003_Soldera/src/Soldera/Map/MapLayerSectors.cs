@@ -81,8 +81,8 @@ namespace SOLDERA.Map {
 			Shader.SetGlobalFloat("_BlazonPrestigePointsAlpha", 0);
 
 			SectorProvider = Plugin.Instance.GetGameActor<ISectorProvider>();
-			SectorProvider.AddEventListener(SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP, updateSectors);
-			SectorProvider.AddEventListener(SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION, updateSectors);
+			SectorProvider.AddEventListener(SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP, updateSectors);
+			SectorProvider.AddEventListener(SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION, updateSectors);
 
 			MapCoordConvert.DoubleVector3 firstFZ = MapCoordConvert.OddQ.sectorOddqToWorldDouble(new CoordQr(0, 0));
 			MapCoordConvert.DoubleVector3 lastFZ = MapCoordConvert.OddQ.sectorOddqToWorldDouble(new CoordQr(4, 2));
@@ -159,8 +159,8 @@ namespace SOLDERA.Map {
 			// layer.
 			MapLodManager.MapLodLevel.ShowSectorsCallback = null;
 			blazonManager.Destroy();
-			SectorProvider.RemoveEventListener(SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP, updateSectors);
-			SectorProvider.RemoveEventListener(SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION, updateSectors);
+			SectorProvider.RemoveEventListener(SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP, updateSectors);
+			SectorProvider.RemoveEventListener(SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION, updateSectors);
 			if(Map.Instance != null) {
 				Map.Instance.RemoveEventListener(MapInputEvents.EVENT_MapBeginDrag, fadeOut);
 				Map.Instance.RemoveEventListener(MapInputEvents.EVENT_MapEndDrag, fadeIn);
@@ -280,11 +280,11 @@ namespace SOLDERA.Map {
 			removeUnseenSectors();
 
 			IEnumerator<ISector> sectors = null;
-			if (eventType == SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP)
+			if (eventType == SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_ON_MAP)
 			{
 				sectors = SectorProvider.AllLivingSectors;
 			}
-			else if (eventType == SectorServiceEvents.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION)
+			else if (eventType == SectorEvent.EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION)
 			{
 				sectors = SectorProvider.MyFactionSectors;
 			}

@@ -64,7 +64,7 @@ namespace SOLDERA.Map
                 {
                     // Territories whose state needs no sprite under the NONE UI state are skipped
                     // rather than registered.
-                    if (MapSpriteTerritoryUtils.TerritoryNeedsNoSprite(territories[i].TerritoryStateType, global::TerritoryMapUIState.NONE))
+                    if (MapSpriteTerritoryUtils.TerritoryNeedsNoSprite(territories[i].TerritoryStateType, SOLDERA.Map.TerritoryMapUIState.NONE))
                         continue;
 
                     territorySubscriber.Register(territories[i]);
@@ -77,7 +77,7 @@ namespace SOLDERA.Map
             return territorySubscriber.GetSprite(territoryId) as MapSpriteTerritory;
         }
 
-        public void RefreshTerritory(ITerritory territory, global::TerritoryMapUIState state)
+        public void RefreshTerritory(ITerritory territory, SOLDERA.Map.TerritoryMapUIState state)
         {
             // Is it already a sprite?
             MapSpriteTerritory sprite = GetTerritorySprite(territory.TerritoryId);
@@ -124,14 +124,14 @@ namespace SOLDERA.Map
             }
         }
 
-        public void RefreshMotionLine(IVehicleComing vehicleComing, global::TerritoryMapUIState state)
+        public void RefreshMotionLine(IVehicleComing vehicleComing, SOLDERA.Map.TerritoryMapUIState state)
         {
             if (vehicleComing == null)
                 return;
             
             // Only a SELECTED territory shows the line of the vehicle heading to it, and any other
             // state clears it.
-            if(state == global::TerritoryMapUIState.SELECTED)
+            if(state == SOLDERA.Map.TerritoryMapUIState.SELECTED)
             {
                 motionLineSubscriber.RegisterMotionLine(vehicleComing.CoordFrom.position, vehicleComing);
             }

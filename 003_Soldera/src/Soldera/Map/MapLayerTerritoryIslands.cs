@@ -13,12 +13,11 @@ using SOLDERA.Map.UI;
 using Troops;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Actors;
 using Com.NordeVo.Core;
 
 namespace SOLDERA.Map
 {
-	[System.Reflection.Obfuscation (ApplyToMembers=true, ApplyToMembersWithAttributes=true, Exclude=true, Feature="-renaming")]
+	[System.Reflection.Obfuscation (ApplyToMembers=true, Exclude=true, Feature="-renaming")]
 	public class MapLayerTerritoryIslands : MapLayer
 	{
 		public const float radius = 0.29f; // was 0.4
@@ -934,7 +933,7 @@ namespace SOLDERA.Map
 				return;
 
 			// Pressing K starts the clearing animation on every territory that has an enemy entry.
-			if ( Input.GetKeyDown( KeyCode.K ) )
+			if ( UnityEngine.Input.GetKeyDown( KeyCode.K ) )
 			{
 				foreach ( KeyValuePair< long, TerritoryHexagon > it in hexagons )
 					territoryEnemyInfoManager.KillZombies( it.Key );

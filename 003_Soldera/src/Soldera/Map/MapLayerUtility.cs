@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SOLDERA.Map.Territory;
 using SOLDERA.Map.Sprite;
 
  

@@ -324,7 +324,7 @@ namespace SOLDERA.Map
 					// Saved troops are re-levelled from the current global upgrades before they
 					// are attached.
 					if (ownedDto.Troops != null)
-						ownedDto.Troops.UseGlobalLevel(_troopLogicProvider, includeCollectorsUpgrades: true, includeSoldiersUpgrades: true);
+						ownedDto.Troops.UseGlobalLevel(_troopLogicProvider, true, true);
 				
 					_setTerritoryState(terr, _terrStatesFactory.GetStateBuildingOwned(owned, ownedDto.Troops, ownedDto.InfluencePointsBase), false);
 				}
@@ -389,7 +389,7 @@ namespace SOLDERA.Map
 				mvc.CoordTo = terrScouting.TerritoryCoord;
 				mvc.TravelPrice = scoutingDto.VehicleComing.TravelPrice;
 				
-				_setTerritoryState(terrScouting, _terrStatesFactory.GetStateScoutVehicleComing(mvc));
+				_setTerritoryState(terrScouting, _terrStatesFactory.GetStateScoutVehicleComing(mvc, terrScouting.IsLost));
 				
 				// The travel-start event carries the saved start time and duration, so the vehicle
 				// resumes mid-trip instead of starting over.

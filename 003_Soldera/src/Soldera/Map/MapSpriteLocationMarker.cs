@@ -9,6 +9,7 @@ using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Localization;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.Map
 {

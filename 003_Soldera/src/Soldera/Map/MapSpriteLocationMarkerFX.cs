@@ -3,7 +3,6 @@ using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Utility;
 using Soldera.Map.Blazon;
-using SOLDERA.Api.Json;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Map.Utils;
 using SOLDERA.UI;

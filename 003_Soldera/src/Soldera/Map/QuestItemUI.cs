@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEvent = Com.NordeVo.Core.Event;
-using SOLDERA.Quests;
+using Quests;
 using Com.NordeVo.Asset;
 using SOLDERA.UI;
 using SOLDERA.Utility;

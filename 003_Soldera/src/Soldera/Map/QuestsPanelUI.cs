@@ -9,7 +9,7 @@ using SOLDERA.Map.UI;
 using SOLDERA.Sound;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
-using Com.NordeVo.Utils;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.Map
 {
@@ -270,7 +270,7 @@ namespace SOLDERA.Map
 			return null;
 		}
 
-		public Map.Utils.ITileCoordQr GetFocusTileCoordinate(TutorialId id, ITutorialLinearStep step)
+		public SOLDERA.Map.Utils.ITileCoordQr GetFocusTileCoordinate(TutorialId id, ITutorialLinearStep step)
 		{
 			return null;
 		}

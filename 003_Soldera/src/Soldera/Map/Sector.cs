@@ -5,15 +5,11 @@ using UnityEngine;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
-using Com.NordeVo.Debug;
 using Soldera.Utils;
 using Faction;
 using Users;
-using Faction.Battle;
 using SOLDERA.Map.Utils;
-using SOLDERA.Game;
 using SOLDERA.UI;
-using SOLDERA.UI.Map;
 using Shop;
 
 namespace SOLDERA.Map
@@ -325,7 +321,7 @@ namespace SOLDERA.Map
 			if (lastFight == null) { return; }
 
 			// The record is stored before the unseen flag is recomputed, so the flag reflects it.
-			UserDataFactionFightsUpdateResult backupResult = factionFights.SetLastSeenFight (myFactionTag, getFightDto(lastFight));
+			UserDataFactionFightsUpdateResult backupResult = factionFights.SetLastSeenFight (myFactionTag, getFightDto(lastFight), false);
             bool oldHasUnseenFight = this.hasUnseenFight;
 			this.hasUnseenFight = factionFights.HasFightToSeeOnSector(myFactionTag, SectorId);
 
@@ -493,7 +489,7 @@ namespace SOLDERA.Map
             }
         }
 
-        public ITroopUnit MyTroops {
+        public Troops.ITroopUnit MyTroops {
             get {
                 if (midData == null)
                     return null;

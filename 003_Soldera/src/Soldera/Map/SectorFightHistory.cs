@@ -9,6 +9,7 @@ using Troops;
 using FactionFightResultType_Dto = Com.NordeVo.Calls.Dto.FactionFightResultType;
 using FactionFightFull_Dto = Com.NordeVo.Calls.Dto.FactionFightFull;
 using FactionFightLight_Dto = Com.NordeVo.Calls.Dto.FactionFightLight;
+using TroopUnit = Troops.TroopUnit;
 
 namespace SOLDERA.Map
 {

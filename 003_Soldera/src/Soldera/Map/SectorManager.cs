@@ -16,6 +16,7 @@ using Com.NordeVo.Calls;
 using Faction;
 using Shop;
 using Users;
+using CurrencyType = Shop.CurrencyType;
 
 namespace SOLDERA.Map
 {
@@ -538,6 +539,34 @@ namespace SOLDERA.Map
 		{
 			long sectorId = MapCoordConvert.OddQ.oddrToSectorOddq(new TileCoordQr(i_territoryId)).id;
 			return GetSectorMutable(sectorId);
+		}
+
+		/// <summary>
+		/// The territories whose centre lies in the sector, found ring by ring around its central
+		/// territory; a sector is 39 territories across, so 39 rings cover it.
+		/// </summary>
+		public IEnumerator<ITerritory> GetSectorTerritories(long i_sectorId)
+		{
+			ITerritoriesProvider territories = Com.NordeVo.Core.Plugin.Instance.GetGameActor<IMapLogicProvider>();
+			CoordCube center = new SectorCoordQr(i_sectorId).CentralTerritoryQr.cube;
+			yield return territories.GetTerritory(MapCoordConvert.cubeToOddr(center).id);
+
+			for (int radius = 1; radius <= MapCoordConvert.TERRITORY_TO_SECTOR; ++radius)
+			{
+				CoordCube c = MapCoordConvert.getNeighbourCubePointy(center, HexagonNeighbourPointy.SOUTH_WEST, radius);
+				for (int side = 0; side < 6; ++side)
+				{
+					for (int step = 0; step < radius; ++step)
+					{
+						LightWeightTileQr tile = MapCoordConvert.cubeToOddr(c);
+						if (MapCoordConvert.OddQ.oddrToSectorOddq(tile).id == i_sectorId)
+						{
+							yield return territories.GetTerritory(tile.id);
+						}
+						c = MapCoordConvert.getNeighbourCubePointy(c, (HexagonNeighbourPointy)side, 1);
+					}
+				}
+			}
 		}
 
 		public IEnumerator<ISector> AllLivingSectors
@@ -1549,7 +1578,7 @@ namespace SOLDERA.Map
 
 			if (factionsProvider.UserInFactionStatus == UserInFactionStatus.NOT_IN_FACTION
 				|| factionsProvider.UserInFactionStatus == UserInFactionStatus.NO_FACTION_VEHICLE
-				|| factionsProvider.UserInFactionStatus == UserInFactionStatus.INITIAL)
+				|| factionsProvider.UserInFactionStatus == UserInFactionStatus.UNKNOWN)
 			{
 				if(myFactionSectorsExposed != null) 
 				{

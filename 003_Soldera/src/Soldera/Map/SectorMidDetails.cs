@@ -6,8 +6,9 @@ using Com.NordeVo.Calls.Dto;
 using Soldera.Utils;
 using Faction;
 using Troops;
-using SOLDERA.Game;
 using SOLDERA.UI;
+using TroopUnit = Troops.TroopUnit;
+using TroopType = Troops.TroopType;
 
 namespace SOLDERA.Map
 {
@@ -53,7 +54,7 @@ namespace SOLDERA.Map
 			}
 			if (i_dtoSector.my_troops != null)
 			{
-				myTroops.UpdateData (i_dtoSector.my_troops.type.FromDto(), i_dtoSector.my_troops.count, i_dtoSector.my_troops.level);
+				myTroops.UpdateData (TroopTypeUtility.FromDto(i_dtoSector.my_troops.type), i_dtoSector.my_troops.count, i_dtoSector.my_troops.level);
 			}
 			else
 			{

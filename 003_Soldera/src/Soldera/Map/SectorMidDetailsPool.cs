@@ -1,7 +1,5 @@
 using Com.NordeVo.Core.Event;
 using Faction;
-using SOLDERA.Map.Data;
-using SOLDERA.Map.Rendering;
 using Soldera.Utils;
 using SOLDERA.Map.Utils;
 using Com.NordeVo.Calls.Dto;

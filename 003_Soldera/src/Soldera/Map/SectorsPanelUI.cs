@@ -2,17 +2,10 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
-using SOLDERA.Current;
-using SOLDERA.Display;
-using SOLDERA.Event;
-using SOLDERA.Map.Display;
-using SOLDERA.Map.Event;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.UI;
 using SOLDERA.Map.Utils;
-using SOLDERA.Picto;
 using SOLDERA.Primitive;
-using SOLDERA.Service;
 using SOLDERA.Sound;
 using SOLDERA.Tutorial;
 using SOLDERA.UI;
@@ -20,7 +13,7 @@ using SOLDERA.Utility;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ZZ.Current;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.Map
 {

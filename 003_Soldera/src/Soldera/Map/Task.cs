@@ -1,9 +1,10 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
-using SOLDERA.Influence;
-using SOLDERA.Shop;
-using SOLDERA.Troops;
-using SOLDERA.Analytics;
+using Influence;
+using Shop;
+using Troops;
+using Analytics;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
 
 namespace SOLDERA.Map
 {

@@ -1,7 +1,7 @@
 using Com.NordeVo.Calls.Dto;
-using SOLDERA.Shop;
-using SOLDERA.Troops;
-using SOLDERA.Fight;
+using Shop;
+using Troops;
+using TroopArmy = Troops.TroopArmy;
 
 namespace SOLDERA.Map
 {
@@ -10,7 +10,7 @@ namespace SOLDERA.Map
     /// </summary>
     public class TaskData : ITaskData
     {
-        private Task _dto;
+        private Com.NordeVo.Calls.Dto.Task _dto;
         
         private string _id;
         private TaskType _type;
@@ -24,7 +24,7 @@ namespace SOLDERA.Map
         {
         }
 
-        public static TaskData FromDto(Task dto, ITroopLogicProvider troopLogicProvider)
+        public static TaskData FromDto(Com.NordeVo.Calls.Dto.Task dto, ITroopLogicProvider troopLogicProvider)
         {
             if (dto == null)
             {
@@ -46,7 +46,7 @@ namespace SOLDERA.Map
         /// <summary>
         /// Returns the dto received, so a reward changed through the setter is not reflected in it.
         /// </summary>
-        public Task ToDto()
+        public Com.NordeVo.Calls.Dto.Task ToDto()
         {
             return _dto;
         }
@@ -60,7 +60,7 @@ namespace SOLDERA.Map
         public Transaction TaskRewards { get { return _rewards; } set { _rewards = value; } }
         public int TaskDurationSeconds { get { return _durationSeconds; } }
         public int TaskDangerosityIndex { get { return _dangerosityIdx; } }
-        public SOLDERA.Troops.ITroopArmy TaskArmy { get { return _army; } }
+        public global::Troops.ITroopArmy TaskArmy { get { return _army; } }
 
         /// <summary>
         /// Zombie attacks resolve instantly and dangerous spots are timed; a NONE type is neither.

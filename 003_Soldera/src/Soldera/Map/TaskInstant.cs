@@ -1,8 +1,7 @@
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
-using SOLDERA.Fight;
-using SOLDERA.Influence;
-using SOLDERA.Shop;
+using Fight;
+using Shop;
 
 namespace SOLDERA.Map
 {

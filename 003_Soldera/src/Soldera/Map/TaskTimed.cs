@@ -1,6 +1,6 @@
 using Com.NordeVo.Core.Event;
-using SOLDERA.Analytics;
-using SOLDERA.Shop;
+using Analytics;
+using Shop;
 using SOLDERA.Timer;
 using System;
 using System.Collections.Generic;
@@ -60,7 +60,7 @@ namespace SOLDERA.Map
 			}
 
 			_evtAnalytics.SenderType = AnalyticsSenderType.SOLDERA;
-			AnalyticsEventDataSOLDERA data = AnalyticsEventDataSOLDERA.Create(AnalyticsEventType.TASK_TIMED_ACCELERATION);
+			AnalyticsEventDataSOLDERA data = AnalyticsEventDataSOLDERA.Create(Com.NordeVo.Calls.Dto.AnalyticsEventType.TASK_TIMED_ACCELERATION);
 			data.AddParameter(AnalyticsEventParamNameSOLDERA.AccelerationType.ToString(), AnalyticsEventParamValSOLDERA.TaskTimed.ToString());
 			// The logged premium amount is made positive with Abs, so the price's sign does not
 			// reach analytics.
@@ -321,7 +321,7 @@ namespace SOLDERA.Map
 			int oldPrice = 0;
 			if(_accelerationTransaction == null)
 			{
-				_accelerationTransaction = new Transaction(new List<TransactionItem> {_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldPrice)});
+				_accelerationTransaction = new Transaction(new List<TransactionItem> {(_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, oldPrice))});
 			}
 			else
 			{

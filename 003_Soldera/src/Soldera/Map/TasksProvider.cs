@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Com.NordeVo.Calls;
-using SOLDERA.Analytics;
-using SOLDERA.Shop;
+using Analytics;
+using Shop;
 using SOLDERA.Timer;
-using SOLDERA.Troops;
+using Troops;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
+using TroopUnit = Troops.TroopUnit;
+using TroopArmy = Troops.TroopArmy;
+using CurrencyType = Shop.CurrencyType;
 
 namespace SOLDERA.Map {
     /// <summary>
@@ -652,7 +655,7 @@ namespace SOLDERA.Map {
             // single item.
             if (_accelerationTransaction == null) {
                 _accelerationTransaction = new Transaction(new List<TransactionItem>() {
-                    _accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, valBeforeGetConvertTimeToSC)
+                    (_accelerationPrice = new TransactionItem(CurrencyType.STRONG_CURRENCY, valBeforeGetConvertTimeToSC))
                 });
             } else {
                 valBeforeGetConvertTimeToSC = (int)_accelerationPrice.Value;

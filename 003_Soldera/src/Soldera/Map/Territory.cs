@@ -10,18 +10,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 using SOLDERA.Timer;
-using SOLDERA.Map.Comm.Data;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Notification;
-using Com.NordeVo.Core.Task;
 using Com.NordeVo.Coroutine;
-using Com.NordeVo.Core.IO;
 
 using Shop;
 using Fight;
 using Troops;
-using Monsters;
 using Users;
 
 namespace SOLDERA.Map {
@@ -715,7 +710,7 @@ namespace SOLDERA.Map {
 				// Only one delayed dispatch is stacked at a time. A later call changes the delay
 				// only if that coroutine has not started waiting yet.
 				if(_dispatchStateIsReadyId == null) {
-					_dispatchStateIsReadyId = _coroutiner.StackCoroutine(waitAndDispatchStateisReady());
+					_dispatchStateIsReadyId = _coroutiner.StackCoroutine(waitAndDispatchStateisReady(), CoroutineChannel.DEFAULT);
 				}
 			}
 		}

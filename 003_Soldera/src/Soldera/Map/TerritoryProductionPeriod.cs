@@ -9,18 +9,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 using SOLDERA.Timer;
-using SOLDERA.Map.Comm.Data;
 
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Notification;
-using Com.NordeVo.Core.Task;
 using Com.NordeVo.Coroutine;
-using Com.NordeVo.Core.IO;
 
 using Shop;
 using Fight;
 using Troops;
-using Monsters;
 using Users;
 
 namespace SOLDERA.Map {

@@ -2,15 +2,13 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Game.Map;
-using SOLDERA.Fight;
-using SOLDERA.Hq;
-using SOLDERA.Inventory;
+using Fight;
 using SOLDERA.Timer;
-using SOLDERA.Troops;
+using Troops;
 using Shop;
 using System;
 using UnityEngine;
+using TroopArmy = Troops.TroopArmy;
 namespace SOLDERA.Map
 {
     /// <summary>

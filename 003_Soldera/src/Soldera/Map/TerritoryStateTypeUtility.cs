@@ -1,6 +1,5 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
-using Com.NordeVo.Game.Map;
 
 namespace SOLDERA.Map
 {

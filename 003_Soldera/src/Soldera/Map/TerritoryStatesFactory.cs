@@ -1,9 +1,10 @@
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Game.Map;
-using SOLDERA.Fight;
+using Fight;
 using SOLDERA.Timer;
-using SOLDERA.Troops;
+using Troops;
 using Shop;
+using TroopArmy = Troops.TroopArmy;
+using TroopUnit = Troops.TroopUnit;
 
 namespace SOLDERA.Map
 {

@@ -8,6 +8,8 @@ using Faction;
 using Troops;
 using Users;
 using SOLDERA.Map.Utils;
+using TroopUnit = Troops.TroopUnit;
+using TroopType = Troops.TroopType;
 
 namespace SOLDERA.Map
 {
@@ -89,7 +91,7 @@ namespace SOLDERA.Map
 
 			uoSLastConnexionTimestampUtc = i_dto.last_connexion;
 			uoSGradeIndex = i_dto.grade_index;
-			uoSRole = i_dto.role.FromDto();
+			uoSRole = FactionUserRoleUtility.FromDto(i_dto.role);
 
 			if (uoSTroops == null)
 			{
@@ -98,7 +100,7 @@ namespace SOLDERA.Map
 			// Missing troops give an empty unit (NONE, 0, -1) instead of null.
 			if (i_dto.troops != null)
 			{
-				uoSTroops.UpdateData (i_dto.troops.type.FromDto(), i_dto.troops.count, i_dto.troops.level);
+				uoSTroops.UpdateData (TroopTypeUtility.FromDto(i_dto.troops.type), i_dto.troops.count, i_dto.troops.level);
 			}
 			else
 			{

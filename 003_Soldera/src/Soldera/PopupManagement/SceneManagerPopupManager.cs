@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using SOLDERA.Map.Utils;
-using SOLDERA.UI.Shortcuts;
 using Soldera.PopupManagement;
 using Launch;
 using Com.NordeVo.Core;

@@ -12,7 +12,7 @@ namespace SOLDERA.Sound {
 	/// and after a countdown of plays inserts a silent interlude before resuming with the next
 	/// theme.
 	/// </summary>
-	public class MusicManager: SoundManagerBase, IMusicInterludeManager, IMusicManager {
+	public class MusicManager: SoundManagerBase, IMusicInterludeManager, IMusicManager, ILifeCycleAware {
 
 		private static MusicManager instance = null;
 
@@ -57,7 +57,7 @@ namespace SOLDERA.Sound {
 		protected override void build()
 		{
 			base.build ();
-			SOLDERA.Users.UserDataSettings userSettings = backupProvider.UserBackup.SettingsData;
+			Users.UserDataSettings userSettings = backupProvider.UserBackup.SettingsData;
 
 			// IsInOffMode takes the value of IsMusicOn as it stands.
 			IsInOffMode = userSettings.IsMusicOn;

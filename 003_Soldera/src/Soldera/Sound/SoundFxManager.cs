@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SOLDERA.Map.Utils;
 using SOLDERA.Map.Sprite;
-using Com.NordeVo.Module.Tween;
 
 namespace SOLDERA.Sound
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using SOLDERA.Map;
 using SOLDERA.Primitive;
 using SOLDERA.Utility;
+using Index = SOLDERA.Primitive.Index;
 
 namespace SOLDERA.Tile
 {

@@ -5,8 +5,6 @@ using Com.NordeVo.Core.Model;
 using Com.NordeVo.Localization;
 using Leaderboard;
 using SOLDERA.Map;
-using SOLDERA.Map.Persistance;
-using SOLDERA.Map.World;
 using System.Collections.Generic;
 using UnityEngine;
 using SOLDERA.Map.Managers;

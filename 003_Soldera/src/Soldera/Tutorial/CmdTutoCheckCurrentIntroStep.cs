@@ -8,12 +8,10 @@ namespace SOLDERA.Tutorial
 	using Com.NordeVo.LifeCycle;
 	using Launch;
 	using SOLDERA.Map;
-	using SOLDERA.Map.Controller;
 	using SOLDERA.Map.Location;
-	using SOLDERA.Map.Misc;
-	using SOLDERA.Map.Scene;
 	using UnityEngine;
 	using Users;
+	using AnalyticsEvent = Analytics.AnalyticsEvent;
 
 	/// <summary>
 	/// Picks the next intro step: commroom steps, then the player name, then the first geolocation,
@@ -79,7 +77,7 @@ namespace SOLDERA.Tutorial
 			if (!_mUser.HasUserName || !_mLocation.HasBeenLocatedOnce )
 			{
 				// il faut lancer la map
-				if( SceneType.SceneTypeSplash ==  _mScenes.GetCurrentScene())
+				if( SceneType.SceneTypeNone ==  _mScenes.GetCurrentScene())
 				{
 					LifeCycleUtility.Lock(false, LifeCycleLockerType.INTRO);
 					_mScenes.GoToScene(SceneType.SceneTypeMap);

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using SOLDERA;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Controller;
-using Com.NordeVo.Core.Debug;
 using SOLDERA.Tutorial;
 using SOLDERA.Map;
 using Troops;
 using HQ;
 using Faction;
-using Utils;
 using Leaderboard.Grade;
 
 namespace SOLDERA.Tutorial
@@ -25,8 +23,8 @@ namespace SOLDERA.Tutorial
 		private ITroopLogicProvider _mTroops;
 		private IMapLogicProvider _mMap;
 		private IGradeProvider _mGrade;
-		private HQ.IHQInventoryProvider _mHQInventory;
-		private HQ.IHQShopProvider _mHQShopProvider;
+		private global::HQ.IHQInventoryProvider _mHQInventory;
+		private global::HQ.IHQShopProvider _mHQShopProvider;
 		private IFactionsProvider _mFactions;
 		private ISectorProvider _mSector;
 
@@ -40,12 +38,12 @@ namespace SOLDERA.Tutorial
 		(
 			ITutorialManager mTutorial,
 			IMapLogicProvider mMap,
-			HQ.IHQInventoryProvider mHQInventory,
+			global::HQ.IHQInventoryProvider mHQInventory,
 			ITroopLogicProvider mTroops,
 			IGradeProvider mGrade,
 			IFactionsProvider mFactions,
 			ISectorProvider mSector,
-			HQ.IHQShopProvider mHQShopProvider
+			global::HQ.IHQShopProvider mHQShopProvider
 		)
 		{
 			_mTutorial = mTutorial;
@@ -273,7 +271,7 @@ namespace SOLDERA.Tutorial
 			}
 			else if(tutorialId == TutorialId.TUT_EVT_FACTION_VEHICLE)
 			{
-				HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
+				global::HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
 				if(factionVehicle == null || factionVehicle.ActiveLevel == null)
 					return false;
 				if(IsShowingPanels() || SOLDERA.UI.PopupManager.GetInstance().GetPopups().Count > 0)
@@ -288,8 +286,8 @@ namespace SOLDERA.Tutorial
 			}
 			else if(tutorialId == TutorialId.TUT_EVT_FACTION_VEHICLE_BUY)
 			{
-				HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
-				HQ.IVehicleForSale factionVehicleForSale = _mHQShopProvider.GetVechicleForSale(VehicleType.FACTION);
+				global::HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
+				global::HQ.IVehicleForSale factionVehicleForSale = _mHQShopProvider.GetVechicleForSale(VehicleType.FACTION);
 				if(factionVehicle != null || factionVehicleForSale == null || factionVehicleForSale.IsLocked)
 					return false;
 				if(IsShowingPanels() || SOLDERA.UI.PopupManager.GetInstance().GetPopups().Count > 0)
@@ -297,7 +295,7 @@ namespace SOLDERA.Tutorial
 			}
 			else if(tutorialId == TutorialId.TUT_EVT_CHAT)
 			{
-				HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
+				global::HQ.IVehicleOwned factionVehicle = _mHQInventory.GetOwnedVehicle(VehicleType.FACTION);
 				if(factionVehicle == null || factionVehicle.ActiveLevel == null)
 					return false;
 				if(IsShowingPanels() || SOLDERA.UI.PopupManager.GetInstance().GetPopups().Count > 0)
@@ -474,7 +472,7 @@ namespace SOLDERA.Tutorial
 			}
 
 			TutorialEvent evt = (TutorialEvent)data;
-			OnCheckTutorialQueue(evt.Tag);
+			OnCheckTutorialQueue((string)evt.Tag);
 		}
 
 		public override void Dispose()

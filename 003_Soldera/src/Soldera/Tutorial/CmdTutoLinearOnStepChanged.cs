@@ -1,6 +1,5 @@
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Controller;
-using Com.NordeVo.Core.Debug;
 using SOLDERA.Tutorial;
 using SOLDERA.UI;
 using Com.NordeVo.Calls.Dto;

@@ -2,7 +2,6 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
 using SOLDERA.Sound;
-using Soldera.Tutorial;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.NordeVo.Core;

@@ -1,7 +1,7 @@
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Tutorial;
-using SOLDERA.Users;
+using Users;
 
 namespace SOLDERA.Tutorial
 {

@@ -1,6 +1,5 @@
 using System;
 using SOLDERA.Tutorial;
-using SOLDERA.Users;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
 

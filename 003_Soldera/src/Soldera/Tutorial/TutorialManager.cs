@@ -6,8 +6,6 @@ using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Model;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Version;
-using IFacebook;
-using SOLDERA.Tutorial.LinearDto;
 using System;
 using System.Collections;
 using System.Collections.Generic;

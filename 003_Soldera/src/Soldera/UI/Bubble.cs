@@ -7,8 +7,6 @@ using Com.NordeVo.Localization;
 using SOLDERA.Map;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.UI;
-using SOLDERA.Platform.Game;
-using SOLDERA.UI.Notification;
 using SOLDERA.Primitive;
 using SOLDERA.Tutorial;
 using SOLDERA.Utility;

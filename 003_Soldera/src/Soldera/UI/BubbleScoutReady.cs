@@ -3,6 +3,7 @@ using Com.NordeVo.Core;
 using Com.NordeVo.Calls.Dto;
 using SOLDERA.Tutorial;
 using SOLDERA.Utility;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.UI {
 /// <summary>

@@ -6,6 +6,7 @@ using Com.NordeVo.Calls.Dto;
 using SOLDERA.Map;
 using SOLDERA.Tutorial;
 using SOLDERA.Utility;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.UI {
 /// <summary>

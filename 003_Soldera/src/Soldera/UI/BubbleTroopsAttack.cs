@@ -7,6 +7,8 @@ using SOLDERA.Utility;
 using Troops;
 using UnityEngine;
 using Com.NordeVo.Localization;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using EnemyType = Troops.EnemyType;
 
 namespace SOLDERA.UI
 {

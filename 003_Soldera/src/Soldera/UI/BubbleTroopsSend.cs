@@ -8,6 +8,8 @@ using SOLDERA.Tutorial;
 using SOLDERA.Map;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Core;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using EnemyType = Troops.EnemyType;
 
 namespace SOLDERA.UI
 {

@@ -1,16 +1,14 @@
 using UnityEngine;
-using SOLDERA.Core;
 using System;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Core;
-using Com.NordeVo.GameDatas.Dto;
 using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 using SOLDERA.Tutorial;
-using SOLDERA.Main;
 using Com.NordeVo.Calls.Dto;
 using Shop;
-using Com.NordeVo.Forms;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using CurrencyType = Shop.CurrencyType;
 
 namespace SOLDERA.UI
 {
@@ -67,7 +65,7 @@ namespace SOLDERA.UI
 
 			// The popup data only gates loading here. The building shown always comes from the
 			// shop's current template, never from the data itself.
-			IData data = GetData ();
+			object data = GetData ();
 
 			if (data == null) {
 				return;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SOLDERA.Core;
 using System;
 using Com.NordeVo.Localization;
 using Com.NordeVo.Core;
@@ -48,7 +47,7 @@ namespace SOLDERA.UI
 		{
 			base.Load ();
 
-			IData data = GetData ();
+			object data = GetData ();
 
 			if (data == null) {
 				return;

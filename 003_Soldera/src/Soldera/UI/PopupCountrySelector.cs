@@ -2,7 +2,6 @@ using Faction;
 using Com.NordeVo;
 using Com.NordeVo.Localization;
 using SOLDERA;
-using SOLDERA.Key;
 using SOLDERA.Map;
 using SOLDERA.Primitive;
 using SOLDERA.UI;

@@ -1,5 +1,4 @@
 using Faction;
-using SOLDERA.Key;
 using SOLDERA.Map;
 using SOLDERA.Utility;
 using UnityEngine;

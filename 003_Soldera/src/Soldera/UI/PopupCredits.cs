@@ -1,8 +1,5 @@
 using Com.NordeVo;
 using Com.NordeVo.Localization;
-using SOLDERA.Audio;
-using SOLDERA.Database;
-using SOLDERA.Key;
 using SOLDERA.Map;
 using SOLDERA.Map.Sprite;
 using SOLDERA.Map.UI;

@@ -3,11 +3,9 @@ using System;
 using SOLDERA.UI;
 using SOLDERA.Utility;
 using SOLDERA.Timer;
-using Com.NordeVo.Gargaj.Service;
 using Com.NordeVo.Core;
 using Com.NordeVo;
 using Com.NordeVo.Localization;
-using SOLDERA.Task;
 using Troops;
 using Fight;
 

@@ -2,11 +2,9 @@ using UnityEngine;
 using SOLDERA.UI;
 using SOLDERA.Utility;
 using SOLDERA.Timer;
-using Com.NordeVo.Gargaj.Service;
 using Com.NordeVo.Core;
 using Com.NordeVo;
 using Com.NordeVo.Localization;
-using SOLDERA.Task;
 using SOLDERA.WebView;
 using Com.NordeVo.Core.Event;
 

@@ -35,7 +35,7 @@ public class PopupFactionInfo : PopupBasic, IFactionActionHandler, UIScrollViewC
     private IMapLogicProvider __mapLogicProvider;
     public IFactionsProvider __factionsProvider;
     public IEventDispatcher frontDispatcher;
-    public IChatProvider __chatProvider;
+    public IGlobalChatProvider __chatProvider;
 
     private string tagFactionToJoin = string.Empty;
 
@@ -90,14 +90,14 @@ public class PopupFactionInfo : PopupBasic, IFactionActionHandler, UIScrollViewC
         }
     }
 
-    private IChatProvider _chatProvider
+    private IGlobalChatProvider _chatProvider
     {
         get { 
             if(__chatProvider !=null)
             {
                 return __chatProvider;
             }
-            return __chatProvider = plugin.GetGameActor<IChatProvider>();    
+            return __chatProvider = plugin.GetGameActor<IGlobalChatProvider>();    
         }
     }
 

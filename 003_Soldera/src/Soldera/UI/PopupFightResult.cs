@@ -7,7 +7,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Core.Reflection;
 
 using Com.NordeVo.Localization;
 
@@ -423,8 +422,10 @@ namespace SOLDERA.UI
                 IList<IFighterState> cleanOpponentLosses = new List<IFighterState>();
                 // Only troop fighters that are not the boss count as destroyed zombies here. If
                 // there are none, the destroyed-zombies label and row are hidden.
-                foreach (IFighterState enemyFighterState in fight.OpponentLosses)
+                IEnumerator<IFighterState> opponentLosses = fight.OpponentLosses;
+                while (opponentLosses.MoveNext())
                 {
+                    IFighterState enemyFighterState = opponentLosses.Current;
                     if (enemyFighterState.FighterId.FighterType == FighterType.TROOP && 
                         enemyFighterState.FighterId.TroopType != TroopType.ZOMBIE_TYPE_BOSS)
                     {

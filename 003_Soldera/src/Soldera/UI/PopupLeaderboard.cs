@@ -6,13 +6,12 @@ namespace SOLDERA.UI
 	using Com.NordeVo.Core.Event;
 	using Com.NordeVo.Calls;
 	using Com.NordeVo.Calls.Dto;
-	using Com.NordeVo.Globals;
 	using SOLDERA.Map;
 	using SOLDERA.Map.Utils;
 	using SOLDERA.Primitive;
 	using SOLDERA.Tutorial;
-	using SOLDERA.Core;
 	using Leaderboard;
+	using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 	/// <summary>
 	/// Leaderboard popup with league, faction and player tabs. It also answers the tutorial
@@ -141,7 +140,7 @@ namespace SOLDERA.UI
 			base.Show();
 
 			// The same stop event is sent again from OnDestroy.
-			this._frontDispatcher.DispatchEvent(LeaderboardClientController.EVT_CTR_STOP_REQUESTING_WORLD_LEADERBOARD);
+			this._frontDispatcher.DispatchEvent(global::Faction.FactionEvent.EVT_CTR_STOP_REQUESTING_WORLD_LEADERBOARD);
 
 			// All three tabs are loaded up front and the league tab is selected first.
 			this.leagueTab.Load();
@@ -303,7 +302,7 @@ namespace SOLDERA.UI
 			UIContextualBubble.HideAllContextualBubbles();
 			TutorialPanel.RemoveProvider(this);
 
-			this._frontDispatcher.DispatchEvent(LeaderboardClientController.EVT_CTR_STOP_REQUESTING_WORLD_LEADERBOARD);
+			this._frontDispatcher.DispatchEvent(global::Faction.FactionEvent.EVT_CTR_STOP_REQUESTING_WORLD_LEADERBOARD);
 
 			base.OnDestroy();
 		}

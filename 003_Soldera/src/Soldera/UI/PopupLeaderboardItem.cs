@@ -5,8 +5,6 @@ using Faction;
 using Chat;
 using System;
 using System.Collections.Generic;
-using SOLDERA.Map.Debug;
-using SOLDERA.Asset;
 using Com.NordeVo.Calls.Dto;
 using Plugin = Com.NordeVo.Core.Plugin;
 using IEventDispatcher = Com.NordeVo.Core.Event.IEventDispatcher;
@@ -104,8 +102,8 @@ namespace SOLDERA.UI
             }
         }
 
-        public IChatProvider __chatProvider;
-        private IChatProvider _chatProvider
+        public IGlobalChatProvider __chatProvider;
+        private IGlobalChatProvider _chatProvider
         {
             get
             {
@@ -115,7 +113,7 @@ namespace SOLDERA.UI
                 }
                 else
                 {
-                    return __chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
+                    return __chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
                 }
             }
         }

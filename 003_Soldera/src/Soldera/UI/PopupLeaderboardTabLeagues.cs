@@ -5,7 +5,6 @@ using System;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
-using Com.NordeVo.MPNManager;
 using SOLDERA.Utility;
 using SOLDERA.Map;
 using SOLDERA.Sound;

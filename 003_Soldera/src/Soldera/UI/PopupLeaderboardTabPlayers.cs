@@ -9,7 +9,6 @@ using Com.NordeVo.Localization;
 using SOLDERA.Map;
 using SOLDERA.Primitive;
 using SOLDERA.Utility;
-using SOLDERA.Widget;
 
 using LocalLeaderboardManager = Leaderboard.LocalLeaderboard.LocalLeaderboardManager;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SOLDERA.Utility;
 using System.Threading;
-using Nordevo.Utility;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;

@@ -1,20 +1,11 @@
 using UnityEngine;
 using SOLDERA.Map;
-using SOLDERA.Map.Views;
-using SOLDERA.Map.Actions;
-using SOLDERA.Map.Logic;
-using SOLDERA.Map.Providers;
-using SOLDERA.Map.Messages;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 using SOLDERA.Utility;
-using SOLDERA.Map.Views.Message;
 using Shop;
-using Com.NordeVo.Empire.Building;
-using Com.NordeVo.Calls.Config.Static;
 using Soldera.Map.Particles;
 using SOLDERA.Sound;
-using StreamingAssetUtility;
 using Fight;
 using System;
 using SOLDERA.Primitive;
@@ -23,6 +14,8 @@ using Com.NordeVo.Core;
 using SOLDERA.Tutorial;
 using SOLDERA.Map.Utils;
 using Com.NordeVo.Calls.Dto;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using EnemyType = Troops.EnemyType;
 
 namespace SOLDERA.UI
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
-using SOLDERA.Localization;
 using SOLDERA.Map;
 using SOLDERA.Map.UI;
 using SOLDERA.Timer;

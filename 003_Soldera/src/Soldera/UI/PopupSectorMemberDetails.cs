@@ -241,7 +241,7 @@ namespace SOLDERA.UI
 
 			public IEventDispatcher frontDispatcher;
 
-			private IChatProvider _chatProvider
+			private IGlobalChatProvider _chatProvider
 			{
 				get
 				{
@@ -251,12 +251,12 @@ namespace SOLDERA.UI
 					}
 					else
 					{
-						return this.__chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
+						return this.__chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
 					}
 				}
 			}
 
-			public IChatProvider __chatProvider;
+			public IGlobalChatProvider __chatProvider;
 			private string chatKeyboardText;
 			private TouchScreenKeyboard chatKeyboard;
 			private IUserOnSector chatFactionMember;

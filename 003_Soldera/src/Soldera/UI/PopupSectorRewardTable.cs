@@ -1,4 +1,3 @@
-using SOLDERA.Misc;
 using SOLDERA.Utility;
 using UnityEngine;
 

@@ -1,17 +1,10 @@
 using UnityEngine;
-using SOLDERA.Map.Views;
-using SOLDERA.Map.Actions;
-using SOLDERA.Map.Logic;
-using SOLDERA.Map.Providers;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 using Shop;
 using SOLDERA.Utility;
-using SOLDERA.Map.Views.Message;
 using SOLDERA.Map;
 using SOLDERA.Tutorial;
-using SOLDERA.Map.Views.Popups;
-using SOLDERA.Map.Views.Editor;
 using SOLDERA.Primitive;
 using Troops;
 

@@ -196,7 +196,7 @@ namespace SOLDERA.UI
 			// First string
 			string information = copyright + " - " + version;
 
-			if (_callsMaker.CurrentEnvironment != Environments.Production) {
+			if (_callsMaker.CurrentEnvironment != Com.NordeVo.Calls.Environment.PROD) {
 				information += "\n" + build + " - " + env;
 			}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
-using SOLDERA.Faction;
+using Faction;
 
 namespace SOLDERA.UI
 {

@@ -56,7 +56,7 @@ namespace SOLDERA.UI
 		private Com.NordeVo.Localization.ILocalizer __localizer;
 		private Com.NordeVo.Localization.ILocalizer _localizer		{ get { return this.__localizer			!=  null ? this.__localizer			: this.__localizer			= this.plugin.GetGameActor<Com.NordeVo.Localization.ILocalizer>(); } }
 
-		private SOLDERA.Faction.IFactionsProvider _factionsProvider				{ get { return this.__factionsProvider	!=  null ? this.__factionsProvider	: this.__factionsProvider	= this.plugin.GetGameActor<SOLDERA.Faction.IFactionsProvider>(); } }
+		private global::Faction.IFactionsProvider _factionsProvider				{ get { return this.__factionsProvider	!=  null ? this.__factionsProvider	: this.__factionsProvider	= this.plugin.GetGameActor<global::Faction.IFactionsProvider>(); } }
 
 		public void Awake()
 		{
@@ -157,11 +157,11 @@ namespace SOLDERA.UI
 			
 			// A recruitment type other than these three leaves the value label empty.
 			string recruitType = string.Empty;
-			if(faction.RecruitmentType == SOLDERA.Faction.FactionRecruitmentType.OPEN)
+			if(faction.RecruitmentType == global::Faction.FactionRecruitmentType.OPEN)
 				recruitType = _localizer.GetLocalizedText("POPUP_USER_FACTION_TAB_CREATE_FACTION_RECRUIT_MODE_OPEN", "Open for all");
-			else if(faction.RecruitmentType == SOLDERA.Faction.FactionRecruitmentType.INVITATION)
+			else if(faction.RecruitmentType == global::Faction.FactionRecruitmentType.INVITATION)
 				recruitType = _localizer.GetLocalizedText("POPUP_USER_FACTION_TAB_CREATE_FACTION_RECRUIT_MODE_INVITE", "On invite");
-			else if(faction.RecruitmentType == SOLDERA.Faction.FactionRecruitmentType.CLOSED)
+			else if(faction.RecruitmentType == global::Faction.FactionRecruitmentType.CLOSED)
 				recruitType = _localizer.GetLocalizedText("POPUP_USER_FACTION_TAB_CREATE_FACTION_RECRUIT_MODE_CLOSE", "Close");
 
 			recruitmentTypeValueLabel.text = recruitType;
@@ -192,7 +192,7 @@ namespace SOLDERA.UI
 			}
 			else
 			{
-				if(faction.RecruitmentType != SOLDERA.Faction.FactionRecruitmentType.CLOSED && _factionsProvider.DoIOwnFactionVehicle)
+				if(faction.RecruitmentType != global::Faction.FactionRecruitmentType.CLOSED && _factionsProvider.DoIOwnFactionVehicle)
 				{
 					joinButtonTransform.gameObject.SetActive(true);
 				}

@@ -301,11 +301,11 @@ namespace SOLDERA.UI
 		/// </summary>
 		public void OnFactionActionError(FactionActionType actionType, Com.NordeVo.Calls.Dto.CallError error)
 		{
-			if (error.code == (int) ProxyFactionError.ERR_FCT_TOO_SHORT_SEARCHED_NAME)
+			if (error.code == (int) Com.NordeVo.Error.ErrorsUtils.FACTION_SEARCH_BY_NAME_TOO_SHORT)
 			{
 				ToastManager.GetInstance().CreateToast(_localizer.GetLocalizedText("TOAST_MESSAGE_SEARCH_FACTION_BY_NAME_TOO_SHORT", "The name searched must be between 2 and 15 characters in length"));
 			}
-			else if (error.code == (int) ProxyFactionError.ERR_FCT_TOO_SHORT_SEARCHED_TAG)
+			else if (error.code == (int) Com.NordeVo.Error.ErrorsUtils.FACTION_SEARCH_BY_TAG_TOO_SHORT)
 			{
 				ToastManager.GetInstance().CreateToast(_localizer.GetLocalizedText("TOAST_MESSAGE_SEARCH_FACTION_BY_TAG_TOO_SHORT", "The tag searched must be 8 characters in length"));
 			}

@@ -11,12 +11,10 @@ namespace SOLDERA.UI
 	using Com.NordeVo.Localization;
 	using Com.NordeVo.Utility;
 
-	using IFacebook;
 
 	using SOLDERA.Map;
 	using SOLDERA.Utility;
 	using SOLDERA.Primitive;
-	using SOLDERA.Core;
 	using Faction;
 	using Chat;
 
@@ -25,7 +23,7 @@ namespace SOLDERA.UI
 	/// its members. It is also the scroll container's child provider and the handler for faction
 	/// action callbacks.
 	/// </summary>
-	public class PopupUserFactionTabUserFaction : PopupUserFactionTab, Faction.IFactionActionHandler, UIScrollViewContainerChildProvider
+	public class PopupUserFactionTabUserFaction : PopupUserFactionTab, global::Faction.IFactionActionHandler, UIScrollViewContainerChildProvider
 	{
 		// ------------------------------------------------------------------------
 		// FIELDS VARIABLES
@@ -60,7 +58,7 @@ namespace SOLDERA.UI
 		private ILocalizer __localizer;
 		private IMapLogicProvider __mapLogicProvider;
 		public IFactionsProvider __factionsProvider;
-		public IChatProvider __chatProvider;
+		public IGlobalChatProvider __chatProvider;
 		public IEventDispatcher __frontDispatcher;
 
        // --------------------------------------------------
@@ -130,13 +128,13 @@ namespace SOLDERA.UI
 			}
 		}
 
-		private IChatProvider _chatProvider
+		private IGlobalChatProvider _chatProvider
 		{
 			get
 			{
 				if (this.__chatProvider != null)
 					return this.__chatProvider;
-				return this.__chatProvider = this.plugin.GetGameActor<IChatProvider>();
+				return this.__chatProvider = this.plugin.GetGameActor<IGlobalChatProvider>();
 			}
 		}
 
@@ -398,7 +396,7 @@ namespace SOLDERA.UI
 			// callbacks back here.
 			this.factionEvent.FactionActionHandler = this;
 
-			this._frontDispatcher.DispatchEvent(FactionClientController.EVT_CTR_FACTION_QUIT, this.factionEvent);
+			this._frontDispatcher.DispatchEvent(FactionEvent.EVT_CTR_FACTION_QUIT, this.factionEvent);
 
 			if(this.OnLeaveFactionTouch != null)
 			{
@@ -469,7 +467,7 @@ namespace SOLDERA.UI
 			this.evtVertContextualMenu.OnSuccess = this.ShowVerticalMenu;
 			// The controller fills in the allowed buttons and calls ShowVerticalMenu back with
 			// this item.
-			this._frontDispatcher.DispatchEvent(VerticalContextualMenuClientController.EVT_CTR_FILL_USER_VERTICAL_CONTEXTUAL_MENU, this.evtVertContextualMenu);
+			this._frontDispatcher.DispatchEvent(VerticalContextualMenu.VerticalContextualMenuEvent.EVT_CTR_FILL_USER_VERTICAL_CONTEXTUAL_MENU, this.evtVertContextualMenu);
 		}
 
 		public void ShowVerticalMenu(List<VerticalContextualMenu.VerticalContextualMenuEvent.eButtonTypeVerticalMenu> buttonsList, object item)
@@ -585,10 +583,10 @@ namespace SOLDERA.UI
 					popup.OnNo = this.OnTouchNoExclude;
 					break;
 				case 102:
-					this._frontDispatcher.DispatchEvent(FactionClientController.EVT_CTR_FACTION_UPGRADE_MEMBER, this.factionEvent);
+					this._frontDispatcher.DispatchEvent(FactionEvent.EVT_CTR_FACTION_UPGRADE_MEMBER, this.factionEvent);
 					break;
 				case 103:
-					this._frontDispatcher.DispatchEvent(FactionClientController.EVT_CTR_FACTION_DOWNGRADE_MEMBER, this.factionEvent);
+					this._frontDispatcher.DispatchEvent(FactionEvent.EVT_CTR_FACTION_DOWNGRADE_MEMBER, this.factionEvent);
 					break;
 				default:
 					break;
@@ -609,7 +607,7 @@ namespace SOLDERA.UI
 			this.factionEvent.FactionActionHandler = this;
 			this.factionEvent.UserId = factionMemberData.UserId;
 
-			this._frontDispatcher.DispatchEvent(FactionClientController.EVT_CTR_FACTION_EXCLUDE_MEMBER, this.factionEvent);
+			this._frontDispatcher.DispatchEvent(FactionEvent.EVT_CTR_FACTION_EXCLUDE_MEMBER, this.factionEvent);
 
 			popup.Hide();
 		}

@@ -1,6 +1,4 @@
 using SOLDERA.Sound;
-using Network;
-using NetworkManagement;
 using UnityEngine;
 using Com.NordeVo.Core;
 using Com.NordeVo.Localization;

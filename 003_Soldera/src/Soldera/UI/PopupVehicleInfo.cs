@@ -5,8 +5,7 @@ namespace SOLDERA.UI {
 	using Com.NordeVo.Core.Event;
 
 	using Com.NordeVo.Localization;
-	using HQ.Data;
-	using HQ;
+	using global::HQ;
 	using Shop;
 	using Faction;
 

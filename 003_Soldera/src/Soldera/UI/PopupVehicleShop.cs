@@ -3,16 +3,16 @@ using System.Collections.Generic;
 using HQ;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.User;
-using Com.NordeVo.Futil;
 using SOLDERA.Utility;
 using SOLDERA.Tutorial;
 using SOLDERA.Header;
 using SOLDERA.Map.Utils;
 using SOLDERA.HQ;
-using SOLDERA.Faction;
 using System;
 using Com.NordeVo.Calls.Dto;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using VehicleCategType = global::HQ.VehicleCategType;
+using VehicleType = global::HQ.VehicleType;
 
 namespace SOLDERA.UI
 {

@@ -1,11 +1,8 @@
 using System;
 using Com.NordeVo.Core;
 using HQ;
-using MiniJSON;
 using SOLDERA.UI;
 using SOLDERA.Utility;
-using SOLDERA.Display;
-using Tutorial;
 using UnityEngine;
 
 namespace SOLDERA.UI
@@ -68,9 +65,9 @@ namespace SOLDERA.UI
             }
         }
             
-        private HQ.IHQInventoryProvider __hqInventory;
+        private global::HQ.IHQInventoryProvider __hqInventory;
 
-        private HQ.IHQInventoryProvider _hqInventory
+        private global::HQ.IHQInventoryProvider _hqInventory
         {
             get
             {
@@ -78,7 +75,7 @@ namespace SOLDERA.UI
                 {
                     return __hqInventory;
                 }
-                return __hqInventory = _plugin.GetGameActor<HQ.IHQInventoryProvider>();
+                return __hqInventory = _plugin.GetGameActor<global::HQ.IHQInventoryProvider>();
             }
         }
 

@@ -5,6 +5,7 @@ using Com.NordeVo.Localization;
 using SOLDERA.Map.Utils;
 using SOLDERA.Tutorial;
 using SOLDERA.Utility;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.UI
 {

@@ -10,6 +10,8 @@ using SOLDERA.Utility;
 using Shop;
 using UnityEngine;
 using ZombieAttacks;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+using CurrencyType = Shop.CurrencyType;
 
 namespace SOLDERA.UI
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Plugin;
-using Com.NordeVo.Core.Plugin.Game;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Localization;
 using SOLDERA.Primitive;

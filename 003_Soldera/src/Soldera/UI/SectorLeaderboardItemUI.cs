@@ -10,7 +10,6 @@ using Faction;
 using Com.NordeVo.Core.Event;
 using SOLDERA.Map;
 using SOLDERA.Utility;
-using Faction.Blazon;
 using UnityEngine;
 
 #endregion

@@ -1,14 +1,11 @@
 using UnityEngine;
 using Com.NordeVo.Utility;
-using SOLDERA.SceneBuilder;
 using SOLDERA.Utility;
 using SOLDERA.Sound;
 using SOLDERA;
 using Faction;
-using SOLDERA.PopUp;
 using SOLDERA.Map;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Log;
 using Leaderboard.Grade;
 using Com.NordeVo.Localization;
 

@@ -16,8 +16,8 @@ namespace SOLDERA.Utility
 		private static Transform rootTemporary = null;
 		private static NGUIUtility instance = null;
 		/// <summary>
-		/// Screen size and boundary are cached on first use and never recomputed, so a later
-		/// resolution or orientation change is not reflected.
+		/// Screen size and boundary are cached on first use; RefreshScreenSize drops them so a
+		/// later resolution or orientation change is measured again.
 		/// </summary>
 		private Nullable<Size> screenSize = null;
 		private Nullable<Boundary> screenBoundary = null;
@@ -159,6 +159,12 @@ namespace SOLDERA.Utility
 			}
 			
 			return screenSize.Value;
+		}
+
+		public void RefreshScreenSize()
+		{
+			screenSize = null;
+			screenBoundary = null;
 		}
 
 		public Boundary GetScreenBoundary()

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SOLDERA.Console;
 using GameSettings;
 using SOLDERA.Map;
 using SOLDERA.Utils;

@@ -7,12 +7,9 @@ using UnityEngine;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Coroutine;
-using Com.NordeVo.Io.Dto;
 using Com.NordeVo.Localization;
-using Com.NordeVo.Chronos;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Error;
-using Com.NordeVo.Io;
 using SOLDERA.Timer;
 using GameSettings;
 
@@ -163,7 +160,7 @@ namespace SOLDERA.WebView
 			{
 				// A missing countdown counts as ENDED, so after _releaseCountdown() the state
 				// always reads ENDED.
-				return (this.EventCountdown == null || this.EventCountdown.IsEnded()) ? WebviewEventsCoundownState.ENDED : WebviewEventsCoundownState.ACTIVE;
+				return (this.EventCountdown == null || this.EventCountdown.IsEnded()) ? WebviewEventsCoundownState.NO_COUNTDOWN : WebviewEventsCoundownState.HAS_COUNTDOWN;
 			}
 		}
 

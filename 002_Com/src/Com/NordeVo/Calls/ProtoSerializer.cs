@@ -1,19 +1,15 @@
 using System;
-using Com.NordeVo.Calls.Exceptions;
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Calls.Dto.Input;
-using Com.NordeVo.Calls.Dto.Output;
 using Com.NordeVo;
 using ProtoBuf.Meta;
-using Com.NordeVo.Resources;
-namespace Com.NordeVo.Calls {
+namespace Com.NordeVo.Calls.Dto {
     public sealed partial class ProtoSerializer : TypeModel {
         /// <summary>
         /// Entry point that protobuf-net uses when reading. value is either an existing instance
         /// whose fields are merged from source, or null. For class types a null value passes
         /// through each cast below as null.
         /// </summary>
-        protected internal override  Object Deserialize(Int32 key, Object value, ProtoBuf.ProtoReader source) {
+        protected override  Object Deserialize(Int32 key, Object value, ProtoBuf.ProtoReader source) {
             // Each case number has to equal the key this model hands out for that type. If a case
             // points at the wrong type, a non-null value fails its cast with InvalidCastException.
             // A null value passes the cast and the bytes are then read with another type's field

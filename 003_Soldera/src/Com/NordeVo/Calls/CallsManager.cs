@@ -11,9 +11,7 @@ using Com.NordeVo.Error;
 using Com.NordeVo.Coroutine;
 using Com.NordeVo.Protobuf;
 using Com.NordeVo.App;
-using Com.NordeVo.TextId;
 using Com.NordeVo.Core.Model;
-using Com.NordeVo.Collections;
 using Com.NordeVo.LifeCycle;
 
 namespace Com.NordeVo.Calls
@@ -591,7 +589,7 @@ namespace Com.NordeVo.Calls
 		
 		private void _disposeCollection(CallActionsCollection collection)
 		{
-			if (collection != null)
+			if (collection == null)
 				return;
 			
 			int i;
@@ -614,7 +612,7 @@ namespace Com.NordeVo.Calls
 		
 		private void _disposeAction(CallAction action)
 		{
-			if (action != null)
+			if (action == null)
 				return;
 				
 			action.Dispose();

@@ -20,7 +20,7 @@ namespace Com.NordeVo.Calls
 		private Plugin _plugin;
 		private GameSettingsManager _gameSettingsManager;
 
-        public IChatProvider __chatProvider;
+        public IGlobalChatProvider __chatProvider;
         public IDateProvider __datesProvider;
 
         public CmdOnServerCallActionError(Plugin plugin, GameSettingsManager gameSettingsManager)
@@ -32,7 +32,7 @@ namespace Com.NordeVo.Calls
 		private SceneManager _sceneManager { get { return SceneManager.Instance; } }
 		private Soldera.CommRoom.CommRoom _commRoom { get { return Soldera.CommRoom.CommRoom.instance; } }
 
-        private IChatProvider _chatProvider
+        private IGlobalChatProvider _chatProvider
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Com.NordeVo.Calls
                 {
                     return this.__chatProvider;
                 }
-                return this.__chatProvider = this._plugin.GetGameActor<IChatProvider>();
+                return this.__chatProvider = this._plugin.GetGameActor<IGlobalChatProvider>();
             }
         }
 
@@ -131,7 +131,7 @@ namespace Com.NordeVo.Calls
 					// waits until the comm room has gone back to the current scene.
 					if (null == _commRoom || _commRoom.inCommRoom)
 					{
-						_sceneManager.AddEventListener(Soldera.CommRoom.CommRoom.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode);
+						_sceneManager.AddEventListener(CommRoomEvent.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode);
 					}
 					else
 					{
@@ -196,7 +196,7 @@ namespace Com.NordeVo.Calls
 		{
 			// Unsubscribes first so the one-shot listener fires only once, whether called directly
 			// or from the scene event.
-			_sceneManager.RemoveEventListener(Soldera.CommRoom.CommRoom.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode);
+			_sceneManager.RemoveEventListener(CommRoomEvent.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode);
 			_znaManager.ForceWarningMode();
 		}
 
@@ -204,7 +204,7 @@ namespace Com.NordeVo.Calls
 		{
 			// Removes a listener that may still be pending from a 666 error so it cannot fire on a
 			// disposed controller.
-			if (null != _sceneManager) { _sceneManager.RemoveEventListener(Soldera.CommRoom.CommRoom.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode); }
+			if (null != _sceneManager) { _sceneManager.RemoveEventListener(CommRoomEvent.EVT_COMM_ROOM_DID_GO_TO_CURRENT_SCENE, forceWarningMode); }
 
 			_plugin = null;
 			_gameSettingsManager = null;

@@ -11,6 +11,7 @@ using GameSettings;
 using Com.NordeVo.Config;
 using Faction;
 using Soldera.Map.FpsCheck;
+using Intro;
 
 namespace Com.NordeVo.Core
 {
@@ -407,6 +408,7 @@ namespace Com.NordeVo.Core
             {
                 ((SOLDERA.Sound.MusicManager)actor).InitGameActor(
                     _mUserData, "EVT_USER_CMD_SET_BACKUP_CHANGED");
+                ((SOLDERA.Sound.MusicManager)actor).LifeCycleProvider = _plugin;
             }
             else if (actor is SOLDERA.Sound.SoundFxManager)
             {

@@ -31,6 +31,7 @@ using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Config;
 using Soldera.Map.FpsCheck;
+using Intro;
 
 namespace Com.NordeVo.Core
 {

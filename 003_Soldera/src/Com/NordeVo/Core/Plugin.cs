@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Facebook;
 using Com.NordeVo.Core.Controller;
-using Com.NordeVo.Core.Settings;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Map;
 using Com.NordeVo.LifeCycle;
-using Com.NordeVo.Maps;
 
 using GameSettings;
 using Users;

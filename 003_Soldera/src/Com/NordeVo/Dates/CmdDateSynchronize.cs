@@ -30,24 +30,24 @@ namespace Com.NordeVo.Dates {
 
 			// Listeners are added only after SynchronizeNow returns true. A result dispatched
 			// during that call would not be heard.
-			_mDate.AddEventListener ( DateEvent.ERROR,_onDateSyncResult );
-			_mDate.AddEventListener ( DateEvent.COMPLETE,_onDateSyncResult );
+			_mDate.AddEventListener ( BasicEventTypes.ERROR,_onDateSyncResult );
+			_mDate.AddEventListener ( BasicEventTypes.COMPLETE,_onDateSyncResult );
 
 		}
 
 		private void _onDateSyncResult ( string eventType,IEventData data ) {
-			_mDate.RemoveEventListener ( DateEvent.ERROR,_onDateSyncResult );
-			_mDate.RemoveEventListener ( DateEvent.COMPLETE,_onDateSyncResult );
+			_mDate.RemoveEventListener ( BasicEventTypes.ERROR,_onDateSyncResult );
+			_mDate.RemoveEventListener ( BasicEventTypes.COMPLETE,_onDateSyncResult );
 			// The error is passed on only when the data is an ErrorEvent; otherwise the failure
 			// carries null.
-			if ( eventType == DateEvent.ERROR ) _setProcessFailure ( data != null && data is  ErrorEvent ? ((ErrorEvent)data).Error : null );
+			if ( eventType == BasicEventTypes.ERROR ) _setProcessFailure ( data != null && data is  ErrorEvent ? ((ErrorEvent)data).Error : null );
 			else _setProcessSuccess(data);
 		}
 
 		override public void Dispose () {
 			if ( _mDate != null ) {
-				_mDate.RemoveEventListener ( DateEvent.ERROR,_onDateSyncResult );
-				_mDate.RemoveEventListener ( DateEvent.COMPLETE,_onDateSyncResult );
+				_mDate.RemoveEventListener ( BasicEventTypes.ERROR,_onDateSyncResult );
+				_mDate.RemoveEventListener ( BasicEventTypes.COMPLETE,_onDateSyncResult );
 				_mDate = null;
 			}
 			base.Dispose();

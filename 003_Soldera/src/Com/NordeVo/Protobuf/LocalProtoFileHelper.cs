@@ -372,7 +372,7 @@ namespace Com.NordeVo.Protobuf
 			{
 				// The event fires before _isLoading is cleared, so a Load called from an error
 				// listener is refused.
-				DispatchEvent(EVT_ERROR);
+				DispatchEvent(BasicEventTypes.ERROR);
 				_isLoading = false ;
 				return ;
 			}
@@ -387,7 +387,7 @@ namespace Com.NordeVo.Protobuf
 			// arrive with Data null.
 			_data = _deserializer.Out ;
 			_resetDeserializer();
-			DispatchEvent(EVT_COMPLETE) ;
+			DispatchEvent(BasicEventTypes.COMPLETE) ;
 			_isLoading = false ;
 		}
 
@@ -399,7 +399,7 @@ namespace Com.NordeVo.Protobuf
 			bool success = _serializer.Success;
 			_resetSerializer();
 
-			DispatchEvent(success ? EVT_COMPLETE : EVT_ERROR) ;
+			DispatchEvent(success ? BasicEventTypes.COMPLETE : BasicEventTypes.ERROR) ;
 			// Cleared after dispatch, so a background save started from a completion listener is
 			// refused.
 			_isSaving = false ;
@@ -412,7 +412,7 @@ namespace Com.NordeVo.Protobuf
 
 			// Leaves _isSaving alone. It sends the same events as the background save, so
 			// listeners cannot tell which save finished.
-			DispatchEvent(success ? EVT_COMPLETE : EVT_ERROR) ;
+			DispatchEvent(success ? BasicEventTypes.COMPLETE : BasicEventTypes.ERROR) ;
 		}
 		//------------------------------------------ INTERNAL STRUCTURE
 		private class ThreadedDeserializer : ThreadedJob

@@ -1,5 +1,4 @@
 using Com.NordeVo.Asset;
-using Com.NordeVo.Asset.Dto;
 using Com.NordeVo.Localization;
 
 namespace Com.NordeVo.Utility

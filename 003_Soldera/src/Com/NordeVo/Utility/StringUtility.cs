@@ -49,7 +49,7 @@ namespace Com.NordeVo.Utility {
             return source;
         }
 
-        public static string InjectVars(string source, Object[] values) {
+        public static string InjectVars(string source, params Object[] values) {
             if (source == null) {
                 return string.Empty;
             }

@@ -50,7 +50,7 @@ namespace Com.NordeVo.Version {
 
             // Failure with the force-update error stops the flow after the player has been sent to
             // the store.
-            _setProcessFailure(ErrorsUtils.GetError(PluginError.ERROR_FORCE_UPDATE));
+            _setProcessFailure(ErrorsUtils.GetError(ErrorsUtils.NEW_VERSION_ON_STORE));
         }
 
         private void showForceUpdateAlert() {

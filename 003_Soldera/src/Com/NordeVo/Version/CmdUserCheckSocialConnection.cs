@@ -11,6 +11,7 @@ using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Localization;
 using Analytics;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
 
 
 namespace Com.NordeVo.Version

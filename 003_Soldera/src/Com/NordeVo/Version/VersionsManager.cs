@@ -176,7 +176,7 @@ namespace Com.NordeVo.Version
 			}
 			
 			// A reply without a dbs block is handled as an error, with result passed on.
-			if (result.dbs == null)
+			if (result.get_dbs == null)
 			{
 				OnCallActionError(result);
 				return;
@@ -184,7 +184,7 @@ namespace Com.NordeVo.Version
 			
 			_cai = null;
 			
-			if (result.dbs.versions == null)
+			if (result.get_dbs.versions == null)
 			{
 				DispatchEvent("EVT_VERSION_DB_UPDATE_SUCCESS", _getEvent());
 				return;
@@ -192,7 +192,7 @@ namespace Com.NordeVo.Version
 			
 			VersionEvent evt = _getEvent();
 			
-			List<DbVersion> versions = result.dbs.versions;
+			List<DbVersion> versions = result.get_dbs.versions;
 			Dictionary<DbType, int> localVersions = _getLocalVersionsToDict(false);
 			
 			int vc = versions.Count;
@@ -233,117 +233,117 @@ namespace Com.NordeVo.Version
 						break;
 						
 					case DbType.TEXT_DEFAULT:
-						if (result.dbs.db_text_default != null)
+						if (result.get_dbs.db_text_default != null)
 						{
 							evt.DbTypes.Add(type);
 							// The event lists a table as soon as its update is handed over, before
 							// the save finishes.
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_text_default);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_text_default);
 						}
 						break;
 						
 					case DbType.HQ:
-						if (result.dbs.db_hq != null)
+						if (result.get_dbs.db_hq != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_hq);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_hq);
 						}
 						break;
 						
 					case DbType.SHOP:
-						if (result.dbs.db_shop != null)
+						if (result.get_dbs.db_shop != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_shop);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_shop);
 						}
 						break;
 						
 					case DbType.USER:
-						if (result.dbs.db_user != null)
+						if (result.get_dbs.db_user != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_user);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_user);
 						}
 						break;
 						
 					case DbType.TROOP:
-						if (result.dbs.db_troop != null)
+						if (result.get_dbs.db_troop != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_troop);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_troop);
 						}
 						break;
 						
 					case DbType.BUILDING:
-						if (result.dbs.db_building != null)
+						if (result.get_dbs.db_building != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_building);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_building);
 						}
 						break;
 						
 					case DbType.CONVERSION:
-						if (result.dbs.db_conversion != null)
+						if (result.get_dbs.db_conversion != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_conversion);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_conversion);
 						}
 						break;
 						
 					case DbType.GAME_SETTINGS:
-						if (result.dbs.db_game_settings != null)
+						if (result.get_dbs.db_game_settings != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_game_settings);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_game_settings);
 						}
 						break;
 						
 					case DbType.ILEVELS:
-						if (result.dbs.db_xp_levels != null)
+						if (result.get_dbs.db_xp_levels != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_xp_levels);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_xp_levels);
 						}
 						break;
 						
 					case DbType.LEADERBOARD:
-						if (result.dbs.db_leaderboard != null)
+						if (result.get_dbs.db_leaderboard != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_leaderboard);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_leaderboard);
 						}
 						break;
 						
 					case DbType.QUESTS:
-						if (result.dbs.db_quests != null)
+						if (result.get_dbs.db_quests != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_quests);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_quests);
 						}
 						break;
 						
 					case DbType.FACTION:
-						if (result.dbs.db_faction != null)
+						if (result.get_dbs.db_faction != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_faction);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_faction);
 						}
 						break;
 						
 					case DbType.TUTORIALS:
-						if (result.dbs.db_tutorials != null)
+						if (result.get_dbs.db_tutorials != null)
 						{
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_tutorials);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_tutorials);
 						}
 						break;
 						
 					case DbType.NOTIFICATIONS:
-						if (result.dbs.db_notifications!=null)
+						if (result.get_dbs.db_notifications!=null)
 						{
 							Debug.Log(type);
 							evt.DbTypes.Add(type);
-							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.dbs.db_notifications);
+							_dbUpdateAwaresByDbType[type].UpdateDb(type.ToString(), serVersion, result.get_dbs.db_notifications);
 						}
 						break;
 				}

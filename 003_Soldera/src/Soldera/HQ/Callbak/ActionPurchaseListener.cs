@@ -4,13 +4,14 @@ using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.Localization;
 using SOLDERA.Map;
+using Territory = SOLDERA.Map.Territory;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.UI;
 using SOLDERA.Sound;
 using SOLDERA.Tutorial;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 using SOLDERA.UI;
 using Faction;
-using Com.NordeVo.Utils;
 using Shop;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using SOLDERA.Map.Utils;
 using Soldera.Utils;
 using System.Collections.Generic;
-using SOLDERA.App;
 using System;
 using SOLDERA.Map;
 

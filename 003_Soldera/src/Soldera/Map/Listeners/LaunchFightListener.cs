@@ -5,10 +5,8 @@ using SOLDERA.Map.Location;
 using UnityEngine;
 using Com.NordeVo.Core;
 using Com.NordeVo.Localization;
-using SOLDERA.Popup;
 using SOLDERA.UI;
-using SOLDERA.Troops;
-using SOLDERA.HQ.Monster;
+using Troops;
 
 namespace SOLDERA.Map.Listeners
 {

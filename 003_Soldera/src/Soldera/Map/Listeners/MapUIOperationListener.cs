@@ -1,12 +1,8 @@
 using UnityEngine;
 using Com.NordeVo.Localization;
-using SOLDERA.Shop;
-using Com.NordeVo.Shop;
 using SOLDERA.Map;
 using Fight;
 using Com.NordeVo.Core.Event;
-using PurchasableType = SOLDERA.Shop.PurchasableType;
-using Zombie;
 using SOLDERA.UI;
 using Com.NordeVo.Core;
 
@@ -15,7 +11,7 @@ namespace SOLDERA.Map.Listeners
     /// <summary>
     /// Map user operation holder. Used for a same bean for the multiple evennt listener from the callback serveices.
     /// </summary>
-    public class MapUIOperationListener : EventDispatcher, SOLDERA.Shop.IPurchaseListener
+    public class MapUIOperationListener : EventDispatcher, global::Shop.IPurchaseListener
     {
 
         protected SOLDERA.Map.UI.MapUI UImanager;
@@ -33,7 +29,7 @@ namespace SOLDERA.Map.Listeners
         /// <summary>
         /// Default does nothing; subclasses override it to react to purchases.
         /// </summary>
-        public virtual void OnPurchaseResult(SOLDERA.Shop.IPurchasable purchased, SOLDERA.Shop.TransactionResult state, SOLDERA.Shop.IPurchasable needsToBeAccelerated = null)
+        public virtual void OnPurchaseResult(global::Shop.IPurchasable purchased, global::Shop.TransactionResult state, global::Shop.IPurchasable needsToBeAccelerated = null)
         {
         }
     }

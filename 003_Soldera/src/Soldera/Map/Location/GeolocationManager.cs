@@ -1,11 +1,9 @@
 using SOLDERA;
-using SOLDERA.Debugging;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
 using SOLDERA.Utils;
-using SOLDERA.Core;
 using SOLDERA.Map.Utils;
 using Com.NordeVo.Coroutine;
 using System.Diagnostics;

@@ -10,16 +10,12 @@ using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.LifeCycle;
-using Specials2.MainGame.GameSettings;
 using Com.NordeVo.Core;
 using System.Diagnostics;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using Com.NordeVo.Coroutine;
 using SOLDERA.Map;
 using System;
-using Com.NordeVo.Core.Logger;
-using Core.Logger.Common;
-using Core.Logger;
 
 
 
@@ -81,14 +77,14 @@ namespace SOLDERA.Map.Location
 			_soundFxManager = soundFxManager;
 
 			_backupProvider = backupProvider;
-			_backupProvider.AddEventListener (Users.UserEventCatalog.EVT_USER_ON_BACKUP_CHANGED, _onBackupChanged);
-			_backupProvider.AddEventListener (EVT_READY_FOR_GAME_INIT, _checkReady);
+			_backupProvider.AddEventListener (Users.UserDataEvent.EVT_USER_ON_BACKUP_CHANGED, _onBackupChanged);
+			_backupProvider.AddEventListener (GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 
 			_lifeCycleProvider = lifeCycleProvider;
 			_lifeCycleProvider.RegisterLifeCycleAware (this);
 
             _gameSettings = gameSettings;
-            _gameSettings.AddEventListener(EVT_READY_FOR_GAME_INIT, _checkReady);
+            _gameSettings.AddEventListener(GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 
 			registerConsoleCommands();
 			InitGameActor();
@@ -122,8 +118,8 @@ namespace SOLDERA.Map.Location
 			if (!_backupProvider.IsReady || !_gameSettings.IsReady) {
 				return;
 			}
-			_gameSettings.RemoveEventListener (EVT_READY_FOR_GAME_INIT, _checkReady);
-			_backupProvider.RemoveEventListener (EVT_READY_FOR_GAME_INIT, _checkReady);
+			_gameSettings.RemoveEventListener (GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
+			_backupProvider.RemoveEventListener (GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
 
 			_build();
 			_setReadyForGameInit ();
@@ -696,7 +692,7 @@ namespace SOLDERA.Map.Location
         {
             if (isResultFromSetInitRvLocation(result)) {
                 setInitRvLocationCAIn = null;
-                DispatchEvent(EVT_ERROR);
+                DispatchEvent(BasicEventTypes.ERROR);
 
                 if (null == _waitAndRelaodSetInitRvLocation) {
                     _waitAndRelaodSetInitRvLocation = _coroutiner.StackCoroutine(WaitAndReloadSetInitRvLocation(), CoroutineChannel.DEFAULT);
@@ -778,7 +774,7 @@ namespace SOLDERA.Map.Location
 			}
 
             if (_gameSettings != null) {
-                _gameSettings.RemoveEventListener(EVT_READY_FOR_GAME_INIT, _checkReady);
+                _gameSettings.RemoveEventListener(GameActorEvent.READY_FOR_GAME_INIT, _checkReady);
                 _gameSettings = null;
             }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SOLDERA.Map.Vertex;
 using SOLDERA.Map;
 using Com.NordeVo.Core.Event;
 
@@ -50,7 +49,7 @@ namespace SOLDERA.Map.Sprite {
 		/// Same as the vector overload, but the target is a hex tile coordinate rather than a world
 		/// position.
 		/// </summary>
-		void moveTo( Map.Utils.TileCoordQr qr,   float time, AnimatedInterpolationMode mode = AnimatedInterpolationMode.EaseInOut );
+		void moveTo( SOLDERA.Map.Utils.TileCoordQr qr,   float time, AnimatedInterpolationMode mode = AnimatedInterpolationMode.EaseInOut );
 		void rotateTo( float rotation, float time, AnimatedInterpolationMode mode = AnimatedInterpolationMode.EaseInOut );
 		/// <summary>
 		/// Unlike the other tweens this one takes a start delay in seconds.
@@ -84,7 +83,6 @@ namespace SOLDERA.Map.Sprite {
 
 	#region Dependencies
 
-	public delegate void InterpolationEndedCallback();
 
 	/// <summary>
 	/// NGUI callback that receives the calling sprite, the widget and a free-form parameter bag.

@@ -41,7 +41,7 @@ namespace SOLDERA.Map.Sprite
         IDateProvider dateProvider;
         IEventDispatcher frontDispatcher;
 	    ILocalizer _localizer;
-        IChatProvider _chatProvider;
+        IGlobalChatProvider _chatProvider;
 
 		/// <summary>
 		/// The sprite name is prefix plus user name, so two players sharing a user name would share
@@ -57,7 +57,7 @@ namespace SOLDERA.Map.Sprite
             dateProvider = Plugin.Instance.GetGameActor<IDateProvider>();
             frontDispatcher = Plugin.Instance.FrontDispatcher;
             _localizer = Plugin.Instance.GetGameActor<ILocalizer>();
-            _chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
+            _chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
 
 			// Dependencies are fetched before UpdateData because it reads dateProvider to pick the
 			// active or inactive texture.

@@ -149,7 +149,7 @@ public class MapSpriteTerritoryUtils {
 			}
 			if (! territory.BuildingOwned.IsActivated) {
 				textureNames[ICON_SPRITE] = TEX_ICON_DANGER;
-			} else if (((global::UI.IUpgradableType)territory.BuildingOwned).UpgradableType == global::UI.UpgradableType.UPGRADE) {
+			} else if (((global::UI.IUpgradableType)territory.BuildingOwned).UpgradableType == global::UI.UpgradableTypeEvent.eUpgradableType.UPGRADABLE) {
 				textureNames[ICON_SPRITE] = TEX_ICON_UPGRADABLE_BUILDING;
 			}
 			break;

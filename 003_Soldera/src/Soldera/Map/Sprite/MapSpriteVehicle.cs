@@ -104,11 +104,11 @@ namespace SOLDERA.Map.Sprite
 
             if (travelFromCoordFrom)
             {
-                InitMarker(vehicle.CoordFrom, vehicle.CoordTo, ratioFromCountdown);
+                InitMarker((TileCoordQr)vehicle.CoordFrom, (TileCoordQr)vehicle.CoordTo, ratioFromCountdown);
             }
             else
             {
-                InitMarker(source, vehicle.CoordTo);
+                InitMarker(source, (TileCoordQr)vehicle.CoordTo);
             }
         }
 
@@ -116,7 +116,7 @@ namespace SOLDERA.Map.Sprite
         {
             this.VehicleComing = vehicleComing;
             // Put on the Moving layer so the layer manager groups it with other moving markers.
-            this.layer = MapSpriteLayersManager.SpriteLayerTag.Moving;
+            this.layer = SpriteLayerTag.Moving;
             this.DestinationId = vehicleComing.CoordTo.id;
         }
 

@@ -24,7 +24,7 @@ namespace SOLDERA.Map.Sprite
         public void ManageVisibilityChange(IEventData eventData)
         {
             MapLayerSpriteBase.LayerVisibilityChangedEvent changeEvent = (MapLayerSpriteBase.LayerVisibilityChangedEvent)eventData;
-            if (changeEvent == null || (MapSpriteLayersManager.SpriteLayerTag)changeEvent.LayerTag != MapSpriteLayersManager.SpriteLayerTag.Territory || changeEvent.Visible == false)
+            if (changeEvent == null || (SpriteLayerTag)changeEvent.LayerTag != SpriteLayerTag.Territories || changeEvent.Visible == false)
             {
                 return;
             }

@@ -56,9 +56,9 @@ namespace SOLDERA.Map.UI
 
 		public override void Update()
 		{
-			if(global::Map.Instance == null) return;
+			if(SOLDERA.Map.Map.Instance == null) return;
 
-			float newLevel = global::Map.Instance.GetCurrentZoomLevel();
+			float newLevel = SOLDERA.Map.Map.Instance.GetCurrentZoomLevel();
 
 			// Only a zoom change is evaluated, so the toast fires once per crossing rather than
 			// every frame.

@@ -417,7 +417,7 @@ namespace SOLDERA.Map.UI
                 // Recruit is highlighted whenever the building is not activated, including during
                 // its first build while the recruit button is hidden.
                 if (!territory . BuildingOwned . IsActivated) {
-                    uiHighlighterProvider.HighlightWidgets(new UIWidget[]{ recruitButton . GetComponent<UIWidget>() }, I_UI_HighlighterProvider.HighlightType.SimpleHighLight);
+                    uiHighlighterProvider.HighlightWidgets(new UIWidget[]{ recruitButton . GetComponent<UIWidget>() });
                 } else {
                     uiHighlighterProvider.StopHighlights();
                 }

@@ -183,10 +183,10 @@ namespace SOLDERA.Map.UI
             get { return __hqInventoryProvider != null ? __hqInventoryProvider : __hqInventoryProvider = _plugin.GetGameActor<IHQInventoryProvider>(); }
         }
 
-        Chat.IChatProvider __chatProvider;
-        Chat.IChatProvider _chatProvider
+        Chat.IGlobalChatProvider __chatProvider;
+        Chat.IGlobalChatProvider _chatProvider
         {
-            get { return __chatProvider != null ? __chatProvider : __chatProvider = _plugin.GetGameActor<Chat.IChatProvider>(); }
+            get { return __chatProvider != null ? __chatProvider : __chatProvider = _plugin.GetGameActor<Chat.IGlobalChatProvider>(); }
         }
 
         public IFactionsProvider __factionsProvider;

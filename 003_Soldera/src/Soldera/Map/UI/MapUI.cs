@@ -3,25 +3,21 @@ using System;
 using System.Collections.Generic;
 using SOLDERA.Map.Input;
 using Com.NordeVo.Localization;
-using Currencies;
 using SOLDERA.UI;
 using SOLDERA.Tutorial;
-using SOLDERA.Tutorial.Dynamic;
 using SOLDERA.Utility;
 using SOLDERA.Map.Location;
 using SOLDERA.Primitive;
 using SOLDERA.Header;
-using SOLDERA.Network;
 using SOLDERA.Loader;
 using SOLDERA.Map;
 using SOLDERA.Map.Utils;
 using SOLDERA.Map.UI;
 using SOLDERA.Sound;
-using SOLDERA.Resource;
 using Com.NordeVo.Core;
 using Com.NordeVo.Core.Event;
 using Com.NordeVo.Calls.Dto;
-using Vehicle;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
 
 namespace SOLDERA.Map.UI
 {
@@ -116,22 +112,22 @@ namespace SOLDERA.Map.UI
 		private SOLDERA.Tutorial.ITutorialManager		_tutoManager { 			get {										if(__tutoManager != null) { return __tutoManager; }						return __tutoManager = _plugin.GetGameActor<SOLDERA.Tutorial.ITutorialManager>(); } }
 		private ISectorProvider 							__sectorProvider;
 		private ISectorProvider						_sectorProvider { 		get {										if(__sectorProvider != null) { return __sectorProvider; }				return __sectorProvider = _plugin.GetGameActor<ISectorProvider>(); } }
-		public SOLDERA.Shop.ITransactionProvider 					__transactionProvider;
-		private SOLDERA.Shop.ITransactionProvider		_transactionProvider { 	get {										if(__transactionProvider != null) { return __transactionProvider; }		return __transactionProvider = _plugin.GetGameActor<SOLDERA.Shop.ITransactionProvider>(); } }
-		public SOLDERA.Faction.IFactionsProvider 							__factionsProvider;
-		private SOLDERA.Faction.IFactionsProvider			_factionsProvider { 	get {										if(__factionsProvider != null) { return __factionsProvider; }			return __factionsProvider = _plugin.GetGameActor<SOLDERA.Faction.IFactionsProvider>(); } }
+		public global::Shop.ITransactionProvider 					__transactionProvider;
+		private global::Shop.ITransactionProvider		_transactionProvider { 	get {										if(__transactionProvider != null) { return __transactionProvider; }		return __transactionProvider = _plugin.GetGameActor<global::Shop.ITransactionProvider>(); } }
+		public global::Faction.IFactionsProvider 							__factionsProvider;
+		private global::Faction.IFactionsProvider			_factionsProvider { 	get {										if(__factionsProvider != null) { return __factionsProvider; }			return __factionsProvider = _plugin.GetGameActor<global::Faction.IFactionsProvider>(); } }
 		public IMapLogicProvider 							__mapProvider;
 		private IMapLogicProvider					_mapProvider { 				get {										if(__mapProvider != null) { return __mapProvider; }						return __mapProvider = _plugin.GetGameActor<IMapLogicProvider>(); } }
 		private ILocalizer 									__localizer;
 		private ILocalizer							_localizer { 			get {										if(__localizer != null) { return __localizer; }							return __localizer = _plugin.GetGameActor<ILocalizer>(); } }
 		private IEventDispatcher 							__frontDispatcher;
 		private IEventDispatcher					_frontDispatcher { 		get {										if(__frontDispatcher != null) { return __frontDispatcher; }				return __frontDispatcher = _plugin.FrontDispatcher; } }
-		private SOLDERA.Shop.IShopManager 						__shopManager;
-		private SOLDERA.Shop.IShopManager				_shopManager { 			get {										if(__shopManager != null) { return __shopManager; }						return __shopManager = _plugin.GetGameActor<SOLDERA.Shop.IShopManager>(); } }
+		private global::Shop.IShopManager 						__shopManager;
+		private global::Shop.IShopManager				_shopManager { 			get {										if(__shopManager != null) { return __shopManager; }						return __shopManager = _plugin.GetGameActor<global::Shop.IShopManager>(); } }
 		private SOLDERA.Map.Location.ILocationProvider 			__locationProvider;
 		private SOLDERA.Map.Location.ILocationProvider   _locationProvider {	get {										if(__locationProvider != null) { return __locationProvider; }			return __locationProvider = _plugin.GetGameActor<SOLDERA.Map.Location.ILocationProvider>(); } }
-		private SOLDERA.Leaderboard.Grade.IGradeProvider						__gradeProvider;
-		private SOLDERA.Leaderboard.Grade.IGradeProvider _gradeProvider 	{ 		get {										if(__gradeProvider != null) { return __gradeProvider; }					return __gradeProvider = _plugin.GetGameActor<SOLDERA.Leaderboard.Grade.IGradeProvider>(); } }
+		private global::Leaderboard.Grade.IGradeProvider						__gradeProvider;
+		private global::Leaderboard.Grade.IGradeProvider _gradeProvider 	{ 		get {										if(__gradeProvider != null) { return __gradeProvider; }					return __gradeProvider = _plugin.GetGameActor<global::Leaderboard.Grade.IGradeProvider>(); } }
 
 		public void ShowSideMenus(bool show)
 		{  
@@ -1012,7 +1008,7 @@ namespace SOLDERA.Map.UI
 		
 		private void onGradeChanged() 
 		{
-			SOLDERA.Leaderboard.Grade.IGrade grade = _gradeProvider.GetCurrentUserGradeData();
+			global::Leaderboard.Grade.IGrade grade = _gradeProvider.GetCurrentUserGradeData();
 			// Falls back to the generic ranking icon when no grade or sprite id is known yet.
 			if( grade != null && grade.SpriteId != null )
 			{
@@ -1085,7 +1081,7 @@ namespace SOLDERA.Map.UI
 			{
 				widget = LeaderboardButtonWgt;
 			}
-			else if( button == MapButtonIndex.MapButtonQuest )
+			else if( button == MapButtonIndex.MapButtonQuests )
 			{
 				widget = QuestsButtonWgt;
 			}

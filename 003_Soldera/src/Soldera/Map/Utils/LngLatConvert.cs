@@ -14,7 +14,7 @@ namespace SOLDERA.Map.Utils
         }
 
         /// <summary>
-        /// World x/z are fractional tile positions at ZOOM_LEVEL_SMALL_MAP, with z negated so north
+        /// World x/z are fractional tile positions at STANDARD_ZOOM_LEVEL, with z negated so north
         /// points toward +z.
         /// </summary>
         public static Vector3 lngLatToWorld(double lng, double lat)
@@ -85,20 +85,20 @@ namespace SOLDERA.Map.Utils
 
         private static double long2WorldX(double lon)
         {
-            return ((lon + 180.0) / 360.0) * Math.Pow(2.0, MapConstants.ZOOM_LEVEL_SMALL_MAP);
+            return ((lon + 180.0) / 360.0) * Math.Pow(2.0, MapConstants.STANDARD_ZOOM_LEVEL);
         }
 
         private static double lat2WorldZ(double lat)
         {
-            return (1 - Math.Log(Math.Tan(lat * Math.PI / 180.0) + 1 / Math.Cos(lat * Math.PI / 180.0)) / Math.PI) / 2.0 * Math.Pow(2.0, MapConstants.ZOOM_LEVEL_SMALL_MAP);
+            return (1 - Math.Log(Math.Tan(lat * Math.PI / 180.0) + 1 / Math.Cos(lat * Math.PI / 180.0)) / Math.PI) / 2.0 * Math.Pow(2.0, MapConstants.STANDARD_ZOOM_LEVEL);
         }
 
-        private static double tilex2long(double x, int z = MapConstants.ZOOM_LEVEL_SMALL_MAP)
+        private static double tilex2long(double x, int z = MapConstants.STANDARD_ZOOM_LEVEL)
         {
             return x / Math.Pow(2.0, z) * 360.0 - 180;
         }
 
-        private static double tiley2lat(double y, int z = MapConstants.ZOOM_LEVEL_SMALL_MAP)
+        private static double tiley2lat(double y, int z = MapConstants.STANDARD_ZOOM_LEVEL)
         {
             double n = Math.PI - 2.0 * Math.PI * y / Math.Pow(2.0, z);
             // 0.5*(e^n - e^-n) is sinh(n), the same inverse Mercator as rToLat.

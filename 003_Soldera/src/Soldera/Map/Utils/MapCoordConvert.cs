@@ -1,5 +1,4 @@
 using System;
-using DRAROTRO;
 using UnityEngine;
 
 namespace SOLDERA.Map.Utils
@@ -8,7 +7,7 @@ namespace SOLDERA.Map.Utils
     /// Static conversions between lng/lat, map tile (OSM) numbers, world positions and the
     /// pointy-top odd-r hexagon territory grid, plus the flat-top odd-q sector grid built over it.
     /// </summary>
-    public class MapCoordConvert
+    public static class MapCoordConvert
     {
         public const double MILE_TO_KILOMETER = 1.609344;
         public const double KILOMETER_TO_MILE = 0.621371192237334;
@@ -91,7 +90,7 @@ namespace SOLDERA.Map.Utils
         /// Same date-line wrapping for raw world positions. This assumes the world is 131072 units
         /// wide, with half of that as the threshold.
         /// </summary>
-        public static Vector3 getWorldVector(Vector3 from, Vector3 to)
+        public static Vector3 getWorldVector(this Vector3 from, Vector3 to)
         {
             if (Mathf.Abs(from.x - to.x) > 65536f)
             {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.IO;
-using com.nordevo.utils;
-using com.nordevo.couchdb;
 using SOLDERA.Map.Managers;
 using SOLDERA.Map.Input;
 

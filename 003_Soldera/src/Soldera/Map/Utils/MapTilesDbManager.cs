@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Com.NordeVo.Calls.Dto;
-using DataClass;
 using System;
 
 namespace SOLDERA.Map.Utils

@@ -3,8 +3,6 @@ using System.Linq;
 
 using UnityEngine;
 
-using Com.NordeVo.Map.Presentation;
-using Com.NordeVo.Decoding;
 using SOLDERA.Map;
 
 namespace SOLDERA.Map.Utils
@@ -36,6 +34,14 @@ namespace SOLDERA.Map.Utils
         /// </summary>
         Int64 CentralTerritoryId { get; }
         TileCoordQr CentralTerritoryQr { get; }
+    }
+
+    /// <summary>
+    /// A grid position known only by its id.
+    /// </summary>
+    public interface IOddQr
+    {
+        Int64 id { get; }
     }
 
     public interface ITileCoordQr : ICoordQr

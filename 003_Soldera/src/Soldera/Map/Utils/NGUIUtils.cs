@@ -1,6 +1,4 @@
-using com.ootii.Messages;
 using SOLDERA.Map.Managers;
-using SOLDERA.Map.Popup;
 
 namespace SOLDERA.Map.Utils
 {

@@ -10,7 +10,7 @@ namespace SOLDERA.Map.Utils
 	/// Contains the methods adding capacity lacking in Unity
 	/// 
 	/// </summary>
-	public class Tools
+	public static class Tools
 	{
 		/// <summary>
 		/// Two triangles, (0,1,2) and (1,3,2), sharing the 1-2 edge; the vertex order matches the
@@ -203,7 +203,7 @@ namespace SOLDERA.Map.Utils
 			return instance;
 		}
 		
-		public static T getOrAddComponent<T>(GameObject gameObject) where T : Component
+		public static T getOrAddComponent<T>(this GameObject gameObject) where T : Component
 		{
 			T component = gameObject.GetComponent<T>();
 			

@@ -302,23 +302,23 @@ private static void Write(global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionTy
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 switch ((int)value)
 {
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Game:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Game, dest);
+case 1:
+        global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Office:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Office, dest);
+case 2:
+        global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Goodies:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Goodies, dest);
+case 3:
+        global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Customization:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Customization, dest);
+case 4:
+        global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Multiplayer:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Multiplayer, dest);
+case 5:
+        global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Tester:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Tester, dest);
+case 6:
+        global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
         break;
 // Any value not listed here, such as a cast integer with no matching member, throws instead of
 // writing an unknown number.
@@ -339,12 +339,12 @@ private static global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType Read(glo
 int num = source.ReadInt32();
 switch (num)
 {
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Game: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Game;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Office: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Office;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Goodies: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Goodies;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Customization: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Customization;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Multiplayer: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Multiplayer;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Tester: return global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType.Tester;
+case 1: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)1;
+case 2: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)2;
+case 3: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)3;
+case 4: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)4;
+case 5: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)5;
+case 6: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearSectionType)6;
 // An unknown code throws, so data that uses a section this build does not list fails to load
 // instead of producing an undefined enum value.
 default:
@@ -364,104 +364,104 @@ private static void Write(global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType 
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 switch ((int)value)
 {
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DisplayMark:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DisplayMark, dest);
+case 1:
+        global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingToMark:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingToMark, dest);
+case 2:
+        global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingOutOfTheOffice:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingOutOfTheOffice, dest);
+case 3:
+        global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ListenToRadio:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ListenToRadio, dest);
+case 4:
+        global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PhoneCall:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PhoneCall, dest);
+case 5:
+        global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerAxisMovement:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerAxisMovement, dest);
+case 6:
+        global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicle:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicle, dest);
+case 7:
+        global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatar:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatar, dest);
+case 8:
+        global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AvatarCool:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AvatarCool, dest);
+case 9:
+        global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatarAudio:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatarAudio, dest);
+case 10:
+        global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleOut:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleOut, dest);
+case 11:
+        global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleSummoning:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleSummoning, dest);
+case 12:
+        global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleFaction:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleFaction, dest);
+case 13:
+        global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicleWithSummoned:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicleWithSummoned, dest);
+case 14:
+        global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleInGoodies:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleInGoodies, dest);
+case 15:
+        global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ActivateHardSkill:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ActivateHardSkill, dest);
+case 16:
+        global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatar:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatar, dest);
+case 17:
+        global::ProtoBuf.ProtoWriter.WriteInt32(17, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatarAccessories:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatarAccessories, dest);
+case 18:
+        global::ProtoBuf.ProtoWriter.WriteInt32(18, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeVehicle:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeVehicle, dest);
+case 19:
+        global::ProtoBuf.ProtoWriter.WriteInt32(19, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZone:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZone, dest);
+case 20:
+        global::ProtoBuf.ProtoWriter.WriteInt32(20, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FoulageCrowExecution:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FoulageCrowExecution, dest);
+case 21:
+        global::ProtoBuf.ProtoWriter.WriteInt32(21, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TestIgnore:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TestIgnore, dest);
+case 22:
+        global::ProtoBuf.ProtoWriter.WriteInt32(22, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerCanBreath:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerCanBreath, dest);
+case 23:
+        global::ProtoBuf.ProtoWriter.WriteInt32(23, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradePremiumVehicle:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradePremiumVehicle, dest);
+case 24:
+        global::ProtoBuf.ProtoWriter.WriteInt32(24, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellUseHardXP:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellUseHardXP, dest);
+case 25:
+        global::ProtoBuf.ProtoWriter.WriteInt32(25, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePoints:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePoints, dest);
+case 26:
+        global::ProtoBuf.ProtoWriter.WriteInt32(26, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePointsDesc:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePointsDesc, dest);
+case 27:
+        global::ProtoBuf.ProtoWriter.WriteInt32(27, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HomeAndOffice:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HomeAndOffice, dest);
+case 28:
+        global::ProtoBuf.ProtoWriter.WriteInt32(28, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradesPresentation:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradesPresentation, dest);
+case 29:
+        global::ProtoBuf.ProtoWriter.WriteInt32(29, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HardSkillUpgradesPresentation:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HardSkillUpgradesPresentation, dest);
+case 30:
+        global::ProtoBuf.ProtoWriter.WriteInt32(30, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FillSavingBox:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FillSavingBox, dest);
+case 31:
+        global::ProtoBuf.ProtoWriter.WriteInt32(31, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.KickOutCriminal:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.KickOutCriminal, dest);
+case 32:
+        global::ProtoBuf.ProtoWriter.WriteInt32(32, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DeliverCriminal:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DeliverCriminal, dest);
+case 33:
+        global::ProtoBuf.ProtoWriter.WriteInt32(33, dest);
         break;
 // A step value that is not listed throws. A new member added to the enum must also be added here,
 // and to the matching Read, or writing it fails.
@@ -480,39 +480,39 @@ private static global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType Read(global
 int num = source.ReadInt32();
 switch (num)
 {
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DisplayMark: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DisplayMark;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingToMark: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingToMark;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingOutOfTheOffice: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.MovingOutOfTheOffice;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ListenToRadio: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ListenToRadio;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PhoneCall: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PhoneCall;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerAxisMovement: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerAxisMovement;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicle: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicle;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatar: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatar;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AvatarCool: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.AvatarCool;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatarAudio: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellAvatarAudio;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleOut: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleOut;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleSummoning: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleSummoning;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleFaction: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleFaction;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicleWithSummoned: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ExitVehicleWithSummoned;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleInGoodies: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.VehicleInGoodies;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ActivateHardSkill: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ActivateHardSkill;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatar: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatar;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatarAccessories: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeAvatarAccessories;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeVehicle: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CustomizeVehicle;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZone: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZone;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FoulageCrowExecution: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FoulageCrowExecution;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TestIgnore: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TestIgnore;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerCanBreath: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.PlayerCanBreath;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradePremiumVehicle: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradePremiumVehicle;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellUseHardXP: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.YellUseHardXP;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePoints: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePoints;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePointsDesc: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CaptureZonePointsDesc;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HomeAndOffice: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HomeAndOffice;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradesPresentation: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.UpgradesPresentation;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HardSkillUpgradesPresentation: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.HardSkillUpgradesPresentation;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FillSavingBox: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.FillSavingBox;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.KickOutCriminal: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.KickOutCriminal;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DeliverCriminal: return global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.DeliverCriminal;
+case 1: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)1;
+case 2: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)2;
+case 3: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)3;
+case 4: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)4;
+case 5: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)5;
+case 6: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)6;
+case 7: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)7;
+case 8: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)8;
+case 9: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)9;
+case 10: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)10;
+case 11: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)11;
+case 12: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)12;
+case 13: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)13;
+case 14: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)14;
+case 15: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)15;
+case 16: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)16;
+case 17: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)17;
+case 18: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)18;
+case 19: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)19;
+case 20: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)20;
+case 21: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)21;
+case 22: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)22;
+case 23: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)23;
+case 24: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)24;
+case 25: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)25;
+case 26: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)26;
+case 27: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)27;
+case 28: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)28;
+case 29: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)29;
+case 30: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)30;
+case 31: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)31;
+case 32: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)32;
+case 33: return (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)33;
 // An unknown step code throws rather than yielding a value that has no name.
 default:
         source.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType), num);
@@ -529,89 +529,89 @@ private static void Write(global::Com.NordeVo.Calls.Dto.TutorialId value, global
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 switch ((int)value)
 {
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.ActiveCameras:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.ActiveCameras, dest);
+case 1:
+        global::ProtoBuf.ProtoWriter.WriteInt32(1, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.AmmoPack:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.AmmoPack, dest);
+case 2:
+        global::ProtoBuf.ProtoWriter.WriteInt32(2, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.AvatarCool:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.AvatarCool, dest);
+case 3:
+        global::ProtoBuf.ProtoWriter.WriteInt32(3, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Boxes:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Boxes, dest);
+case 4:
+        global::ProtoBuf.ProtoWriter.WriteInt32(4, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.CriminalOccupieHostage:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.CriminalOccupieHostage, dest);
+case 5:
+        global::ProtoBuf.ProtoWriter.WriteInt32(5, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Customization:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Customization, dest);
+case 6:
+        global::ProtoBuf.ProtoWriter.WriteInt32(6, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Core:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Core, dest);
+case 7:
+        global::ProtoBuf.ProtoWriter.WriteInt32(7, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Firework:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Firework, dest);
+case 8:
+        global::ProtoBuf.ProtoWriter.WriteInt32(8, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstDeath:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstDeath, dest);
+case 9:
+        global::ProtoBuf.ProtoWriter.WriteInt32(9, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstJuggernaut:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstJuggernaut, dest);
+case 10:
+        global::ProtoBuf.ProtoWriter.WriteInt32(10, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstStockageOfMaterial:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstStockageOfMaterial, dest);
+case 11:
+        global::ProtoBuf.ProtoWriter.WriteInt32(11, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstTrapHokko:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstTrapHokko, dest);
+case 12:
+        global::ProtoBuf.ProtoWriter.WriteInt32(12, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstVehicleDeath:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.FirstVehicleDeath, dest);
+case 13:
+        global::ProtoBuf.ProtoWriter.WriteInt32(13, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Game:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Game, dest);
+case 14:
+        global::ProtoBuf.ProtoWriter.WriteInt32(14, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.HardSkill:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.HardSkill, dest);
+case 15:
+        global::ProtoBuf.ProtoWriter.WriteInt32(15, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.HomeAndOffice:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.HomeAndOffice, dest);
+case 16:
+        global::ProtoBuf.ProtoWriter.WriteInt32(16, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.JugBallTutorial:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.JugBallTutorial, dest);
+case 17:
+        global::ProtoBuf.ProtoWriter.WriteInt32(17, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.JugProtection:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.JugProtection, dest);
+case 18:
+        global::ProtoBuf.ProtoWriter.WriteInt32(18, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.KillRadioMission:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.KillRadioMission, dest);
+case 19:
+        global::ProtoBuf.ProtoWriter.WriteInt32(19, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.NetworkOutWhileMission:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.NetworkOutWhileMission, dest);
+case 20:
+        global::ProtoBuf.ProtoWriter.WriteInt32(20, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Office:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Office, dest);
+case 21:
+        global::ProtoBuf.ProtoWriter.WriteInt32(21, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.Quarantine:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.Quarantine, dest);
+case 22:
+        global::ProtoBuf.ProtoWriter.WriteInt32(22, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.RadioMission:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.RadioMission, dest);
+case 23:
+        global::ProtoBuf.ProtoWriter.WriteInt32(23, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.RespawnMission:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.RespawnMission, dest);
+case 24:
+        global::ProtoBuf.ProtoWriter.WriteInt32(24, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.StockageInfokio:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.StockageInfokio, dest);
+case 25:
+        global::ProtoBuf.ProtoWriter.WriteInt32(25, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialAttentionUpgrades:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialAttentionUpgrades, dest);
+case 26:
+        global::ProtoBuf.ProtoWriter.WriteInt32(26, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialGameDeath:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialGameDeath, dest);
+case 27:
+        global::ProtoBuf.ProtoWriter.WriteInt32(27, dest);
         break;
-case (int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialRespawnZone:
-        global::ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialId.TutorialRespawnZone, dest);
+case 28:
+        global::ProtoBuf.ProtoWriter.WriteInt32(28, dest);
         break;
 default:
         global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, value);

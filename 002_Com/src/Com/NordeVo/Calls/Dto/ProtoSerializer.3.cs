@@ -16,106 +16,106 @@ namespace Com.NordeVo.Calls.Dto {
             var f = a.type;
             // Field 1 is written even when type is zero, unlike every other field in this file, so
             // the step type is always present on the wire.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
             switch (f) {
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NEW_SEASON_FIRST_LOGIN:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NEW_SEASON_FIRST_LOGIN, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)1:
+                ProtoBuf.ProtoWriter.WriteInt32(1, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_POPUP:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_POPUP, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)2:
+                ProtoBuf.ProtoWriter.WriteInt32(2, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_FIRST_PULL:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_FIRST_PULL, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)3:
+                ProtoBuf.ProtoWriter.WriteInt32(3, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_ONBOARDING:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_ONBOARDING, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)4:
+                ProtoBuf.ProtoWriter.WriteInt32(4, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)5:
+                ProtoBuf.ProtoWriter.WriteInt32(5, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP_ONBOARDING:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP_ONBOARDING, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)6:
+                ProtoBuf.ProtoWriter.WriteInt32(6, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_POPUP:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_POPUP, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)7:
+                ProtoBuf.ProtoWriter.WriteInt32(7, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_INPUT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_INPUT, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)8:
+                ProtoBuf.ProtoWriter.WriteInt32(8, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_FAIL:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_FAIL, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)9:
+                ProtoBuf.ProtoWriter.WriteInt32(9, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_SUCCESS:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_SUCCESS, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)10:
+                ProtoBuf.ProtoWriter.WriteInt32(10, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CHALL_SELECT_PLAYERS:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CHALL_SELECT_PLAYERS, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)11:
+                ProtoBuf.ProtoWriter.WriteInt32(11, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_BOSS_THEME:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_BOSS_THEME, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)12:
+                ProtoBuf.ProtoWriter.WriteInt32(12, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_ROUND_VICTORY:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_ROUND_VICTORY, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)13:
+                ProtoBuf.ProtoWriter.WriteInt32(13, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_FIRST_ROUND_DEFEAT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_FIRST_ROUND_DEFEAT, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)14:
+                ProtoBuf.ProtoWriter.WriteInt32(14, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_SECOND_ROUND_DEFEAT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_SECOND_ROUND_DEFEAT, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)15:
+                ProtoBuf.ProtoWriter.WriteInt32(15, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_DROP:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_DROP, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)16:
+                ProtoBuf.ProtoWriter.WriteInt32(16, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)17:
+                ProtoBuf.ProtoWriter.WriteInt32(17, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)18:
+                ProtoBuf.ProtoWriter.WriteInt32(18, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED_FREE:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED_FREE, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)19:
+                ProtoBuf.ProtoWriter.WriteInt32(19, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_CHEST:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_CHEST, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)20:
+                ProtoBuf.ProtoWriter.WriteInt32(20, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)21:
+                ProtoBuf.ProtoWriter.WriteInt32(21, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE_AFTER_FIRST_ROUND:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE_AFTER_FIRST_ROUND, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)22:
+                ProtoBuf.ProtoWriter.WriteInt32(22, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_UNIT:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_UNIT, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)23:
+                ProtoBuf.ProtoWriter.WriteInt32(23, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_INTRO:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_INTRO, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)24:
+                ProtoBuf.ProtoWriter.WriteInt32(24, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_NAME:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_NAME, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)25:
+                ProtoBuf.ProtoWriter.WriteInt32(25, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_REMAINING_POINTS:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_REMAINING_POINTS, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)26:
+                ProtoBuf.ProtoWriter.WriteInt32(26, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)27:
+                ProtoBuf.ProtoWriter.WriteInt32(27, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN_ONBOARDING:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN_ONBOARDING, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)28:
+                ProtoBuf.ProtoWriter.WriteInt32(28, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)29:
+                ProtoBuf.ProtoWriter.WriteInt32(29, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_SPECIALS:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_SPECIALS, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)30:
+                ProtoBuf.ProtoWriter.WriteInt32(30, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_BAN:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_BAN, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)31:
+                ProtoBuf.ProtoWriter.WriteInt32(31, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION_2:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION_2, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)32:
+                ProtoBuf.ProtoWriter.WriteInt32(32, b);
                 break;
-            case global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_VALIDATION_BLOCKED:
-                ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_VALIDATION_BLOCKED, b);
+            case (global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType)33:
+                ProtoBuf.ProtoWriter.WriteInt32(33, b);
                 break;
             // A value with no named member throws rather than being written, so an integer cast
             // into the enum outside its members never reaches the stream.
@@ -126,7 +126,7 @@ namespace Com.NordeVo.Calls.Dto {
             // False is never written. A reader that does not see field 2 leaves is_key_step at
             // whatever the instance already holds.
             if (a.is_key_step) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteBoolean(a.is_key_step, b);
             }
             // Null means the field is left out. An empty string is still written, as a field of
@@ -159,104 +159,104 @@ namespace Com.NordeVo.Calls.Dto {
                         // A number that names no step type throws here. The whole read fails
                         // instead of producing an undefined enum value.
                         switch ((int)f) {
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NEW_SEASON_FIRST_LOGIN:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.NEW_SEASON_FIRST_LOGIN;
+                        case 1:
+                            f = 1;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_POPUP:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_POPUP;
+                        case 2:
+                            f = 2;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_FIRST_PULL:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_FIRST_PULL;
+                        case 3:
+                            f = 3;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_ONBOARDING:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.GACHA_ONBOARDING;
+                        case 4:
+                            f = 4;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP;
+                        case 5:
+                            f = 5;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP_ONBOARDING:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SHOP_ONBOARDING;
+                        case 6:
+                            f = 6;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_POPUP:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_POPUP;
+                        case 7:
+                            f = 7;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_INPUT:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_INPUT;
+                        case 8:
+                            f = 8;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_FAIL:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_FAIL;
+                        case 9:
+                            f = 9;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_SUCCESS:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ADD_FRIEND_SUCCESS;
+                        case 10:
+                            f = 10;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CHALL_SELECT_PLAYERS:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.CHALL_SELECT_PLAYERS;
+                        case 11:
+                            f = 11;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_BOSS_THEME:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_BOSS_THEME;
+                        case 12:
+                            f = 12;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_ROUND_VICTORY:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_ROUND_VICTORY;
+                        case 13:
+                            f = 13;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_FIRST_ROUND_DEFEAT:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_FIRST_ROUND_DEFEAT;
+                        case 14:
+                            f = 14;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_SECOND_ROUND_DEFEAT:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_SECOND_ROUND_DEFEAT;
+                        case 15:
+                            f = 15;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_DROP:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_DROP;
+                        case 16:
+                            f = 16;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN;
+                        case 17:
+                            f = 17;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED;
+                        case 18:
+                            f = 18;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED_FREE:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.ARENA_CHEST_OPEN_TIMED_FREE;
+                        case 19:
+                            f = 19;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_CHEST:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_CHEST;
+                        case 20:
+                            f = 20;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE;
+                        case 21:
+                            f = 21;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE_AFTER_FIRST_ROUND:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.SELECTED_TEAM_EVOLUTION_NOT_AVAILABLE_AFTER_FIRST_ROUND;
+                        case 22:
+                            f = 22;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_UNIT:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.REWARD_POPUP_UNIT;
+                        case 23:
+                            f = 23;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_INTRO:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_INTRO;
+                        case 24:
+                            f = 24;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_NAME:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_NAME;
+                        case 25:
+                            f = 25;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_REMAINING_POINTS:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_REMAINING_POINTS;
+                        case 26:
+                            f = 26;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION;
+                        case 27:
+                            f = 27;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN_ONBOARDING:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN_ONBOARDING;
+                        case 28:
+                            f = 28;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_CAPTAIN;
+                        case 29:
+                            f = 29;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_SPECIALS:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_SPECIALS;
+                        case 30:
+                            f = 30;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_BAN:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_BAN;
+                        case 31:
+                            f = 31;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION_2:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_FIRST_SELECTION_2;
+                        case 32:
+                            f = 32;
                             break;
-                        case (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_VALIDATION_BLOCKED:
-                            f = (int)global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType.TEAM_EDIT_VALIDATION_BLOCKED;
+                        case 33:
+                            f = 33;
                             break;
                         default:
                             b.ThrowEnumException(typeof(global::Com.NordeVo.Calls.Dto.TutorialsLinearStepType), (int)f);
@@ -327,30 +327,30 @@ namespace Com.NordeVo.Calls.Dto {
             }
             var fvictory_count_min = a.victory_count_min;
             if (fvictory_count_min != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
                 // Negative values are legal but cost more. A negative Int32 is a ten-byte varint,
                 // so -1 takes 10 bytes where 1 takes one.
                 ProtoBuf.ProtoWriter.WriteInt32(fvictory_count_min, b);
             }
             var fvictory_count_min_second_round = a.victory_count_min_second_round;
             if (fvictory_count_min_second_round != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fvictory_count_min_second_round, b);
             }
             var fnb_ask_max = a.nb_ask_max;
             if (fnb_ask_max != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fnb_ask_max, b);
             }
             var fmax_schedulable_notifications = a.max_schedulable_notifications;
             if (fmax_schedulable_notifications != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fmax_schedulable_notifications, b);
             }
             // version follows the same rule: version 0 is never on the wire.
             var fversion = a.version;
             if (fversion != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fversion, b);
             }
         }
@@ -467,61 +467,61 @@ namespace Com.NordeVo.Calls.Dto {
             // therefore never written and never reaches the enum check below, even when zero names
             // no member.
             if (fid != default(global::Com.NordeVo.Calls.Dto.NotificationId)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
                 switch (fid) {
-                case global::Com.NordeVo.Calls.Dto.NotificationId.TIMED_EVENT_START:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.TIMED_EVENT_START, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)19:
+                    ProtoBuf.ProtoWriter.WriteInt32(19, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.TIMED_EVENT_START_TODAY:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.TIMED_EVENT_START_TODAY, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)20:
+                    ProtoBuf.ProtoWriter.WriteInt32(20, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)21:
+                    ProtoBuf.ProtoWriter.WriteInt32(21, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)22:
+                    ProtoBuf.ProtoWriter.WriteInt32(22, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_3D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_3D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)23:
+                    ProtoBuf.ProtoWriter.WriteInt32(23, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_7D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_7D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)24:
+                    ProtoBuf.ProtoWriter.WriteInt32(24, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_14D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_14D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)25:
+                    ProtoBuf.ProtoWriter.WriteInt32(25, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_21D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_21D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)26:
+                    ProtoBuf.ProtoWriter.WriteInt32(26, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_28D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.COMEBACK_SALE_28D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)27:
+                    ProtoBuf.ProtoWriter.WriteInt32(27, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.DAILY_SPECIAL_SALE_START_48H:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.DAILY_SPECIAL_SALE_START_48H, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)28:
+                    ProtoBuf.ProtoWriter.WriteInt32(28, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.DAILY_SPECIAL_SALE_END_3H:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.DAILY_SPECIAL_SALE_END_3H, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)29:
+                    ProtoBuf.ProtoWriter.WriteInt32(29, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.ARENA_CHEST_UNLOCKED:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.ARENA_CHEST_UNLOCKED, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)30:
+                    ProtoBuf.ProtoWriter.WriteInt32(30, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.PASS_NEXT_SEASON_START:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.PASS_NEXT_SEASON_START, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)31:
+                    ProtoBuf.ProtoWriter.WriteInt32(31, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.FROG_CHALLENGE_REMINDER:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.FROG_CHALLENGE_REMINDER, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)32:
+                    ProtoBuf.ProtoWriter.WriteInt32(32, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.FROG_CHALLENGE_LAST_CHANCE:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.FROG_CHALLENGE_LAST_CHANCE, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)33:
+                    ProtoBuf.ProtoWriter.WriteInt32(33, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.MISSION_REMINDER_SUN:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.MISSION_REMINDER_SUN, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)34:
+                    ProtoBuf.ProtoWriter.WriteInt32(34, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.AUTO_CHESTS_RESET:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.AUTO_CHESTS_RESET, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)35:
+                    ProtoBuf.ProtoWriter.WriteInt32(35, b);
                     break;
-                case global::Com.NordeVo.Calls.Dto.NotificationId.WISHLIST_1D:
-                    ProtoBuf.ProtoWriter.WriteInt32((int)global::Com.NordeVo.Calls.Dto.NotificationId.WISHLIST_1D, b);
+                case (global::Com.NordeVo.Calls.Dto.NotificationId)36:
+                    ProtoBuf.ProtoWriter.WriteInt32(36, b);
                     break;
                 // A non-zero id with no named member throws instead of being written.
                 default:
@@ -534,29 +534,29 @@ namespace Com.NordeVo.Calls.Dto {
             // starts with.
             var fpostpone_start_hour = a.postpone_start_hour;
             if (fpostpone_start_hour != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fpostpone_start_hour, b);
             }
             var fpostpone_end_hour = a.postpone_end_hour;
             if (fpostpone_end_hour != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fpostpone_end_hour, b);
             }
             var fpriority = a.priority;
             if (fpriority != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fpriority, b);
             }
             var fpostpone_hour = a.postpone_hour;
             if (fpostpone_hour != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(fpostpone_hour, b);
             }
             // A repeat_count of zero is omitted like the other integers; negative counts are
             // written as ten-byte varints.
             var frepeat_count = a.repeat_count;
             if (frepeat_count != default(int)) {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, b);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, b);
                 ProtoBuf.ProtoWriter.WriteInt32(frepeat_count, b);
             }
             // Null is omitted. An empty string is still written as a zero-length field.

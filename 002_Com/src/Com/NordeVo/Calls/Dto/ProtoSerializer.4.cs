@@ -185,87 +185,87 @@ namespace Com.NordeVo.Calls.Dto
 			// of the 17 listed members.
 			switch (type)
 			{
-				case Com.NordeVo.Calls.Dto.VehicleType.AMBULANCE:
+				case (Com.NordeVo.Calls.Dto.VehicleType)1:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(1, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.LUXURY_CAR:
+				case (Com.NordeVo.Calls.Dto.VehicleType)2:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(2, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.ARMORED_TRUCK:
+				case (Com.NordeVo.Calls.Dto.VehicleType)3:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(3, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.BOAT:
+				case (Com.NordeVo.Calls.Dto.VehicleType)4:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(4, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.CAR:
+				case (Com.NordeVo.Calls.Dto.VehicleType)5:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(5, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.CHOPPER:
+				case (Com.NordeVo.Calls.Dto.VehicleType)6:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(6, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.FIRE_TRUCK:
+				case (Com.NordeVo.Calls.Dto.VehicleType)7:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(7, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.HELICOPTER:
+				case (Com.NordeVo.Calls.Dto.VehicleType)8:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(8, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.PLANE:
+				case (Com.NordeVo.Calls.Dto.VehicleType)9:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(9, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.SPEED_BOAT:
+				case (Com.NordeVo.Calls.Dto.VehicleType)10:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(10, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.STEREO_TRUCK:
+				case (Com.NordeVo.Calls.Dto.VehicleType)11:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(11, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.SUPER_CAR:
+				case (Com.NordeVo.Calls.Dto.VehicleType)12:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(12, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.SUV:
+				case (Com.NordeVo.Calls.Dto.VehicleType)13:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(13, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.TANK:
+				case (Com.NordeVo.Calls.Dto.VehicleType)14:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(14, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.TROLLEY:
+				case (Com.NordeVo.Calls.Dto.VehicleType)15:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(15, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.TUDOR:
+				case (Com.NordeVo.Calls.Dto.VehicleType)16:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(16, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.VehicleType.TROLLEY_CAR:
+				case (Com.NordeVo.Calls.Dto.VehicleType)17:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(17, b);
 				}
@@ -353,87 +353,87 @@ namespace Com.NordeVo.Calls.Dto
 						{
 							case 1:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.AMBULANCE;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)1;
 							}
 							break;
 							case 2:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.LUXURY_CAR;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)2;
 							}
 							break;
 							case 3:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.ARMORED_TRUCK;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)3;
 							}
 							break;
 							case 4:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.BOAT;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)4;
 							}
 							break;
 							case 5:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.CAR;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)5;
 							}
 							break;
 							case 6:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.CHOPPER;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)6;
 							}
 							break;
 							case 7:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.FIRE_TRUCK;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)7;
 							}
 							break;
 							case 8:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.HELICOPTER;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)8;
 							}
 							break;
 							case 9:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.PLANE;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)9;
 							}
 							break;
 							case 10:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.SPEED_BOAT;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)10;
 							}
 							break;
 							case 11:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.STEREO_TRUCK;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)11;
 							}
 							break;
 							case 12:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.SUPER_CAR;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)12;
 							}
 							break;
 							case 13:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.SUV;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)13;
 							}
 							break;
 							case 14:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.TANK;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)14;
 							}
 							break;
 							case 15:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.TROLLEY;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)15;
 							}
 							break;
 							case 16:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.TUDOR;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)16;
 							}
 							break;
 							case 17:
 							{
-								type = Com.NordeVo.Calls.Dto.VehicleType.TROLLEY_CAR;
+								type = (Com.NordeVo.Calls.Dto.VehicleType)17;
 							}
 							break;
 							default:
@@ -764,72 +764,72 @@ namespace Com.NordeVo.Calls.Dto
 			// already been written.
 			switch (type)
 			{
-				case Com.NordeVo.Calls.Dto.TroopType.SNIPER:
+				case (Com.NordeVo.Calls.Dto.TroopType)1:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(1, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.WEAPON_DEALER:
+				case (Com.NordeVo.Calls.Dto.TroopType)2:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(2, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.BOMBER:
+				case (Com.NordeVo.Calls.Dto.TroopType)3:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(3, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.DRIVER:
+				case (Com.NordeVo.Calls.Dto.TroopType)4:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(4, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.FIGTHER:
+				case (Com.NordeVo.Calls.Dto.TroopType)5:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(5, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.COP:
+				case (Com.NordeVo.Calls.Dto.TroopType)6:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(6, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.SECURITY:
+				case (Com.NordeVo.Calls.Dto.TroopType)7:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(7, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.BODYGUARD:
+				case (Com.NordeVo.Calls.Dto.TroopType)8:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(8, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.PIRATE:
+				case (Com.NordeVo.Calls.Dto.TroopType)9:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(9, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.NAVIGATOR:
+				case (Com.NordeVo.Calls.Dto.TroopType)10:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(10, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.MECHANIC:
+				case (Com.NordeVo.Calls.Dto.TroopType)11:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(11, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.HACKER:
+				case (Com.NordeVo.Calls.Dto.TroopType)12:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(12, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.PILOT:
+				case (Com.NordeVo.Calls.Dto.TroopType)13:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(13, b);
 				}
 				break;
-				case Com.NordeVo.Calls.Dto.TroopType.SMUGGLER:
+				case (Com.NordeVo.Calls.Dto.TroopType)14:
 				{
 					ProtoBuf.ProtoWriter.WriteInt32(14, b);
 				}
@@ -878,72 +878,72 @@ namespace Com.NordeVo.Calls.Dto
 						{
 							case 1:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.SNIPER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)1;
 							}
 							break;
 							case 2:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.WEAPON_DEALER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)2;
 							}
 							break;
 							case 3:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.BOMBER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)3;
 							}
 							break;
 							case 4:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.DRIVER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)4;
 							}
 							break;
 							case 5:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.FIGTHER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)5;
 							}
 							break;
 							case 6:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.COP;
+								type = (Com.NordeVo.Calls.Dto.TroopType)6;
 							}
 							break;
 							case 7:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.SECURITY;
+								type = (Com.NordeVo.Calls.Dto.TroopType)7;
 							}
 							break;
 							case 8:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.BODYGUARD;
+								type = (Com.NordeVo.Calls.Dto.TroopType)8;
 							}
 							break;
 							case 9:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.PIRATE;
+								type = (Com.NordeVo.Calls.Dto.TroopType)9;
 							}
 							break;
 							case 10:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.NAVIGATOR;
+								type = (Com.NordeVo.Calls.Dto.TroopType)10;
 							}
 							break;
 							case 11:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.MECHANIC;
+								type = (Com.NordeVo.Calls.Dto.TroopType)11;
 							}
 							break;
 							case 12:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.HACKER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)12;
 							}
 							break;
 							case 13:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.PILOT;
+								type = (Com.NordeVo.Calls.Dto.TroopType)13;
 							}
 							break;
 							case 14:
 							{
-								type = Com.NordeVo.Calls.Dto.TroopType.SMUGGLER;
+								type = (Com.NordeVo.Calls.Dto.TroopType)14;
 							}
 							break;
 							default:

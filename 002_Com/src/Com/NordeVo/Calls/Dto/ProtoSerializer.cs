@@ -28,7 +28,7 @@ namespace Com.NordeVo.Calls.Dto
             var action_type = a.action_type;
             // Field 1 is written unconditionally, even for the enum's zero value. A reader
             // therefore always finds an action kind. It does not have to fall back to a default.
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             // Each case writes the enum's own numeric value as an Int32 varint, so the wire value
             // is exactly the enum's number. Changing a member's number in ActionType changes what
             // peers receive. A negative value, if the enum had one, would take ten bytes as a
@@ -38,191 +38,191 @@ namespace Com.NordeVo.Calls.Dto
                 // The switch lists each member explicitly instead of casting directly, so only the
                 // values named here can reach the wire. Any other value falls through to the
                 // default and throws.
-                case ActionType.ActionError:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionError, b);
+                case (ActionType)1:
+                    ProtoWriter.WriteInt32(1, b);
                     break;
-                case ActionType.ActionGetToken:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetToken, b);
+                case (ActionType)2:
+                    ProtoWriter.WriteInt32(2, b);
                     break;
-                case ActionType.ActionGetTerritories:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetTerritories, b);
+                case (ActionType)3:
+                    ProtoWriter.WriteInt32(3, b);
                     break;
-                case ActionType.ActionGetDBs:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetDBs, b);
+                case (ActionType)4:
+                    ProtoWriter.WriteInt32(4, b);
                     break;
-                case ActionType.ActionInitGame:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionInitGame, b);
+                case (ActionType)5:
+                    ProtoWriter.WriteInt32(5, b);
                     break;
-                case ActionType.ActionGetZombieNightAttacks:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetZombieNightAttacks, b);
+                case (ActionType)6:
+                    ProtoWriter.WriteInt32(6, b);
                     break;
-                case ActionType.ActionGetScoutedTerritoryResult:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetScoutedTerritoryResult, b);
+                case (ActionType)7:
+                    ProtoWriter.WriteInt32(7, b);
                     break;
-                case ActionType.ActionAttackHostileTerritory:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionAttackHostileTerritory, b);
+                case (ActionType)8:
+                    ProtoWriter.WriteInt32(8, b);
                     break;
-                case ActionType.ActionSetTroopArmy:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetTroopArmy, b);
+                case (ActionType)9:
+                    ProtoWriter.WriteInt32(9, b);
                     break;
-                case ActionType.ActionSetTroopLevel:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetTroopLevel, b);
+                case (ActionType)11:
+                    ProtoWriter.WriteInt32(11, b);
                     break;
-                case ActionType.ActionSetBuildingLevel:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetBuildingLevel, b);
+                case (ActionType)12:
+                    ProtoWriter.WriteInt32(12, b);
                     break;
-                case ActionType.ActionSetXPLevel:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetXPLevel, b);
+                case (ActionType)15:
+                    ProtoWriter.WriteInt32(15, b);
                     break;
-                case ActionType.ActionSetRvLevel:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetRvLevel, b);
+                case (ActionType)16:
+                    ProtoWriter.WriteInt32(16, b);
                     break;
-                case ActionType.ActionAttackZombieTask:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionAttackZombieTask, b);
+                case (ActionType)17:
+                    ProtoWriter.WriteInt32(17, b);
                     break;
-                case ActionType.ActionGetDailyRewards:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetDailyRewards, b);
+                case (ActionType)18:
+                    ProtoWriter.WriteInt32(18, b);
                     break;
-                case ActionType.ActionLinkSocialId:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionLinkSocialId, b);
+                case (ActionType)19:
+                    ProtoWriter.WriteInt32(19, b);
                     break;
-                case ActionType.ActionGetBackup:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetBackup, b);
+                case (ActionType)20:
+                    ProtoWriter.WriteInt32(20, b);
                     break;
-                case ActionType.ActionGetNewTasks:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetNewTasks, b);
+                case (ActionType)21:
+                    ProtoWriter.WriteInt32(21, b);
                     break;
-                case ActionType.ActionVerifyIap:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionVerifyIap, b);
+                case (ActionType)22:
+                    ProtoWriter.WriteInt32(22, b);
                     break;
-                case ActionType.ActionGetLeaderboardLocal:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetLeaderboardLocal, b);
+                case (ActionType)23:
+                    ProtoWriter.WriteInt32(23, b);
                     break;
-                case ActionType.ActionGetLeaderboardGrade:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetLeaderboardGrade, b);
+                case (ActionType)24:
+                    ProtoWriter.WriteInt32(24, b);
                     break;
-                case ActionType.ActionGetLeaderboardWorld:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetLeaderboardWorld, b);
+                case (ActionType)25:
+                    ProtoWriter.WriteInt32(25, b);
                     break;
-                case ActionType.ActionInitRvLocation:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionInitRvLocation, b);
+                case (ActionType)26:
+                    ProtoWriter.WriteInt32(26, b);
                     break;
-                case ActionType.ActionStartEnemyTimer:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionStartEnemyTimer, b);
+                case (ActionType)27:
+                    ProtoWriter.WriteInt32(27, b);
                     break;
-                case ActionType.ActionGetZombieNestsAttacks:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetZombieNestsAttacks, b);
+                case (ActionType)28:
+                    ProtoWriter.WriteInt32(28, b);
                     break;
-                case ActionType.ActionGetScoutedTerritoryResultTutorial:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetScoutedTerritoryResultTutorial, b);
+                case (ActionType)29:
+                    ProtoWriter.WriteInt32(29, b);
                     break;
-                case ActionType.ActionAttackHostileTerritoryTutorial:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionAttackHostileTerritoryTutorial, b);
+                case (ActionType)30:
+                    ProtoWriter.WriteInt32(30, b);
                     break;
-                case ActionType.ActionSetUsername:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetUsername, b);
+                case (ActionType)31:
+                    ProtoWriter.WriteInt32(31, b);
                     break;
-                case ActionType.ActionSetBackup:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetBackup, b);
+                case (ActionType)32:
+                    ProtoWriter.WriteInt32(32, b);
                     break;
-                case ActionType.ActionActivateInstall:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionActivateInstall, b);
+                case (ActionType)33:
+                    ProtoWriter.WriteInt32(33, b);
                     break;
-                case ActionType.ActionGetFactionChat:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactionChat, b);
+                case (ActionType)34:
+                    ProtoWriter.WriteInt32(34, b);
                     break;
-                case ActionType.ActionPutFactionMessage:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionPutFactionMessage, b);
+                case (ActionType)35:
+                    ProtoWriter.WriteInt32(35, b);
                     break;
-                case ActionType.ActionGetSectors:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetSectors, b);
+                case (ActionType)36:
+                    ProtoWriter.WriteInt32(36, b);
                     break;
-                case ActionType.ActionGetFactions:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactions, b);
+                case (ActionType)37:
+                    ProtoWriter.WriteInt32(37, b);
                     break;
-                case ActionType.ActionQuitFaction:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionQuitFaction, b);
+                case (ActionType)38:
+                    ProtoWriter.WriteInt32(38, b);
                     break;
-                case ActionType.ActionExcludeFactionMember:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionExcludeFactionMember, b);
+                case (ActionType)39:
+                    ProtoWriter.WriteInt32(39, b);
                     break;
-                case ActionType.ActionEditFaction:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionEditFaction, b);
+                case (ActionType)40:
+                    ProtoWriter.WriteInt32(40, b);
                     break;
-                case ActionType.ActionGetFactionDetails:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactionDetails, b);
+                case (ActionType)41:
+                    ProtoWriter.WriteInt32(41, b);
                     break;
-                case ActionType.ActionPlayerSendFactionCandidature:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionPlayerSendFactionCandidature, b);
+                case (ActionType)42:
+                    ProtoWriter.WriteInt32(42, b);
                     break;
-                case ActionType.ActionSetFactionMemberRole:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetFactionMemberRole, b);
+                case (ActionType)43:
+                    ProtoWriter.WriteInt32(43, b);
                     break;
-                case ActionType.ActionAnswerToFactionInvitation:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionAnswerToFactionInvitation, b);
+                case (ActionType)44:
+                    ProtoWriter.WriteInt32(44, b);
                     break;
-                case ActionType.ActionAnswerToFactionApplication:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionAnswerToFactionApplication, b);
+                case (ActionType)45:
+                    ProtoWriter.WriteInt32(45, b);
                     break;
-                case ActionType.ActionFactionSendPlayerInvitation:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionFactionSendPlayerInvitation, b);
+                case (ActionType)46:
+                    ProtoWriter.WriteInt32(46, b);
                     break;
-                case ActionType.ActionSetFactionVehicle:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetFactionVehicle, b);
+                case (ActionType)47:
+                    ProtoWriter.WriteInt32(47, b);
                     break;
-                case ActionType.ActionSearchFactions:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSearchFactions, b);
+                case (ActionType)48:
+                    ProtoWriter.WriteInt32(48, b);
                     break;
-                case ActionType.ActionGetMySectors:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetMySectors, b);
+                case (ActionType)49:
+                    ProtoWriter.WriteInt32(49, b);
                     break;
-                case ActionType.ActionGetSectorDetails:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetSectorDetails, b);
+                case (ActionType)50:
+                    ProtoWriter.WriteInt32(50, b);
                     break;
-                case ActionType.ActionSyncInventory:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSyncInventory, b);
+                case (ActionType)51:
+                    ProtoWriter.WriteInt32(51, b);
                     break;
-                case ActionType.ActionStartFactionSectorWar:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionStartFactionSectorWar, b);
+                case (ActionType)52:
+                    ProtoWriter.WriteInt32(52, b);
                     break;
-                case ActionType.ActionSetTroopArmyOnSector:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetTroopArmyOnSector, b);
+                case (ActionType)53:
+                    ProtoWriter.WriteInt32(53, b);
                     break;
-                case ActionType.ActionGetFactionFightsHistory:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactionFightsHistory, b);
+                case (ActionType)54:
+                    ProtoWriter.WriteInt32(54, b);
                     break;
-                case ActionType.ActionSetLinearTutoComplete:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSetLinearTutoComplete, b);
+                case (ActionType)55:
+                    ProtoWriter.WriteInt32(55, b);
                     break;
-                case ActionType.ActionGetFactionsWorldLearderboard:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactionsWorldLearderboard, b);
+                case (ActionType)56:
+                    ProtoWriter.WriteInt32(56, b);
                     break;
-                case ActionType.ActionGetFactionFightResult:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetFactionFightResult, b);
+                case (ActionType)57:
+                    ProtoWriter.WriteInt32(57, b);
                     break;
-                case ActionType.ActionSendAnalytics:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSendAnalytics, b);
+                case (ActionType)58:
+                    ProtoWriter.WriteInt32(58, b);
                     break;
-                case ActionType.ActionSendSingleRewardMessage:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionSendSingleRewardMessage, b);
+                case (ActionType)59:
+                    ProtoWriter.WriteInt32(59, b);
                     break;
-                case ActionType.ActionGetMyFactionMembers:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetMyFactionMembers, b);
+                case (ActionType)60:
+                    ProtoWriter.WriteInt32(60, b);
                     break;
-                case ActionType.ActionGetNearByUsers:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetNearByUsers, b);
+                case (ActionType)61:
+                    ProtoWriter.WriteInt32(61, b);
                     break;
-                case ActionType.ActionGetLocalChat:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetLocalChat, b);
+                case (ActionType)62:
+                    ProtoWriter.WriteInt32(62, b);
                     break;
-                case ActionType.ActionPutLocalChatMessage:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionPutLocalChatMessage, b);
+                case (ActionType)63:
+                    ProtoWriter.WriteInt32(63, b);
                     break;
-                case ActionType.ActionReportLocalChatMessage:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionReportLocalChatMessage, b);
+                case (ActionType)64:
+                    ProtoWriter.WriteInt32(64, b);
                     break;
-                case ActionType.ActionGetEvents:
-                    ProtoWriter.WriteInt32((Int32)ActionType.ActionGetEvents, b);
+                case (ActionType)65:
+                    ProtoWriter.WriteInt32(65, b);
                     break;
                 // Any ActionType value without a case above throws here, including a member newly
                 // added to the enum. The field-1 header has already gone to the writer by then, so
@@ -237,7 +237,7 @@ namespace Com.NordeVo.Calls.Dto
             var success = a.success;
             // Field 2 is always written, including when success is false. An explicit false on the
             // wire is distinguishable from the field being absent, which a reader may rely on.
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteBoolean(success, b);
             // A null error omits field 3 entirely. A reader then sees no error message rather than
             // an empty one.

@@ -101,7 +101,7 @@ namespace Com.NordeVo.Core.Controller
         protected virtual void _setProcessSuccess(IEventData data = null)
         {
             _isRunning = false;
-            DispatchEvent(eEvents.EVT_COMPLETE.ToString(), data);
+            DispatchEvent(BasicEventTypes.COMPLETE, data);
             _onCompleteWithSuccess(data);
         }
         #endregion
@@ -111,12 +111,12 @@ namespace Com.NordeVo.Core.Controller
         {
             if (error == null)
             {
-                DispatchEvent(eEvents.EVT_ERROR.ToString());
+                DispatchEvent(BasicEventTypes.ERROR);
                 return;
             }
 
             __evtError.Error = error;
-            DispatchEvent(eEvents.EVT_ERROR.ToString(), __evtError);
+            DispatchEvent(BasicEventTypes.ERROR, __evtError);
         }
         #endregion
     }

@@ -29,8 +29,8 @@ namespace Com.NordeVo.Core.Controller
             if (cmd == null) return;
 
             _commands.Add(cmd);
-            cmd.AddEventListener(eEvents.EVT_COMPLETE.ToString(), _onCmdEvent);
-            cmd.AddEventListener(eEvents.EVT_ERROR.ToString(), _onCmdEvent);
+            cmd.AddEventListener(BasicEventTypes.COMPLETE, _onCmdEvent);
+            cmd.AddEventListener(BasicEventTypes.ERROR, _onCmdEvent);
 
             _totalWeight += cmd.Weight;
         }
@@ -45,8 +45,8 @@ namespace Com.NordeVo.Core.Controller
                 for(int j = 0; j < i; j++)
                 {
                     cmd = _commands[j];
-                    cmd.RemoveEventListener(eEvents.EVT_COMPLETE.ToString(), _onCmdEvent);
-                    cmd.RemoveEventListener(eEvents.EVT_ERROR.ToString(), _onCmdEvent);
+                    cmd.RemoveEventListener(BasicEventTypes.COMPLETE, _onCmdEvent);
+                    cmd.RemoveEventListener(BasicEventTypes.ERROR, _onCmdEvent);
                 }
                 _commands = null;
             }
@@ -59,7 +59,7 @@ namespace Com.NordeVo.Core.Controller
         #region private methods...
         private void _onCmdEvent(string eventType, IEventData data)
         {
-            if (eventType == eEvents.EVT_ERROR.ToString())
+            if (eventType == BasicEventTypes.ERROR)
             {
                 // A sub-command failure goes through the macro's own failure path. With the
                 // default max of 1 it is reported at once.

@@ -4,6 +4,7 @@ namespace Com.NordeVo.Core.Controller
 	using UnityEngine;
 	using Calls.Dto;
 	using Analytics;
+	using AnalyticsEvent = global::Analytics.AnalyticsEvent;
 
     /// <summary>
     /// Async startup command that finishes plugin setup; it completes at once when the plugin is

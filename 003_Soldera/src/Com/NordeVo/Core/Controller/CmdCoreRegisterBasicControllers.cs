@@ -21,8 +21,8 @@ using Quests;
 using SOLDERA.Tutorial;
 using Conversion;
 using Activities;
-using Com.NordeVo.Helpers;
 using Com.NordeVo.Core.Notifications;
+using Intro;
 
 namespace Com.NordeVo.Core.Controller
 {
@@ -98,13 +98,13 @@ namespace Com.NordeVo.Core.Controller
         public override void HandleEvent(string eventType, IEventData data)
         {
             // Считывание параметров запросов в соответствии с User-ом.
-            _frontController.AddController(PluginEventType.EVT_CMD_CALL_QUERY_UPDATE_INJECT_PARAMS, new CmdUpdateCallQueryInject(_mCallsManager.TokenProvider, _mConfig, _mLocationManager));
+            _frontController.AddController(CallQueryInjectParams.EVT_CMD_UPDATE_PARAMS, new CmdUpdateCallQueryInject(_mCallsManager.TokenProvider, _mConfig, _mLocationManager));
 
             // Обработка сделанного запроса при возможных ошибках сервера.
-            _frontController.AddController(PluginEventType.EVT_CMD_ON_SERVER_CALL_ACTION_ERROR, new CmdOnServerCallActionError(_plugin, _mGameSettings));
+            _frontController.AddController(ServerCallEvent.EVT_CMD_ON_SERVER_CALL_ACTION_ERROR, new CmdOnServerCallActionError(_plugin, _mGameSettings));
 
             // Обработка успешного запроса.
-            _frontController.AddController(PluginEventType.EVT_CMD_ON_SERVER_CALL_ACTION_SUCCESS, new CmdOnServerCallActionSuccess(_plugin));
+            _frontController.AddController(ServerCallEvent.EVT_CMD_ON_SERVER_CALL_ACTION_SUCCESS, new CmdOnServerCallActionSuccess(_plugin));
 
             // Обработка коллизии между устройствами пользователя.
             _frontController.AddController("EVT_CTRL_USER_ON_DEVICE_DESYNC", new CmdUserOnDeviceDesync(_plugin));

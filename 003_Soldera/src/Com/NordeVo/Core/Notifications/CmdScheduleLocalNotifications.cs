@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Com.NordeVo.Unity;
 
 using Com.NordeVo.Core.Notifications;
-using Com.NordeVo.Core.Plugins;
-using Com.NordeVo.GameActor.Modules;
 
 using SOLDERA.Primitive;
 using SOLDERA.Map;
@@ -16,15 +13,11 @@ using HQ;
 
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Influence;
-using Com.NordeVo.Boss;
-using Com.NordeVo.ZombieAttacks;
-using Com.NordeVo.Activities;
-using Com.NordeVo.Troops;
-using Com.NordeVo.Numeric.Numeral;
-using Com.NordeVo.Rendering;
-using Com.NordeVo.Rendering.Anim;
-using SmartLocalization.Settings;
+using Influence;
+using Boss;
+using ZombieAttacks;
+using Activities;
+using Troops;
 using Com.NordeVo.Utility;
 
 

@@ -1,10 +1,8 @@
-using Com.NordeVo.Unity;
 
 using Com.NordeVo.Core.Notifications;
 using Com.NordeVo.Core.Controller;
 using Com.NordeVo.Core.Event;
 
-using Com.NordeVo.Core.Plugins;
 
 
 namespace Com.NordeVo.Core.Notifications

@@ -3,14 +3,11 @@ using System;
 using Com.NordeVo.Utility;
 using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.Dto;
-using Com.NordeVo.Core.Plugins;
 
 using Com.NordeVo.Core.Event;
 
 using SOLDERA.Map;
 using Com.NordeVo.Localization;
-using SmartLocalization;
-using Com.NordeVo.GameActor.Loader;
 
 namespace Com.NordeVo.Core.Notifications
 {

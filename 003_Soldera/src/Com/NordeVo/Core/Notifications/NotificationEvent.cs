@@ -1,6 +1,5 @@
 using System;
 
-using SOLDERA.Common;
 using Com.NordeVo.Core.Event;
 
 namespace Com.NordeVo.Core.Notifications

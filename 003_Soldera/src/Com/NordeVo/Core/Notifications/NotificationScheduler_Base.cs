@@ -11,7 +11,7 @@ using Com.NordeVo.Localization;
 using Com.NordeVo.Version;
 using Com.NordeVo.LifeCycle;
 using Com.NordeVo.App;
-using Com.NordeVo.Users;
+using Users;
 using Com.NordeVo.Calls.Dto;
 using SOLDERA.Tutorial;
 using Dto = Com.NordeVo.Calls.Dto;

@@ -88,7 +88,7 @@ namespace Com.NordeVo.Core.Notifications
 			}
 
 			// A NONE scene adds nothing, and the earlier clear means the key is then absent.
-			if( i_action.SceneToOpen != SceneId.NONE )
+			if( i_action.SceneToOpen != SceneType.SceneTypeNone )
 			{
 				if( userInfo.ContainsKey( NotificationUserDataKeys.KEY_SCENE_TO_OPEN ) )
 				{

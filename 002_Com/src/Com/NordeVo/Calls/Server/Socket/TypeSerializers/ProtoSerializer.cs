@@ -1,4 +1,4 @@
-namespace Com.NordeVo.Calls.Server.Socket.TypeSerializers
+namespace Com.NordeVo.Calls.Dto
 {
 	public sealed partial class ProtoSerializer : global::ProtoBuf.Meta.TypeModel
 	{

@@ -1,0 +1,6 @@
+namespace Achievements
+{
+	public interface IAchievementsManager : IAchievementsProvider
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Quests
+{
+    public interface IQuestsLogicManager : IQuestsProvider
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using Com.NordeVo.Core.Event;
+
+namespace Social
+{
+	public interface ISocialLeaderboardManager : IDisposable, IEventDispatcher, ISocialLeaderboardProvider, ISocialLeaderboardListener
+	{
+	}
+}

@@ -1,0 +1,44 @@
+// Stand-in for the Unity engine (UnityEngine): Unity Analytics, which here logs what it is given, and the
+// engine namespaces the game imports without using a type from them.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Analytics
+{
+	public enum AnalyticsResult
+	{
+		Ok = 0,
+	}
+
+	public static class Analytics
+	{
+		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+		{
+			string data = eventData == null ? "" : string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
+			Debug.Log("[Analytics] CustomEvent " + customEventName + " {" + data + "}");
+			return AnalyticsResult.Ok;
+		}
+
+		public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature)
+		{
+			Debug.Log("[Analytics] Transaction " + productId + " " + amount + " " + currency + " receipt=" + receiptPurchaseData + " signature=" + signature);
+			return AnalyticsResult.Ok;
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	// (the namespace exists for `using` only)
+	internal static class NamespaceMarker
+	{
+	}
+}
+
+namespace UnityEngine.Assertions
+{
+	// (the namespace exists for `using` only)
+	internal static class NamespaceMarker
+	{
+	}
+}

@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine (UnityEngine): the attributes scripts carry. The inspector ones only mark;
+// RequireComponent is honoured by AddComponent; SerializeField by Instantiate's field copy.
+using System;
+
+namespace UnityEngine
+{
+	public class HideInInspector : Attribute
+	{
+	}
+
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public abstract class PropertyAttribute : Attribute
+	{
+	}
+
+	public class TooltipAttribute : PropertyAttribute
+	{
+		readonly string m_Tooltip;
+
+		public TooltipAttribute(string tooltip) { m_Tooltip = tooltip; }
+	}
+
+	public sealed class RangeAttribute : PropertyAttribute
+	{
+		readonly float m_Min;
+		readonly float m_Max;
+
+		public RangeAttribute(float min, float max) { m_Min = min; m_Max = max; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		internal readonly Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		readonly string m_AddComponentMenu;
+
+		public AddComponentMenu(string menuName) { m_AddComponentMenu = menuName; }
+	}
+}
