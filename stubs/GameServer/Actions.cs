@@ -323,7 +323,7 @@ namespace GameServer
 					int grade = _grade(me);
 					long nextMonday = _now - (_now + 3 * 24 * _HOUR) % (7 * 24 * _HOUR) + 7 * 24 * _HOUR;
 					o.get_leaderboard_grade = new CAOGetLeaderboardGrade { grade_index = grade, cut_off_date = nextMonday,
-						leaderboard = _leaderboard(me, _installs.Values.Where(i => _grade(i) == grade)) };
+						leaderboard = _leaderboard(me, _installs.Values.Where(i => _gradeSubdivision(i) != null && _grade(i) == grade)) }; // a league holds the players past its minimum
 					return 0;
 				}
 
@@ -501,8 +501,8 @@ namespace GameServer
 					return 0;
 
 				case ActionType.GET_FACTION_CHAT:
-					if (mine == null) return 441;
-					o.get_faction_chat = new CAOGetFactionChat { chat = new FactionChat { messages = _orNull(mine.Chat.Where(m => m.timestamp > a.get_faction_chat.last_known_message_timestamp).ToList()) } };
+					// out of a faction, the player's faction chat is empty
+					o.get_faction_chat = new CAOGetFactionChat { chat = new FactionChat { messages = mine == null ? null : _orNull(mine.Chat.Where(m => m.timestamp > a.get_faction_chat.last_known_message_timestamp).ToList()) } };
 					return 0;
 
 				case ActionType.PUT_FACTION_MESSAGE:

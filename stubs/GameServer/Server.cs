@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -26,6 +27,10 @@ namespace GameServer
 
 		// What the client's serializer writes before a signed call: BitConverter order.
 		private static readonly byte[] _magic = BitConverter.GetBytes(0xBADDCAFEu);
+
+		// ActionType names as first declared (the enum holds aliases of the same numbers).
+		private static readonly Dictionary<ActionType, string> _names = typeof(ActionType).GetFields(BindingFlags.Public | BindingFlags.Static)
+			.GroupBy(f => (ActionType)f.GetValue(null)).ToDictionary(g => g.Key, g => g.First().Name);
 
 		private readonly ProtoSerializer _model = new ProtoSerializer();
 		private readonly List<string> _log = new List<string>();
@@ -94,7 +99,7 @@ namespace GameServer
 					byte[] answer;
 					lock (this)
 					{
-						answer = Answer(body.ToArray());
+						answer = _answer(body.ToArray());
 					}
 					ctx.Response.ContentType = "application/octet-stream";
 					ctx.Response.OutputStream.Write(answer, 0, answer.Length);
@@ -117,7 +122,7 @@ namespace GameServer
 		/// protobuf + timestamp). Only GET_TOKEN is served without the install's valid signature
 		/// when signing is on.
 		/// </summary>
-		private byte[] Answer(byte[] body)
+		private byte[] _answer(byte[] body)
 		{
 			bool signed = body.Length >= 44 && body.Take(4).SequenceEqual(_magic);
 			byte[] proto = signed ? body.Skip(4).Take(body.Length - 44).ToArray() : body;
@@ -168,7 +173,7 @@ namespace GameServer
 						error = new CallError { code = error, message = _errorKey(error) } };
 				}
 
-				string line = cai.action_type + (error == 0 ? " ok" : " error " + error);
+				string line = _names[cai.action_type] + (error == 0 ? " ok" : " error " + error);
 				Console.WriteLine(line);
 				lock (_log)
 				{

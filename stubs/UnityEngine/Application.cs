@@ -67,7 +67,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool isEditor { get { return false; } }
+		// The game knows two hosts: the device (its Android natives) and the editor (no natives, fixed
+		// defaults). There is no device here, so the host is the editor's kind.
+		public static bool isEditor { get { return true; } }
 
 		public static bool isPlaying { get { return true; } }
 
@@ -119,6 +121,7 @@ namespace UnityEngine
 			s_PendingLevel = null;
 			Registry.DestroySceneObjects();
 			s_LoadedLevelName = level;
+			Debug.Log("[engine] level '" + level + "' loaded (scenes are not part of this build)");
 		}
 
 		public static void OpenURL(string url) { Debug.Log("[engine] OpenURL " + url); }
@@ -136,7 +139,9 @@ namespace UnityEngine
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{
 			LogCallback cb = logMessageReceived;
-			if (cb != null) cb(condition, stackTrace, type);
+			// as in the engine, an exception in a log handler is printed, not thrown into the frame
+			try { if (cb != null) cb(condition, stackTrace, type); }
+			catch (Exception e) { Console.WriteLine("[Exception in log handler] " + e); }
 		}
 
 		internal static void ResetState()

@@ -98,7 +98,9 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			// the tree holds no prefabs (Resources.Load gives null): instantiating one gives nothing,
+			// which the game's own checks after a failed load expect
+			if (IsNull(original)) return null;
 			if (original is GameObject) return Registry.CloneGameObject((GameObject)original);
 			if (original is Component)
 			{
@@ -106,8 +108,10 @@ namespace UnityEngine
 				GameObject clone = Registry.CloneGameObject(c.gameObject);
 				return clone.m_Components[c.gameObject.m_Components.IndexOf(c)];
 			}
-			Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-			Registry.CopyFields(original, copy, null);
+			// an asset with a copy constructor (a Material) is copied by it
+			System.Reflection.ConstructorInfo copier = original.GetType().GetConstructor(new Type[] { original.GetType() });
+			Object copy = (Object)(copier != null ? copier.Invoke(new object[] { original }) : Activator.CreateInstance(original.GetType(), true));
+			if (copier == null) Registry.CopyFields(original, copy, null);
 			copy.name = original.name + "(Clone)";
 			return copy;
 		}

@@ -658,6 +658,10 @@ namespace Com.NordeVo.Calls
 			
 			if (res == null) {
 				res = new CallAction (cai, handler);
+			} else {
+				res.CAI = cai;
+				res.Handlers = null;
+				res.AddHandler(handler);
 			}
 			
 			return res;
@@ -1189,7 +1193,7 @@ namespace Com.NordeVo.Calls
 				if (_isDisposed) return;
 				
 				CAI = null;
-				Handlers.Clear();
+				if (Handlers != null) Handlers.Clear();
 				
 				_isDisposed = true;
 			}
