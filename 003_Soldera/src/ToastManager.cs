@@ -89,7 +89,6 @@ public class ToastManager {
 
 	public void CreateToast(string message, Color color, bool background) {
 		GameObject toastPrefab = Object.Instantiate(Resources.Load("Prefabs/UI/Toast")) as GameObject;
-		if (toastPrefab == null) return; // no Toast prefab in this build: the message is not shown
 		Toast toast = toastPrefab.GetComponent<Toast>();
 		toast.Show(message, color, background);
 

@@ -55,6 +55,11 @@ namespace GameServer
 		private long _uuid;
 
 		/// <summary>
+		/// The build the store offers, as GET_DBS tells it (DbType.VERSION); 0: the client's own build.
+		/// </summary>
+		public int StoreBuild;
+
+		/// <summary>
 		/// Fills the action's payload; returns 0, or the error code of ErrorsUtils the action gets.
 		/// </summary>
 		private int _handle(CallActionIn a, CallActionOut o, Install me, Inject inject)
@@ -80,8 +85,7 @@ namespace GameServer
 							typeof(CAOGetDbs).GetFields().First(f => f.FieldType == db.Value.GetType()).SetValue(o.get_dbs, db.Value);
 						}
 					}
-					// The stand-in has no store: the store build is the client's own.
-					o.get_dbs.versions.Add(new DbVersion { type = DbType.VERSION, version = inject.build_number });
+					o.get_dbs.versions.Add(new DbVersion { type = DbType.VERSION, version = StoreBuild > 0 ? StoreBuild : inject.build_number });
 					return 0;
 
 				case ActionType.INIT_GAME:
@@ -346,14 +350,20 @@ namespace GameServer
 				case ActionType.EDIT_FACTION:
 				{
 					CAIEditFaction r = a.edit_faction;
+					if (_factions.Values.Any(f => f != mine && f.Dto.name == r.name))
+					{
+						return _GENERIC; // a name another faction holds
+					}
 					if (mine == null)
 					{
-						if (string.IsNullOrEmpty(r.tag) || _factions.ContainsKey(r.tag))
+						// The client founds a faction without a tag: the server gives it one (6 characters).
+						string tag = string.IsNullOrEmpty(r.tag) ? (++_uuid).ToString("X6") : r.tag;
+						if (_factions.ContainsKey(tag))
 						{
 							return _GENERIC;
 						}
-						mine = new FactionState { Dto = new Faction { light_data = new FactionLightData { faction_tag = r.tag }, max_members_count = 20 } };
-						_factions.Add(r.tag, mine);
+						mine = new FactionState { Dto = new Faction { light_data = new FactionLightData { faction_tag = tag }, max_members_count = 20 } };
+						_factions.Add(tag, mine);
 						_join(mine, me, Role.LEADER, MessageType.PLAYER_WELCOMING);
 					}
 					else if (!_rights(me.Role).edit_faction)
@@ -371,7 +381,7 @@ namespace GameServer
 
 				case ActionType.SEARCH_FACTIONS:
 				{
-					string input = a.search_factions.input ?? "";
+					string input = (a.search_factions.input ?? "").TrimStart('#'); // "#TAG" searches by tag
 					List<long> sectors = a.search_factions.player_sectors ?? new List<long>();
 					o.search_factions = new CAOSearchFactions { factions = _orNull(_factions.Values
 						.Where(f => f.Dto.light_data.faction_tag.IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0 || (f.Dto.name ?? "").IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0)
@@ -410,7 +420,7 @@ namespace GameServer
 					if (applicant == null) return _GENERIC;
 					mine.Applicants.Remove(applicant);
 					if (r.accept && applicant.FactionTag != null) return 428;
-					if (r.accept) _join(mine, applicant, Role.RECRUIT, MessageType.PLAYER_REQUEST_ACCEPTED);
+					if (r.accept) _join(mine, applicant, Role.MEMBER, MessageType.PLAYER_REQUEST_ACCEPTED); // vetted, as an invited player
 					else mine.Chat.Add(_message(MessageType.PLAYER_REQUEST_REFUSED, applicant, null, mine));
 					o.answer_to_faction_application = new CAOAnswerToFactionApplication { my_faction = _faction(mine) };
 					return 0;
@@ -689,6 +699,11 @@ namespace GameServer
 			}
 			foreach (UserBuildingLevel b in r.buildings ?? new List<UserBuildingLevel>())
 			{
+				if (b.current_level_index < 0 && b.delayed_level_index < 0)
+				{
+					me.Buildings.Remove(b.territory_id); // no level now or to come: the building left (moved away)
+					continue;
+				}
 				me.Buildings[b.territory_id] = b.current_level_index;
 			}
 			foreach (UserTroopArmy t in r.troops ?? new List<UserTroopArmy>())
@@ -747,7 +762,8 @@ namespace GameServer
 		{
 			List<Install> ranked = players.Where(i => !i.Superseded).OrderByDescending(i => i.Buildings.Count).ThenBy(i => i.Id).ToList();
 			int rank = ranked.IndexOf(me);
-			return new Leaderboard { user_id = me.Id, user_rank = rank + 1, user_territories_count = me.Buildings.Count,
+			// user_rank counts the players ahead (0 for the first), as LeaderboardInfo reads it
+			return new Leaderboard { user_id = me.Id, user_rank = rank, user_territories_count = me.Buildings.Count,
 				top_users = _orNull(ranked.Take(10).Select(_info).ToList()),
 				neighbor_users = _orNull(ranked.Skip(Math.Max(0, rank - 2)).Take(5).Select(_info).ToList()) };
 		}
@@ -951,7 +967,7 @@ namespace GameServer
 
 		private static void _turn(Fight fight, bool opponentAttacks, List<FighterState> attackers, List<FighterState> defendersStart, List<FighterState> defendersEnd)
 		{
-			if (attackers.Count == 0)
+			if (attackers.Count == 0 || defendersStart.Count == 0)
 			{
 				return;
 			}

@@ -1,5 +1,6 @@
 // Stand-in for Prime31 Google In-App Billing (GoogleIAB calls, GoogleIABManager events, GoogleSkuInfo / GooglePurchase records).
-// There is no Play Store here: billing reports itself unavailable, so nothing is ever bought (unpaid) and no product is listed.
+// There is no Play Store here: billing starts and lists the products asked for (with no price: none is known here), but no
+// purchase is ever paid, so nothing is ever bought.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,15 +36,15 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	internal static void billingNotSupported(string error) {
-		if (billingNotSupportedEvent != null) {
-			billingNotSupportedEvent(error);
+	internal static void billingSupported() {
+		if (billingSupportedEvent != null) {
+			billingSupportedEvent();
 		}
 	}
 
-	internal static void queryInventoryFailed(string error) {
-		if (queryInventoryFailedEvent != null) {
-			queryInventoryFailedEvent(error);
+	internal static void queryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) {
+		if (queryInventorySucceededEvent != null) {
+			queryInventorySucceededEvent(purchases, skus);
 		}
 	}
 
@@ -62,28 +63,34 @@ public static class GoogleIABManager
 
 public static class GoogleIAB
 {
-	private const string UNAVAILABLE = "billing unavailable";
+	private const string UNPAID = "payment not made";
 
 	/// <summary>
-	/// Play Billing's response code BILLING_UNAVAILABLE, given with a failed purchase.
+	/// Play Billing's response code ERROR, given with a failed purchase.
 	/// </summary>
-	private const int BILLING_RESPONSE_BILLING_UNAVAILABLE = 3;
+	private const int BILLING_RESPONSE_ERROR = 6;
 
 	public static void init(string publicKey) {
-		Debug.Log("GoogleIAB: " + UNAVAILABLE);
-		GoogleIABManager.billingNotSupported(UNAVAILABLE);
+		GoogleIABManager.billingSupported();
 	}
 
+	/// <summary>
+	/// Lists each product asked for, by its id; nothing is owned.
+	/// </summary>
 	public static void queryInventory(string[] skus) {
-		GoogleIABManager.queryInventoryFailed(UNAVAILABLE);
+		List<GoogleSkuInfo> infos = new List<GoogleSkuInfo>();
+		foreach (string sku in skus) {
+			infos.Add(new GoogleSkuInfo { productId = sku, title = sku });
+		}
+		GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(), infos);
 	}
 
 	public static void purchaseProduct(string sku) {
-		Debug.Log("GoogleIAB: purchase of " + sku + " failed, " + UNAVAILABLE);
-		GoogleIABManager.purchaseFailed(UNAVAILABLE, BILLING_RESPONSE_BILLING_UNAVAILABLE);
+		Debug.Log("GoogleIAB: purchase of " + sku + " failed, " + UNPAID);
+		GoogleIABManager.purchaseFailed(UNPAID, BILLING_RESPONSE_ERROR);
 	}
 
 	public static void consumeProduct(string sku) {
-		GoogleIABManager.consumePurchaseFailed(UNAVAILABLE);
+		GoogleIABManager.consumePurchaseFailed(UNPAID);
 	}
 }

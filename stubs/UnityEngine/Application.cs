@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): the application services. Application (paths set by the
-// host, level loads that record the name and load nothing), Debug (console + logMessageReceived),
+// host, level loads that record the name, load nothing and send OnLevelWasLoaded), Debug (console + logMessageReceived),
 // Resources (the tree holds no engine assets: Load gives null), PlayerPrefs (a file under
 // persistentDataPath), Screen, SystemInfo, QualitySettings and their enums.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -51,6 +52,7 @@ namespace UnityEngine
 		static string s_PersistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
 		static string s_LoadedLevelName = "";
 		static string s_PendingLevel;
+		static readonly List<string> s_Levels = new List<string>();
 
 		public static event LogCallback logMessageReceived;
 
@@ -122,6 +124,15 @@ namespace UnityEngine
 			Registry.DestroySceneObjects();
 			s_LoadedLevelName = level;
 			Debug.Log("[engine] level '" + level + "' loaded (scenes are not part of this build)");
+			// The kept behaviours hear of the load (a returned IEnumerator runs as a coroutine); with no
+			// build list here, levels are numbered in the order they are first loaded.
+			if (!s_Levels.Contains(level)) s_Levels.Add(level);
+			foreach (MonoBehaviour mb in Registry.Behaviours())
+				if (mb.m_Awoken && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
+				{
+					IEnumerator r = Messages.Send(mb, "OnLevelWasLoaded", s_Levels.IndexOf(level)) as IEnumerator;
+					if (r != null) mb.StartCoroutine(r);
+				}
 		}
 
 		public static void OpenURL(string url) { Debug.Log("[engine] OpenURL " + url); }
@@ -148,8 +159,10 @@ namespace UnityEngine
 		{
 			s_LoadedLevelName = "";
 			s_PendingLevel = null;
+			s_Levels.Clear();
 			logMessageReceived = null;
 			targetFrameRate = 0;
+			Resources.s_Added.Clear();
 		}
 	}
 
@@ -183,7 +196,10 @@ namespace UnityEngine
 	{
 		// The tree holds no assets: prefabs and other objects load as null; art asked for by its type
 		// (a sound, a texture, a material) is a blank placeholder.
-		public static Object Load(string path) { return null; }
+		// The assets the host hands in (PlayerLoop.AddResource), by path.
+		internal static readonly Dictionary<string, Object> s_Added = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Placeholder(path, typeof(Object)); }
 
 		public static Object Load(string path, Type systemTypeInstance) { return Placeholder(path, systemTypeInstance); }
 
@@ -191,6 +207,8 @@ namespace UnityEngine
 
 		static Object Placeholder(string path, Type type)
 		{
+			Object added;
+			if (s_Added.TryGetValue(path, out added) && type.IsInstanceOfType(added)) return added;
 			Object art = null;
 			if (type == typeof(AudioClip)) art = new AudioClip();
 			else if (type == typeof(Texture2D) || type == typeof(Texture)) art = new Texture2D(1, 1, TextureFormat.RGBA32, false);

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): input and device sensors. There is no screen, keyboard,
-// touch panel or location sensor here: nothing is pressed or touched, location is off, and the on-screen
-// keyboard never closes by itself.
+// touch panel or location sensor here: nothing is pressed or touched but the keys the host lets go of
+// (PlayerLoop.ReleaseKey), location is off, and the on-screen keyboard never closes by itself.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -83,7 +84,10 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
+
+		// The keys let go of this frame; the frame's end clears them.
+		internal static readonly List<KeyCode> s_KeysUp = new List<KeyCode>();
 
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }

@@ -16,8 +16,11 @@
 //      on worker threads and are seen by the next frame. Stop when PlayerLoop.quitRequested turns true
 //      (set by Application.Quit, which also sends OnApplicationQuit).
 //   4. Pause / resume: PlayerLoop.SetApplicationPause(true) / (false) sends OnApplicationPause(bool) to
-//      every live MonoBehaviour of an active object.
-//   5. Between runs (tests): PlayerLoop.Reset() destroys every live object (OnDisable/OnDestroy run),
+//      every live MonoBehaviour of an active object. Keyboard: PlayerLoop.ReleaseKey(key) makes
+//      Input.GetKeyUp(key) true until the end of the next frame.
+//   5. Assets: PlayerLoop.AddResource(path, asset) hands the engine an asset (a prefab: a GameObject built
+//      inactive) that Resources.Load(path) gives; nothing else is loaded (scenes and prefabs are not here).
+//   6. Between runs (tests): PlayerLoop.Reset() destroys every live object (OnDisable/OnDestroy run),
 //      forgets assets, pending destroys, coroutines and Application.logMessageReceived handlers, sets
 //      Time and the frame count to 0, and reloads PlayerPrefs from the current persistentDataPath.
 using System;
@@ -61,6 +64,12 @@ namespace UnityEngine.Internal
 			Registry.ProcessDestroys();
 			Application.ProcessLevelLoad();
 			Scheduler.Cleanup();
+			Input.s_KeysUp.Clear();
+		}
+
+		public static void ReleaseKey(KeyCode key)
+		{
+			Input.s_KeysUp.Add(key);
 		}
 
 		public static void SetApplicationPause(bool paused)
@@ -68,6 +77,20 @@ namespace UnityEngine.Internal
 			foreach (MonoBehaviour mb in Registry.Behaviours())
 				if (mb.m_Awoken && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
 					Messages.Send(mb, "OnApplicationPause", paused);
+		}
+
+		// Hands the engine an asset that Resources.Load(path) then gives. A GameObject built inactive
+		// becomes a prefab: it leaves the scene and turns active without any message, so each
+		// Instantiate of it wakes a copy, as in the engine.
+		public static void AddResource(string path, Object asset)
+		{
+			GameObject prefab = asset as GameObject;
+			if (prefab != null)
+			{
+				Registry.Forget(prefab);
+				prefab.m_ActiveSelf = true;
+			}
+			Resources.s_Added[path] = asset;
 		}
 
 		public static void Reset()
@@ -78,6 +101,7 @@ namespace UnityEngine.Internal
 			Time.s_DeltaTime = 0f;
 			s_Frame = 0;
 			quitRequested = false;
+			Input.s_KeysUp.Clear();
 			Application.ResetState();
 			PlayerPrefs.Unload();
 		}
@@ -311,6 +335,12 @@ namespace UnityEngine
 			return m == null ? null : Call(mb, m, new object[] { arg });
 		}
 
+		internal static object Send(MonoBehaviour mb, string name, int arg)
+		{
+			MethodInfo m = Find(mb.GetType(), name, new Type[] { typeof(int) });
+			return m == null ? null : Call(mb, m, new object[] { arg });
+		}
+
 		// An exception in a message is logged and the loop goes on, as in the engine.
 		internal static object Call(MonoBehaviour mb, MethodInfo m, object[] args)
 		{
@@ -416,6 +446,16 @@ namespace UnityEngine
 			if (s_Assets.Count > 1024 && s_Assets.Count % 1024 == 0)
 				s_Assets.RemoveAll(w => { Object t; return !w.TryGetTarget(out t) || t.m_Destroyed; });
 			s_Assets.Add(new WeakReference<Object>(o));
+		}
+
+		// Takes a hierarchy out of the scene (it becomes an asset).
+		internal static void Forget(GameObject go)
+		{
+			s_GameObjects.Remove(go);
+			foreach (Component c in go.m_Components)
+				if (c is MonoBehaviour) s_Behaviours.Remove((MonoBehaviour)c);
+			foreach (Transform child in go.transform.m_Children)
+				Forget(child.gameObject);
 		}
 
 		internal static GameObject[] LiveGameObjects() { return s_GameObjects.ToArray(); }

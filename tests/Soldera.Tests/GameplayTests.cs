@@ -48,6 +48,7 @@ namespace Soldera.Tests
 		}
 	}
 
+	[Collection("EngineRunLoop")]
 	public class GameplayTests : ITroopConfigurationListener
 	{
 		readonly List<TroopConfigurationRecruitResult> _recruits = new List<TroopConfigurationRecruitResult>();

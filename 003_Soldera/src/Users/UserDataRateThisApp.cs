@@ -31,6 +31,7 @@ namespace Users
         public static UserDataRateThisApp FromDto(System.Collections.Generic.List<RateThisAppCycleData> i_dto, int i_rateThisAppCount)
         {
             var lTmpData = new UserDataRateThisApp();
+            lTmpData.registerConsoleCommands();
             if (i_dto == null)
                 return lTmpData;
 

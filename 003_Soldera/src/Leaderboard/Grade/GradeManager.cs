@@ -79,8 +79,7 @@ namespace Leaderboard.Grade
 			initGrade();
 
 			successEvent = GradeEvent.EVT_GRADE_DATA_REFRESHED;
-			// Errors raise the refreshed event too, not the refresh-error event.
-			errorEvent = GradeEvent.EVT_GRADE_DATA_REFRESHED;
+			errorEvent = GradeEvent.EVT_GRADE_DATA_REFRESH_ERROR;
 			callActionGetter = CallActionsUtility.Instance.BuildGetLeaderboardGrade;
 		}
 

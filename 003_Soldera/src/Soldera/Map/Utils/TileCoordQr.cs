@@ -22,10 +22,16 @@ namespace SOLDERA.Map.Utils
         {
         }
 
-        public TileCoordQr(ITileCoordQr qr) : base(qr.qDouble, qr.rDouble)
+        /// <summary>
+        /// A copy; a null one (a position not known yet) gives the tile 0, 0.
+        /// </summary>
+        public TileCoordQr(ITileCoordQr qr) : base(qr == null ? 0 : qr.qDouble, qr == null ? 0 : qr.rDouble)
         {
-            _lng = qr.Lng;
-            _lat = qr.Lat;
+            if (qr != null)
+            {
+                _lng = qr.Lng;
+                _lat = qr.Lat;
+            }
         }
 
         public double Lng

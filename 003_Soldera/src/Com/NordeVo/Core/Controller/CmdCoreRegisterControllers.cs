@@ -685,15 +685,15 @@ namespace Com.NordeVo.Core.Controller
             // the screen.
             IController locationCmd = _addRegisteredController (new CmdLocationControl (_mLocationManager));
             _frontController.AddController (
-                "EVT_CTR_REQUEST_LOCATION",
+                _addRegisteredEventType ("EVT_CTR_REQUEST_LOCATION"),
                 locationCmd
             );
             _frontController.AddController (
-                "EVT_CTR_LOCATION_AUTO_LOCATE",
+                _addRegisteredEventType ("EVT_CTR_LOCATION_AUTO_LOCATE"),
                 locationCmd
             );
             _frontController.AddController (
-                "EVT_CTR_LOCATION_SWITCH_MANUAL",
+                _addRegisteredEventType ("EVT_CTR_LOCATION_SWITCH_MANUAL"),
                 locationCmd
             );
             _frontController.AddController (

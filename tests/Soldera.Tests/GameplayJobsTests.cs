@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using HQ;
+using Influence;
+using Quests;
+using Shop;
+using SOLDERA.Map;
+using Troops;
+using UnityEngine;
+using Users;
+using Xunit;
+using ZombieAttacks;
+using CurrencyType = Shop.CurrencyType;
+using Dto = Com.NordeVo.Calls.Dto;
+using TroopType = Troops.TroopType;
+using VehicleType = HQ.VehicleType;
+
+namespace Soldera.Tests
+{
+	/// <summary>
+	/// The gameplay jobs (zombie attacks, HQ vehicles, troops, quests, daily rewards, tasks, XP) in
+	/// the launched game, triggered the way the program triggers them.
+	/// </summary>
+	[Collection("EngineRunLoop")]
+	public class GameplayJobsTests : IDisposable, IPurchaseListener
+	{
+		private const long _DAY = 86400000L;
+		private readonly GameRun _game = new GameRun();
+		private readonly List<TransactionResult> _results = new List<TransactionResult>();
+		private readonly List<IPurchasable> _toAccelerate = new List<IPurchasable>();
+		private static readonly PropertyInfo _commRoom = typeof(Soldera.CommRoom.CommRoom).GetProperty("instance");
+
+		public void Dispose()
+		{
+			_game.Dispose();
+			_commRoom.SetValue(null, null);
+		}
+
+		void IPurchaseListener.OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated)
+		{
+			_results.Add(state);
+			_toAccelerate.Add(needsToBeAccelerated);
+		}
+
+		/// <summary>The returning player, changed by edit, launched up to the first view.</summary>
+		private void _launch(Action<Dto.UserBackup> edit = null)
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			if (edit != null) edit(saved);
+			_game.StartServer();
+			_game.Launch(saved);
+			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName != Player.Host.FirstScene));
+		}
+
+		private static void _soldiersOnTheTerritory(Dto.UserBackup saved, int count)
+		{
+			saved.territories_data.owned[0].troops = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.SOLDIER, count = count } } };
+		}
+
+		private int _amount(CurrencyType type)
+		{
+			return _game.Actor<IWalletProvider>().Wallet.GetItem(type).Amount;
+		}
+
+		private bool _serverGotAfter(int logIndex, string line)
+		{
+			return Array.IndexOf(_game.Server.Log, line, logIndex) >= 0;
+		}
+
+		/// <summary>
+		/// The comm room scene object (the scene is an engine asset, absent here; inactive, so its
+		/// Awake does not look for the scene's children), with the player gone on to the map.
+		/// </summary>
+		private static void _playerOnTheMap()
+		{
+			GameObject scene = new GameObject("CommRoom");
+			scene.SetActive(false);
+			Soldera.CommRoom.CommRoom room = scene.AddComponent<Soldera.CommRoom.CommRoom>();
+			_commRoom.SetValue(null, room);
+			typeof(Soldera.CommRoom.CommRoom).GetField("_inCommRoom", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(room, false);
+		}
+
+		[Fact]
+		public void NightAttackReportAppliedLosesTheUndefendedTerritory()
+		{
+			long lastKnown = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3 * _DAY;
+			_launch(saved => saved.last_known_night_attack_timestamp = lastKnown);
+			ZombieAttackManager attacks = _game.Actor<ZombieAttackManager>();
+			MapLogicManager map = _game.Actor<MapLogicManager>();
+			long territoryId = map.OwnedTerritories[0].TerritoryId;
+			Assert.True(attacks.HasReportToProcess);
+			_playerOnTheMap();
+			int logged = _game.Server.Log.Length;
+
+			// as CmdLaunchOpenView applies it
+			Assert.True(attacks.Report.Apply());
+
+			Assert.Empty(map.OwnedTerritories);
+			Assert.Equal(territoryId, Assert.Single(map.LostTerritories).TerritoryId);
+			Assert.False(attacks.HasReportToProcess);
+			Assert.True(attacks.HasUnseenAppliedReport);
+			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_BACKUP ok")));
+			Assert.True(DateUtils.GetTimestampUTC(attacks.NightAttackProvider.LastKnownAttackDateUtc) > lastKnown);
+		}
+
+		[Fact]
+		public void DefendersWhoBeatTheNightAttackKeepTheTerritoryWithTheSurvivorsOfTheReport()
+		{
+			_launch(saved =>
+			{
+				saved.last_known_night_attack_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3 * _DAY;
+				_soldiersOnTheTerritory(saved, 10);
+			});
+			ZombieAttackManager attacks = _game.Actor<ZombieAttackManager>();
+			ITerritory territory = _game.Actor<MapLogicManager>().OwnedTerritories[0];
+			int survivors = attacks.Report.Merged.Armies[territory.TerritoryId].TotalSoldiers;
+			Assert.InRange(survivors, 1, 9);
+			_playerOnTheMap();
+
+			attacks.Report.Apply();
+
+			Assert.Same(territory, Assert.Single(_game.Actor<MapLogicManager>().OwnedTerritories));
+			Assert.Empty(_game.Actor<MapLogicManager>().LostTerritories);
+			Assert.Equal(survivors, territory.Army.GetUnit(TroopType.SOLDIER).SoldiersCount);
+		}
+
+		[Fact]
+		public void NestWhoseTimerEndedAttacksAndIsClearedWhenItsReportIsApplied()
+		{
+			long nestId = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id;
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.ZOMBIE_TYPE_1, count = 4 } } };
+			_launch(saved =>
+			{
+				_soldiersOnTheTerritory(saved, 10);
+				saved.territories_data.hostile = new List<Dto.UserTerritoryHostile> { new Dto.UserTerritoryHostile { territory_id = nestId, difficulty = 1,
+					enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIE_NEST, army = zombies, attack_range = 1, enemy_initial_attack_range = 1, life_time_sec = 6 * 3600,
+						enemy_life_end_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000 } } };
+			});
+			ZombieAttackManager attacks = _game.Actor<ZombieAttackManager>();
+			ITerritory nest = _game.Actor<MapLogicManager>().GetTerritory(nestId);
+			Assert.Equal(EnemyType.ZOMBIE_NEST, nest.Enemy.EnemyType);
+			Assert.True(attacks.HasReportToProcess);
+			Assert.Equal(1, attacks.Report.NestAttacksCount);
+			Assert.Equal(0, attacks.Report.WaveAttacksCount);
+			_playerOnTheMap();
+
+			attacks.Report.Apply();
+
+			Assert.Equal(TerritoryStateType.SCOUTABLE, nest.TerritoryStateType);
+			Assert.Null(nest.Enemy);
+			Assert.Single(_game.Actor<MapLogicManager>().OwnedTerritories);
+		}
+
+		[Fact]
+		public void VehicleUpgradeIsPaidAndItsAccelerationGivesTheLevelAndItsXp()
+		{
+			_launch();
+			IHQManager hq = _game.Actor<IHQManager>();
+			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
+			int logged = _game.Server.Log.Length;
+
+			hq.UpgradeVehicleToNextLevel(center, this);
+
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.True(center.IsUnderConstruction);
+			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
+
+			hq.AccelerateConstruction(center, this);
+
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _results);
+			Assert.False(center.IsUnderConstruction);
+			Assert.Equal(1, center.LevelIndex);
+			Assert.Equal(95, _amount(CurrencyType.STRONG_CURRENCY));
+			Assert.Equal(20, _game.Actor<IUserLevelManager>().CurrentLevel.RunningXp);
+			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_BACKUP ok")));
+		}
+
+		[Fact]
+		public void UpgradesWaitUntilTheRunningConstructionIsAccelerated()
+		{
+			_launch();
+			IHQManager hq = _game.Actor<IHQManager>();
+			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
+			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
+			hq.UpgradeVehicleToNextLevel(center, this);
+
+			hq.UpgradeVehicleToNextLevel(hq.GetOwnedVehicle(VehicleType.SCOUT), this);
+			troops.UpgradeTroopToNextLevel(troops.GetTroop(TroopType.SOLDIER), this);
+
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION, TransactionResult.ERROR_NEED_ACCELERATION }, _results);
+			Assert.Same(center, _toAccelerate[1]);
+			Assert.Same(center, _toAccelerate[2]);
+			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(300, _amount(CurrencyType.TROOP_CURRENCY));
+			Assert.Equal(0, troops.GetTroop(TroopType.SOLDIER).LevelIndex);
+		}
+
+		[Fact]
+		public void RvUpgradeIsAppliedOnceTheServerConfirmsItsLevel()
+		{
+			_launch();
+			IHQManager hq = _game.Actor<IHQManager>();
+			IVehicleOwned rv = hq.GetOwnedVehicle(VehicleType.RV);
+
+			hq.UpgradeVehicleToNextLevel(rv, this);
+
+			Assert.Empty(_results);
+			Assert.Equal(1000, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.True(_game.RunUntil(() => _results.Count > 0));
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.Contains("SET_RV_LEVEL ok", _game.Server.Log);
+			Assert.Equal(1, rv.LevelIndex);
+			Assert.True(rv.IsUnderConstruction);
+			Assert.Equal(500, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
+		}
+
+		[Fact]
+		public void TroopLevelBoughtIsSetOnTheServerAndPaidFromTheTroopCurrency()
+		{
+			_launch();
+			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
+			ITroop soldier = troops.GetTroop(TroopType.SOLDIER);
+
+			troops.UpgradeTroopToNextLevel(soldier, this);
+
+			Assert.True(_game.RunUntil(() => _results.Count > 0));
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.Contains("SET_TROOP_LEVEL ok", _game.Server.Log);
+			Assert.Equal(1, soldier.LevelIndex);
+			Assert.True(soldier.IsUnderConstruction);
+			Assert.True(troops.HasTroopCurrentlyUpgrading);
+			Assert.Equal(100, _amount(CurrencyType.TROOP_CURRENCY));
+		}
+
+		[Fact]
+		public void TroopUpgradeEndingRaisesTheArmiesOnTheTerritoriesToItsLevel()
+		{
+			// the soldiers' level 2 was bought 585 s ago and takes 600 s (it ends on the real clock)
+			_launch(saved =>
+			{
+				saved.troop_data.troops[0].level = new Dto.UserDataLevel { index = 1, start_time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 585000, time_sec = 600, viewed = true };
+				_soldiersOnTheTerritory(saved, 5);
+			});
+			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
+			ITerritory territory = _game.Actor<MapLogicManager>().OwnedTerritories[0];
+			Assert.True(troops.HasTroopCurrentlyUpgrading);
+			Assert.Equal(0, territory.Army.GetUnit(TroopType.SOLDIER).TroopLevelIndex);
+
+			Assert.True(_game.Host.RunFrames(15000, () => !troops.HasTroopCurrentlyUpgrading, 2));
+
+			Assert.Equal(1, territory.Army.GetUnit(TroopType.SOLDIER).TroopLevelIndex);
+			Assert.Equal(5, territory.Army.GetUnit(TroopType.SOLDIER).SoldiersCount);
+			Assert.Equal(10, _game.Actor<IUserLevelManager>().CurrentLevel.RunningXp);
+		}
+
+		[Fact]
+		public void DailyRewardIsCollectedOnceIntoTheWallet()
+		{
+			_launch();
+			IPlayingDayProvider days = _game.Actor<IPlayingDayProvider>();
+			IPlayingDay day = days.EndedDay;
+			Assert.False(day.Collect());
+
+			// as PopupDailyRewards marks it, then its collect button
+			day.WillBeCollected = true;
+			Assert.True(day.Collect());
+
+			Assert.Equal(1140, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.False(days.HasCollectableFinishedDayToProcess);
+			Assert.False(day.Collect());
+			Assert.Equal(1140, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		[Fact]
+		public void BuildingAVehicleCompletesItsDailyQuestWhoseRewardIsCollected()
+		{
+			_launch();
+			IHQManager hq = _game.Actor<IHQManager>();
+			IQuestsListProvider daily = _game.Actor<IQuestsProvider>().DailyQuests;
+			IQuest quest = daily.GetAvailableQuestAtIndex(1);
+			Assert.Equal(QuestType.COUNT_VEHICLE_TYPE_BUILD, quest.QuestType);
+			Assert.False(quest.IsCollectable);
+
+			hq.BuyVehicle(hq.GetVechicleForSale(VehicleType.CC1_PROD), this);
+
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.Equal(900, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.True(quest.IsCollectable);
+			Assert.True(quest.Collect());
+			Assert.Equal(400, _amount(CurrencyType.TROOP_CURRENCY));
+			Assert.DoesNotContain(quest, new List<IQuest> { daily.GetAvailableQuestAtIndex(0), daily.GetAvailableQuestAtIndex(1) });
+			Assert.True(((IQuestsListLogicManager)daily).IsCollectedQuestId(quest.QuestId));
+		}
+
+		[Fact]
+		public void TasksOfABuildingComeFromTheServerAndAWonAttackTaskPaysAndLeavesTheSurvivors()
+		{
+			_launch(saved => _soldiersOnTheTerritory(saved, 10));
+			ITerritory territory = _game.Actor<MapLogicManager>().OwnedTerritories[0];
+			List<ITask> tasks = null;
+
+			// read by BuildingTasksUI: the first read asks the server for the list
+			Assert.True(_game.RunUntil(() => (tasks = territory.AvailableTasks) != null));
+			Assert.Contains("GET_NEW_TASKS ok", _game.Server.Log);
+			Assert.Equal(3, tasks.Count);
+			ITask attack = tasks.Find(t => t.IsInstantTask && t.TaskDangerosityIndex == 1);
+			IPlayingDayManager days = _game.Actor<IPlayingDayManager>();
+			int influence = days.RunningDailyInfluencePoints;
+			attack.Run(this);
+			Assert.True(_game.RunUntil(() => attack.IsCollectable));
+			Assert.True(attack.Collect());
+
+			Assert.Contains("ATTACK_ZOMBIE_TASK ok", _game.Server.Log);
+			Assert.Equal(1080, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(influence + attack.InfluencePoints, days.RunningDailyInfluencePoints);
+			Assert.InRange(territory.Army.GetUnit(TroopType.SOLDIER).SoldiersCount, 1, 9);
+			Assert.DoesNotContain(attack, territory.AvailableTasks);
+		}
+
+		[Fact]
+		public void XpOverTwoLevelsSendsOneLevelUpWithTheLevelReached()
+		{
+			_launch();
+			IUserLevelManager levels = _game.Actor<IUserLevelManager>();
+			int logged = _game.Server.Log.Length;
+
+			// level 1 takes 100 points, level 2 250
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_ADD_LEVEL_XP", new UserLevelEvent { AddedXp = 400 });
+
+			Assert.Equal(2, levels.CurrentLevel.LevelIndex);
+			Assert.Equal(50, levels.CurrentLevel.RunningXp);
+			Assert.Equal(500, levels.CurrentLevel.TotalXp);
+			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_XP_LEVEL ok")));
+			Assert.Single(Array.FindAll(_game.Server.Log, l => l.StartsWith("SET_XP_LEVEL")));
+		}
+	}
+}

@@ -1,0 +1,445 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using Com.NordeVo.Core;
+using Fight;
+using Player;
+using Shop;
+using SOLDERA.Map;
+using SOLDERA.Map.Location;
+using SOLDERA.Map.Utils;
+using Troops;
+using UnityEngine;
+using Xunit;
+using Dto = Com.NordeVo.Calls.Dto;
+using TroopType = Troops.TroopType;
+
+namespace Soldera.Tests
+{
+	/// <summary>
+	/// The map jobs of the launched game: locating the player, other players on the map, scouting,
+	/// attacking a hostile zone and the buildings on territories, driven through the entries the
+	/// map views call.
+	/// </summary>
+	[Collection("EngineRunLoop")]
+	public class MapJobsTests : IDisposable, IPurchaseListener, ITroopConfigurationListener, ILaunchFightListener
+	{
+		readonly GameRun _game = new GameRun();
+		readonly List<TransactionResult> _purchases = new List<TransactionResult>();
+		readonly List<IPurchasable> _toAccelerate = new List<IPurchasable>();
+		readonly List<LaunchFightResult> _fights = new List<LaunchFightResult>();
+
+		public void Dispose()
+		{
+			_game.Dispose();
+		}
+
+		public void OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated = null)
+		{
+			_purchases.Add(state);
+			_toAccelerate.Add(needsToBeAccelerated);
+		}
+
+		public void OnTroopConfigurationConfirmResult(TroopConfigurationConfirmResult result, Dto.CallError error = null) { }
+
+		public void OnTroopRecruitResult(ITroopConfigSlot slot, TroopConfigurationRecruitResult result) { }
+
+		public void OnLaunchFightResult(IFight fight, LaunchFightResult result)
+		{
+			_fights.Add(result);
+		}
+
+		MapLogicManager Map { get { return _game.Actor<MapLogicManager>(); } }
+
+		int Wallet(CurrencyType type)
+		{
+			return (int)_game.Actor<ShopManager>().Wallet.GetItem(type).Amount;
+		}
+
+		bool Sent(string line)
+		{
+			return Array.IndexOf(_game.Server.Log, line) >= 0;
+		}
+
+		/// <summary>The returning player's saved game, with a hostile zone of these zombies (type, count, ...) next to its building (100, 41).</summary>
+		static Dto.UserBackup WithHostileZone(params object[] zombieTypesAndCounts)
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit>() };
+			for (int i = 0; i < zombieTypesAndCounts.Length; i += 2)
+			{
+				zombies.units.Add(new Dto.TroopUnit { type = (Dto.TroopType)zombieTypesAndCounts[i], count = (int)zombieTypesAndCounts[i + 1] });
+			}
+			saved.territories_data.hostile = new List<Dto.UserTerritoryHostile> { new Dto.UserTerritoryHostile { territory_id = new TileCoordQr(101, 41).id, difficulty = 1, enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIES, army = zombies } } };
+			return saved;
+		}
+
+		void Launch(Dto.UserBackup saved)
+		{
+			_game.StartServer();
+			_game.Launch(saved);
+			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName != Host.FirstScene), "the launch flow did not end");
+		}
+
+		/// <summary>The player's placement on the map, as the manual location view confirms it.</summary>
+		TileCoordQr Place(TileCoordQr where)
+		{
+			_game.Actor<LocationManager>().PlacePlayerAtPosition(where);
+			Assert.True(_game.RunUntil(() => Sent("INIT_RV_LOCATION ok")));
+			return _game.Actor<LocationManager>().LastKnownPosition;
+		}
+
+		Territory Select(long territoryId)
+		{
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_MAP_CTRL_SELECT_TERRITORY", new MapEvent { TerritoryID = territoryId });
+			return (Territory)Map.SelectedTerritory;
+		}
+
+		/// <summary>Troops sent from the troops screen to the selected hostile zone, brought there at once (an accelerated trip).</summary>
+		void SendSoldiers(Territory hostile, int count)
+		{
+			Map.SendTransportVehicle(hostile, this);
+			ITroopConfigurationManager configurator = _game.Actor<ITroopLogicManager>().TerritoryConfigurator;
+			ITroopConfigSlot slot = configurator.GetSlotWithType(TroopType.SOLDIER);
+			for (int i = 0; i < count; i++) slot.RecruitOne(this, TroopType.SOLDIER);
+			configurator.ConfirmConfiguration(this);
+			Assert.Equal(TerritoryStateType.HOSTILE_ZONE_TROOPS_COMING, hostile.TerritoryStateType);
+			Map.Accelerate(hostile, this);
+			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.HOSTILE_ZONE_TROOPS_ARRIVED));
+		}
+
+		/// <summary>
+		/// A second device known to the server stand-in: it takes a token, then sends its position
+		/// (shown to others) with a signed SET_BACKUP, as CallsManager signs its calls.
+		/// </summary>
+		static void OtherDeviceAt(int port, string name, double lng, double lat)
+		{
+			Dto.ProtoSerializer model = new Dto.ProtoSerializer();
+			Dto.Inject inject = new Dto.Inject { app_version = "1", device_model = "pc", lang = "en", platform = Dto.Platform.ANDROID };
+			Dto.CAOGetToken token = Post(model, port, inject, null, new Dto.CallActionIn { action_id = "1", action_type = Dto.ActionType.GET_TOKEN, get_token = new Dto.CAIGetToken { udid = name } }).get_token;
+			inject.install_id = token.install_id;
+			inject.show_me_to_others_players = true;
+			inject.geoloc = new Dto.GeoCoord { longitude = lng, latitude = lat };
+			Assert.True(Post(model, port, inject, token.token, new Dto.CallActionIn { action_id = "2", action_type = Dto.ActionType.SET_BACKUP, set_backup = new Dto.CAISetBackup { backup = new Dto.UserBackup { username = name } } }).success);
+		}
+
+		static Dto.CallActionOut Post(Dto.ProtoSerializer model, int port, Dto.Inject inject, string token, Dto.CallActionIn action)
+		{
+			MemoryStream body = new MemoryStream();
+			model.Serialize(body, new Dto.CallQuery { inject = inject, actions = new List<Dto.CallActionIn> { action } });
+			if (token != null)
+			{
+				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+				Array.Reverse(time);
+				body.Write(time, 0, 8);
+				byte[] hmac = new HMACSHA256(Encoding.UTF8.GetBytes(token)).ComputeHash(body.ToArray());
+				MemoryStream signed = new MemoryStream();
+				signed.Write(BitConverter.GetBytes(0xBADDCAFEu));
+				body.WriteTo(signed);
+				signed.Write(hmac);
+				body = signed;
+			}
+			byte[] answer = new HttpClient().PostAsync("http://127.0.0.1:" + port + "/protobuf", new ByteArrayContent(body.ToArray())).Result.Content.ReadAsByteArrayAsync().Result;
+			return ((Dto.CallResponse)model.Deserialize(new MemoryStream(answer), null, typeof(Dto.CallResponse))).responses[0];
+		}
+
+		// 3.24 Location and HQ placement
+		[Fact]
+		public void AutoLocateWithoutGpsFallsBackToManualAndThePlacementGetsTheServerTimeZone()
+		{
+			Launch(GameRun.ReturningPlayer());
+			LocationManager location = _game.Actor<LocationManager>();
+
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_LOCATION_AUTO_LOCATE");
+
+			Assert.True(_game.RunUntil(() => location.LocationMode == LocationMode.MANUAL_MODE));
+			Assert.Equal(LocationState.IS_DISABLED_NATIVE, location.LocationState);
+			Assert.False(location.HasBeenLocatedOnce);
+
+			TileCoordQr tokyo = TileCoordQr.CreateFromLngLat(139.7, 35.7);
+			Assert.Equal(tokyo.id, Place(tokyo).id);
+			Assert.True(location.HasBeenLocatedOnce);
+			// the stand-in's time zone: the position's longitude in whole hours
+			Assert.True(_game.RunUntil(() => _game.Actor<IDateManager>().UTCToLocalOffset == TimeSpan.FromHours(9)));
+			Assert.True(_game.Actor<IDateManager>().HasSetInitRvLocation);
+		}
+
+		[Fact]
+		public void AfterAGameReloadALocationRequestIsHandledOnce()
+		{
+			Launch(GameRun.ReturningPlayer());
+			LocationManager location = _game.Actor<LocationManager>();
+			Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_LOCATION_SWITCH_MANUAL");
+			int updates = 0;
+			location.AddEventListener(LocationEvent.EVT_DID_UPDATE_LOCATION, () => updates++);
+
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTRL_UNLOAD_RELOAD_GAME");
+			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName == "CommRoom"));
+			updates = 0;
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_REQUEST_LOCATION");
+
+			Assert.Equal(LocationMode.MANUAL_MODE, location.LocationMode);
+			Assert.Equal(1, updates);
+		}
+
+		// 3.2 Map browsing: other players
+		[Fact]
+		public void NearbyPlayerShowsOnTheMapOnceThePlayerIsPlacedAndCanBeSelected()
+		{
+			Launch(GameRun.ReturningPlayer());
+			OtherDeviceAt(_game.Port, "Bea", 2.36, 48.86);
+			Assert.Null(Map.PlayersOnMap);
+
+			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
+
+			Assert.True(_game.RunUntil(() => Map.PlayersOnMap != null && Map.PlayersOnMap.Count == 1));
+			Assert.True(Sent("GET_NEAR_BY_USERS ok"));
+			Assert.Equal("Bea", Map.PlayersOnMap[0].UserNameZZPlayer);
+			Assert.False(Map.IsInFogOfWar(here.id));
+			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_SELECT_PLAYER_ON_MAP", new MapEvent { PlayerId = Map.PlayersOnMap[0].UserIdZZPlayer });
+			Assert.Same(Map.PlayersOnMap[0], Map.SelectedPlayer);
+		}
+
+		// 3.3 Scouting
+		[Fact]
+		public void ScoutSentToATerritoryBringsBackItsEnemyAndReward()
+		{
+			Launch(GameRun.ReturningPlayer());
+			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
+			Territory target = Select(new TileCoordQr(here.q + 2, here.r).id);
+			int troopCurrency = Wallet(CurrencyType.TROOP_CURRENCY), cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+
+			Map.SendScoutVehicle(target, this);
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.Equal(TerritoryStateType.SCOUT_VEHICLE_COMING, target.TerritoryStateType);
+			Assert.True(Wallet(CurrencyType.TROOP_CURRENCY) < troopCurrency);
+			Map.Accelerate(target, this);
+			Assert.True(_game.RunUntil(() => target.TerritoryStateType == TerritoryStateType.SCOUTED));
+			Assert.True(Sent("GET_SCOUTED_TERRITORY_RESULT ok"));
+			int reward = (int)target.Rewards.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1).Value;
+
+			Map.CollectScout(target);
+
+			Assert.True(_game.RunUntil(() => target.TerritoryStateType == TerritoryStateType.HOSTILE_ZONE));
+			Assert.NotNull(target.Enemy);
+			Assert.True(target.Enemy.HasArmy);
+			Assert.True(reward > 0);
+			Assert.Equal(cc1 + reward, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		[Fact]
+		public void ScoutIsRefusedOffScoutableLandAndWhileAwayAndACancelRefundsHalfItsPrice()
+		{
+			Launch(GameRun.ReturningPlayer());
+			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
+			int troopCurrency = Wallet(CurrencyType.TROOP_CURRENCY);
+
+			Map.SendScoutVehicle(Map.GetOwnedBuildingAtHighestLevel.Territory, this);
+			Territory first = Select(new TileCoordQr(here.q + 2, here.r).id);
+			Map.SendScoutVehicle(first, this);
+			int price = troopCurrency - Wallet(CurrencyType.TROOP_CURRENCY);
+			Territory second = Select(new TileCoordQr(here.q - 2, here.r).id);
+			Map.SendScoutVehicle(second, this);
+
+			Assert.Equal(new[] { TransactionResult.ERROR_NOTHING_TO_PURCHASE, TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION }, _purchases);
+			Assert.Same(first, _toAccelerate[2]);
+			Assert.Equal(TerritoryStateType.SCOUTABLE, second.TerritoryStateType);
+
+			Assert.True(Map.Cancel(first));
+
+			Assert.Equal(TerritoryStateType.SCOUTABLE, first.TerritoryStateType);
+			Assert.Equal(troopCurrency - price + (int)Math.Round(price * 0.5), Wallet(CurrencyType.TROOP_CURRENCY)); // building.json scout_refund_coeff
+			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("GET_SCOUTED_TERRITORY_RESULT"));
+		}
+
+		// 3.4 Attacking a territory
+		[Fact]
+		public void SoldiersSentToAHostileZoneWinItAndLeaveItClean()
+		{
+			Launch(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_1, 4));
+			Place(new TileCoordQr(100, 43));
+			Territory hostile = Select(new TileCoordQr(101, 41).id);
+			SendSoldiers(hostile, 5);
+			int cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+
+			Map.LaunchFight(hostile, this);
+
+			Assert.True(_game.RunUntil(() => _fights.Count > 0));
+			Assert.Equal(LaunchFightResult.SUCCESS, _fights[0]);
+			Assert.True(Sent("ATTACK_HOSTILE_TERRITORY ok"));
+			Assert.Equal(TerritoryStateType.HOSTILE_ZONE_ATTACK_RESULTS, hostile.TerritoryStateType);
+			Assert.False(hostile.FightingResults.OpponentWins);
+			Assert.Equal(CollectResultType.SUCCESS, Map.CollectFight(hostile).ResultType);
+			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.CLEAN_ZONE));
+			Assert.True(Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1) > cc1);
+		}
+
+		[Fact]
+		public void FightIsRefusedBeforeTheTroopsArriveAndALostOneLeavesTheZoneHostile()
+		{
+			Launch(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_3, 30));
+			Place(new TileCoordQr(100, 43));
+			Territory hostile = Select(new TileCoordQr(101, 41).id);
+
+			Map.LaunchFight(hostile, this);
+			Assert.Equal(LaunchFightResult.ERROR_MISSING_FIGHTER, _fights[0]);
+
+			SendSoldiers(hostile, 5);
+			int cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			Map.LaunchFight(hostile, this);
+			Assert.True(_game.RunUntil(() => _fights.Count > 1));
+
+			Assert.Equal(LaunchFightResult.SUCCESS, _fights[1]);
+			Assert.True(hostile.FightingResults.OpponentWins);
+			Assert.Equal(CollectResultType.ERROR_NOTHING_TO_COLLECT, Map.CollectFight(hostile).ResultType);
+			Assert.Equal(TerritoryStateType.HOSTILE_ZONE, hostile.TerritoryStateType);
+			Assert.True(hostile.Enemy.CurrentPVRate > 0);
+			Assert.Equal(cc1, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		// 3.6 Buildings on territories
+		[Fact]
+		public void BuildingMovedOntoACleanZoneIsSetThereOnTheServer()
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			long clean = new TileCoordQr(102, 41).id;
+			saved.territories_data.cleaned = new List<Dto.UserTerritoryCleaned> { new Dto.UserTerritoryCleaned { territory_id = clean } };
+			Launch(saved);
+			IBuildingOwned building = Map.GetOwnedBuildingAtHighestLevel;
+			ITerritory from = building.Territory;
+			int sc = Wallet(CurrencyType.STRONG_CURRENCY);
+
+			Map.MoveBuilding(building, new TileCoordQr(clean), this);
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.True(Sent("SET_BUILDING_LEVEL ok"));
+			Assert.Equal(TerritoryStateType.BUILDING_OWNED, Map.GetTerritory(clean).TerritoryStateType);
+			Assert.Same(building, Map.GetTerritory(clean).BuildingOwned);
+			Assert.Equal(TerritoryStateType.CLEAN_ZONE, from.TerritoryStateType);
+			Assert.Equal(sc - 10, Wallet(CurrencyType.STRONG_CURRENCY));
+		}
+
+		/// <summary>The returning player's saved game with a clean zone at (102, 41), launched.</summary>
+		Territory LaunchWithCleanZone()
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			long clean = new TileCoordQr(102, 41).id;
+			saved.territories_data.cleaned = new List<Dto.UserTerritoryCleaned> { new Dto.UserTerritoryCleaned { territory_id = clean } };
+			Launch(saved);
+			return (Territory)Map.GetTerritory(clean);
+		}
+
+		[Fact]
+		public void BuildingBuiltOnACleanZoneIsSetOnTheServerAndItsAccelerationEndsIt()
+		{
+			Territory territory = LaunchWithCleanZone();
+			int xp = _game.Actor<Users.IUserLevelManager>().CurrentLevel.RunningXp;
+
+			Map.BuildBuildingOnTerritory(territory, this);
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.True(Sent("SET_BUILDING_LEVEL ok"));
+			Assert.Equal(TerritoryStateType.BUILDING_OWNED, territory.TerritoryStateType);
+			BuildingOwned building = (BuildingOwned)territory.BuildingOwned;
+			Assert.Equal(0, building.LevelIndex);
+			Assert.InRange(building.RemainingTimeInSeconds, 58, 60); // building.json: level 1 takes 60 s
+			Assert.Equal(700, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+
+			Map.Accelerate(territory, this);
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[1]);
+			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
+			Assert.False(building.IsUpgrading);
+			Assert.True(Wallet(CurrencyType.STRONG_CURRENCY) < 100);
+			Assert.Equal(xp + 20, _game.Actor<Users.IUserLevelManager>().CurrentLevel.RunningXp);
+		}
+
+		[Fact]
+		public void CancelledUpgradeGoesBackALevelAndRefundsHalfItsPrice()
+		{
+			Launch(GameRun.ReturningPlayer());
+			IBuildingOwned building = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
+
+			Map.UpgradeBuildingToNextLevel(building, this);
+			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Assert.Equal(1, building.LevelIndex);
+			Assert.True(building.IsUpgrading);
+			Assert.Equal(200, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+
+			Assert.True(Map.Cancel(building.Territory, this));
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _purchases);
+			Assert.Equal(0, building.LevelIndex);
+			Assert.False(building.IsUpgrading);
+			Assert.Equal(600, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1)); // building.json upgrade_refund_coeff 0.5
+			Assert.Equal(250, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_2));
+			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
+		}
+
+		[Fact]
+		public void BuildingTheServerDoesNotConfirmCostsNothing()
+		{
+			Territory territory = LaunchWithCleanZone();
+			_game.Server.Stop();
+
+			Map.BuildBuildingOnTerritory(territory, this);
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Assert.Equal(TransactionResult.ERROR_CANT_REACH_SERVER, _purchases[0]);
+			Assert.Equal(TerritoryStateType.CLEAN_ZONE, territory.TerritoryStateType);
+			Assert.Equal(1000, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		[Fact]
+		public void MoveOntoUncleanLandAndASecondUpgradeAreRefused()
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			saved.territories_data.owned.Add(new Dto.UserTerritoryOwned { territory_id = new TileCoordQr(104, 41).id, level = new Dto.UserDataLevel { index = 1, start_time = now, time_sec = 600 }, troops = new Dto.TroopArmy() });
+			Launch(saved);
+			IBuildingOwned upgrading = Map.OwnedBuildingCurrentlyUpgrading;
+			IBuildingOwned other = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
+			int sc = Wallet(CurrencyType.STRONG_CURRENCY);
+
+			Map.MoveBuilding(other, new TileCoordQr(103, 41), this);
+			Map.UpgradeBuildingToNextLevel(other, this);
+
+			Assert.NotNull(upgrading);
+			Assert.Equal(new[] { TransactionResult.ERROR_INVALID_GAME_ACTION, TransactionResult.ERROR_NEED_ACCELERATION }, _purchases);
+			Assert.Same(upgrading, _toAccelerate[1]);
+			Assert.Equal(0, other.LevelIndex);
+			Assert.Equal(sc, Wallet(CurrencyType.STRONG_CURRENCY));
+			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("SET_BUILDING_LEVEL"));
+		}
+
+		[Fact]
+		public void ProductionOfBuildingsHoldingSoldiersIsHarvestedIntoTheCollectVehicle()
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			long twoHoursAgo = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 2 * 3600000L;
+			Dto.UserTerritoryOwned guarded = saved.territories_data.owned[0];
+			guarded.troops = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.SOLDIER, count = 2 } } };
+			Dto.UserTerritoryOwned empty = new Dto.UserTerritoryOwned { territory_id = new TileCoordQr(104, 41).id, level = new Dto.UserDataLevel(), troops = new Dto.TroopArmy() };
+			saved.territories_data.owned.Add(empty);
+			foreach (Dto.UserTerritoryOwned owned in saved.territories_data.owned)
+			{
+				owned.prod = new List<Dto.UserTerritoryProduction> { new Dto.UserTerritoryProduction { currency_type = Dto.CurrencyType.CC1, start_time = twoHoursAgo } };
+			}
+			saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.CC1_BUILDING_COLLECT, grid_coord = new Dto.GridCoord { x = 2 }, level = new Dto.UserDataLevel { viewed = true } });
+
+			Launch(saved);
+
+			// two hours of a level 1 building (30 an hour) and of its 2 soldiers (1 an hour each);
+			// the building without soldiers produces nothing
+			Assert.Equal(64, _game.Actor<HQ.IHQManager>().GetOwnedVehicle(HQ.VehicleType.CC1_BUILDING_COLLECT).ProductionValueToCollect);
+		}
+	}
+}

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Analytics;
+using Com.NordeVo.Calls.Dto;
+using Com.NordeVo.Core;
+using Com.NordeVo.Core.Notifications;
+using Com.NordeVo.Protobuf;
+using Prime31;
+using SOLDERA.Sound;
+using SOLDERA.Tutorial;
+using UnityEngine;
+using UnityEngine.Internal;
+using Users;
+using Xunit;
+using AnalyticsEvent = Analytics.AnalyticsEvent;
+using TutorialId = SOLDERA.Tutorial.TutorialId;
+
+namespace Soldera.Tests
+{
+	/// <summary>
+	/// The player's system jobs as the launched game runs them: intro and tutorial, notifications,
+	/// settings, backup and sync, analytics and the FPS check.
+	/// </summary>
+	[Collection("EngineRunLoop")]
+	public class SystemJobsTests : IDisposable
+	{
+		private readonly GameRun _game = new GameRun();
+		private readonly List<string> _logs = new List<string>();
+
+		public void Dispose()
+		{
+			// The quality is a static of the game: a test that lowered it gives it back.
+			if (_game.Plugin != null && _game.Plugin.IsReady && QualityManager.IsLowQuality())
+			{
+				QualityManager.SetAutoQuality(QualityManager.Quality.High, true);
+			}
+			_game.Dispose();
+		}
+
+		private Plugin _launch(UserBackup saved)
+		{
+			_game.StartServer();
+			Plugin plugin = _game.Launch(saved);
+			Assert.True(_game.RunUntil(() => plugin.IsReady && Application.loadedLevelName != Player.Host.FirstScene), "the launch flow did not end");
+			Application.logMessageReceived += (message, stack, type) => _logs.Add(message);
+			return plugin;
+		}
+
+		private int _count(string line)
+		{
+			return _game.Server.Log.Count(l => l == line);
+		}
+
+		private LocalUserData _savedOnDevice()
+		{
+			return ProtoLoader.deserializeProtoObject<LocalUserData>(File.ReadAllBytes(Path.Combine(_game.Work, "persistent", "user", "bup.soldera")));
+		}
+
+		private void _logEvent(AnalyticsSenderType sender, IAnalyticsEventData data)
+		{
+			_game.Plugin.FrontDispatcher.DispatchEvent("LOG_EVENT", new AnalyticsEvent { SenderType = sender, EventData = data });
+		}
+
+		[Fact]
+		public void FreshPlayerSeesTheIntroThenCompletesTheLinearTutorialOnTheServer()
+		{
+			Plugin plugin = _launch(null);
+			Assert.Equal("introOpening", Application.loadedLevelName);
+			Assert.False(QualityManager.IsLowQuality());
+
+			// The intro scene's frames, at 4 frames a second, then its end.
+			for (int i = 0; i < 4; i++)
+			{
+				plugin.DispatchEventToController("CTR_EVT_UPDATE");
+				PlayerLoop.RunFrame(0.25f);
+			}
+			plugin.DispatchEventToController("INTRO_OPENING_ENDED");
+			Assert.True(QualityManager.IsLowQuality());
+
+			ITutorialManager tuto = _game.Actor<ITutorialManager>();
+			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_ON_END_RV_INTRODUCTION");
+			Assert.True(tuto.LinearHasBeenStarted);
+			// Only the current step can be completed.
+			plugin.FrontDispatcher.DispatchEvent("EVT_TUTO_CTRL_LINEAR_SET_STEP_COMPLETE", new TutorialEvent { TutorialId = TutorialId.TUT_LINEAR_MAIN, LinearStepType = tuto.LinearGetStep(1).Type });
+			Assert.Equal(0, tuto.LinearCurrentStep.IndexInGlobal);
+			int steps = 0;
+			while (!tuto.LinearIsComplete && steps++ < 100)
+			{
+				plugin.FrontDispatcher.DispatchEvent("EVT_TUTO_CTRL_LINEAR_SET_STEP_COMPLETE", new TutorialEvent { TutorialId = TutorialId.TUT_LINEAR_MAIN, LinearStepType = tuto.LinearCurrentStep.Type });
+			}
+
+			Assert.Equal(28, steps);
+			Assert.True(_game.RunUntil(() => _count("SET_LINEAR_TUTO_COMPLETE ok") == 1 && ((TutorialManager)tuto).UserDataTutorial.LinearData.WasLinearCompletionSentToServer));
+		}
+
+		[Fact]
+		public void PushRegistrationFailsSoTheOptInIsSavedOffAndBackgroundSchedulesNothing()
+		{
+			UserBackup saved = GameRun.ReturningPlayer();
+			saved.settings_data.notification_settings = new List<UserNotificationSetting> { new UserNotificationSetting { instal_id = "install-1", has_enabled_notifications = true } };
+			_launch(saved);
+			INotificationScheduler scheduler = _game.Actor<INotificationScheduler>();
+			int before = EtceteraAndroid.ScheduledNotifications.Count;
+
+			// The launch ends as a foreground: the game registers for push, which this device refuses.
+			Assert.Equal(1, scheduler.RegisterCount);
+			Assert.False(scheduler.IsActiveInGameSettings);
+			PlayerLoop.SetApplicationPause(true);
+
+			Assert.Equal(before, EtceteraAndroid.ScheduledNotifications.Count);
+			UserBackup onDisk = _savedOnDevice().backup;
+			Assert.Equal(1, onDisk.notifications_register_count);
+			Assert.False(onDisk.settings_data.notification_settings.Single(s => s.instal_id == "install-1").has_enabled_notifications);
+			PlayerLoop.SetApplicationPause(false);
+			Assert.Equal(2, scheduler.RegisterCount);
+		}
+
+		[Fact]
+		public void SettingsNameThePlayerMuteTheMusicAndOpenTheSupportMail()
+		{
+			Plugin plugin = _launch(null);
+			IUserLogicManager user = _game.Actor<IUserLogicManager>();
+			MusicManager music = (MusicManager)MusicManager.Instance;
+			AudioSource[] sources = music.GetComponentsInChildren<AudioSource>();
+			Assert.NotEmpty(sources);
+			Assert.All(sources, s => Assert.Equal(1f, s.volume));
+
+			Assert.False(user.SetUsername("B"));
+			Assert.True(user.SetUsername("Bob"));
+			Assert.False(user.SetUsername("Bobby"));
+			Assert.True(_game.RunUntil(() => user.UserName == "Bob"));
+			music.IsInOffMode = true;
+			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_MAIL_SHOW");
+
+			Assert.Equal(1, _count("SET_USERNAME ok"));
+			Assert.All(sources, s => Assert.Equal(0f, s.volume));
+			Assert.Contains("Etcetera: mail to support.zz+install-1@helpdesk.example \"[SOLDERA][Zombie Zone][install-1] Support\"", _logs);
+			Assert.True(_game.RunUntil(() => _count("SET_BACKUP ok") > 0 && _savedOnDevice().saved_on_server));
+			UserBackup saved = _savedOnDevice().backup;
+			Assert.Equal("Bob", saved.username);
+			// The music switch is kept as the game reads it back: the manager's off mode.
+			Assert.True(saved.settings_data.music_on);
+		}
+
+		[Fact]
+		public void DetectedCheatIsSavedInTheBackupOnTheDeviceAndTheServer()
+		{
+			Plugin plugin = _launch(GameRun.ReturningPlayer());
+			int saves = _count("SET_BACKUP ok");
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_CHEATER_DETECTED", new UserDataEvent { CheaterType = CheaterType.SPEED });
+
+			Assert.True(_game.RunUntil(() => _count("SET_BACKUP ok") > saves && _savedOnDevice().saved_on_server));
+			CheatData cheat = _savedOnDevice().backup.cheat_data.Single();
+			Assert.Equal("SPEED", cheat.cheat_type);
+			Assert.InRange(cheat.timestamp_last_cheat, now - 60000, now + 60000);
+		}
+
+		[Fact]
+		public void FpsCheckCollectsTheMedianAndTheBatchCarriesItToTheServer()
+		{
+			Plugin plugin = _launch(GameRun.ReturningPlayer());
+			UserDataAnalytics analytics = _game.Actor<AnalyticsSOLDERAManager>().UserDataAnalytics;
+			int sent = _count("SEND_ANALYTICS ok");
+			for (int i = 0; i < 10; i++)
+			{
+				plugin.DispatchEventToController("CTR_EVT_UPDATE");
+				PlayerLoop.RunFrame(1f / 30f);
+			}
+
+			plugin.DispatchEventToController("CTR_EVT_STOP_AND_COLLECT");
+
+			Assert.Equal(30, PlayerPrefs.GetInt(Soldera.Map.FpsCheck.FpsCheck.ExtendedMedianFps));
+			Com.NordeVo.Calls.Dto.AnalyticsEvent fps = analytics.Events.Single(e => e.type == AnalyticsEventType.FPS);
+			Assert.Equal(30, fps.event_parameters.Single(p => p.name == "MedianFPS").value_int);
+			Assert.False(QualityManager.IsLowQuality());
+			Assert.True(_game.RunUntil(() => _count("SEND_ANALYTICS ok") > sent && analytics.Events.Count == 0));
+		}
+
+		[Fact]
+		public void NewUserFunnelStepsGoOutOnceAndInOrderWhileOtherEventsKeepTheirName()
+		{
+			_launch(GameRun.ReturningPlayer());
+			// The launch logged the funnel up to 02_00 (LOADING).
+
+			_logEvent(AnalyticsSenderType.Unity, AnalyticsEventData.Create("ANALYTICS_TUTLIN_EVENT__05_00_INTRO_SCREEN_3_CAR"));
+			_logEvent(AnalyticsSenderType.Unity, AnalyticsEventData.Create("ANALYTICS_TUTLIN_EVENT__04_00_INTRO_SCREEN_2_ZOMBIES"));
+			_logEvent(AnalyticsSenderType.Unity, AnalyticsEventData.Create(AnalyticsClientTutoLinEventType.APP_LAUNCHED.ToString()));
+			_logEvent(AnalyticsSenderType.Unity, AnalyticsEventData.Create("INTRO_START"));
+
+			Assert.Equal(new[] { "03_00_INTRO_SCREEN_1_EARTH", "04_00_INTRO_SCREEN_2_ZOMBIES", "05_00_INTRO_SCREEN_3_CAR", "APP_LAUNCHED", "INTRO_START" },
+				_logs.Where(l => l.StartsWith("[Analytics] CustomEvent ")).Select(l => l.Substring(24, l.IndexOf(" {") - 24)));
+		}
+
+		[Fact]
+		public void ServerRefusingTheDeviceRaisesTheDesyncAlertAndReloadRestartsTheLaunch()
+		{
+			Plugin plugin = _launch(GameRun.ReturningPlayer());
+			// A server that no longer knows this install answers every call with the device sync error 204.
+			_game.Server.Stop();
+			_game.StartServer();
+
+			plugin.FrontDispatcher.DispatchEvent("EVT_USER_CMD_SET_BACKUP_CHANGED");
+			Assert.True(_game.RunUntil(() => _game.Server.Log.Length > 0 && EtceteraAndroid.PendingAlert != null));
+			Assert.Equal("SET_BACKUP error 204", _game.Server.Log.Single());
+			Assert.Equal("Lost connection", EtceteraAndroid.PendingAlert[0]);
+			Assert.True(EtceteraAndroid.PressAlertButton("Reload"));
+
+			// The game unloads and its launch flow starts again from the DBs update.
+			Assert.True(_game.RunUntil(() => _game.Server.Log.Contains("GET_DBS error 204")));
+			Assert.Equal(Player.Host.FirstScene, Application.loadedLevelName);
+			Assert.False(plugin.IsReady);
+		}
+	}
+}
