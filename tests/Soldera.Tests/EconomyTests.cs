@@ -131,7 +131,7 @@ namespace Soldera.Tests
 		[Fact]
 		public void InAppPurchaseOnUnpaidBillingEndsFailedAndCreditsNothing()
 		{
-			// The unpaid billing lists no product, so the pack is joined to its store product here.
+			// The store inventory is not queried here, so the pack is joined to its store product by hand.
 			IInAppPurchasableData data = _shopData.InAppPurchasablesData[0];
 			InAppPurchasable pack = new InAppPurchasable(data, new InAppPurchaseAndroidProduct(new GoogleSkuInfo { productId = data.RegularPriceSku }), null, null, null, _shop);
 			List<InAppPurchaseResult> ends = new List<InAppPurchaseResult>();
