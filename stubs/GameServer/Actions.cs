@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the answer to each ActionType, from what the request carries and
 // what the server was told before (installs, backups, factions, chats, sectors). A plain stand-in,
-// not the game's rules: fights compare the two armies' strength, scouting and tasks derive their
-// enemies from the territory id.
+// not the game's rules: fights compare the two armies' strength, scouting derives its enemies from
+// the territory id and its distance, tasks and night attacks grow with the building's level.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace GameServer
 	{
 		private class Install
 		{
-			public string Id, Token, Name, Email, Lang, Country, FactionTag;
+			public string Id, Token, Name, Lang, Country, FactionTag;
 			public Role Role;
 			public UserBackup Backup;
 			public List<SocialId> SocialIds = new List<SocialId>();
@@ -141,7 +141,6 @@ namespace GameServer
 						return 403;
 					}
 					me.Name = name;
-					me.Email = a.set_username.email ?? me.Email;
 					o.set_username = new CAOSetUsername();
 					return 0;
 				}
@@ -159,7 +158,7 @@ namespace GameServer
 
 				case ActionType.GET_ZOMBIE_NIGHT_ATTACKS:
 				{
-					// A night attack every day at 02:00 UTC on one of the player's territories.
+					// A night attack every day at 02:00 UTC on one of the player's territories, the bigger the higher its building.
 					long last = _now - (_now - 2 * _HOUR) % (24 * _HOUR);
 					bool hasTerritory = me.Buildings.Count > 0;
 					o.get_zombie_night_attacks = new CAOGetZombieNightAttacks { has_next_attack = hasTerritory,
@@ -168,7 +167,8 @@ namespace GameServer
 					if (hasTerritory && from > 0 && from < last)
 					{
 						long territory = me.Buildings.Keys.ElementAt((int)(last / (24 * _HOUR) % me.Buildings.Count));
-						o.get_zombie_night_attacks.attacks = new List<ZombieAttack> { _zombieAttack(me, territory, last, _army(TroopType.ZOMBIE_TYPE_1, 4, TroopType.ZOMBIE_TYPE_2, 2)) };
+						int n = _strength(me, territory);
+						o.get_zombie_night_attacks.attacks = new List<ZombieAttack> { _zombieAttack(me, territory, last, _army(TroopType.ZOMBIE_TYPE_1, 4 * n, TroopType.ZOMBIE_TYPE_2, 2 * n)) };
 					}
 					return 0;
 				}
@@ -275,12 +275,14 @@ namespace GameServer
 
 				case ActionType.GET_NEW_TASKS:
 				{
+					// The tasks, their zombies and rewards grow with the level of the building asked about.
 					long territory = a.get_new_tasks.territory_id;
+					int n = _strength(me, territory);
 					var tasks = new List<Task>
 					{
-						new Task { type = TaskType.ZOMBIE_ATTACK, dangerosity_index = 1, influence_points = 5, earnings = _wallet(CurrencyType.CC1, 80), army = _army(TroopType.ZOMBIE_TYPE_1, 3) },
-						new Task { type = TaskType.ZOMBIE_ATTACK, dangerosity_index = 2, influence_points = 10, earnings = _wallet(CurrencyType.CC1, 150, CurrencyType.CC2, 30), army = _army(TroopType.ZOMBIE_TYPE_1, 4, TroopType.ZOMBIE_TYPE_2, 2) },
-						new Task { type = TaskType.DANGEROUS_SPOT, dangerosity_index = 1, influence_points = 3, timed_duration_sec = 600, earnings = _wallet(CurrencyType.CC2, 50) },
+						new Task { type = TaskType.ZOMBIE_ATTACK, dangerosity_index = 1, influence_points = 5 * n, earnings = _wallet(CurrencyType.CC1, 80 * n), army = _army(TroopType.ZOMBIE_TYPE_1, 3 * n) },
+						new Task { type = TaskType.ZOMBIE_ATTACK, dangerosity_index = 2, influence_points = 10 * n, earnings = _wallet(CurrencyType.CC1, 150 * n, CurrencyType.CC2, 30 * n), army = _army(TroopType.ZOMBIE_TYPE_1, 4 * n, TroopType.ZOMBIE_TYPE_2, 2 * n) },
+						new Task { type = TaskType.DANGEROUS_SPOT, dangerosity_index = 1, influence_points = 3 * n, timed_duration_sec = 600, earnings = _wallet(CurrencyType.CC2, 50 * n) },
 					};
 					foreach (Task task in tasks)
 					{
@@ -436,9 +438,7 @@ namespace GameServer
 					if (mine.Invited.Contains(target)) return 438;
 					mine.Invited.Add(target);
 					mine.Chat.Add(_message(MessageType.PLAYER_INVITATION_SENT, me, null, mine));
-					ChatMessage invitation = _message(MessageType.PENDING_INVITATION, me, null, mine);
-					invitation.invited_user_id = target.Id;
-					_localChat.Add(invitation);
+					_localChat.Add(_message(MessageType.PENDING_INVITATION, me, null, mine, 0, target.Id));
 					o.faction_send_player_invitation = new CAOFactionSendPlayerInvitation();
 					return 0;
 				}
@@ -520,10 +520,7 @@ namespace GameServer
 					CAIPutFactionMessage r = a.put_faction_message;
 					if (mine == null) return 441;
 					MessageType type = r.target_sector_id > 0 ? MessageType.SECTOR_FOCUS : r.target_backup_id != null ? MessageType.DIRECT : MessageType.NORMAL;
-					ChatMessage message = _message(type, me, r.message, mine);
-					message.sector_id = r.target_sector_id;
-					message.invited_user_id = r.target_backup_id;
-					mine.Chat.Add(message);
+					mine.Chat.Add(_message(type, me, r.message, mine, r.target_sector_id, r.target_backup_id));
 					o.put_faction_message = new CAOPutFactionMessage();
 					return 0;
 				}
@@ -540,10 +537,7 @@ namespace GameServer
 				{
 					CAIPutLocalChatMessage r = a.put_local_chat_message;
 					if (me.BannedUntil > _now) return 450;
-					ChatMessage message = _message(r.target_backup_id != null ? MessageType.DIRECT : MessageType.NORMAL, me, r.message, mine);
-					message.sector_id = r.target_sector_id;
-					message.invited_user_id = r.target_backup_id;
-					_localChat.Add(message);
+					_localChat.Add(_message(r.target_backup_id != null ? MessageType.DIRECT : MessageType.NORMAL, me, r.message, mine, r.target_sector_id, r.target_backup_id));
 					o.put_local_chat_message = new CAOPutLocalChatMessage();
 					return 0;
 				}
@@ -818,9 +812,9 @@ namespace GameServer
 			}
 		}
 
-		private ChatMessage _message(MessageType type, Install author, string text, FactionState f)
+		private ChatMessage _message(MessageType type, Install author, string text, FactionState f, long sector = 0, string target = null)
 		{
-			return new ChatMessage { timestamp = _now, message_type = type, author_name = author.Name, author_id = author.Id, message = text, uuid = ++_uuid,
+			return new ChatMessage { timestamp = _now, message_type = type, author_name = author.Name, author_id = author.Id, message = text, uuid = ++_uuid, sector_id = sector, invited_user_id = target,
 				grade_index = _grade(author), geo_coord = author.Geo, has_faction_vehicle = author.FactionVehicle,
 				faction_tag = f == null ? null : f.Dto.light_data.faction_tag, faction_blazon_id = f == null ? 0 : f.Dto.light_data.blazon_id };
 		}
@@ -851,7 +845,7 @@ namespace GameServer
 			s.Troops.TryGetValue(me, out mineThere);
 			return new SectorMidDetails { light_data = _sectorLight(s), my_territories_count = me.Buildings.Count,
 				my_faction = me.FactionTag == null ? null : _onSector(_factions[me.FactionTag], s),
-				my_troops = mineThere == null ? null : new TroopUnit { type = mineThere.units[0].type, level = mineThere.units[0].level, count = _count(mineThere), owner_id = me.Id } };
+				my_troops = mineThere == null ? null : _troops(mineThere, me.Id) };
 		}
 
 		private FactionOnSector _onSector(FactionState f, SectorState s)
@@ -866,7 +860,15 @@ namespace GameServer
 		{
 			return new UserOnSector { user_id = i.Id, user_name = i.Name, territories_count = i.Buildings.Count, user_xp_level = i.Xp, geo_coord = i.Geo,
 				last_connexion = i.LastSeen, role = i.Role, grade_index = _grade(i),
-				troops = new TroopUnit { type = army.units[0].type, level = army.units[0].level, count = _count(army), owner_id = i.Id } };
+				troops = _troops(army, i.Id) };
+		}
+
+		/// <summary>
+		/// A user's army on a sector as one unit: its first unit's type and level, all its soldiers.
+		/// </summary>
+		private static TroopUnit _troops(TroopArmy army, string owner)
+		{
+			return new TroopUnit { type = army.units[0].type, level = army.units[0].level, count = _count(army), owner_id = owner };
 		}
 
 		private FactionInFight _inFight(FactionState f, int before, int after, int prestigeWon)
@@ -911,6 +913,16 @@ namespace GameServer
 		private static int _count(TroopArmy army)
 		{
 			return army == null || army.units == null ? 0 : army.units.Sum(u => u.count);
+		}
+
+		/// <summary>
+		/// 1 + the level of the player's building on the territory (1 where the server knows none).
+		/// </summary>
+		private static int _strength(Install me, long territory)
+		{
+			int level;
+			me.Buildings.TryGetValue(territory, out level);
+			return 1 + Math.Max(0, level);
 		}
 
 		/// <summary>
@@ -998,7 +1010,8 @@ namespace GameServer
 
 		/// <summary>
 		/// What a scout finds: always zombies; a nest, or a boss when none is on the map, on some
-		/// territory ids; more of them the farther the territory is from the player's buildings.
+		/// territory ids; more of them the farther the territory is from the player's buildings. A nest
+		/// reaches the nearest ring of the player's territories the request counts (1 when none is near).
 		/// </summary>
 		private ScoutedTerritoryResult _scout(ScoutedTerritory s, bool bossOnMap)
 		{
@@ -1008,7 +1021,7 @@ namespace GameServer
 			TroopArmy army = _army(TroopType.ZOMBIE_TYPE_1, 2 + 2 * difficulty);
 			if (difficulty >= 2) army.units.Add(new TroopUnit { type = TroopType.ZOMBIE_TYPE_2, count = difficulty });
 			if (difficulty >= 4) army.units.Add(new TroopUnit { type = TroopType.ZOMBIE_TYPE_3, count = difficulty - 2 });
-			int range = type == EnemyType.ZOMBIE_NEST ? Math.Min(2, Math.Max(1, ((BuildingDb)_dbs[DbType.BUILDING]).max_attack_range)) : 0;
+			int range = type == EnemyType.ZOMBIE_NEST ? Math.Max(1, (s.territories_by_attack_range ?? new List<int>()).FindIndex(c => c > 0) + 1) : 0;
 			int life = _states(army, null, 1).Sum(x => x.abilities.defense) + (type == EnemyType.ZOMBIE_BOSS ? _level(TroopType.ZOMBIE_TYPE_BOSS, 0).fighter.abilities.defense : 0);
 			return new ScoutedTerritoryResult { territory_id = s.territory_id, type = ScoutedResultType.HOSTILE, difficulty = difficulty,
 				earnings = _wallet(CurrencyType.CC1, 60 * difficulty, CurrencyType.CC2, 20 * difficulty), influence_points = 10 * difficulty,

@@ -1,12 +1,10 @@
 // Stand-in for the NGUI kit: UIAtlas, a material and the named sprite rectangles in its texture.
-using System.Collections.Generic;
+// The rectangles come with the atlas asset, which is not here: an atlas holds no sprite.
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
 {
 	public Material spriteMaterial;
-
-	private List<UISpriteData> mSprites = new List<UISpriteData>();
 
 	public Texture texture
 	{
@@ -15,6 +13,6 @@ public class UIAtlas : MonoBehaviour
 
 	public UISpriteData GetSprite(string name)
 	{
-		return mSprites.Find(s => s.name == name);
+		return null;
 	}
 }

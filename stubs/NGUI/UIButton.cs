@@ -1,7 +1,6 @@
 // Stand-in for the NGUI kit: UIButton. Clicks reach the game only through onClick, run by
-// EventDelegate.Execute(button.onClick) (UICamera does so for a click on its collider).
+// EventDelegate.Execute(button.onClick).
 using System.Collections.Generic;
-using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
@@ -24,7 +23,7 @@ public class UIButton : UIButtonColor
 	}
 
 	/// <summary>
-	/// A disabled button takes no clicks and shows its disabled state; its collider follows.
+	/// A disabled button shows its disabled state.
 	/// </summary>
 	public bool isEnabled
 	{
@@ -32,8 +31,6 @@ public class UIButton : UIButtonColor
 		set
 		{
 			mIsEnabled = value;
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);
 		}
 	}

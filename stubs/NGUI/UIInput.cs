@@ -26,11 +26,6 @@ public class UIInput : MonoBehaviour
 
 	public string value
 	{
-		get
-		{
-			UILabel label = Label();
-			return label != null ? label.text : "";
-		}
 		set
 		{
 			UILabel label = Label();

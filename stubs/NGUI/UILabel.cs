@@ -1,7 +1,5 @@
 // Stand-in for the NGUI kit: UILabel keeps its text and settings for the game to read back; no
 // glyphs are laid out or drawn.
-using UnityEngine;
-
 public class UILabel : UIWidget
 {
 	public int fontSize = 16;

@@ -8,12 +8,10 @@ public abstract class UIRect : MonoBehaviour
 	{
 		public Transform target;
 		public int absolute;
-		private float mRelative;
 
 		public void Set(Transform target, float relative, float absolute)
 		{
 			this.target = target;
-			mRelative = relative;
 			this.absolute = (int)Mathf.Floor(absolute + 0.5f);
 		}
 	}

@@ -21,13 +21,12 @@ public class UIScrollView : MonoBehaviour
 	public OnDragNotification onMomentumMove;
 	public OnDragNotification onStoppedMoving;
 
-	private Vector3 mMomentum = Vector3.zero;
 	private Vector3 mStartPosition;
 	private bool mHasStart;
 
 	public Vector3 currentMomentum
 	{
-		get { return mMomentum; }
+		get { return Vector3.zero; }
 	}
 
 	public UIPanel panel
@@ -48,12 +47,11 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Back to where the view started, with no momentum left.
+	/// Back to where the view started.
 	/// </summary>
 	public void ResetPosition()
 	{
 		KeepStart();
-		mMomentum = Vector3.zero;
 		MoveTo(mStartPosition);
 	}
 

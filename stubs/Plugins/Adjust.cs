@@ -5,12 +5,10 @@ namespace com.adjust.sdk
 {
 	public class AdjustConfig
 	{
-		public string appToken;
 		public AdjustEnvironment environment;
 		public AdjustLogLevel logLevel;
 
 		public AdjustConfig(string appToken, AdjustEnvironment environment) {
-			this.appToken = appToken;
 			this.environment = environment;
 		}
 

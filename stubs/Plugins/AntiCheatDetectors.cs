@@ -1,4 +1,4 @@
-// Stand-in for CodeStage Anti-Cheat Toolkit's detectors: they keep the callback and never detect anything.
+// Stand-in for CodeStage Anti-Cheat Toolkit's detectors: they never detect anything, so the callback given is never called.
 using System;
 
 namespace CodeStage.AntiCheat.Detectors
@@ -11,13 +11,10 @@ namespace CodeStage.AntiCheat.Detectors
 		public int coolDown;
 		public int maxFalsePositives;
 
-		private Action _onDetected;
-
 		public static void StartDetection(Action callback) {
 			if (Instance == null) {
 				Instance = new SpeedHackDetector();
 			}
-			Instance._onDetected = callback;
 		}
 
 		public static void Dispose() {
@@ -27,14 +24,10 @@ namespace CodeStage.AntiCheat.Detectors
 
 	public static class ObscuredCheatingDetector
 	{
-		private static Action _onDetected;
-
 		public static void StartDetection(Action callback) {
-			_onDetected = callback;
 		}
 
 		public static void Dispose() {
-			_onDetected = null;
 		}
 	}
 }

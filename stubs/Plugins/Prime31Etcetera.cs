@@ -10,17 +10,13 @@ namespace Prime31
 	public class AndroidNotificationConfiguration
 	{
 		public long secondsFromNow;
-		public string title;
 		public string subtitle;
-		public string tickerText;
 		public string largeIcon;
 		public string smallIcon;
 
 		public AndroidNotificationConfiguration(long secondsFromNow, string title, string subtitle, string tickerText) {
 			this.secondsFromNow = secondsFromNow;
-			this.title = title;
 			this.subtitle = subtitle;
-			this.tickerText = tickerText;
 		}
 	}
 

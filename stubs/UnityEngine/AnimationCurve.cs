@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): AnimationCurve and Keyframe, evaluated for real (cubic
 // Hermite between keys, clamped outside them).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

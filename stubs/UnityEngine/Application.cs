@@ -161,7 +161,6 @@ namespace UnityEngine
 			s_PendingLevel = null;
 			s_Levels.Clear();
 			logMessageReceived = null;
-			targetFrameRate = 0;
 			Resources.s_Added.Clear();
 		}
 	}
@@ -269,7 +268,7 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(s_Store, s_Json));
 		}
 
-		static void Put<T>(Dictionary<string, T> into, string key, T value)
+		static void Put<T>(Func<Store, Dictionary<string, T>> which, string key, T value)
 		{
 			lock (s_Lock)
 			{
@@ -277,7 +276,7 @@ namespace UnityEngine
 				d.ints.Remove(key);
 				d.floats.Remove(key);
 				d.strings.Remove(key);
-				into[key] = value;
+				which(d)[key] = value;
 				Write();
 			}
 		}
@@ -291,11 +290,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static void SetInt(string key, int value) { lock (s_Lock) Put(Data.ints, key, value); }
+		public static void SetInt(string key, int value) { Put(d => d.ints, key, value); }
 
-		public static void SetFloat(string key, float value) { lock (s_Lock) Put(Data.floats, key, value); }
+		public static void SetFloat(string key, float value) { Put(d => d.floats, key, value); }
 
-		public static void SetString(string key, string value) { lock (s_Lock) Put(Data.strings, key, value ?? ""); }
+		public static void SetString(string key, string value) { Put(d => d.strings, key, value ?? ""); }
 
 		public static int GetInt(string key, int defaultValue) { return Get(d => d.ints, key, defaultValue); }
 

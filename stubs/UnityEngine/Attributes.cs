@@ -19,17 +19,12 @@ namespace UnityEngine
 
 	public class TooltipAttribute : PropertyAttribute
 	{
-		readonly string m_Tooltip;
-
-		public TooltipAttribute(string tooltip) { m_Tooltip = tooltip; }
+		public TooltipAttribute(string tooltip) { }
 	}
 
 	public sealed class RangeAttribute : PropertyAttribute
 	{
-		readonly float m_Min;
-		readonly float m_Max;
-
-		public RangeAttribute(float min, float max) { m_Min = min; m_Max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -48,8 +43,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		readonly string m_AddComponentMenu;
-
-		public AddComponentMenu(string menuName) { m_AddComponentMenu = menuName; }
+		public AddComponentMenu(string menuName) { }
 	}
 }

@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): the immediate-mode GUI used by debug overlays. OnGUI is never
-// sent here (nothing is drawn), so these only give back their inputs; TextEditor.Copy keeps the copied text.
-using System;
+// sent here (nothing is drawn), so these only give back their inputs; there is no clipboard for TextEditor.Copy.
 
 namespace UnityEngine
 {
 	public class GUIContent
 	{
-		internal readonly string m_Text;
-
-		public GUIContent(string text) { m_Text = text; }
+		public GUIContent(string text) { }
 	}
 
 	public class GUIStyle
@@ -17,9 +14,6 @@ namespace UnityEngine
 
 	public sealed class GUILayoutOption
 	{
-		internal readonly float m_Width;
-
-		internal GUILayoutOption(float width) { m_Width = width; }
 	}
 
 	public class GUI
@@ -53,17 +47,15 @@ namespace UnityEngine
 
 		public static void Space(float pixels) { }
 
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(width); }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 	}
 
 	public class TextEditor
 	{
-		internal static string s_Clipboard = "";
-
-		public GUIContent content { get; set; } = new GUIContent("");
+		public GUIContent content { get; set; }
 
 		public void SelectAll() { }
 
-		public void Copy() { s_Clipboard = content == null ? "" : content.m_Text; }
+		public void Copy() { }
 	}
 }

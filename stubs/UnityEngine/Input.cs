@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): input and device sensors. There is no screen, keyboard,
 // touch panel or location sensor here: nothing is pressed or touched but the keys the host lets go of
 // (PlayerLoop.ReleaseKey), location is off, and the on-screen keyboard never closes by itself.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,19 +24,14 @@ namespace UnityEngine
 		Ended = 3,
 	}
 
+	// No touch panel: Input gives no Touch.
 	public struct Touch
 	{
-		internal Vector2 m_Position;
-		internal Vector2 m_DeltaPosition;
-		internal float m_DeltaTime;
-		internal TouchPhase m_Phase;
-		internal int m_TapCount;
-
-		public Vector2 position { get { return m_Position; } }
-		public Vector2 deltaPosition { get { return m_DeltaPosition; } }
-		public float deltaTime { get { return m_DeltaTime; } }
-		public TouchPhase phase { get { return m_Phase; } }
-		public int tapCount { get { return m_TapCount; } }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
+		public float deltaTime { get; }
+		public TouchPhase phase { get; }
+		public int tapCount { get; }
 	}
 
 	public class Gyroscope

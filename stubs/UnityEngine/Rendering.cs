@@ -57,7 +57,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] m_Pixels;
-		internal byte[] m_EncodedData;
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
@@ -93,12 +92,11 @@ namespace UnityEngine
 		// nothing to upload
 		public void Apply() { }
 
-		// Keeps the encoded bytes and takes the size from a PNG or JPEG header (no decoding).
+		// Takes the size from a PNG or JPEG header (no decoding: nothing is drawn).
 		public bool LoadImage(byte[] data)
 		{
 			int w, h;
 			if (data == null || !ImageSize(data, out w, out h)) return false;
-			m_EncodedData = data;
 			m_Width = w;
 			m_Height = h;
 			m_Pixels = null;
@@ -134,16 +132,10 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		internal readonly int m_Depth;
-		internal readonly RenderTextureFormat m_Format;
-		internal bool m_Created;
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
 		{
 			m_Width = width;
 			m_Height = height;
-			m_Depth = depth;
-			m_Format = format;
 		}
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
@@ -152,9 +144,10 @@ namespace UnityEngine
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
 
-		public bool Create() { m_Created = true; return true; }
+		// nothing is drawn into it
+		public bool Create() { return true; }
 
-		public void Release() { m_Created = false; }
+		public void Release() { }
 
 		public void DiscardContents(bool discardColor, bool discardDepth) { }
 	}
@@ -162,7 +155,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-		static readonly Dictionary<string, object> s_Globals = new Dictionary<string, object>();
 
 		// No shader assets here: a named placeholder (the same object for the same name).
 		public static Shader Find(string name)
@@ -179,9 +171,10 @@ namespace UnityEngine
 
 		public bool isSupported { get { return true; } }
 
-		public static void SetGlobalFloat(string propertyName, float value) { s_Globals[propertyName] = value; }
+		// nothing renders here
+		public static void SetGlobalFloat(string propertyName, float value) { }
 
-		public static void SetGlobalVector(string propertyName, Vector4 vec) { s_Globals[propertyName] = vec; }
+		public static void SetGlobalVector(string propertyName, Vector4 vec) { }
 	}
 
 	public class Material : Object
@@ -240,12 +233,10 @@ namespace UnityEngine
 		public void SetVector(string propertyName, Vector4 vector) { m_Props[propertyName] = vector; }
 	}
 
+	// Nothing is drawn: the mesh keeps its vertex arrays (Renderer.bounds reads the vertices); the
+	// indices go nowhere.
 	public class Mesh : Object
 	{
-		internal int[] m_Indices = new int[0];
-		internal MeshTopology m_Topology;
-		internal Bounds m_Bounds;
-
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector3[] normals { get; set; }
 		public Vector4[] tangents { get; set; }
@@ -263,28 +254,14 @@ namespace UnityEngine
 			tangents = null;
 			colors = null;
 			uv2 = uv3 = uv4 = null;
-			m_Indices = new int[0];
 		}
 
-		public void SetTriangles(int[] triangles, int submesh) { SetIndices(triangles, MeshTopology.Triangles, submesh); }
+		public void SetTriangles(int[] triangles, int submesh) { }
 
-		public void SetIndices(int[] indices, MeshTopology topology, int submesh)
-		{
-			m_Indices = indices;
-			m_Topology = topology;
-		}
+		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { }
 
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { m_Bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
-			Vector3 min = vertices[0], max = vertices[0];
-			foreach (Vector3 v in vertices)
-			{
-				min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-				max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-			}
-			m_Bounds = new Bounds((min + max) * 0.5f, max - min);
-		}
+		// Renderer.bounds computes the box from the vertices when asked
+		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component
@@ -353,27 +330,22 @@ namespace UnityEngine
 	{
 	}
 
+	// nothing is drawn here
 	public class LineRenderer : Renderer
 	{
-		Vector3[] m_Positions = new Vector3[0];
-		Color m_StartColor = Color.white, m_EndColor = Color.white;
-		float m_StartWidth = 1f, m_EndWidth = 1f;
+		public void SetVertexCount(int count) { }
 
-		public void SetVertexCount(int count) { Array.Resize(ref m_Positions, count); }
+		public void SetPosition(int index, Vector3 position) { }
 
-		public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
+		public void SetColors(Color start, Color end) { }
 
-		public void SetColors(Color start, Color end) { m_StartColor = start; m_EndColor = end; }
-
-		public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
+		public void SetWidth(float start, float end) { }
 	}
 
 	public class Camera : Behaviour
 	{
 		float? m_Aspect;
 		float m_FieldOfView = 60f;
-		Shader m_ReplacementShader;
-		string m_ReplacementTag;
 
 		public float orthographicSize { get; set; } = 5f;
 		public bool orthographic { get; set; }
@@ -466,23 +438,13 @@ namespace UnityEngine
 		// nothing is drawn here
 		public void Render() { }
 
-		public void SetReplacementShader(Shader shader, string replacementTag)
-		{
-			m_ReplacementShader = shader;
-			m_ReplacementTag = replacementTag;
-		}
+		public void SetReplacementShader(Shader shader, string replacementTag) { }
 	}
 
+	// nothing is drawn here
 	public class Sprite : Object
 	{
-		internal Texture2D m_Texture;
-		internal Rect m_Rect;
-		internal Vector2 m_Pivot;
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot };
-		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
 	}
 
 	public struct CharacterInfo
@@ -551,13 +513,12 @@ namespace UnityEngine
 		}
 	}
 
+	// nothing is drawn here
 	public class ParticleSystem : Component
 	{
-		internal bool m_Playing;
+		public void Play() { }
 
-		public void Play() { m_Playing = true; }
-
-		public void Stop() { m_Playing = false; }
+		public void Stop() { }
 	}
 
 	public class Collider : Component
@@ -571,9 +532,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		internal Collider m_Collider;
-
-		public Collider collider { get { return m_Collider; } }
+		public Collider collider { get; }
 	}
 
 	// There is no physics scene here: rays hit nothing.
@@ -609,26 +568,23 @@ namespace UnityEngine
 		}
 	}
 
+	// No sound assets here: a blank clip.
 	public class AudioClip : Object
 	{
-		internal float m_Length;
-
-		public float length { get { return m_Length; } }
+		public float length { get; }
 	}
 
-	// No sound device here: the source keeps its settings and whether it plays.
+	// No sound device here: the source keeps its settings and plays nothing.
 	public class AudioSource : Behaviour
 	{
-		internal bool m_Playing;
-
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float spatialBlend { get; set; }
 		public float volume { get; set; } = 1f;
 
-		public void Play() { m_Playing = true; }
+		public void Play() { }
 
-		public void Stop() { m_Playing = false; }
+		public void Stop() { }
 	}
 
 	public class AudioListener : Behaviour

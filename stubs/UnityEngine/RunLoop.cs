@@ -465,7 +465,7 @@ namespace UnityEngine
 		internal static List<Object> FindObjects(Type type, bool includeInactive)
 		{
 			List<Object> found = new List<Object>();
-			if (typeof(Component).IsAssignableFrom(type) || type.IsInterface || type == typeof(Object))
+			if (typeof(Component).IsAssignableFrom(type) || type == typeof(Object))
 			{
 				foreach (GameObject go in s_GameObjects.ToArray())
 					if (includeInactive || go.activeInHierarchy)

@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Text;
+using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.LifeCycle;
@@ -79,10 +84,27 @@ namespace Soldera.Tests
 		/// </summary>
 		public Plugin LaunchReady()
 		{
+			return LaunchReady(ReturningPlayer());
+		}
+
+		/// <summary>The same with this saved game on the device (none: a new player).</summary>
+		public Plugin LaunchReady(UserBackup saved)
+		{
 			StartServer();
-			Launch(ReturningPlayer());
+			Launch(saved);
 			Assert.True(RunUntil(() => Plugin.IsReady && Application.loadedLevelName != Host.FirstScene), "the launch flow did not end");
 			return Plugin;
+		}
+
+		/// <summary>How many times the server logged this line (e.g. "SET_BACKUP ok").</summary>
+		public int Logged(string line)
+		{
+			return Server.Log.Count(l => l == line);
+		}
+
+		public int Amount(Shop.CurrencyType type)
+		{
+			return Actor<Shop.IWalletProvider>().Wallet.GetItem(type).Amount;
 		}
 
 		/// <summary>
@@ -166,6 +188,57 @@ namespace Soldera.Tests
 			{
 				Directory.Delete(Work, true);
 			}
+		}
+	}
+
+	/// <summary>
+	/// Another player's device: talks to the server stand-in as CallsManager does (signed with its
+	/// token), with actions built by the game's own CallActionsUtility.
+	/// </summary>
+	public sealed class OtherDevice
+	{
+		private static readonly ProtoSerializer _model = new ProtoSerializer();
+		private static readonly HttpClient _http = new HttpClient();
+		private readonly string _url;
+		private readonly Inject _inject = new Inject { app_version = "1.0.2", device_model = "pc", lang = "en", build_number = 371, platform = Platform.ANDROID };
+		private readonly string _token;
+
+		public string Id { get { return _inject.install_id; } }
+
+		/// <summary>A new install, named as its player; shown to the others at shownAt, if given.</summary>
+		public OtherDevice(int port, string name, GeoCoord shownAt = null)
+		{
+			_url = "http://127.0.0.1:" + port + "/protobuf";
+			CAOGetToken t = Do(CallActionsUtility.Instance.BuildGetToken(name, null)).get_token;
+			_inject.install_id = t.install_id;
+			_token = t.token;
+			_inject.geoloc = shownAt;
+			_inject.show_me_to_others_players = shownAt != null;
+			Do(CallActionsUtility.Instance.BuildSetBackup(new UserBackup { username = name }));
+		}
+
+		/// <summary>An install the server already knows (the launched game's account, from another device).</summary>
+		public OtherDevice(int port, string installId, string token)
+		{
+			_url = "http://127.0.0.1:" + port + "/protobuf";
+			_inject.install_id = installId;
+			_token = token;
+		}
+
+		public CallActionOut Do(CallActionIn action)
+		{
+			MemoryStream proto = new MemoryStream();
+			_model.Serialize(proto, new CallQuery { inject = _inject, actions = new List<CallActionIn> { action } });
+			byte[] body = proto.ToArray();
+			if (_token != null)
+			{
+				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+				Array.Reverse(time);
+				byte[] signedPart = body.Concat(time).ToArray();
+				body = BitConverter.GetBytes(0xBADDCAFEu).Concat(signedPart).Concat(new HMACSHA256(Encoding.UTF8.GetBytes(_token)).ComputeHash(signedPart)).ToArray();
+			}
+			byte[] answer = _http.PostAsync(_url, new ByteArrayContent(body)).Result.Content.ReadAsByteArrayAsync().Result;
+			return ((CallResponse)_model.Deserialize(new MemoryStream(answer), null, typeof(CallResponse))).responses[0];
 		}
 	}
 }

@@ -48,24 +48,12 @@ namespace Soldera.Tests
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			if (edit != null) edit(saved);
-			_game.StartServer();
-			_game.Launch(saved);
-			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName != Player.Host.FirstScene));
+			_game.LaunchReady(saved);
 		}
 
 		private static void _soldiersOnTheTerritory(Dto.UserBackup saved, int count)
 		{
 			saved.territories_data.owned[0].troops = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.SOLDIER, count = count } } };
-		}
-
-		private int _amount(CurrencyType type)
-		{
-			return _game.Actor<IWalletProvider>().Wallet.GetItem(type).Amount;
-		}
-
-		private bool _serverGotAfter(int logIndex, string line)
-		{
-			return Array.IndexOf(_game.Server.Log, line, logIndex) >= 0;
 		}
 
 		/// <summary>
@@ -91,7 +79,7 @@ namespace Soldera.Tests
 			long territoryId = map.OwnedTerritories[0].TerritoryId;
 			Assert.True(attacks.HasReportToProcess);
 			_playerOnTheMap();
-			int logged = _game.Server.Log.Length;
+			int saves = _game.Logged("SET_BACKUP ok");
 
 			// as CmdLaunchOpenView applies it
 			Assert.True(attacks.Report.Apply());
@@ -100,7 +88,7 @@ namespace Soldera.Tests
 			Assert.Equal(territoryId, Assert.Single(map.LostTerritories).TerritoryId);
 			Assert.False(attacks.HasReportToProcess);
 			Assert.True(attacks.HasUnseenAppliedReport);
-			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_BACKUP ok")));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > saves));
 			Assert.True(DateUtils.GetTimestampUTC(attacks.NightAttackProvider.LastKnownAttackDateUtc) > lastKnown);
 		}
 
@@ -158,23 +146,23 @@ namespace Soldera.Tests
 			_launch();
 			IHQManager hq = _game.Actor<IHQManager>();
 			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
-			int logged = _game.Server.Log.Length;
+			int saves = _game.Logged("SET_BACKUP ok");
 
 			hq.UpgradeVehicleToNextLevel(center, this);
 
 			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
 			Assert.True(center.IsUnderConstruction);
-			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
-			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
+			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
 
 			hq.AccelerateConstruction(center, this);
 
 			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _results);
 			Assert.False(center.IsUnderConstruction);
 			Assert.Equal(1, center.LevelIndex);
-			Assert.Equal(95, _amount(CurrencyType.STRONG_CURRENCY));
+			Assert.Equal(95, _game.Amount(CurrencyType.STRONG_CURRENCY));
 			Assert.Equal(20, _game.Actor<IUserLevelManager>().CurrentLevel.RunningXp);
-			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_BACKUP ok")));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > saves));
 		}
 
 		[Fact]
@@ -192,8 +180,8 @@ namespace Soldera.Tests
 			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION, TransactionResult.ERROR_NEED_ACCELERATION }, _results);
 			Assert.Same(center, _toAccelerate[1]);
 			Assert.Same(center, _toAccelerate[2]);
-			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
-			Assert.Equal(300, _amount(CurrencyType.TROOP_CURRENCY));
+			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(300, _game.Amount(CurrencyType.TROOP_CURRENCY));
 			Assert.Equal(0, troops.GetTroop(TroopType.SOLDIER).LevelIndex);
 		}
 
@@ -207,14 +195,14 @@ namespace Soldera.Tests
 			hq.UpgradeVehicleToNextLevel(rv, this);
 
 			Assert.Empty(_results);
-			Assert.Equal(1000, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(1000, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.True(_game.RunUntil(() => _results.Count > 0));
 			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
 			Assert.Contains("SET_RV_LEVEL ok", _game.Server.Log);
 			Assert.Equal(1, rv.LevelIndex);
 			Assert.True(rv.IsUnderConstruction);
-			Assert.Equal(500, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
-			Assert.Equal(200, _amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
+			Assert.Equal(500, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
 		}
 
 		[Fact]
@@ -232,7 +220,7 @@ namespace Soldera.Tests
 			Assert.Equal(1, soldier.LevelIndex);
 			Assert.True(soldier.IsUnderConstruction);
 			Assert.True(troops.HasTroopCurrentlyUpgrading);
-			Assert.Equal(100, _amount(CurrencyType.TROOP_CURRENCY));
+			Assert.Equal(100, _game.Amount(CurrencyType.TROOP_CURRENCY));
 		}
 
 		[Fact]
@@ -268,10 +256,10 @@ namespace Soldera.Tests
 			day.WillBeCollected = true;
 			Assert.True(day.Collect());
 
-			Assert.Equal(1140, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(1140, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.False(days.HasCollectableFinishedDayToProcess);
 			Assert.False(day.Collect());
-			Assert.Equal(1140, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(1140, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 		}
 
 		[Fact]
@@ -287,10 +275,10 @@ namespace Soldera.Tests
 			hq.BuyVehicle(hq.GetVechicleForSale(VehicleType.CC1_PROD), this);
 
 			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
-			Assert.Equal(900, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(900, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.True(quest.IsCollectable);
 			Assert.True(quest.Collect());
-			Assert.Equal(400, _amount(CurrencyType.TROOP_CURRENCY));
+			Assert.Equal(400, _game.Amount(CurrencyType.TROOP_CURRENCY));
 			Assert.DoesNotContain(quest, new List<IQuest> { daily.GetAvailableQuestAtIndex(0), daily.GetAvailableQuestAtIndex(1) });
 			Assert.True(((IQuestsListLogicManager)daily).IsCollectedQuestId(quest.QuestId));
 		}
@@ -314,7 +302,7 @@ namespace Soldera.Tests
 			Assert.True(attack.Collect());
 
 			Assert.Contains("ATTACK_ZOMBIE_TASK ok", _game.Server.Log);
-			Assert.Equal(1080, _amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(1080, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.Equal(influence + attack.InfluencePoints, days.RunningDailyInfluencePoints);
 			Assert.InRange(territory.Army.GetUnit(TroopType.SOLDIER).SoldiersCount, 1, 9);
 			Assert.DoesNotContain(attack, territory.AvailableTasks);
@@ -325,7 +313,6 @@ namespace Soldera.Tests
 		{
 			_launch();
 			IUserLevelManager levels = _game.Actor<IUserLevelManager>();
-			int logged = _game.Server.Log.Length;
 
 			// level 1 takes 100 points, level 2 250
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_ADD_LEVEL_XP", new UserLevelEvent { AddedXp = 400 });
@@ -333,7 +320,7 @@ namespace Soldera.Tests
 			Assert.Equal(2, levels.CurrentLevel.LevelIndex);
 			Assert.Equal(50, levels.CurrentLevel.RunningXp);
 			Assert.Equal(500, levels.CurrentLevel.TotalXp);
-			Assert.True(_game.RunUntil(() => _serverGotAfter(logged, "SET_XP_LEVEL ok")));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_XP_LEVEL ok") > 0));
 			Assert.Single(Array.FindAll(_game.Server.Log, l => l.StartsWith("SET_XP_LEVEL")));
 		}
 	}

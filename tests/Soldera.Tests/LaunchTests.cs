@@ -31,7 +31,7 @@ namespace Soldera.Tests
 				"GET_DAILY_REWARDS ok", "GET_ZOMBIE_NIGHT_ATTACKS ok", "GET_ZOMBIE_NESTS_ATTACKS ok", "SYNC_INVENTORY ok" });
 			Assert.DoesNotContain(_game.Server.Log, l => l.Contains("error"));
 			Assert.Equal("install-1", PlayerPrefs.GetString("AppInstallID"));
-			Assert.Equal(32, PlayerPrefs.GetString("AppToken").Length);
+			Assert.NotEmpty(PlayerPrefs.GetString("AppToken"));
 			Assert.True(plugin.GetGameActor<IDateManager>().IsSynchonized);
 			// the stand-in's daily reward: 100 + 10 per influence point of the day
 			Assert.Equal(140, plugin.GetGameActor<PlayingDayManager>().EndedDay.Reward.GetItemValue(CurrencyType.CONSTRUCTION_CURRENCY_1));

@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net.Http;
-using System.Security.Cryptography;
-using System.Text;
 using Com.NordeVo.Core;
 using Fight;
-using Player;
 using Shop;
 using SOLDERA.Map;
 using SOLDERA.Map.Location;
@@ -31,6 +26,7 @@ namespace Soldera.Tests
 		readonly List<TransactionResult> _purchases = new List<TransactionResult>();
 		readonly List<IPurchasable> _toAccelerate = new List<IPurchasable>();
 		readonly List<LaunchFightResult> _fights = new List<LaunchFightResult>();
+		readonly List<TroopConfigurationRecruitResult> _recruits = new List<TroopConfigurationRecruitResult>();
 
 		public void Dispose()
 		{
@@ -45,7 +41,10 @@ namespace Soldera.Tests
 
 		public void OnTroopConfigurationConfirmResult(TroopConfigurationConfirmResult result, Dto.CallError error = null) { }
 
-		public void OnTroopRecruitResult(ITroopConfigSlot slot, TroopConfigurationRecruitResult result) { }
+		public void OnTroopRecruitResult(ITroopConfigSlot slot, TroopConfigurationRecruitResult result)
+		{
+			_recruits.Add(result);
+		}
 
 		public void OnLaunchFightResult(IFight fight, LaunchFightResult result)
 		{
@@ -54,41 +53,20 @@ namespace Soldera.Tests
 
 		MapLogicManager Map { get { return _game.Actor<MapLogicManager>(); } }
 
-		int Wallet(CurrencyType type)
-		{
-			return (int)_game.Actor<ShopManager>().Wallet.GetItem(type).Amount;
-		}
-
-		bool Sent(string line)
-		{
-			return Array.IndexOf(_game.Server.Log, line) >= 0;
-		}
-
-		/// <summary>The returning player's saved game, with a hostile zone of these zombies (type, count, ...) next to its building (100, 41).</summary>
-		static Dto.UserBackup WithHostileZone(params object[] zombieTypesAndCounts)
+		/// <summary>The returning player's saved game, with a hostile zone of these zombies next to its building (100, 41).</summary>
+		static Dto.UserBackup WithHostileZone(Dto.TroopType zombieType, int count)
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
-			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit>() };
-			for (int i = 0; i < zombieTypesAndCounts.Length; i += 2)
-			{
-				zombies.units.Add(new Dto.TroopUnit { type = (Dto.TroopType)zombieTypesAndCounts[i], count = (int)zombieTypesAndCounts[i + 1] });
-			}
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = zombieType, count = count } } };
 			saved.territories_data.hostile = new List<Dto.UserTerritoryHostile> { new Dto.UserTerritoryHostile { territory_id = new TileCoordQr(101, 41).id, difficulty = 1, enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIES, army = zombies } } };
 			return saved;
-		}
-
-		void Launch(Dto.UserBackup saved)
-		{
-			_game.StartServer();
-			_game.Launch(saved);
-			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName != Host.FirstScene), "the launch flow did not end");
 		}
 
 		/// <summary>The player's placement on the map, as the manual location view confirms it.</summary>
 		TileCoordQr Place(TileCoordQr where)
 		{
 			_game.Actor<LocationManager>().PlacePlayerAtPosition(where);
-			Assert.True(_game.RunUntil(() => Sent("INIT_RV_LOCATION ok")));
+			Assert.True(_game.RunUntil(() => _game.Logged("INIT_RV_LOCATION ok") > 0));
 			return _game.Actor<LocationManager>().LastKnownPosition;
 		}
 
@@ -111,46 +89,11 @@ namespace Soldera.Tests
 			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.HOSTILE_ZONE_TROOPS_ARRIVED));
 		}
 
-		/// <summary>
-		/// A second device known to the server stand-in: it takes a token, then sends its position
-		/// (shown to others) with a signed SET_BACKUP, as CallsManager signs its calls.
-		/// </summary>
-		static void OtherDeviceAt(int port, string name, double lng, double lat)
-		{
-			Dto.ProtoSerializer model = new Dto.ProtoSerializer();
-			Dto.Inject inject = new Dto.Inject { app_version = "1", device_model = "pc", lang = "en", platform = Dto.Platform.ANDROID };
-			Dto.CAOGetToken token = Post(model, port, inject, null, new Dto.CallActionIn { action_id = "1", action_type = Dto.ActionType.GET_TOKEN, get_token = new Dto.CAIGetToken { udid = name } }).get_token;
-			inject.install_id = token.install_id;
-			inject.show_me_to_others_players = true;
-			inject.geoloc = new Dto.GeoCoord { longitude = lng, latitude = lat };
-			Assert.True(Post(model, port, inject, token.token, new Dto.CallActionIn { action_id = "2", action_type = Dto.ActionType.SET_BACKUP, set_backup = new Dto.CAISetBackup { backup = new Dto.UserBackup { username = name } } }).success);
-		}
-
-		static Dto.CallActionOut Post(Dto.ProtoSerializer model, int port, Dto.Inject inject, string token, Dto.CallActionIn action)
-		{
-			MemoryStream body = new MemoryStream();
-			model.Serialize(body, new Dto.CallQuery { inject = inject, actions = new List<Dto.CallActionIn> { action } });
-			if (token != null)
-			{
-				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-				Array.Reverse(time);
-				body.Write(time, 0, 8);
-				byte[] hmac = new HMACSHA256(Encoding.UTF8.GetBytes(token)).ComputeHash(body.ToArray());
-				MemoryStream signed = new MemoryStream();
-				signed.Write(BitConverter.GetBytes(0xBADDCAFEu));
-				body.WriteTo(signed);
-				signed.Write(hmac);
-				body = signed;
-			}
-			byte[] answer = new HttpClient().PostAsync("http://127.0.0.1:" + port + "/protobuf", new ByteArrayContent(body.ToArray())).Result.Content.ReadAsByteArrayAsync().Result;
-			return ((Dto.CallResponse)model.Deserialize(new MemoryStream(answer), null, typeof(Dto.CallResponse))).responses[0];
-		}
-
 		// 3.24 Location and HQ placement
 		[Fact]
 		public void AutoLocateWithoutGpsFallsBackToManualAndThePlacementGetsTheServerTimeZone()
 		{
-			Launch(GameRun.ReturningPlayer());
+			_game.LaunchReady();
 			LocationManager location = _game.Actor<LocationManager>();
 
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_LOCATION_AUTO_LOCATE");
@@ -170,7 +113,7 @@ namespace Soldera.Tests
 		[Fact]
 		public void AfterAGameReloadALocationRequestIsHandledOnce()
 		{
-			Launch(GameRun.ReturningPlayer());
+			_game.LaunchReady();
 			LocationManager location = _game.Actor<LocationManager>();
 			Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_LOCATION_SWITCH_MANUAL");
@@ -190,14 +133,14 @@ namespace Soldera.Tests
 		[Fact]
 		public void NearbyPlayerShowsOnTheMapOnceThePlayerIsPlacedAndCanBeSelected()
 		{
-			Launch(GameRun.ReturningPlayer());
-			OtherDeviceAt(_game.Port, "Bea", 2.36, 48.86);
+			_game.LaunchReady();
+			new OtherDevice(_game.Port, "Bea", new Dto.GeoCoord { longitude = 2.36, latitude = 48.86 });
 			Assert.Null(Map.PlayersOnMap);
 
 			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
 
 			Assert.True(_game.RunUntil(() => Map.PlayersOnMap != null && Map.PlayersOnMap.Count == 1));
-			Assert.True(Sent("GET_NEAR_BY_USERS ok"));
+			Assert.Contains("GET_NEAR_BY_USERS ok", _game.Server.Log);
 			Assert.Equal("Bea", Map.PlayersOnMap[0].UserNameZZPlayer);
 			Assert.False(Map.IsInFogOfWar(here.id));
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_SELECT_PLAYER_ON_MAP", new MapEvent { PlayerId = Map.PlayersOnMap[0].UserIdZZPlayer });
@@ -208,18 +151,18 @@ namespace Soldera.Tests
 		[Fact]
 		public void ScoutSentToATerritoryBringsBackItsEnemyAndReward()
 		{
-			Launch(GameRun.ReturningPlayer());
+			_game.LaunchReady();
 			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
 			Territory target = Select(new TileCoordQr(here.q + 2, here.r).id);
-			int troopCurrency = Wallet(CurrencyType.TROOP_CURRENCY), cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			int troopCurrency = _game.Amount(CurrencyType.TROOP_CURRENCY), cc1 = _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1);
 
 			Map.SendScoutVehicle(target, this);
 			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
 			Assert.Equal(TerritoryStateType.SCOUT_VEHICLE_COMING, target.TerritoryStateType);
-			Assert.True(Wallet(CurrencyType.TROOP_CURRENCY) < troopCurrency);
+			Assert.True(_game.Amount(CurrencyType.TROOP_CURRENCY) < troopCurrency);
 			Map.Accelerate(target, this);
 			Assert.True(_game.RunUntil(() => target.TerritoryStateType == TerritoryStateType.SCOUTED));
-			Assert.True(Sent("GET_SCOUTED_TERRITORY_RESULT ok"));
+			Assert.Contains("GET_SCOUTED_TERRITORY_RESULT ok", _game.Server.Log);
 			int reward = (int)target.Rewards.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1).Value;
 
 			Map.CollectScout(target);
@@ -228,20 +171,20 @@ namespace Soldera.Tests
 			Assert.NotNull(target.Enemy);
 			Assert.True(target.Enemy.HasArmy);
 			Assert.True(reward > 0);
-			Assert.Equal(cc1 + reward, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(cc1 + reward, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 		}
 
 		[Fact]
 		public void ScoutIsRefusedOffScoutableLandAndWhileAwayAndACancelRefundsHalfItsPrice()
 		{
-			Launch(GameRun.ReturningPlayer());
+			_game.LaunchReady();
 			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
-			int troopCurrency = Wallet(CurrencyType.TROOP_CURRENCY);
+			int troopCurrency = _game.Amount(CurrencyType.TROOP_CURRENCY);
 
 			Map.SendScoutVehicle(Map.GetOwnedBuildingAtHighestLevel.Territory, this);
 			Territory first = Select(new TileCoordQr(here.q + 2, here.r).id);
 			Map.SendScoutVehicle(first, this);
-			int price = troopCurrency - Wallet(CurrencyType.TROOP_CURRENCY);
+			int price = troopCurrency - _game.Amount(CurrencyType.TROOP_CURRENCY);
 			Territory second = Select(new TileCoordQr(here.q - 2, here.r).id);
 			Map.SendScoutVehicle(second, this);
 
@@ -252,7 +195,7 @@ namespace Soldera.Tests
 			Assert.True(Map.Cancel(first));
 
 			Assert.Equal(TerritoryStateType.SCOUTABLE, first.TerritoryStateType);
-			Assert.Equal(troopCurrency - price + (int)Math.Round(price * 0.5), Wallet(CurrencyType.TROOP_CURRENCY)); // building.json scout_refund_coeff
+			Assert.Equal(troopCurrency - price + (int)Math.Round(price * 0.5), _game.Amount(CurrencyType.TROOP_CURRENCY)); // building.json scout_refund_coeff
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("GET_SCOUTED_TERRITORY_RESULT"));
 		}
 
@@ -260,28 +203,28 @@ namespace Soldera.Tests
 		[Fact]
 		public void SoldiersSentToAHostileZoneWinItAndLeaveItClean()
 		{
-			Launch(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_1, 4));
+			_game.LaunchReady(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_1, 4));
 			Place(new TileCoordQr(100, 43));
 			Territory hostile = Select(new TileCoordQr(101, 41).id);
 			SendSoldiers(hostile, 5);
-			int cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			int cc1 = _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1);
 
 			Map.LaunchFight(hostile, this);
 
 			Assert.True(_game.RunUntil(() => _fights.Count > 0));
 			Assert.Equal(LaunchFightResult.SUCCESS, _fights[0]);
-			Assert.True(Sent("ATTACK_HOSTILE_TERRITORY ok"));
+			Assert.Contains("ATTACK_HOSTILE_TERRITORY ok", _game.Server.Log);
 			Assert.Equal(TerritoryStateType.HOSTILE_ZONE_ATTACK_RESULTS, hostile.TerritoryStateType);
 			Assert.False(hostile.FightingResults.OpponentWins);
 			Assert.Equal(CollectResultType.SUCCESS, Map.CollectFight(hostile).ResultType);
 			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.CLEAN_ZONE));
-			Assert.True(Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1) > cc1);
+			Assert.True(_game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1) > cc1);
 		}
 
 		[Fact]
 		public void FightIsRefusedBeforeTheTroopsArriveAndALostOneLeavesTheZoneHostile()
 		{
-			Launch(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_3, 30));
+			_game.LaunchReady(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_3, 30));
 			Place(new TileCoordQr(100, 43));
 			Territory hostile = Select(new TileCoordQr(101, 41).id);
 
@@ -289,7 +232,7 @@ namespace Soldera.Tests
 			Assert.Equal(LaunchFightResult.ERROR_MISSING_FIGHTER, _fights[0]);
 
 			SendSoldiers(hostile, 5);
-			int cc1 = Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			int cc1 = _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1);
 			Map.LaunchFight(hostile, this);
 			Assert.True(_game.RunUntil(() => _fights.Count > 1));
 
@@ -298,40 +241,59 @@ namespace Soldera.Tests
 			Assert.Equal(CollectResultType.ERROR_NOTHING_TO_COLLECT, Map.CollectFight(hostile).ResultType);
 			Assert.Equal(TerritoryStateType.HOSTILE_ZONE, hostile.TerritoryStateType);
 			Assert.True(hostile.Enemy.CurrentPVRate > 0);
-			Assert.Equal(cc1, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(cc1, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		// 3.8 Troops on a territory
+		[Fact]
+		public void SoldiersRecruitedOnABuildingStopAtItsCapAndLandInTheArmyTheServerGets()
+		{
+			_game.LaunchReady();
+			Territory territory = Select(new TileCoordQr(100, 41).id);
+			ITroopConfigurationManager configurator = _game.Actor<ITroopLogicManager>().TerritoryConfigurator;
+			ITroopConfigSlot slot = configurator.GetSlotWithType(TroopType.SOLDIER);
+
+			configurator.GetSlotWithIndex(1).RecruitOne(this, TroopType.SOLDIER);
+			for (int i = 0; i < 6; i++) slot.RecruitOne(this, TroopType.SOLDIER);
+			configurator.ConfirmConfiguration(this);
+
+			// building.json: a level 1 building has one troop slot and holds 5 soldiers at most
+			Assert.Equal(TroopConfigurationRecruitResult.ERROR_GENERIC, _recruits[0]);
+			Assert.Equal(TroopConfigurationRecruitResult.ERROR_TROOPS_MAX_COUNT_REACHED, _recruits[6]);
+			Assert.True(_game.RunUntil(() => territory.Army.TotalSoldiers == 5));
+			Assert.Equal(1, _game.Logged("SET_BUILDING_LEVEL ok"));
+			Assert.Equal(5, territory.Army.GetUnit(TroopType.SOLDIER).SoldiersCount);
+			Assert.Equal(250, _game.Amount(CurrencyType.TROOP_CURRENCY));
 		}
 
 		// 3.6 Buildings on territories
-		[Fact]
-		public void BuildingMovedOntoACleanZoneIsSetThereOnTheServer()
-		{
-			Dto.UserBackup saved = GameRun.ReturningPlayer();
-			long clean = new TileCoordQr(102, 41).id;
-			saved.territories_data.cleaned = new List<Dto.UserTerritoryCleaned> { new Dto.UserTerritoryCleaned { territory_id = clean } };
-			Launch(saved);
-			IBuildingOwned building = Map.GetOwnedBuildingAtHighestLevel;
-			ITerritory from = building.Territory;
-			int sc = Wallet(CurrencyType.STRONG_CURRENCY);
-
-			Map.MoveBuilding(building, new TileCoordQr(clean), this);
-
-			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
-			Assert.True(Sent("SET_BUILDING_LEVEL ok"));
-			Assert.Equal(TerritoryStateType.BUILDING_OWNED, Map.GetTerritory(clean).TerritoryStateType);
-			Assert.Same(building, Map.GetTerritory(clean).BuildingOwned);
-			Assert.Equal(TerritoryStateType.CLEAN_ZONE, from.TerritoryStateType);
-			Assert.Equal(sc - 10, Wallet(CurrencyType.STRONG_CURRENCY));
-		}
-
 		/// <summary>The returning player's saved game with a clean zone at (102, 41), launched.</summary>
 		Territory LaunchWithCleanZone()
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			long clean = new TileCoordQr(102, 41).id;
 			saved.territories_data.cleaned = new List<Dto.UserTerritoryCleaned> { new Dto.UserTerritoryCleaned { territory_id = clean } };
-			Launch(saved);
+			_game.LaunchReady(saved);
 			return (Territory)Map.GetTerritory(clean);
+		}
+
+		[Fact]
+		public void BuildingMovedOntoACleanZoneIsSetThereOnTheServer()
+		{
+			Territory clean = LaunchWithCleanZone();
+			IBuildingOwned building = Map.GetOwnedBuildingAtHighestLevel;
+			ITerritory from = building.Territory;
+			int sc = _game.Amount(CurrencyType.STRONG_CURRENCY);
+
+			Map.MoveBuilding(building, new TileCoordQr(clean.TerritoryId), this);
+
+			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.Contains("SET_BUILDING_LEVEL ok", _game.Server.Log);
+			Assert.Equal(TerritoryStateType.BUILDING_OWNED, clean.TerritoryStateType);
+			Assert.Same(building, clean.BuildingOwned);
+			Assert.Equal(TerritoryStateType.CLEAN_ZONE, from.TerritoryStateType);
+			Assert.Equal(sc - 10, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
 		[Fact]
@@ -344,12 +306,12 @@ namespace Soldera.Tests
 
 			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
 			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
-			Assert.True(Sent("SET_BUILDING_LEVEL ok"));
+			Assert.Contains("SET_BUILDING_LEVEL ok", _game.Server.Log);
 			Assert.Equal(TerritoryStateType.BUILDING_OWNED, territory.TerritoryStateType);
 			BuildingOwned building = (BuildingOwned)territory.BuildingOwned;
 			Assert.Equal(0, building.LevelIndex);
 			Assert.InRange(building.RemainingTimeInSeconds, 58, 60); // building.json: level 1 takes 60 s
-			Assert.Equal(700, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(700, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 
 			Map.Accelerate(territory, this);
 
@@ -357,21 +319,21 @@ namespace Soldera.Tests
 			Assert.Equal(TransactionResult.SUCCESS, _purchases[1]);
 			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
 			Assert.False(building.IsUpgrading);
-			Assert.True(Wallet(CurrencyType.STRONG_CURRENCY) < 100);
+			Assert.True(_game.Amount(CurrencyType.STRONG_CURRENCY) < 100);
 			Assert.Equal(xp + 20, _game.Actor<Users.IUserLevelManager>().CurrentLevel.RunningXp);
 		}
 
 		[Fact]
 		public void CancelledUpgradeGoesBackALevelAndRefundsHalfItsPrice()
 		{
-			Launch(GameRun.ReturningPlayer());
+			_game.LaunchReady();
 			IBuildingOwned building = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
 
 			Map.UpgradeBuildingToNextLevel(building, this);
 			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
 			Assert.Equal(1, building.LevelIndex);
 			Assert.True(building.IsUpgrading);
-			Assert.Equal(200, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 
 			Assert.True(Map.Cancel(building.Territory, this));
 
@@ -379,8 +341,8 @@ namespace Soldera.Tests
 			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _purchases);
 			Assert.Equal(0, building.LevelIndex);
 			Assert.False(building.IsUpgrading);
-			Assert.Equal(600, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1)); // building.json upgrade_refund_coeff 0.5
-			Assert.Equal(250, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_2));
+			Assert.Equal(600, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1)); // building.json upgrade_refund_coeff 0.5
+			Assert.Equal(250, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
 			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
 		}
 
@@ -395,7 +357,7 @@ namespace Soldera.Tests
 			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
 			Assert.Equal(TransactionResult.ERROR_CANT_REACH_SERVER, _purchases[0]);
 			Assert.Equal(TerritoryStateType.CLEAN_ZONE, territory.TerritoryStateType);
-			Assert.Equal(1000, Wallet(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(1000, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 		}
 
 		[Fact]
@@ -404,10 +366,10 @@ namespace Soldera.Tests
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			saved.territories_data.owned.Add(new Dto.UserTerritoryOwned { territory_id = new TileCoordQr(104, 41).id, level = new Dto.UserDataLevel { index = 1, start_time = now, time_sec = 600 }, troops = new Dto.TroopArmy() });
-			Launch(saved);
+			_game.LaunchReady(saved);
 			IBuildingOwned upgrading = Map.OwnedBuildingCurrentlyUpgrading;
 			IBuildingOwned other = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
-			int sc = Wallet(CurrencyType.STRONG_CURRENCY);
+			int sc = _game.Amount(CurrencyType.STRONG_CURRENCY);
 
 			Map.MoveBuilding(other, new TileCoordQr(103, 41), this);
 			Map.UpgradeBuildingToNextLevel(other, this);
@@ -416,7 +378,7 @@ namespace Soldera.Tests
 			Assert.Equal(new[] { TransactionResult.ERROR_INVALID_GAME_ACTION, TransactionResult.ERROR_NEED_ACCELERATION }, _purchases);
 			Assert.Same(upgrading, _toAccelerate[1]);
 			Assert.Equal(0, other.LevelIndex);
-			Assert.Equal(sc, Wallet(CurrencyType.STRONG_CURRENCY));
+			Assert.Equal(sc, _game.Amount(CurrencyType.STRONG_CURRENCY));
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("SET_BUILDING_LEVEL"));
 		}
 
@@ -435,7 +397,7 @@ namespace Soldera.Tests
 			}
 			saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.CC1_BUILDING_COLLECT, grid_coord = new Dto.GridCoord { x = 2 }, level = new Dto.UserDataLevel { viewed = true } });
 
-			Launch(saved);
+			_game.LaunchReady(saved);
 
 			// two hours of a level 1 building (30 an hour) and of its 2 soldiers (1 an hour each);
 			// the building without soldiers produces nothing

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Security.Cryptography;
-using System.Text;
 using Achievements;
 using Chat;
 using Com.NordeVo.Calls.CD2;
@@ -22,55 +18,6 @@ using Dto = Com.NordeVo.Calls.Dto;
 
 namespace Soldera.Tests
 {
-	/// <summary>
-	/// Another player's device: talks to the server stand-in as CallsManager does (signed with its
-	/// token), with actions built by the game's own CallActionsUtility.
-	/// </summary>
-	public sealed class OtherDevice
-	{
-		private static readonly Dto.ProtoSerializer _model = new Dto.ProtoSerializer();
-		private static readonly HttpClient _http = new HttpClient();
-		private readonly string _url;
-		private readonly Dto.Inject _inject = new Dto.Inject { app_version = "1.0.2", device_model = "pc", lang = "en", build_number = 371, platform = Dto.Platform.ANDROID };
-		private readonly string _token;
-
-		public string Id { get { return _inject.install_id; } }
-
-		/// <summary>A new install, named as its player.</summary>
-		public OtherDevice(int port, string name)
-		{
-			_url = "http://127.0.0.1:" + port + "/protobuf";
-			Dto.CAOGetToken t = Do(CallActionsUtility.Instance.BuildGetToken(name, null)).get_token;
-			_inject.install_id = t.install_id;
-			_token = t.token;
-			Do(CallActionsUtility.Instance.BuildSetBackup(new Dto.UserBackup { username = name }));
-		}
-
-		/// <summary>An install the server already knows (the launched game's account, from another device).</summary>
-		public OtherDevice(int port, string installId, string token)
-		{
-			_url = "http://127.0.0.1:" + port + "/protobuf";
-			_inject.install_id = installId;
-			_token = token;
-		}
-
-		public Dto.CallActionOut Do(Dto.CallActionIn action)
-		{
-			MemoryStream proto = new MemoryStream();
-			_model.Serialize(proto, new Dto.CallQuery { inject = _inject, actions = new List<Dto.CallActionIn> { action } });
-			byte[] body = proto.ToArray();
-			if (_token != null)
-			{
-				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-				Array.Reverse(time);
-				byte[] signedPart = body.Concat(time).ToArray();
-				body = BitConverter.GetBytes(0xBADDCAFEu).Concat(signedPart).Concat(new HMACSHA256(Encoding.UTF8.GetBytes(_token)).ComputeHash(signedPart)).ToArray();
-			}
-			byte[] answer = _http.PostAsync(_url, new ByteArrayContent(body)).Result.Content.ReadAsByteArrayAsync().Result;
-			return ((Dto.CallResponse)_model.Deserialize(new MemoryStream(answer), null, typeof(Dto.CallResponse))).responses[0];
-		}
-	}
-
 	/// <summary>
 	/// Factions, chats, leaderboards, shop, starter pack and achievements, from the launched game.
 	/// </summary>
@@ -93,11 +40,6 @@ namespace Soldera.Tests
 			public void OnFactionActionSuccess(FactionActionType actionType, IEventData data, string successEventType) { Calls.Add("ok " + actionType); }
 		}
 
-		private int _logged(string line)
-		{
-			return _game.Server.Log.Count(l => l == line);
-		}
-
 		private void _dispatch(string eventType, IEventData data = null)
 		{
 			_game.Plugin.FrontDispatcher.DispatchEvent(eventType, data);
@@ -114,10 +56,9 @@ namespace Soldera.Tests
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.FACTION, grid_coord = new Dto.GridCoord { x = 2, y = 0 }, level = new Dto.UserDataLevel { viewed = true } });
-			_game.StartServer();
-			_game.Launch(saved);
+			_game.LaunchReady(saved);
 			FactionsManager factions = null;
-			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && (factions = _game.Actor<FactionsManager>()) != null && factions.UserInFactionStatus == UserInFactionStatus.NOT_IN_FACTION));
+			Assert.True(_game.RunUntil(() => (factions = _game.Actor<FactionsManager>()) != null && factions.UserInFactionStatus == UserInFactionStatus.NOT_IN_FACTION));
 			return factions;
 		}
 
@@ -168,7 +109,7 @@ namespace Soldera.Tests
 			_dispatch("EVT_CTR_FACTION_GET_MY_FACTION_MEMBERS");
 
 			Assert.Equal(new[] { "ok INVITE_TO_MY_FACTION" }, view.Calls);
-			Assert.Equal(1, _logged("FACTION_SEND_PLAYER_INVITATION ok"));
+			Assert.Equal(1, _game.Logged("FACTION_SEND_PLAYER_INVITATION ok"));
 			List<string> members = new List<string>();
 			Assert.True(_game.RunUntil(() =>
 			{
@@ -186,9 +127,9 @@ namespace Soldera.Tests
 			FactionsManager factions = _launchWithFactionVehicle();
 			FactionView view = new FactionView();
 			_foundInGame(factions, "Survivors", view);
-			int gets = _logged("GET_FACTIONS ok");
+			int gets = _game.Logged("GET_FACTIONS ok");
 			_dispatch("EVT_CTR_FORCE_REFRESH_ALL_FACTIONS");
-			Assert.True(_game.RunUntil(() => _logged("GET_FACTIONS ok") > gets && !factions.IsLoadingFactions));
+			Assert.True(_game.RunUntil(() => _game.Logged("GET_FACTIONS ok") > gets && !factions.IsLoadingFactions));
 			Assert.Equal("Survivors", factions.MyFaction.FactionName);
 			Assert.Equal(FactionUserRole.LEADER, factions.MyFaction.Me.Role);
 
@@ -235,7 +176,7 @@ namespace Soldera.Tests
 
 			Assert.Equal(new[] { "start SEARCH_FACTIONS", "ok SEARCH_FACTIONS", "start CREATE_FACTION", "error CREATE_FACTION " + ErrorsUtils.GENERIC,
 				"start SEND_APPLICATION_TO_FACTION", "ok SEND_APPLICATION_TO_FACTION" }, view.Calls);
-			Assert.Equal(1, _logged("EDIT_FACTION error 9001"));
+			Assert.Equal(1, _game.Logged("EDIT_FACTION error 9001"));
 			Assert.Equal(UserInFactionStatus.IN_FACTION, factions.UserInFactionStatus);
 			Assert.Equal("Raiders", factions.MyFaction.FactionName);
 		}
@@ -285,7 +226,7 @@ namespace Soldera.Tests
 
 			Assert.Equal(new[] { "error UPGRADE_FACTION_USER 9001", "error DOWNGRADE_FACTION_USER 9001", "error EXCLUDE_MEMBER 9001", "ok EXCLUDE_MEMBER" }, view.Calls);
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("SET_FACTION_MEMBER_ROLE"));
-			Assert.Equal(1, _logged("EXCLUDE_FACTION_MEMBER ok"));
+			Assert.Equal(1, _game.Logged("EXCLUDE_FACTION_MEMBER ok"));
 			Assert.Null(bea.Do(CallActionsUtility.Instance.BuildGetFactions()).get_factions.my_faction);
 		}
 
@@ -334,7 +275,7 @@ namespace Soldera.Tests
 			Assert.Equal(new[] { "error CREATE_FACTION " + ErrorsUtils.DESCRIPTION_TOO_LONG, "error SEARCH_FACTIONS " + ErrorsUtils.FACTION_SEARCH_BY_TAG_TOO_SHORT,
 				"error SEARCH_FACTIONS " + ErrorsUtils.FACTION_SEARCH_BY_NAME_TOO_SHORT, "error QUIT_FACTION " + ErrorsUtils.NOT_IN_FACTION,
 				"error SEND_APPLICATION_TO_FACTION " + ErrorsUtils.GENERIC, "error SEND_APPLICATION_TO_FACTION " + ErrorsUtils.FACTION_RECRUITEMENT_CLOSED }, view.Calls);
-			Assert.Equal(1, _logged("EDIT_FACTION ok")); // Bea's
+			Assert.Equal(1, _game.Logged("EDIT_FACTION ok")); // Bea's
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("SEARCH_FACTIONS") || l.StartsWith("QUIT_FACTION") || l.StartsWith("PLAYER_SEND_FACTION_CANDIDATURE"));
 			Assert.Equal(UserInFactionStatus.NOT_IN_FACTION, factions.UserInFactionStatus);
 		}
@@ -357,7 +298,7 @@ namespace Soldera.Tests
 
 			string refused = "error INVITE_TO_MY_FACTION " + ErrorsUtils.UNAUTHORIZED_ACTION_FOR_PLAYER_ROLE;
 			Assert.Equal(new[] { refused, refused }, view.Calls);
-			Assert.Equal(2, _logged("FACTION_SEND_PLAYER_INVITATION error 433"));
+			Assert.Equal(2, _game.Logged("FACTION_SEND_PLAYER_INVITATION error 433"));
 		}
 
 		// 3.11 ------------------------------------------------------------------------------------
@@ -386,7 +327,7 @@ namespace Soldera.Tests
 			Assert.True(mine.AuthorIsMe);
 			Assert.Equal("Bea", hers.AuthorUserName);
 			Assert.False(hers.IsReportable);
-			Assert.Equal(1, _logged("REPORT_LOCAL_CHAT_MESSAGE ok"));
+			Assert.Equal(1, _game.Logged("REPORT_LOCAL_CHAT_MESSAGE ok"));
 		}
 
 		[Fact]
@@ -405,7 +346,7 @@ namespace Soldera.Tests
 			Assert.True(_game.RunUntil(() => postErrors.Count == 1));
 
 			Assert.Equal(new[] { ErrorsUtils.LOCAL_CHAT_BLOCKED_USER }, postErrors);
-			Assert.Equal(1, _logged("PUT_LOCAL_CHAT_MESSAGE error 450"));
+			Assert.Equal(1, _game.Logged("PUT_LOCAL_CHAT_MESSAGE error 450"));
 			// the refused post no longer blocks the next one
 			Assert.True(chat.PostChatSimpleMessage("Sorry"));
 		}
@@ -421,7 +362,7 @@ namespace Soldera.Tests
 			ChatManager chat = _game.Actor<ChatManager>();
 
 			Assert.True(chat.PostChatSimpleMessage("Hello all"));
-			Assert.True(_game.RunUntil(() => _logged("PUT_FACTION_MESSAGE ok") == 1));
+			Assert.True(_game.RunUntil(() => _game.Logged("PUT_FACTION_MESSAGE ok") == 1));
 			Assert.True(bea.Do(CallActionsUtility.Instance.BuildPostChatMessage("Welcome Ada")).success);
 			_dispatch("EVT_CTR_CHAT_REFRESH");
 			Assert.True(_game.RunUntil(() => chat.MessagesCount > 0 && chat.GetMessageAtIndex(0).Body == "Welcome Ada"));
@@ -486,7 +427,7 @@ namespace Soldera.Tests
 			List<string> names = new List<string>();
 			while (board.MoveNext()) names.Add(board.Current.FoSName + ":" + board.Current.FoSTotalTerritoriesCount);
 			Assert.Equal(new[] { "Survivors:1", "Raiders:0" }, names);
-			Assert.Equal(1, _logged("GET_FACTIONS_WORLD_LEADERBOARD ok"));
+			Assert.Equal(1, _game.Logged("GET_FACTIONS_WORLD_LEADERBOARD ok"));
 		}
 
 		// 3.13 ------------------------------------------------------------------------------------
@@ -517,13 +458,12 @@ namespace Soldera.Tests
 			Dto.ShopProduct pack = new Dto.ShopProduct { id = "500_SC", regular_sku = "sc_500", shop_category = Dto.ShopCategory.STRONG_CURRENCY_PACKS, highlight_type = Dto.ShopProductHighlightType.NOT_HIGHLIGHTED, earnings = earnings };
 			saved.shop_data.shop_receipts_to_verify = new List<Dto.IapShopReceipt> { new Dto.IapShopReceipt { product = pack, receipt = new Dto.IapReceipt { sku = "sc_500", order_id = "GPA.0001",
 				token = "token", signature = "signature", price = "4.99", currency_code = "EUR", title = "500 SC", description = "", payload = "", data = "{}", earnings = earnings, status = Dto.IapStatus.VALIDATION_PENDING } } };
-			_game.StartServer();
-			_game.Launch(saved);
-			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && _logged("VERIFY_IAP ok") == 1));
+			_game.LaunchReady(saved);
+			Assert.True(_game.RunUntil(() => _game.Logged("VERIFY_IAP ok") == 1));
 			ShopManager shop = _game.Actor<ShopManager>();
 
 			Assert.True(_game.RunUntil(() => shop.InAppShopReceipts.Single().Receipt.Status == InAppPurchaseReceiptStatus.Invalid));
-			Assert.Equal(100, shop.Wallet.GetItem(CurrencyType.STRONG_CURRENCY).Amount);
+			Assert.Equal(100, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
 		// 3.14 ------------------------------------------------------------------------------------
@@ -547,7 +487,7 @@ namespace Soldera.Tests
 			Assert.Equal(new[] { InAppPurchaseResult.ERROR_GENERIC }, ends);
 			Assert.False(shop.HasBoughtStartedPack);
 			Assert.Empty(shop.InAppShopReceipts);
-			Assert.Equal(100, shop.Wallet.GetItem(CurrencyType.STRONG_CURRENCY).Amount);
+			Assert.Equal(100, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
 		// 3.26 and the Google Play score of 3.12 --------------------------------------------------
@@ -574,12 +514,12 @@ namespace Soldera.Tests
 			{
 				scores.AddEventListener(e, (string t) => scoreEvents.Add(t));
 			}
-			int gradeCalls = _logged("GET_LEADERBOARD_GRADE ok");
+			int gradeCalls = _game.Logged("GET_LEADERBOARD_GRADE ok");
 
 			((Quests.QuestsListLogicManager)_game.Actor<Quests.QuestsLogicManager>().DailyQuests).SendQuestAchievement("ACH_FIRST_SCOUT");
 			// as MapLogicManager tells a change of the owned territories
 			_dispatch("EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED");
-			Assert.True(_game.RunUntil(() => _logged("GET_LEADERBOARD_GRADE ok") > gradeCalls));
+			Assert.True(_game.RunUntil(() => _game.Logged("GET_LEADERBOARD_GRADE ok") > gradeCalls));
 
 			Assert.False(_game.Actor<Users.UserLogicManager>().IsSocialSignedIn);
 			Assert.Equal(0, achievements.Calls);

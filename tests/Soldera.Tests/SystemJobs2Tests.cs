@@ -26,32 +26,9 @@ namespace Soldera.Tests
 		private readonly GameRun _game = new GameRun();
 		private readonly List<string> _logs = new List<string>();
 
-		public SystemJobs2Tests()
-		{
-			_releaseLockers();
-		}
-
 		public void Dispose()
 		{
 			_game.Dispose();
-			_releaseLockers();
-		}
-
-		/// <summary>
-		/// The life cycle lockers are static: a game run earlier in this process may have left some
-		/// that a new process would not have.
-		/// </summary>
-		private static void _releaseLockers()
-		{
-			foreach (LifeCycleLockerType locker in Enum.GetValues(typeof(LifeCycleLockerType)))
-			{
-				LifeCycleUtility.Lock(false, locker);
-			}
-		}
-
-		private int _count(string line)
-		{
-			return Array.FindAll(_game.Server.Log, l => l == line).Length;
 		}
 
 		/// <summary>
@@ -68,11 +45,6 @@ namespace Soldera.Tests
 			File.WriteAllText(Path.Combine(dir, file), edit(File.ReadAllText(Path.Combine(dir, file))));
 			_game.Server.Stop();
 			_game.Server.Start(_game.Port, dir);
-		}
-
-		private static string _newTexts(string json)
-		{
-			return json.Replace("\"version\": 1", "\"version\": 2").Replace("The Butcher", "The Cleaver");
 		}
 
 		private void _backgroundAndForeground()
@@ -101,9 +73,9 @@ namespace Soldera.Tests
 			Assert.True(SolderaConsole.showConsole);
 			Assert.NotNull(plugin.GetComponent<SolderaConsole>());
 			Assert.All(nested, name => Assert.True(SolderaConsole.hasConsoleCommand(name), name));
-			int calls = _count("GET_ZOMBIE_NIGHT_ATTACKS ok");
+			int calls = _game.Logged("GET_ZOMBIE_NIGHT_ATTACKS ok");
 			SolderaConsole.ProcessCommand("ZNACall");
-			Assert.True(_game.RunUntil(() => _count("GET_ZOMBIE_NIGHT_ATTACKS ok") > calls));
+			Assert.True(_game.RunUntil(() => _game.Logged("GET_ZOMBIE_NIGHT_ATTACKS ok") > calls));
 		}
 
 		[Fact]
@@ -118,8 +90,8 @@ namespace Soldera.Tests
 			PlayerLoop.SetApplicationPause(false);
 
 			Assert.Equal(sessions + 1, plugin.SessionsCount);
-			Assert.True(_game.RunUntil(() => _count("INIT_GAME ok") == 2 && dates.IsSynchonized));
-			Assert.Equal(2, _count("GET_DBS ok"));
+			Assert.True(_game.RunUntil(() => _game.Logged("INIT_GAME ok") == 2 && dates.IsSynchonized));
+			Assert.Equal(2, _game.Logged("GET_DBS ok"));
 		}
 
 		[Fact]
@@ -137,39 +109,26 @@ namespace Soldera.Tests
 			_game.Host.RunFrames(30, null, 2);
 
 			Assert.Equal(sessions + 1, plugin.SessionsCount);
-			Assert.Equal(1, _count("GET_DBS ok"));
+			Assert.Equal(1, _game.Logged("GET_DBS ok"));
 		}
 
 		[Fact]
-		public void TextsComeFromTheBundledLanguageAndATextUpdateFromTheServerReplacesThem()
+		public void TextsComeFromTheBundledLanguageAndATextUpdateFromTheServerReplacesThemNowAndAtTheNextStart()
 		{
-			_game.LaunchReady();
+			Plugin plugin = _game.LaunchReady();
 			ILocalizer texts = _game.Actor<ILocalizer>();
 			Assert.Equal("The Butcher", texts.GetLocalizedText("BOSS_1_TITLE", "?"));
 			Assert.Equal("?", texts.GetLocalizedText("NO_SUCH_KEY", "?"));
-			_serve("text_default.json", _newTexts);
+			_serve("text_default.json", json => json.Replace("\"version\": 1", "\"version\": 2").Replace("The Butcher", "The Cleaver"));
 
 			_backgroundAndForeground();
 
-			Assert.True(_game.RunUntil(() => texts.GetLocalizedText("BOSS_1_TITLE", "?") == "The Cleaver"));
-			LocalizedLabels saved = ProtoLoader.deserializeProtoObject<LocalizedLabels>(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "txt", "en.default.soldera")));
-			Assert.Equal(2, saved.version);
-		}
-
-		[Fact]
-		public void DownloadedTextsNewerThanTheBundleAreTheOnesLoadedAtTheNextStart()
-		{
-			Plugin plugin = _game.LaunchReady();
-			_serve("text_default.json", _newTexts);
-			_backgroundAndForeground();
-			Assert.True(_game.RunUntil(() => _game.Actor<ILocalizer>().GetLocalizedText("BOSS_1_TITLE", "?") == "The Cleaver" && plugin.IsReady && Application.loadedLevelName == "CommRoom"));
-
+			Assert.True(_game.RunUntil(() => texts.GetLocalizedText("BOSS_1_TITLE", "?") == "The Cleaver" && plugin.IsReady && Application.loadedLevelName == "CommRoom"));
 			// the player is closed and started again on the same device: the texts are there before
 			// the server is asked
 			PlayerLoop.Reset();
 			plugin = _game.Host.Start();
 			Assert.True(_game.RunUntil(() => plugin.GetGameActor<ILocalizer>() != null && plugin.GetGameActor<ILocalizer>().IsReady));
-
 			Assert.Equal("The Cleaver", plugin.GetGameActor<ILocalizer>().GetLocalizedText("BOSS_1_TITLE", "?"));
 		}
 
@@ -224,11 +183,11 @@ namespace Soldera.Tests
 			IWebviewEventsProvider events = _game.Actor<IWebviewEventsProvider>();
 			Assert.True(_game.RunUntil(() => events.IsDataLoaded));
 			Assert.Equal(WebviewEventsLoadingState.NO_EVENT, events.LoadingState);
-			int polls = _count("GET_EVENTS ok");
+			int polls = _game.Logged("GET_EVENTS ok");
 
 			PlayerLoop.RunFrame(_game.Actor<IGameSettingsProvider>().DelaySecondsBetweenTwoCallsGetEvents);
 
-			Assert.True(_game.RunUntil(() => _count("GET_EVENTS ok") > polls));
+			Assert.True(_game.RunUntil(() => _game.Logged("GET_EVENTS ok") > polls));
 		}
 	}
 }

@@ -41,16 +41,9 @@ namespace Soldera.Tests
 
 		private Plugin _launch(UserBackup saved)
 		{
-			_game.StartServer();
-			Plugin plugin = _game.Launch(saved);
-			Assert.True(_game.RunUntil(() => plugin.IsReady && Application.loadedLevelName != Player.Host.FirstScene), "the launch flow did not end");
+			Plugin plugin = _game.LaunchReady(saved);
 			Application.logMessageReceived += (message, stack, type) => _logs.Add(message);
 			return plugin;
-		}
-
-		private int _count(string line)
-		{
-			return _game.Server.Log.Count(l => l == line);
 		}
 
 		private LocalUserData _savedOnDevice()
@@ -92,7 +85,7 @@ namespace Soldera.Tests
 			}
 
 			Assert.Equal(28, steps);
-			Assert.True(_game.RunUntil(() => _count("SET_LINEAR_TUTO_COMPLETE ok") == 1 && ((TutorialManager)tuto).UserDataTutorial.LinearData.WasLinearCompletionSentToServer));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_LINEAR_TUTO_COMPLETE ok") == 1 && ((TutorialManager)tuto).UserDataTutorial.LinearData.WasLinearCompletionSentToServer));
 		}
 
 		[Fact]
@@ -134,10 +127,10 @@ namespace Soldera.Tests
 			music.IsInOffMode = true;
 			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_MAIL_SHOW");
 
-			Assert.Equal(1, _count("SET_USERNAME ok"));
+			Assert.Equal(1, _game.Logged("SET_USERNAME ok"));
 			Assert.All(sources, s => Assert.Equal(0f, s.volume));
 			Assert.Contains("Etcetera: mail to support.zz+install-1@helpdesk.example \"[SOLDERA][Zombie Zone][install-1] Support\"", _logs);
-			Assert.True(_game.RunUntil(() => _count("SET_BACKUP ok") > 0 && _savedOnDevice().saved_on_server));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > 0 && _savedOnDevice().saved_on_server));
 			UserBackup saved = _savedOnDevice().backup;
 			Assert.Equal("Bob", saved.username);
 			// The music switch is kept as the game reads it back: the manager's off mode.
@@ -148,12 +141,12 @@ namespace Soldera.Tests
 		public void DetectedCheatIsSavedInTheBackupOnTheDeviceAndTheServer()
 		{
 			Plugin plugin = _launch(GameRun.ReturningPlayer());
-			int saves = _count("SET_BACKUP ok");
+			int saves = _game.Logged("SET_BACKUP ok");
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
 			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_CHEATER_DETECTED", new UserDataEvent { CheaterType = CheaterType.SPEED });
 
-			Assert.True(_game.RunUntil(() => _count("SET_BACKUP ok") > saves && _savedOnDevice().saved_on_server));
+			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > saves && _savedOnDevice().saved_on_server));
 			CheatData cheat = _savedOnDevice().backup.cheat_data.Single();
 			Assert.Equal("SPEED", cheat.cheat_type);
 			Assert.InRange(cheat.timestamp_last_cheat, now - 60000, now + 60000);
@@ -164,7 +157,7 @@ namespace Soldera.Tests
 		{
 			Plugin plugin = _launch(GameRun.ReturningPlayer());
 			UserDataAnalytics analytics = _game.Actor<AnalyticsSOLDERAManager>().UserDataAnalytics;
-			int sent = _count("SEND_ANALYTICS ok");
+			int sent = _game.Logged("SEND_ANALYTICS ok");
 			for (int i = 0; i < 10; i++)
 			{
 				plugin.DispatchEventToController("CTR_EVT_UPDATE");
@@ -177,7 +170,7 @@ namespace Soldera.Tests
 			Com.NordeVo.Calls.Dto.AnalyticsEvent fps = analytics.Events.Single(e => e.type == AnalyticsEventType.FPS);
 			Assert.Equal(30, fps.event_parameters.Single(p => p.name == "MedianFPS").value_int);
 			Assert.False(QualityManager.IsLowQuality());
-			Assert.True(_game.RunUntil(() => _count("SEND_ANALYTICS ok") > sent && analytics.Events.Count == 0));
+			Assert.True(_game.RunUntil(() => _game.Logged("SEND_ANALYTICS ok") > sent && analytics.Events.Count == 0));
 		}
 
 		[Fact]

@@ -143,7 +143,7 @@ namespace FightAnimationSystem
 			{
 				// Unknown fighters get no slot. i only advances for attackers that are placed, so
 				// the slots stay contiguous.
-				if (attackOrder.Current.Attacker.TroopType == TroopType.UNKNOWN)
+				if (attackOrder.Current.Attacker.TroopType == TroopType.NONE)
 					continue;
 
 				Vector3 position = stackPosition(i);
@@ -224,7 +224,7 @@ namespace FightAnimationSystem
 		/// </summary>
 		public void prepareTurn(IFightTurn turn)
 		{
-			if (turn.Attacker.TroopType == TroopType.UNKNOWN)
+			if (turn.Attacker.TroopType == TroopType.NONE)
 				return;
 			
 			this.totalTurns++;
@@ -270,7 +270,7 @@ namespace FightAnimationSystem
 			targets.Reset();
 			while (targets.MoveNext())
 			{
-				if (targets.Current.DamagedFighter.TroopType == TroopType.UNKNOWN)
+				if (targets.Current.DamagedFighter.TroopType == TroopType.NONE)
 					continue;
 
 				if (!this.stack.ContainsKey(targets.Current.DamagedFighter.TroopType))

@@ -9,21 +9,21 @@ namespace FightAnimationSystem_FAKE_DATA {
 		public partial class FA_FighterId_FAKE_DATA {
 				public bool IsBuilding { get { return FighterType == FighterType.BUILDING; } }
 				public bool IsTroop { get { return !IsBuilding; } }
-				public int LevelIndex { get; set; }
+				public int LevelIndex { get; }
 				public string LevelName { get { return (LevelIndex + 1).ToString(); } }
 		}
 
 		public partial class FA_FighterState_FAKE_DATA {
-				public FightingAbilities Abilities { get; set; }
+				public FightingAbilities Abilities { get; }
 		}
 
 		public partial class FA_TroopUnit_FAKE_DATA {
-				public int SoldiersCount { get; set; }
-				public int TroopLevelIndex { get; set; }
-				public int TotalInfluencePoints { get; set; }
-				public Transaction TotalProduction { get; set; }
-				public Transaction TotalPrice { get; set; }
-				public FightingAbilities TotalAbilities { get; set; }
-				public FightingAbilities TroopAbilities { get; set; }
+				public int SoldiersCount { get; }
+				public int TroopLevelIndex { get; }
+				public int TotalInfluencePoints { get; }
+				public Transaction TotalProduction { get; }
+				public Transaction TotalPrice { get; }
+				public FightingAbilities TotalAbilities { get; }
+				public FightingAbilities TroopAbilities { get; }
 		}
 }

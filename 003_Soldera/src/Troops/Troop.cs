@@ -438,7 +438,7 @@ namespace Troops
 	        {
 	            // Replacing one pending purchase type with another only logs a warning; the new
 	            // value is still stored. Setting NONE never warns.
-	            if (value != TroopPurchaseType.NONE && _purchaseType != TroopPurchaseType.NONE)
+	            if (value != TroopPurchaseType.None && _purchaseType != TroopPurchaseType.None)
 	            {
 	                Debug.LogWarning("Setting new purchase type while the current purchase is not finished!");
 	            }

@@ -287,7 +287,7 @@ namespace Troops
 		public void AddUnit(TroopUnit unit)
 		{
 			// TroopType.None is never stored, so GetUnit(None) finds no unit from this path.
-			if (unit == null || unit.TroopType == TroopType.None)
+			if (unit == null || unit.TroopType == TroopType.NONE)
 			{
 				return;
 			}

@@ -8,7 +8,6 @@ namespace Troops
 		None, 
 		Upgrade, 
 		Acceleration,
-		Cancel,
-		NONE = None
+		Cancel
 	}
 }

@@ -29,9 +29,6 @@ namespace Troops
 		ZOMBIE_TYPE_5, 
 		ZOMBIE_TYPE_6,
 
-		ZOMBIE_TYPE_BOSS,
-
-		None = NONE,
-		UNKNOWN = NONE
+		ZOMBIE_TYPE_BOSS
 	}
 }

@@ -1019,7 +1019,7 @@ namespace SOLDERA.Map
 			
 			// Owned territories are also grouped by sector id, and a sector is dropped once its
 			// last territory leaves. PlayerSectorIds reads these keys.
-			LightWeightTileQr qr = MapCoordConvert.OddQ.oddrToSectorOddq(terr.TerritoryCoord as TileCoordQr);
+			LightWeightQr qr = MapCoordConvert.OddQ.oddrToSectorOddq(terr.TerritoryCoord as TileCoordQr);
 			Dictionary<long, long> sector = null;
 			
 			if (doit && !found)
@@ -2663,7 +2663,7 @@ namespace SOLDERA.Map
 			{
 				for (int i = 0; i < radius; i++)
 				{
-					LightWeightTileQr currentCoord = MapCoordConvert.cubeToOddr(bottomLeft);
+					LightWeightQr currentCoord = MapCoordConvert.cubeToOddr(bottomLeft);
 					Territory currentTerritory = GetTerritoryMutable(currentCoord.id, true);
 					
 					if (!dontChangeProtected)
@@ -3474,7 +3474,7 @@ namespace SOLDERA.Map
 				{
 					for (int z = 0; z < i; z++)
 					{
-						LightWeightTileQr currentCoord = MapCoordConvert.cubeToOddr(bottomLeft);
+						LightWeightQr currentCoord = MapCoordConvert.cubeToOddr(bottomLeft);
 						Territory currentTerritory = GetTerritoryMutable(currentCoord.id);
 						if (currentTerritory.TerritoryStateType == TerritoryStateType.BUILDING_OWNED || currentTerritory.TerritoryStateType == TerritoryStateType.CLEAN_ZONE)
 							counter++;

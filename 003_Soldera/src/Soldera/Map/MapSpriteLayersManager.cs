@@ -70,11 +70,6 @@ namespace SOLDERA.Map
 			getGroup(tag).sprites.Remove(sprite);
 		}
 
-		internal bool IsVisible(SpriteLayerTag tag)
-		{
-			return getGroup(tag).visible;
-		}
-
 		/// <summary>
 		/// A sprite whose tag was not declared still gets a group, drawn after the declared ones.
 		/// </summary>

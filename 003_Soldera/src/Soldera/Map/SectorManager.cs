@@ -558,7 +558,7 @@ namespace SOLDERA.Map
 				{
 					for (int step = 0; step < radius; ++step)
 					{
-						LightWeightTileQr tile = MapCoordConvert.cubeToOddr(c);
+						LightWeightQr tile = MapCoordConvert.cubeToOddr(c);
 						if (MapCoordConvert.OddQ.oddrToSectorOddq(tile).id == i_sectorId)
 						{
 							yield return territories.GetTerritory(tile.id);
@@ -1464,7 +1464,7 @@ namespace SOLDERA.Map
 			{
 				for (int j = 0; j < i_radius; ++j)
 				{
-					LightWeightTileQr t = MapCoordConvert.OddQ.cubeToOddq(c);
+					LightWeightQr t = MapCoordConvert.OddQ.cubeToOddq(c);
 					if (!livingSectorsExposed.ContainsKey(t.id))
 					{
 						return true;

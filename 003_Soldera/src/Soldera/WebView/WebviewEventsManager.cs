@@ -158,8 +158,8 @@ namespace SOLDERA.WebView
 		{
 			get
 			{
-				// A missing countdown counts as ENDED, so after _releaseCountdown() the state
-				// always reads ENDED.
+				// A missing countdown counts as NO_COUNTDOWN, so after _releaseCountdown() the state
+				// always reads NO_COUNTDOWN.
 				return (this.EventCountdown == null || this.EventCountdown.IsEnded()) ? WebviewEventsCoundownState.NO_COUNTDOWN : WebviewEventsCoundownState.HAS_COUNTDOWN;
 			}
 		}

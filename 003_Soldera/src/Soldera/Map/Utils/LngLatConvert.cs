@@ -124,7 +124,7 @@ namespace SOLDERA.Map.Utils
     }
 
     // Used as an interface neutral exchange format
-    public class LightWeightQr
+    public class LightWeightQr : IOddQr
     {
         public double qDouble;
         public double rDouble;
@@ -133,6 +133,11 @@ namespace SOLDERA.Map.Utils
         {
             this.qDouble = qDouble;
             this.rDouble = rDouble;
+        }
+
+        public long id
+        {
+            get { return CoordQr.ToId((int)Math.Round(qDouble), (int)Math.Round(rDouble)); }
         }
 
         public override string ToString()
@@ -148,6 +153,11 @@ namespace SOLDERA.Map.Utils
         public static implicit operator CoordQr(LightWeightQr value)
         {
             return new CoordQr(value.qDouble, value.rDouble);
+        }
+
+        public static implicit operator TileCoordQr(LightWeightQr value)
+        {
+            return new TileCoordQr(value.qDouble, value.rDouble);
         }
     }
 }

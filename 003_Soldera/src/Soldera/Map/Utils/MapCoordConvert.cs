@@ -409,13 +409,13 @@ namespace SOLDERA.Map.Utils
             return new CoordCube(x, y, z);
         }
 
-        public static LightWeightTileQr cubeToOddr(CoordCube cube)
+        public static LightWeightQr cubeToOddr(CoordCube cube)
         {
             // Inverse of oddrToCube. It truncates z with (int), so negative or fractional z takes
             // the parity of its truncated value.
             double q = cube.x + (cube.z - (((int)cube.z) & 1)) / 2;
             double r = cube.z;
-            return new LightWeightTileQr(q, r);
+            return new LightWeightQr(q, r);
         }
 
         public static TileCoordQr cubeToOddrMutable(CoordCube cube)
@@ -623,12 +623,12 @@ namespace SOLDERA.Map.Utils
             }
 
 
-            public static LightWeightTileQr cubeToOddq(CoordCube cube)
+            public static LightWeightQr cubeToOddq(CoordCube cube)
             {
                 double q = cube.x;
                 // Cube to odd-q: the parity comes from the column x.
                 double r = cube.z + (cube.x - (((int)cube.x) & 1)) / 2;
-                return new LightWeightTileQr(q, r);
+                return new LightWeightQr(q, r);
             }
 
             public static CoordCube oddqToCube(CoordQr qr)
@@ -639,12 +639,12 @@ namespace SOLDERA.Map.Utils
                 return new CoordCube(x, y, z);
             }
 
-            public static LightWeightTileQr worldDoubleToSectorOddq(Vector3 position)
+            public static LightWeightQr worldDoubleToSectorOddq(Vector3 position)
             {
                 return worldDoubleToSectorOddq((DoubleVector3)position);
             }
 
-            public static LightWeightTileQr worldDoubleToSectorOddq(DoubleVector3 position)
+            public static LightWeightQr worldDoubleToSectorOddq(DoubleVector3 position)
             {
                 // Scales to pixels and flips z to match the pixel axis direction used by
                 // sectorToPixel.
@@ -668,7 +668,7 @@ namespace SOLDERA.Map.Utils
             /// <summary>
             /// Sector containing the territory's centre.
             /// </summary>
-            public static LightWeightTileQr oddrToSectorOddq(TileCoordQr qr)
+            public static LightWeightQr oddrToSectorOddq(TileCoordQr qr)
             {
                 return pixelToSector(territoryToPixel(qr));
             }
@@ -676,7 +676,7 @@ namespace SOLDERA.Map.Utils
             /// <summary>
             /// Territory under the sector's centre.
             /// </summary>
-            public static LightWeightTileQr SectorOddqToOddr(TileCoordQr sectorQr)
+            public static LightWeightQr SectorOddqToOddr(TileCoordQr sectorQr)
             {
                 return pixelToTerritory(sectorToPixel(sectorQr));
             }
