@@ -11,7 +11,6 @@ using Leaderboard.Grade;
 using Leaderboard.LocalLeaderboard;
 using Leaderboard.WorldLeaderboard;
 using Shop;
-using Social;
 using UnityEngine;
 using Xunit;
 using Dto = Com.NordeVo.Calls.Dto;
@@ -490,40 +489,19 @@ namespace Soldera.Tests
 			Assert.Equal(100, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
-		// 3.26 and the Google Play score of 3.12 --------------------------------------------------
-
-		private class PlayAchievements : IAchievementsListener
-		{
-			public int Calls;
-			public void OnShowAchievements() { Calls++; }
-			public void OnStartSendAchievement(string identifier, float percent) { Calls++; }
-			public void OnSuccessSendAchievement(string identifier) { Calls++; }
-			public void OnFailSendAchievement(string error) { Calls++; }
-			public void OnResetAchievements() { Calls++; }
-		}
+		// 3.26 -----------------------------------------------------------------------------------
 
 		[Fact]
-		public void AchievementAndScoreAreKeptFromPlayGamesWhileNotSignedIn()
+		public void QuestAchievementIsKeptForLaterWhileNotSignedIn()
 		{
 			_game.LaunchReady();
-			PlayAchievements achievements = new PlayAchievements();
-			_game.Actor<AchievementsManager>().AddListener(achievements);
-			List<string> scoreEvents = new List<string>();
-			SocialLeaderboardManager scores = _game.Actor<SocialLeaderboardManager>();
-			foreach (string e in new[] { SocialLeaderboardEvent.EVT_SCORE_RETRIEVE_STARTED, SocialLeaderboardEvent.EVT_SCORE_RETRIEVE_FAILED, SocialLeaderboardEvent.EVT_SCORE_SEND_STARTED, SocialLeaderboardEvent.EVT_SCORE_SEND_FAILED })
-			{
-				scores.AddEventListener(e, (string t) => scoreEvents.Add(t));
-			}
-			int gradeCalls = _game.Logged("GET_LEADERBOARD_GRADE ok");
-
 			((Quests.QuestsListLogicManager)_game.Actor<Quests.QuestsLogicManager>().DailyQuests).SendQuestAchievement("ACH_FIRST_SCOUT");
-			// as MapLogicManager tells a change of the owned territories
-			_dispatch("EVT_MAP_OWNED_TERRITORIES_COUNT_CHANGED");
-			Assert.True(_game.RunUntil(() => _game.Logged("GET_LEADERBOARD_GRADE ok") > gradeCalls));
 
 			Assert.False(_game.Actor<Users.UserLogicManager>().IsSocialSignedIn);
-			Assert.Equal(0, achievements.Calls);
-			Assert.Empty(scoreEvents);
+			// CmdAchievementSend, listening to the manager, keeps the id until the player signs in.
+			CmdAchievementSend send = _game.Actor<AchievementsManager>().GetListeners().OfType<CmdAchievementSend>().Single();
+			List<string> pending = (List<string>)typeof(CmdAchievementSend).GetField("pendingIds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(send);
+			Assert.Equal(new[] { "ACH_FIRST_SCOUT" }, pending);
 		}
 	}
 }

@@ -132,7 +132,7 @@ namespace SOLDERA.Map
             {
                 Analytics.AnalyticsEventDataSOLDERA eventDataSOLDERA = Analytics.AnalyticsEventDataSOLDERA.Create(Com.NordeVo.Calls.Dto.AnalyticsEventType.BUILDING_BUILD_COMPLETE);
                 _evtAnalytics.EventData = eventDataSOLDERA;
-                _frontDispatcher.DispatchEvent("LOG_EVENT", _evtAnalytics);
+                _frontDispatcher.DispatchEvent(Analytics.AnalyticsEvent.LOG_EVENT, _evtAnalytics);
             }
 
             if (purchaseType == MapPurchaseType.AccelerationBuilding)
@@ -148,7 +148,7 @@ namespace SOLDERA.Map
                 }
 
                 _evtAnalytics.EventData = eventDataSOLDERA;
-                _frontDispatcher.DispatchEvent("LOG_EVENT", _evtAnalytics);
+                _frontDispatcher.DispatchEvent(Analytics.AnalyticsEvent.LOG_EVENT, _evtAnalytics);
             }
 
             if (listener != null)
