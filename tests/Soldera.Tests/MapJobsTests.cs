@@ -111,6 +111,20 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void ASecondPlacementTakesTheLongitudeLatitudeAndTimeZoneOfItsPlace()
+		{
+			_game.LaunchReady();
+			_game.Actor<LocationManager>().PlacePlayerAtPosition(TileCoordQr.CreateFromLngLat(2.35, 48.85));
+
+			TileCoordQr tokyo = Place(TileCoordQr.CreateFromLngLat(139.7, 35.7));
+
+			Assert.Equal(139.7, tokyo.Lng, 2);
+			Assert.Equal(35.7, tokyo.Lat, 2);
+			// the stand-in's time zone comes from the position the game sends with its calls
+			Assert.True(_game.RunUntil(() => _game.Actor<IDateManager>().UTCToLocalOffset == TimeSpan.FromHours(9)));
+		}
+
+		[Fact]
 		public void AfterAGameReloadALocationRequestIsHandledOnce()
 		{
 			_game.LaunchReady();

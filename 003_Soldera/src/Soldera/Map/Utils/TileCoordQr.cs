@@ -5,13 +5,17 @@ using UnityEngine;
 namespace SOLDERA.Map.Utils
 {
     /// <summary>
-    /// A territory on the odd-r grid. Lng and Lat are kept as given (a geolocation) and otherwise
-    /// follow from q and r.
+    /// A territory on the odd-r grid. Lng and Lat follow q and r: a geolocation given is kept while
+    /// q and r stay those it was given with, and setting Lng or Lat moves q or r to the territory
+    /// holding it.
     /// </summary>
     public class TileCoordQr : CoordQr, ITileCoordQr
     {
-        private double _lng = double.NaN;
-        private double _lat = double.NaN;
+        private double _lng;
+        private double _lat;
+        // the q and r _lng and _lat were given with; NaN (none given) equals no q or r
+        private double _lngQ = double.NaN;
+        private double _latR = double.NaN;
 
         public TileCoordQr(long id) : base(0, 0)
         {
@@ -29,21 +33,41 @@ namespace SOLDERA.Map.Utils
         {
             if (qr != null)
             {
-                _lng = qr.Lng;
-                _lat = qr.Lat;
+                keep(qr.Lng, qr.Lat);
             }
         }
 
         public double Lng
         {
-            get { return double.IsNaN(_lng) ? MapCoordConvert.qToLng(qDouble) : _lng; }
-            set { _lng = value; }
+            get { return qDouble == _lngQ ? _lng : MapCoordConvert.qToLng(qDouble); }
+            set
+            {
+                qDouble = MapCoordConvert.lngToQ(value);
+                _lng = value;
+                _lngQ = qDouble;
+            }
         }
 
         public double Lat
         {
-            get { return double.IsNaN(_lat) ? MapCoordConvert.rToLat(rDouble) : _lat; }
-            set { _lat = value; }
+            get { return rDouble == _latR ? _lat : MapCoordConvert.rToLat(rDouble); }
+            set
+            {
+                rDouble = MapCoordConvert.latToR(value);
+                _lat = value;
+                _latR = rDouble;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the geolocation for the current q and r.
+        /// </summary>
+        private void keep(double lng, double lat)
+        {
+            _lng = lng;
+            _lat = lat;
+            _lngQ = qDouble;
+            _latR = rDouble;
         }
 
         /// <summary>
@@ -108,8 +132,7 @@ namespace SOLDERA.Map.Utils
             TileCoordQr qr = dto.q_double == 0 && dto.r_double == 0 ? new TileCoordQr(dto.q, dto.r) : new TileCoordQr(dto.q_double, dto.r_double);
             if (dto.longitude != 0 || dto.latitude != 0)
             {
-                qr.Lng = dto.longitude;
-                qr.Lat = dto.latitude;
+                qr.keep(dto.longitude, dto.latitude);
             }
             return qr;
         }
@@ -120,8 +143,7 @@ namespace SOLDERA.Map.Utils
         public static TileCoordQr CreateFromLngLat(double lng, double lat)
         {
             TileCoordQr qr = MapCoordConvert.lngLatToOddr(lng, lat);
-            qr.Lng = lng;
-            qr.Lat = lat;
+            qr.keep(lng, lat);
             return qr;
         }
 
@@ -131,8 +153,7 @@ namespace SOLDERA.Map.Utils
         public static TileCoordQr CreateDoubleFromLngLat(double lng, double lat)
         {
             TileCoordQr qr = MapCoordConvert.lngLatToOddrDouble(lng, lat);
-            qr.Lng = lng;
-            qr.Lat = lat;
+            qr.keep(lng, lat);
             return qr;
         }
     }
