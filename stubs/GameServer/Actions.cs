@@ -1,7 +1,8 @@
-// Stand-in for the game's server: the answer to each ActionType, from what the request carries and
-// what the server was told before (installs, backups, factions, chats, sectors). A plain stand-in,
-// not the game's rules: fights compare the two armies' strength, scouting derives its enemies from
-// the territory id and its distance, tasks and night attacks grow with the building's level.
+// Stand-in for the game's server: the answer to each ActionType, from what the request carries,
+// what the server was told before (installs, backups, factions, chats, sectors) and the events of
+// data/events.json. A plain stand-in, not the game's rules: fights compare the two armies' strength,
+// scouting derives its enemies from the territory id and its distance, tasks and night attacks grow
+// with the building's level.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,7 +45,25 @@ namespace GameServer
 			public Dictionary<Install, TroopArmy> Troops = new Dictionary<Install, TroopArmy>();
 		}
 
+		/// <summary>
+		/// An event of data/events.json: it runs from start to end.
+		/// </summary>
+		private class GameEvent
+		{
+			public DateTimeOffset start, end;
+		}
+
 		private const long _HOUR = 3600000L;
+
+		/// <summary>
+		/// How far from a player the players near by are, in km (no game setting names it).
+		/// </summary>
+		private const double _NEAR_BY_KM = 20;
+
+		/// <summary>
+		/// The width of the rows of the client's territory and sector ids (id = r * width + q).
+		/// </summary>
+		private const long _ROW = 262144;
 
 		private readonly Dictionary<string, Install> _installs = new Dictionary<string, Install>();
 		private readonly Dictionary<string, Install> _socialLinks = new Dictionary<string, Install>();
@@ -52,6 +71,7 @@ namespace GameServer
 		private readonly Dictionary<long, SectorState> _sectors = new Dictionary<long, SectorState>();
 		private readonly List<FactionFightFull> _factionFights = new List<FactionFightFull>();
 		private readonly List<ChatMessage> _localChat = new List<ChatMessage>();
+		private List<GameEvent> _events;
 		private long _uuid;
 
 		/// <summary>
@@ -334,12 +354,18 @@ namespace GameServer
 				}
 
 				case ActionType.GET_NEAR_BY_USERS:
-					o.get_near_by_users = new CAOGetNearByUsers { near_by_users = _orNull(_installs.Values.Where(i => i != me && i.ShowMe && i.Geo != null && !i.Superseded).Select(_info).ToList()) };
+					// the players shown within _NEAR_BY_KM of the asker's position
+					o.get_near_by_users = new CAOGetNearByUsers { near_by_users = _orNull(_installs.Values.Where(i => i != me && i.ShowMe && i.Geo != null && !i.Superseded
+						&& me.Geo != null && _km(me.Geo, i.Geo) <= _NEAR_BY_KM).Select(_info).ToList()) };
 					return 0;
 
 				case ActionType.GET_EVENTS:
-					o.get_events = new CAOGetEvents(); // the stand-in runs no event
+				{
+					// The events of data/events.json running now; the end date is that of the first to end.
+					List<GameEvent> running = _events.Where(e => e.start <= DateTimeOffset.UtcNow && DateTimeOffset.UtcNow < e.end).ToList();
+					o.get_events = new CAOGetEvents { events_count = running.Count, event_end_date_timestamp = running.Count == 0 ? 0 : running.Min(e => e.end).ToUnixTimeMilliseconds() };
 					return 0;
+				}
 
 				case ActionType.GET_FACTIONS:
 				{
@@ -570,7 +596,9 @@ namespace GameServer
 					return 0;
 
 				case ActionType.GET_SECTORS:
-					o.get_sectors = new CAOGetSectors { sectors = _orNull(_sectors.Values.Select(_sectorLight).ToList()) };
+					// every sector within the radius, held or not
+					o.get_sectors = new CAOGetSectors { sectors = _sectorsAround(a.get_sectors.central_sector_id, a.get_sectors.radius)
+						.Select(id => _sectorLight(_sectors.ContainsKey(id) ? _sectors[id] : new SectorState { Id = id })).ToList() };
 					return 0;
 
 				case ActionType.GET_MY_SECTORS:
@@ -731,6 +759,16 @@ namespace GameServer
 
 		#region players, grades and leaderboards
 
+		/// <summary>
+		/// The distance between two positions in km, on the sphere the client measures with.
+		/// </summary>
+		private static double _km(GeoCoord a, GeoCoord b)
+		{
+			double rad = Math.PI / 180;
+			return 6370.693485653058 * Math.Acos(Math.Min(1, Math.Sin(a.latitude * rad) * Math.Sin(b.latitude * rad)
+				+ Math.Cos(a.latitude * rad) * Math.Cos(b.latitude * rad) * Math.Cos((a.longitude - b.longitude) * rad)));
+		}
+
 		private UserInfo _info(Install i)
 		{
 			return new UserInfo { user_id = i.Id, user_name = i.Name, territories_count = i.Buildings.Count, user_xp_level = i.Xp, geo_coord = i.Geo,
@@ -832,6 +870,23 @@ namespace GameServer
 		private int _soldiers(SectorState s, FactionState f)
 		{
 			return s.Troops.Where(t => t.Key.FactionTag == f.Dto.light_data.faction_tag).Sum(t => _count(t.Value));
+		}
+
+		/// <summary>
+		/// The ids of the sectors at most radius steps from the central one, on the client's grid of
+		/// flat-top hexagons in odd-q rows (q wrapped round the date line).
+		/// </summary>
+		private static IEnumerable<long> _sectorsAround(long centralId, int radius)
+		{
+			long x = centralId % _ROW, z = centralId / _ROW - (x - (x & 1)) / 2; // cube coordinates
+			for (long dx = -radius; dx <= radius; dx++)
+			{
+				for (long dz = Math.Max(-radius, -dx - radius); dz <= Math.Min(radius, radius - dx); dz++)
+				{
+					long q = x + dx;
+					yield return (z + dz + (q - (q & 1)) / 2) * _ROW + (q + _ROW) % _ROW;
+				}
+			}
 		}
 
 		private Sector _sectorLight(SectorState s)

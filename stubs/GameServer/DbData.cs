@@ -1,5 +1,6 @@
 // Part of the stand-in for the game's server: reads the bundled DB content of data/ (one JSON file
-// per DbType, field names = the DTO field names, enums by name) into the DTO objects of 001.
+// per DbType, field names = the DTO field names, enums by name) into the DTO objects of 001, and the
+// other JSON files of data/ the server answers from (events.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,7 +47,15 @@ namespace GameServer
 		public static object Load(string dataDir, DbType type)
 		{
 			var entry = Types[type];
-			return JsonSerializer.Deserialize(File.ReadAllText(Path.Combine(dataDir, entry.Name + ".json")), entry.Dto, _options);
+			return Load(dataDir, entry.Name, entry.Dto);
+		}
+
+		/// <summary>
+		/// Reads data/&lt;name&gt;.json into an object of this type.
+		/// </summary>
+		public static object Load(string dataDir, string name, Type dto)
+		{
+			return JsonSerializer.Deserialize(File.ReadAllText(Path.Combine(dataDir, name + ".json")), dto, _options);
 		}
 	}
 }

@@ -44,6 +44,7 @@ namespace GameServer
 			{
 				_dbs[type] = DbData.Load(dataDir, type);
 			}
+			_events = (List<GameEvent>)DbData.Load(dataDir, "events", typeof(List<GameEvent>));
 
 			_listener = new HttpListener();
 			_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -1,4 +1,5 @@
-// Stand-in for Prime31 Google Cloud Messaging (push registration): registration fails, as on a device without Play Services.
+// Stand-in for Prime31 Google Cloud Messaging (push registration): registration succeeds with a registration id the
+// stand-in makes (one for the life of the process, as a device keeps its id); no push message ever arrives.
 using System;
 using System.Collections.Generic;
 
@@ -10,17 +11,23 @@ namespace Prime31
 		public static event Action<string> registrationFailedEvent;
 		public static event Action<Dictionary<string, object>> notificationReceivedEvent;
 
-		internal static void registrationFailed(string error) {
-			if (registrationFailedEvent != null) {
-				registrationFailedEvent(error);
+		internal static void registrationSucceeded(string registrationId) {
+			if (registrationSucceededEvent != null) {
+				registrationSucceededEvent(registrationId);
 			}
 		}
 	}
 
 	public static class GoogleCloudMessaging
 	{
+		private static readonly string _registrationId = Guid.NewGuid().ToString("N");
+
+		/// <summary>
+		/// There is no service to wait for: registrationSucceededEvent is raised with the registration id
+		/// before register returns, on the caller's thread.
+		/// </summary>
 		public static void register(string gcmSenderId) {
-			GoogleCloudMessagingManager.registrationFailed("push unavailable");
+			GoogleCloudMessagingManager.registrationSucceeded(_registrationId);
 		}
 
 		public static void checkForNotifications() {

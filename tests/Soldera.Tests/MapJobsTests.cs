@@ -135,6 +135,7 @@ namespace Soldera.Tests
 		{
 			_game.LaunchReady();
 			new OtherDevice(_game.Port, "Bea", new Dto.GeoCoord { longitude = 2.36, latitude = 48.86 });
+			new OtherDevice(_game.Port, "Kenji", new Dto.GeoCoord { longitude = 139.69, latitude = 35.69 }); // in Tokyo: not near by
 			Assert.Null(Map.PlayersOnMap);
 
 			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));

@@ -177,12 +177,15 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
-		public void EventsAreAskedAtStartAndAgainAfterTheSettingsDelay()
+		public void RunningEventIsReportedAtStartAndAskedAgainAfterTheSettingsDelay()
 		{
 			_game.LaunchReady();
 			IWebviewEventsProvider events = _game.Actor<IWebviewEventsProvider>();
 			Assert.True(_game.RunUntil(() => events.IsDataLoaded));
-			Assert.Equal(WebviewEventsLoadingState.NO_EVENT, events.LoadingState);
+			// data/events.json: one event has ended, one runs until the end of 2099
+			Assert.Equal(WebviewEventsLoadingState.HAS_EVENTS, events.LoadingState);
+			Assert.Equal(1, events.EventsCount);
+			Assert.Equal(new DateTime(2099, 12, 31, 0, 0, 0, DateTimeKind.Utc), events.EventCountdown.GetEndDateTime());
 			int polls = _game.Logged("GET_EVENTS ok");
 
 			PlayerLoop.RunFrame(_game.Actor<IGameSettingsProvider>().DelaySecondsBetweenTwoCallsGetEvents);

@@ -89,24 +89,24 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
-		public void PushRegistrationFailsSoTheOptInIsSavedOffAndBackgroundSchedulesNothing()
+		public void PushRegistrationTurnsNotificationsOnSoBackgroundSchedulesTheLocalOnesAndForegroundCancelsThem()
 		{
-			UserBackup saved = GameRun.ReturningPlayer();
-			saved.settings_data.notification_settings = new List<UserNotificationSetting> { new UserNotificationSetting { instal_id = "install-1", has_enabled_notifications = true } };
-			_launch(saved);
+			_launch(GameRun.ReturningPlayer());
 			INotificationScheduler scheduler = _game.Actor<INotificationScheduler>();
 			int before = EtceteraAndroid.ScheduledNotifications.Count;
 
-			// The launch ends as a foreground: the game registers for push, which this device refuses.
+			// The launch ends as a foreground: the game registers for push and gets its token.
 			Assert.Equal(1, scheduler.RegisterCount);
-			Assert.False(scheduler.IsActiveInGameSettings);
+			Assert.True(scheduler.IsActiveGlobal);
+			Assert.NotNull(scheduler.DeviceToken);
 			PlayerLoop.SetApplicationPause(true);
 
-			Assert.Equal(before, EtceteraAndroid.ScheduledNotifications.Count);
+			Assert.True(EtceteraAndroid.ScheduledNotifications.Count > before);
 			UserBackup onDisk = _savedOnDevice().backup;
 			Assert.Equal(1, onDisk.notifications_register_count);
-			Assert.False(onDisk.settings_data.notification_settings.Single(s => s.instal_id == "install-1").has_enabled_notifications);
+			Assert.True(onDisk.settings_data.notification_settings.Single(s => s.instal_id == "install-1").has_enabled_notifications);
 			PlayerLoop.SetApplicationPause(false);
+			Assert.Equal(before, EtceteraAndroid.ScheduledNotifications.Count);
 			Assert.Equal(2, scheduler.RegisterCount);
 		}
 
