@@ -179,6 +179,8 @@ namespace Soldera.Tests
 			PlayerLoop.Reset();
 			// The toasts that Reset destroyed stay listed in the static ToastManager.
 			ToastManager.ReleaseInstance();
+			// The tutorial panel keeps in a static the tutorial manager of the run that first asked it.
+			TutorialPanel.SetTutorialCanBegin(false);
 			// The life cycle lockers are static: a run may leave some that a new process would not have.
 			foreach (LifeCycleLockerType locker in Enum.GetValues(typeof(LifeCycleLockerType)))
 			{

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Analytics;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
+using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Notifications;
 using Com.NordeVo.Protobuf;
 using Prime31;
@@ -57,7 +59,7 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
-		public void FreshPlayerSeesTheIntroThenCompletesTheLinearTutorialOnTheServer()
+		public void FreshPlayerEndsTheLinearTutorialThenTheDailyRewardTutorialAndGetsHisFirstHint()
 		{
 			Plugin plugin = _launch(null);
 			Assert.Equal("introOpening", Application.loadedLevelName);
@@ -86,6 +88,21 @@ namespace Soldera.Tests
 
 			Assert.Equal(28, steps);
 			Assert.True(_game.RunUntil(() => _game.Logged("SET_LINEAR_TUTO_COMPLETE ok") == 1 && ((TutorialManager)tuto).UserDataTutorial.LinearData.WasLinearCompletionSentToServer));
+
+			// The daily rewards popup opens: its event tutorial starts, then its step is done.
+			plugin.FrontDispatcher.DispatchEvent("EVT_TUTO_CTRL_EVENT_TUTORIAL_START", new TutorialEvent { Tag = CmdTutoEventTutorialStart.TAG_POPUP_DAILY_REWARDS });
+			ITutorialLinearProvider daily = tuto.GetTutorial(TutorialId.TUT_EVT_DAILY_REWARD);
+			Assert.True(daily.LinearHasBeenStarted);
+			plugin.FrontDispatcher.DispatchEvent("EVT_TUTO_CTRL_LINEAR_SET_STEP_COMPLETE", new TutorialEvent { TutorialId = TutorialId.TUT_EVT_DAILY_REWARD, LinearStepType = daily.LinearCurrentStep.Type });
+			Assert.True(tuto.IsTutorialComplete(TutorialId.TUT_EVT_DAILY_REWARD));
+
+			// The new player's first hint is not seen yet: CmdPopHint takes it and goes on to its view.
+			IContextualHintProvider hints = _game.Actor<IContextualHintProvider>();
+			Assert.False(hints.HasSeen("CONTEXTUAL_HINT_WELCOME_HQ"));
+			// The hint view's prefab is an engine asset, absent here: opening it fails past the seen check.
+			Record.Exception(() => hints.ShowHint("CONTEXTUAL_HINT_WELCOME_HQ"));
+			Delegate popHint = ((Dictionary<string, EventListenerWithTypeAndData>)typeof(EventDispatcher).GetField("_listenersWithTypeAndData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin.FrontDispatcher))[ContextualHintEvent.EVT_CTR_CONTEXTUAL_HINT_SHOW];
+			Assert.Equal("CONTEXTUAL_HINT_WELCOME_HQ", typeof(CmdPopHint).GetField("currentHintID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popHint.Target));
 		}
 
 		[Fact]
