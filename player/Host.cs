@@ -1,7 +1,8 @@
 // The start: the host's part of the Unity player, and no more. It lays out the StreamingAssets folder
 // (the bundled DBs of data/, written through the project's own ProtoLoader) and a fresh persistent-data
-// folder, points the engine stand-in at them, loads the first scene (mainmenu: the name only, scenes
-// are engine assets and are not here), creates the Plugin that scene carries, and runs frames.
+// folder, points the engine stand-in at them, hands it blank placeholders of the views the jobs open
+// (ViewPlaceholders.cs), loads the first scene (mainmenu: the name only; scenes and prefabs are engine
+// assets and are not here), creates the Plugin that scene carries, and runs frames.
 using System;
 using System.IO;
 using System.Threading;
@@ -25,12 +26,14 @@ namespace Player
 		/// <summary>
 		/// Clears the engine stand-in, then lays out workDir/StreamingAssets from dataDir
 		/// (&lt;dbtype&gt;/dt.soldera, txt/&lt;lang&gt;.default.soldera) and a fresh
-		/// workDir/persistent, and sets the engine's paths to them. A callsUrl, when given, replaces
-		/// the game settings' calls_url (the server the game calls).
+		/// workDir/persistent, and sets the engine's paths to them; hands the engine the views'
+		/// placeholders. A callsUrl, when given, replaces the game settings' calls_url (the server
+		/// the game calls).
 		/// </summary>
 		public void Prepare(string dataDir, string workDir, string callsUrl)
 		{
 			PlayerLoop.Reset();
+			ViewPlaceholders.Add();
 			string streamingAssets = Path.Combine(workDir, "StreamingAssets");
 			string persistent = Path.Combine(workDir, "persistent");
 			foreach (string dir in new string[] { streamingAssets, persistent })

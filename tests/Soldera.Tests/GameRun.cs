@@ -69,7 +69,6 @@ namespace Soldera.Tests
 		public Plugin Launch(UserBackup restored)
 		{
 			Host.Prepare(Data, Work, "http://127.0.0.1:" + Port + "/protobuf");
-			_addViewPrefabs();
 			if (restored != null)
 			{
 				ProtoLoader.saveObjectToPath(Path.Combine(Work, "persistent", "user", "bup.soldera"), new LocalUserData { backup = restored });
@@ -105,43 +104,6 @@ namespace Soldera.Tests
 		public int Amount(Shop.CurrencyType type)
 		{
 			return Actor<Shop.IWalletProvider>().Wallet.GetItem(type).Amount;
-		}
-
-		/// <summary>
-		/// Prefabs are engine assets and are not in this build. The views that the game's commands
-		/// open around server calls (the toast of a server error, the busy popup of a purchase or a
-		/// faction call, with its backdrop) are handed to the engine as blank placeholders: an object
-		/// with the view's component and the children it looks up.
-		/// </summary>
-		private static void _addViewPrefabs()
-		{
-			GameObject toast = _prefab("Toast", "Container", "Background", "Label");
-			toast.transform.Find("Label").gameObject.AddComponent<UILabel>();
-			toast.AddComponent<Toast>();
-			PlayerLoop.AddResource("Prefabs/UI/Toast", toast);
-
-			GameObject busy = _prefab("PopupBusy", "Container");
-			busy.transform.Find("Container").gameObject.AddComponent<UIWidget>();
-			busy.AddComponent<SOLDERA.UI.PopupBusy>().container = busy.transform.Find("Container");
-			PlayerLoop.AddResource("Prefabs/UI/PopupBusy", busy);
-
-			// the backdrop PopupManager puts behind a popup that shows one
-			GameObject backdrop = _prefab("PopupBackground", "Background");
-			backdrop.transform.Find("Background").gameObject.AddComponent<UIWidget>();
-			backdrop.AddComponent<SOLDERA.UI.PopupBackground>();
-			PlayerLoop.AddResource("Prefabs/UI/PopupBackground", backdrop);
-		}
-
-		private static GameObject _prefab(string name, params string[] children)
-		{
-			GameObject root = new GameObject(name);
-			root.SetActive(false);
-			root.AddComponent<UIPanel>();
-			foreach (string child in children)
-			{
-				new GameObject(child).transform.parent = root.transform;
-			}
-			return root;
 		}
 
 		public bool RunUntil(Func<bool> done)

@@ -6,6 +6,7 @@ using Shop;
 using SOLDERA.Map;
 using SOLDERA.Map.Location;
 using SOLDERA.Map.Utils;
+using SOLDERA.UI;
 using Troops;
 using UnityEngine;
 using Xunit;
@@ -199,6 +200,22 @@ namespace Soldera.Tests
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("GET_SCOUTED_TERRITORY_RESULT"));
 		}
 
+		[Fact]
+		public void ScoutWhoseTripIsNotAcceleratedArrivesAndItsResultIsAsked()
+		{
+			Dto.UserBackup saved = GameRun.ReturningPlayer();
+			long target = new TileCoordQr(102, 41).id;
+			// the saved game's scout, 5 s before the end of its trip
+			saved.territories_data.scouting = new List<Dto.UserTerritoryScouting> { new Dto.UserTerritoryScouting { territory_id = target, travel_duration_sec = 120,
+				travel_start_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 115000, vehicle = new Dto.UserVehicleComing { territory_id_from = new TileCoordQr(100, 41).id, travel_price = new Dto.Wallet() } } };
+			_game.LaunchReady(saved);
+			Territory territory = (Territory)Map.GetTerritory(target);
+			Assert.Equal(TerritoryStateType.SCOUT_VEHICLE_COMING, territory.TerritoryStateType);
+
+			Assert.True(_game.RunUntil(() => territory.TerritoryStateType == TerritoryStateType.SCOUTED));
+			Assert.Contains("GET_SCOUTED_TERRITORY_RESULT ok", _game.Server.Log);
+		}
+
 		// 3.4 Attacking a territory
 		[Fact]
 		public void SoldiersSentToAHostileZoneWinItAndLeaveItClean()
@@ -267,28 +284,35 @@ namespace Soldera.Tests
 		}
 
 		// 3.6 Buildings on territories
-		/// <summary>The returning player's saved game with a clean zone at (102, 41), launched.</summary>
-		Territory LaunchWithCleanZone()
+		/// <summary>The returning player's saved game with a clean zone at (102, 41) and this much CC1, launched.</summary>
+		Territory LaunchWithCleanZone(int cc1 = 1000)
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			long clean = new TileCoordQr(102, 41).id;
 			saved.territories_data.cleaned = new List<Dto.UserTerritoryCleaned> { new Dto.UserTerritoryCleaned { territory_id = clean } };
+			saved.shop_data.wallet.items.Find(i => i.type == Dto.CurrencyType.CC1).value = cc1;
 			_game.LaunchReady(saved);
 			return (Territory)Map.GetTerritory(clean);
 		}
 
 		[Fact]
-		public void BuildingMovedOntoACleanZoneIsSetThereOnTheServer()
+		public void UpgradeShortOfCurrencyIsCancelledInItsPopupThenAMoveOntoACleanZoneIsSetThereOnTheServer()
 		{
-			Territory clean = LaunchWithCleanZone();
+			Territory clean = LaunchWithCleanZone(500);
 			IBuildingOwned building = Map.GetOwnedBuildingAtHighestLevel;
 			ITerritory from = building.Territory;
 			int sc = _game.Amount(CurrencyType.STRONG_CURRENCY);
 
+			// building.json: level 2 costs 800 CC1; the popup offers the missing 300 for fuel and the player presses Cancel
+			Map.UpgradeBuildingToNextLevel(building, this);
+			PopupNotEnoughWeakCurrency popup = PopupManager.GetInstance().GetPopup<PopupNotEnoughWeakCurrency>();
+			Assert.Equal("300", popup.currencies.Find("CC1").GetComponentInChildren<UILabel>().text);
+			popup.OnTouchCancel(null);
+			Assert.Equal(new[] { TransactionResult.USER_CANCELLED }, _purchases);
 			Map.MoveBuilding(building, new TileCoordQr(clean.TerritoryId), this);
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
+			Assert.Equal(TransactionResult.SUCCESS, _purchases[1]);
 			Assert.Contains("SET_BUILDING_LEVEL ok", _game.Server.Log);
 			Assert.Equal(TerritoryStateType.BUILDING_OWNED, clean.TerritoryStateType);
 			Assert.Same(building, clean.BuildingOwned);

@@ -481,9 +481,10 @@ namespace Soldera.Tests
 			Assert.NotNull(pack.StarterPackCountdown);
 			long hoursLeft = (shop.StarterPackEndTimestampUtc - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) / 3600000;
 			Assert.InRange(hoursLeft, pack.LengthHours - 1, pack.LengthHours);
-			// The failure ends in the "Sorry" message popup, whose prefab is not in this build.
-			Assert.Throws<NullReferenceException>(() => _dispatch("EVT_CTR_SHOP_BUY_STARTER_PACK"));
+			_dispatch("EVT_CTR_SHOP_BUY_STARTER_PACK");
 
+			// The failure ends in the "Sorry" message popup.
+			Assert.Equal("Sorry", SOLDERA.UI.PopupManager.GetInstance().GetPopup<SOLDERA.UI.PopupMessage>().title.text);
 			Assert.Equal(new[] { InAppPurchaseResult.ERROR_GENERIC }, ends);
 			Assert.False(shop.HasBoughtStartedPack);
 			Assert.Empty(shop.InAppShopReceipts);

@@ -70,7 +70,9 @@ namespace Soldera.Tests
 				PlayerLoop.RunFrame(0.25f);
 			}
 			plugin.DispatchEventToController("INTRO_OPENING_ENDED");
+			plugin.DispatchEventToController("CTR_EVT_STOP_AND_COLLECT");
 			Assert.True(QualityManager.IsLowQuality());
+			Assert.Equal(4, PlayerPrefs.GetInt(Soldera.Map.FpsCheck.FpsCheck.ExtendedMedianFps));
 
 			ITutorialManager tuto = _game.Actor<ITutorialManager>();
 			plugin.FrontDispatcher.DispatchEvent("EVT_CTR_ON_END_RV_INTRODUCTION");
