@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Analytics;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
-using Com.NordeVo.Core.Event;
 using Com.NordeVo.Core.Notifications;
 using Com.NordeVo.Protobuf;
 using Prime31;
@@ -98,13 +96,16 @@ namespace Soldera.Tests
 			plugin.FrontDispatcher.DispatchEvent("EVT_TUTO_CTRL_LINEAR_SET_STEP_COMPLETE", new TutorialEvent { TutorialId = TutorialId.TUT_EVT_DAILY_REWARD, LinearStepType = daily.LinearCurrentStep.Type });
 			Assert.True(tuto.IsTutorialComplete(TutorialId.TUT_EVT_DAILY_REWARD));
 
-			// The new player's first hint is not seen yet: CmdPopHint takes it and goes on to its view.
+			// The new player's first hint shows; once tapped it is seen and not shown again.
 			IContextualHintProvider hints = _game.Actor<IContextualHintProvider>();
-			Assert.False(hints.HasSeen("CONTEXTUAL_HINT_WELCOME_HQ"));
-			// The hint view's prefab is an engine asset, absent here: opening it fails past the seen check.
-			Record.Exception(() => hints.ShowHint("CONTEXTUAL_HINT_WELCOME_HQ"));
-			Delegate popHint = ((Dictionary<string, EventListenerWithTypeAndData>)typeof(EventDispatcher).GetField("_listenersWithTypeAndData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin.FrontDispatcher))[ContextualHintEvent.EVT_CTR_CONTEXTUAL_HINT_SHOW];
-			Assert.Equal("CONTEXTUAL_HINT_WELCOME_HQ", typeof(CmdPopHint).GetField("currentHintID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(popHint.Target));
+			hints.ShowHint("CONTEXTUAL_HINT_WELCOME_HQ");
+			UIContextualHints shown = UnityEngine.Object.FindObjectOfType<UIContextualHints>();
+			Assert.NotNull(shown);
+			shown.OnTouchNext(null);
+			PlayerLoop.RunFrame(0f);
+			Assert.True(hints.HasSeen("CONTEXTUAL_HINT_WELCOME_HQ"));
+			hints.ShowHint("CONTEXTUAL_HINT_WELCOME_HQ");
+			Assert.Null(UnityEngine.Object.FindObjectOfType<UIContextualHints>());
 		}
 
 		[Fact]
