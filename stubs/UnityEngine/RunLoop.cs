@@ -658,6 +658,15 @@ namespace UnityEngine
 					b.SetValue(Remap(b.GetValue(i), map), i);
 				return b;
 			}
+			// a serialized list is the copy's own, as the engine deserializes one per instance
+			IList l = value as IList;
+			if (l != null && value.GetType().IsGenericType)
+			{
+				IList c = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object e in l)
+					c.Add(Remap(e, map));
+				return c;
+			}
 			return value;
 		}
 	}
