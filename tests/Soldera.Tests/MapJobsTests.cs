@@ -220,14 +220,14 @@ namespace Soldera.Tests
 		{
 			Dto.UserBackup saved = GameRun.ReturningPlayer();
 			long target = new TileCoordQr(102, 41).id;
-			// the saved game's scout, 5 s before the end of its trip
+			// the saved game's scout, 12 s before the end of its trip (real time)
 			saved.territories_data.scouting = new List<Dto.UserTerritoryScouting> { new Dto.UserTerritoryScouting { territory_id = target, travel_duration_sec = 120,
-				travel_start_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 115000, vehicle = new Dto.UserVehicleComing { territory_id_from = new TileCoordQr(100, 41).id, travel_price = new Dto.Wallet() } } };
+				travel_start_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 108000, vehicle = new Dto.UserVehicleComing { territory_id_from = new TileCoordQr(100, 41).id, travel_price = new Dto.Wallet() } } };
 			_game.LaunchReady(saved);
 			Territory territory = (Territory)Map.GetTerritory(target);
 			Assert.Equal(TerritoryStateType.SCOUT_VEHICLE_COMING, territory.TerritoryStateType);
 
-			Assert.True(_game.RunUntil(() => territory.TerritoryStateType == TerritoryStateType.SCOUTED));
+			Assert.True(_game.Host.RunFrames(15000, () => territory.TerritoryStateType == TerritoryStateType.SCOUTED, 2));
 			Assert.Contains("GET_SCOUTED_TERRITORY_RESULT ok", _game.Server.Log);
 		}
 
