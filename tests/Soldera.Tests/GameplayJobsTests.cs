@@ -263,6 +263,32 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void ProductionLeftForHoursIsCappedAtTheProducersMaxStockAndCollectedOnce()
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			_launch(saved =>
+			{
+				saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.CC1_PROD, grid_coord = new Dto.GridCoord { x = 2 }, level = new Dto.UserDataLevel { viewed = true }, collect_time = now - 3 * 3600000L });
+				saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.TC_PROD, grid_coord = new Dto.GridCoord { x = 2, y = 1 }, level = new Dto.UserDataLevel { viewed = true }, collect_time = now - 10 * 3600000L });
+			});
+			IHQManager hq = _game.Actor<IHQManager>();
+			IVehicleOwned cc1 = hq.GetOwnedVehicles(VehicleType.CC1_PROD)[0];
+			IVehicleOwned tc = hq.GetOwnedVehicles(VehicleType.TC_PROD)[0];
+			Assert.True(_game.RunUntil(() => cc1.ProductionValueToCollect > 0 && tc.ProductionValueToCollect > 0));
+
+			// 3 h at 60 an hour; 10 h at 20 an hour is capped at the level's max stock of 150
+			Assert.Equal(180, cc1.ProductionValueToCollect);
+			Assert.Equal(150, tc.ProductionValueToCollect);
+			int before = _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			CollectResult collected = hq.CollectVehicleProduction(cc1);
+			Assert.Equal(CollectResultType.SUCCESS, collected.ResultType);
+			Assert.Equal(180, collected.CollectedAmount);
+			Assert.Equal(before + 180, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+			Assert.Equal(CollectResultType.ERROR_NOTHING_TO_COLLECT, hq.CollectVehicleProduction(cc1).ResultType);
+			Assert.Equal(before + 180, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
+		}
+
+		[Fact]
 		public void BuildingAVehicleCompletesItsDailyQuestWhoseRewardIsCollected()
 		{
 			_launch();

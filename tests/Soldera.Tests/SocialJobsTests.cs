@@ -140,6 +140,9 @@ namespace Soldera.Tests
 			_dispatch("EVT_CTR_FACTION_ANSWER_APPLICATION", new FactionEvent { chatMessageId = request.MessageId, acceptApplication = true, Tag = request.FactionTag, UserId = request.AuthorUserId, FactionActionHandler = view });
 			Assert.True(_game.RunUntil(() => view.Calls.Count == 4));
 			Assert.Equal(FactionUserRole.MEMBER, factions.MyFaction.GetMember(bea.Id).Role);
+			// the member's contextual menu offers the leader a promotion, not a demotion
+			Assert.False(factions.MyFaction.Me.CanDowngrade(factions.MyFaction.GetMember(bea.Id)));
+			Assert.True(factions.MyFaction.Me.CanUpgrade(factions.MyFaction.GetMember(bea.Id)));
 			_dispatch("EVT_CTR_FACTION_UPGRADE_MEMBER", new FactionEvent { UserId = bea.Id, FactionUser = factions.MyFaction.GetMember(bea.Id), FactionActionHandler = view });
 			Assert.True(_game.RunUntil(() => factions.MyFaction.GetMember(bea.Id).Role == FactionUserRole.LIEUTENANT));
 			_dispatch("EVT_CTR_FACTION_QUIT", new FactionEvent { FactionActionHandler = view });
