@@ -4,7 +4,7 @@ using Users;
 
 namespace Chat
 {
-	public interface IChatManager : IDisposable, IGlobalChatProvider, IEventDispatcher
+	public interface IChatManager : IDisposable, IChatProvider, IGlobalChatProvider, IEventDispatcher
 	{
 		/// <summary>
 		/// Holds the record of collected messages.
@@ -17,5 +17,12 @@ namespace Chat
 		void SetMessageCollected(IChatMessage message);
 
 		bool IsMessageCollected(IChatMessage message);
+	}
+
+	/// <summary>
+	/// The global chat (ChatManager) as the views ask for it; the local chat is ILocalChatProvider.
+	/// </summary>
+	public interface IChatProvider : IGlobalChatProvider
+	{
 	}
 }

@@ -102,7 +102,7 @@ namespace SOLDERA.HQ {
         private IHQShopProvider _hqShopProvider;
         private IHQInventoryProvider _hqInventoryProvider;
         private ITroopLogicProvider _troopsProvider;
-        private Chat.IGlobalChatProvider _chatProvider;
+        private Chat.IChatProvider _chatProvider;
         private bool isDestroying;
 
         private SOLDERA.Tutorial.ITutorialLinearProvider _tutoLinearProvider;
@@ -152,7 +152,7 @@ namespace SOLDERA.HQ {
             this._hqShopProvider = this._plugin.GetGameActor<IHQShopProvider>();
             this._hqInventoryProvider = this._plugin.GetGameActor<IHQInventoryProvider>();
             this._troopsProvider = this._plugin.GetGameActor<ITroopLogicProvider>();
-            this._chatProvider = this._plugin.GetGameActor<Chat.IGlobalChatProvider>();
+            this._chatProvider = this._plugin.GetGameActor<Chat.IChatProvider>();
             this.frontDispatcher = this._plugin.FrontDispatcher;
             this.zombieAttackProvider = this._plugin.GetGameActor<IZombieAttackGlobalManager>();
             this.bossProvider = this._plugin.GetGameActor<IZombieBossProvider>();

@@ -247,9 +247,9 @@ namespace SOLDERA.Map
             }
         }
 
-        public Chat.IGlobalChatProvider __chatProvider = null;
+        public Chat.IChatProvider __chatProvider = null;
 
-        private Chat.IGlobalChatProvider _chatProvider
+        private Chat.IChatProvider _chatProvider
         {
             get
             {
@@ -258,7 +258,7 @@ namespace SOLDERA.Map
                     return __chatProvider;
                 }
 
-                return __chatProvider = _plugin.GetGameActor<Chat.IGlobalChatProvider>();
+                return __chatProvider = _plugin.GetGameActor<Chat.IChatProvider>();
             }
         }
 

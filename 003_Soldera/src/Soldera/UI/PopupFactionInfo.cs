@@ -35,7 +35,7 @@ public class PopupFactionInfo : PopupBasic, IFactionActionHandler, UIScrollViewC
     private IMapLogicProvider __mapLogicProvider;
     public IFactionsProvider __factionsProvider;
     public IEventDispatcher frontDispatcher;
-    public IGlobalChatProvider __chatProvider;
+    public IChatProvider __chatProvider;
 
     private string tagFactionToJoin = string.Empty;
 
@@ -90,14 +90,14 @@ public class PopupFactionInfo : PopupBasic, IFactionActionHandler, UIScrollViewC
         }
     }
 
-    private IGlobalChatProvider _chatProvider
+    private IChatProvider _chatProvider
     {
         get { 
             if(__chatProvider !=null)
             {
                 return __chatProvider;
             }
-            return __chatProvider = plugin.GetGameActor<IGlobalChatProvider>();    
+            return __chatProvider = plugin.GetGameActor<IChatProvider>();    
         }
     }
 

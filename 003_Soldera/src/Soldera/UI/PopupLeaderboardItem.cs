@@ -102,8 +102,8 @@ namespace SOLDERA.UI
             }
         }
 
-        public IGlobalChatProvider __chatProvider;
-        private IGlobalChatProvider _chatProvider
+        public IChatProvider __chatProvider;
+        private IChatProvider _chatProvider
         {
             get
             {
@@ -113,7 +113,7 @@ namespace SOLDERA.UI
                 }
                 else
                 {
-                    return __chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
+                    return __chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
                 }
             }
         }

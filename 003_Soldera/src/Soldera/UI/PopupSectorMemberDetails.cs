@@ -241,7 +241,7 @@ namespace SOLDERA.UI
 
 			public IEventDispatcher frontDispatcher;
 
-			private IGlobalChatProvider _chatProvider
+			private IChatProvider _chatProvider
 			{
 				get
 				{
@@ -251,12 +251,12 @@ namespace SOLDERA.UI
 					}
 					else
 					{
-						return this.__chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
+						return this.__chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
 					}
 				}
 			}
 
-			public IGlobalChatProvider __chatProvider;
+			public IChatProvider __chatProvider;
 			private string chatKeyboardText;
 			private TouchScreenKeyboard chatKeyboard;
 			private IUserOnSector chatFactionMember;

@@ -129,7 +129,7 @@ namespace SOLDERA.UI
         /// <summary>
         /// ChatProvider, resolved on first use
         /// </summary>
-        public Chat.IGlobalChatProvider __chatProvider;
+        public Chat.IChatProvider __chatProvider;
 
         /// <summary>
         /// Height of the component.
@@ -169,7 +169,7 @@ namespace SOLDERA.UI
         /// <summary>
         /// ChatProvider
         /// </summary>
-        private Chat.IGlobalChatProvider _chatProvider
+        private Chat.IChatProvider _chatProvider
         {
             get
             {
@@ -177,7 +177,7 @@ namespace SOLDERA.UI
                 {
                     return __chatProvider;
                 }
-                return __chatProvider = plugin.GetGameActor<Chat.IGlobalChatProvider>();
+                return __chatProvider = plugin.GetGameActor<Chat.IChatProvider>();
             }
         }
 

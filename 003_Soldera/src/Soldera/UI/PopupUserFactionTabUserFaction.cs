@@ -58,7 +58,7 @@ namespace SOLDERA.UI
 		private ILocalizer __localizer;
 		private IMapLogicProvider __mapLogicProvider;
 		public IFactionsProvider __factionsProvider;
-		public IGlobalChatProvider __chatProvider;
+		public IChatProvider __chatProvider;
 		public IEventDispatcher __frontDispatcher;
 
        // --------------------------------------------------
@@ -128,13 +128,13 @@ namespace SOLDERA.UI
 			}
 		}
 
-		private IGlobalChatProvider _chatProvider
+		private IChatProvider _chatProvider
 		{
 			get
 			{
 				if (this.__chatProvider != null)
 					return this.__chatProvider;
-				return this.__chatProvider = this.plugin.GetGameActor<IGlobalChatProvider>();
+				return this.__chatProvider = this.plugin.GetGameActor<IChatProvider>();
 			}
 		}
 

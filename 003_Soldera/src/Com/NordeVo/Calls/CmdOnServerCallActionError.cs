@@ -20,7 +20,7 @@ namespace Com.NordeVo.Calls
 		private Plugin _plugin;
 		private GameSettingsManager _gameSettingsManager;
 
-        public IGlobalChatProvider __chatProvider;
+        public IChatProvider __chatProvider;
         public IDateProvider __datesProvider;
 
         public CmdOnServerCallActionError(Plugin plugin, GameSettingsManager gameSettingsManager)
@@ -32,7 +32,7 @@ namespace Com.NordeVo.Calls
 		private SceneManager _sceneManager { get { return SceneManager.Instance; } }
 		private Soldera.CommRoom.CommRoom _commRoom { get { return Soldera.CommRoom.CommRoom.instance; } }
 
-        private IGlobalChatProvider _chatProvider
+        private IChatProvider _chatProvider
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Com.NordeVo.Calls
                 {
                     return this.__chatProvider;
                 }
-                return this.__chatProvider = this._plugin.GetGameActor<IGlobalChatProvider>();
+                return this.__chatProvider = this._plugin.GetGameActor<IChatProvider>();
             }
         }
 

@@ -41,7 +41,7 @@ namespace SOLDERA.Map.Sprite
         IDateProvider dateProvider;
         IEventDispatcher frontDispatcher;
 	    ILocalizer _localizer;
-        IGlobalChatProvider _chatProvider;
+        IChatProvider _chatProvider;
 
 		/// <summary>
 		/// The sprite name is prefix plus user name, so two players sharing a user name would share
@@ -57,7 +57,7 @@ namespace SOLDERA.Map.Sprite
             dateProvider = Plugin.Instance.GetGameActor<IDateProvider>();
             frontDispatcher = Plugin.Instance.FrontDispatcher;
             _localizer = Plugin.Instance.GetGameActor<ILocalizer>();
-            _chatProvider = Plugin.Instance.GetGameActor<IGlobalChatProvider>();
+            _chatProvider = Plugin.Instance.GetGameActor<IChatProvider>();
 
 			// Dependencies are fetched before UpdateData because it reads dateProvider to pick the
 			// active or inactive texture.

@@ -183,10 +183,10 @@ namespace SOLDERA.Map.UI
             get { return __hqInventoryProvider != null ? __hqInventoryProvider : __hqInventoryProvider = _plugin.GetGameActor<IHQInventoryProvider>(); }
         }
 
-        Chat.IGlobalChatProvider __chatProvider;
-        Chat.IGlobalChatProvider _chatProvider
+        Chat.IChatProvider __chatProvider;
+        Chat.IChatProvider _chatProvider
         {
-            get { return __chatProvider != null ? __chatProvider : __chatProvider = _plugin.GetGameActor<Chat.IGlobalChatProvider>(); }
+            get { return __chatProvider != null ? __chatProvider : __chatProvider = _plugin.GetGameActor<Chat.IChatProvider>(); }
         }
 
         public IFactionsProvider __factionsProvider;
