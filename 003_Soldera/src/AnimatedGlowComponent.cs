@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using SOLDERA.Map.Sprite;
-using SOLDERA.Map.Utils;
 
 
 /// <summary>

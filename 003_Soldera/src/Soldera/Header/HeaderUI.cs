@@ -7,7 +7,6 @@ namespace SOLDERA.Header {
     using Com.NordeVo.Localization;
     using Leaderboard.Grade;
     using HQ;
-    using global::HQ;
     using Influence;
     using Map;
     using Map.UI;
@@ -22,7 +21,6 @@ namespace SOLDERA.Header {
     using Map.Managers;
     using UnityEngine;
     using UI;
-    using global::UI;
     using Boss;
     using Timer;
     using TutorialId = SOLDERA.Tutorial.TutorialId;
