@@ -16,7 +16,7 @@ public class UICenterOnChild : MonoBehaviour
 		Transform view = scrollView.transform;
 		UIPanel panel = scrollView.panel;
 		Vector3 center = panel != null ? (Vector3)panel.clipOffset : Vector3.zero;
-		Vector3 offset = UIRect.ToLocal(view, UIRect.ToWorld(target, Vector3.zero)) - center;
+		Vector3 offset = view.InverseTransformPoint(target.position) - center;
 		if (scrollView.movement == UIScrollView.Movement.Horizontal) offset.y = 0f;
 		else offset.x = 0f;
 		offset.z = 0f;

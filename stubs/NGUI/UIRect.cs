@@ -22,30 +22,6 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint bottomAnchor = new AnchorPoint();
 
 	/// <summary>
-	/// Local point of t to world space, through the position and scale of each parent (the UI is
-	/// not rotated).
-	/// </summary>
-	internal static Vector3 ToWorld(Transform t, Vector3 point)
-	{
-		for (; t != null; t = t.parent)
-		{
-			point = Vector3.Scale(point, t.localScale) + t.localPosition;
-		}
-		return point;
-	}
-
-	/// <summary>
-	/// World point to the local space of t; null t leaves it in world space.
-	/// </summary>
-	internal static Vector3 ToLocal(Transform t, Vector3 point)
-	{
-		if (t == null) return point;
-		point = ToLocal(t.parent, point) - t.localPosition;
-		Vector3 scale = t.localScale;
-		return new Vector3(point.x / scale.x, point.y / scale.y, point.z / scale.z);
-	}
-
-	/// <summary>
 	/// Mid-points of the left, top, right and bottom sides of the local rectangle, in the space of
 	/// relativeTo (world space when it is null).
 	/// </summary>
@@ -56,7 +32,8 @@ public abstract class UIRect : MonoBehaviour
 		Vector3[] sides = { new Vector3(x0, cy), new Vector3(cx, y1), new Vector3(x1, cy), new Vector3(cx, y0) };
 		for (int i = 0; i < sides.Length; i++)
 		{
-			sides[i] = ToLocal(relativeTo, ToWorld(transform, sides[i]));
+			sides[i] = transform.TransformPoint(sides[i]);
+			if (relativeTo != null) sides[i] = relativeTo.InverseTransformPoint(sides[i]);
 		}
 		return sides;
 	}

@@ -420,13 +420,13 @@ namespace UnityEngine
 
 		public Vector3 right { get { return Quaternion.Rotate(rotation, Vector3.right); } }
 
-		internal Vector3 TransformPoint(Vector3 p)
+		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Rotate(m_LocalRotation, Vector3.Scale(m_LocalScale, p)) + m_LocalPosition;
 			return m_Parent == null ? v : m_Parent.TransformPoint(v);
 		}
 
-		internal Vector3 InverseTransformPoint(Vector3 p)
+		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Rotate(Quaternion.Inverse(m_LocalRotation), p - m_LocalPosition);
