@@ -435,11 +435,7 @@ namespace UnityEngine
 		internal Vector3 normal;
 		internal float distance;
 
-		internal Plane(Vector3 inNormal, Vector3 inPoint)
-		{
-			normal = inNormal.normalized;
-			distance = -Vector3.Dot(normal, inPoint);
-		}
+		internal Plane(Vector3 inNormal, Vector3 inPoint) : this() { SetNormalAndPosition(inNormal, inPoint); }
 
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
 		{
@@ -494,6 +490,9 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		// a / b, 0 when b is 0 (a zero scale or screen size)
+		internal static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public static bool Approximately(float a, float b)
 		{

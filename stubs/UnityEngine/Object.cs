@@ -430,10 +430,8 @@ namespace UnityEngine
 		{
 			if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Rotate(Quaternion.Inverse(m_LocalRotation), p - m_LocalPosition);
-			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+			return new Vector3(Mathf.Div(v.x, m_LocalScale.x), Mathf.Div(v.y, m_LocalScale.y), Mathf.Div(v.z, m_LocalScale.z));
 		}
-
-		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
 		public void LookAt(Vector3 worldPosition)
 		{
@@ -463,7 +461,7 @@ namespace UnityEngine
 			if (m_Parent != null)
 			{
 				Vector3 ps = m_Parent.lossyScale;
-				m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				m_LocalScale = new Vector3(Mathf.Div(scale.x, ps.x), Mathf.Div(scale.y, ps.y), Mathf.Div(scale.z, ps.z));
 			}
 			else m_LocalScale = scale;
 			RefreshActivation();

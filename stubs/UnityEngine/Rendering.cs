@@ -395,7 +395,7 @@ namespace UnityEngine
 		{
 			Vector3 local = Quaternion.Rotate(Quaternion.Inverse(transform.rotation), position - transform.position);
 			Vector2 half = HalfSize(local.z);
-			return new Vector3(0.5f + Div(local.x, 2f * half.x), 0.5f + Div(local.y, 2f * half.y), local.z);
+			return new Vector3(0.5f + Mathf.Div(local.x, 2f * half.x), 0.5f + Mathf.Div(local.y, 2f * half.y), local.z);
 		}
 
 		public Vector3 ViewportToWorldPoint(Vector3 position)
@@ -405,8 +405,6 @@ namespace UnityEngine
 			return transform.position + Quaternion.Rotate(transform.rotation, local);
 		}
 
-		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = WorldToViewportPoint(position);
@@ -415,7 +413,7 @@ namespace UnityEngine
 
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
-			return new Vector3(Div(position.x, PixelWidth), Div(position.y, PixelHeight), position.z);
+			return new Vector3(Mathf.Div(position.x, PixelWidth), Mathf.Div(position.y, PixelHeight), position.z);
 		}
 
 		public Ray ViewportPointToRay(Vector3 position)
