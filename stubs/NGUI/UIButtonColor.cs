@@ -2,7 +2,7 @@
 // colour is state, not a drawing).
 using UnityEngine;
 
-public class UIButtonColor : UIWidgetContainer
+public class UIButtonColor : MonoBehaviour
 {
 	public enum State
 	{

@@ -1,7 +1,7 @@
 // Stand-in for the NGUI kit: UIProgressBar keeps its value between 0 and 1.
 using UnityEngine;
 
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
 	private float mValue = 1f;
 

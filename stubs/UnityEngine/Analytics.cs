@@ -5,24 +5,17 @@ using System.Linq;
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult
-	{
-		Ok = 0,
-	}
-
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
 			string data = eventData == null ? "" : string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
 			Debug.Log("[Analytics] CustomEvent " + customEventName + " {" + data + "}");
-			return AnalyticsResult.Ok;
 		}
 
-		public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature)
+		public static void Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature)
 		{
 			Debug.Log("[Analytics] Transaction " + productId + " " + amount + " " + currency + " receipt=" + receiptPurchaseData + " signature=" + signature);
-			return AnalyticsResult.Ok;
 		}
 	}
 }

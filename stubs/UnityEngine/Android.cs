@@ -8,9 +8,9 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		protected AndroidJavaObject(string className, bool isClass)
+		protected AndroidJavaObject(string className)
 		{
-			throw new PlatformNotSupportedException("No Android device: Java " + (isClass ? "class " : "object ") + className + " is not available");
+			throw new PlatformNotSupportedException("No Android device: Java class " + className + " is not available");
 		}
 
 		public void Call(string methodName, params object[] args) { throw NoDevice(methodName); }
@@ -30,6 +30,6 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className, true) { }
+		public AndroidJavaClass(string className) : base(className) { }
 	}
 }

@@ -12,17 +12,12 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public abstract class PropertyAttribute : Attribute
-	{
-	}
-
-	public class TooltipAttribute : PropertyAttribute
+	public class TooltipAttribute : Attribute
 	{
 		public TooltipAttribute(string tooltip) { }
 	}
 
-	public sealed class RangeAttribute : PropertyAttribute
+	public sealed class RangeAttribute : Attribute
 	{
 		public RangeAttribute(float min, float max) { }
 	}
