@@ -5,7 +5,11 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
 	public static GameObject fallThrough;
-	public static GameObject hoveredObject;
+
+	public static GameObject hoveredObject
+	{
+		get { return fallThrough; }
+	}
 
 	public bool eventsGoToColliders;
 	public bool useTouch = true;
