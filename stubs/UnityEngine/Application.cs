@@ -113,7 +113,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
 		{
 			Debug.Log("[engine] additive level '" + levelName + "': scenes are not part of this build");
-			return new AsyncOperation(true);
+			return new AsyncOperation();
 		}
 
 		internal static void ProcessLevelLoad()
@@ -224,7 +224,7 @@ namespace UnityEngine
 
 		public static void UnloadAsset(Object assetToUnload) { }
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 
 	// Kept in persistentDataPath/PlayerPrefs.json, read on first use and written on every change.

@@ -133,13 +133,12 @@ namespace UnityEngine
 		public WaitForEndOfFrame() { }
 	}
 
+	// The operations here (additive loads and unloads of assets that are not here) are done at once.
 	public class AsyncOperation
 	{
-		internal bool m_Done;
+		internal AsyncOperation() { }
 
-		internal AsyncOperation(bool done) { m_Done = done; }
-
-		public bool isDone { get { return m_Done; } }
+		public bool isDone { get { return true; } }
 	}
 
 	public sealed class Coroutine
