@@ -121,32 +121,27 @@ namespace UnityEngine
 		public static float time { get { return s_Time; } }
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float m_Seconds;
 
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 		public WaitForEndOfFrame() { }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	// The operations here (additive loads and unloads of assets that are not here) are done at once.
+	public class AsyncOperation
 	{
-		internal bool m_Done;
+		internal AsyncOperation() { }
 
-		internal AsyncOperation(bool done) { m_Done = done; }
-
-		public bool isDone { get { return m_Done; } }
+		public bool isDone { get { return true; } }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
