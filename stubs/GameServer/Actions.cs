@@ -414,7 +414,7 @@ namespace GameServer
 					o.search_factions = new CAOSearchFactions { factions = _orNull(_factions.Values
 						.Where(f => f.Dto.light_data.faction_tag.IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0 || (f.Dto.name ?? "").IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0)
 						.Select(f => new SearchFactionsResult { light_data = f.Dto.light_data, name = f.Dto.name, max_members_count = f.Dto.max_members_count,
-							recruitment_type = f.Dto.recruitment_type, origin_code = f.Dto.origin_code, prestige_points = f.Dto.prestige_points, members_count = f.Members.Count,
+							recruitment_type = f.Dto.recruitment_type, origin_code = f.Dto.origin_code, prestige_points = _prestige(f), members_count = f.Members.Count,
 							matching_territories = sectors.Any(s => _sectors.ContainsKey(s) && _sectors[s].Holder == f.Dto.light_data.faction_tag) }).ToList()) };
 					return 0;
 				}
@@ -825,8 +825,16 @@ namespace GameServer
 		{
 			Faction dto = f.Dto;
 			return new Faction { light_data = dto.light_data, name = dto.name, description = dto.description, max_members_count = dto.max_members_count,
-				recruitment_type = dto.recruitment_type, origin_code = dto.origin_code, prestige_points = _sectors.Values.Where(s => s.Holder == dto.light_data.faction_tag).Sum(s => s.Prestige),
+				recruitment_type = dto.recruitment_type, origin_code = dto.origin_code, prestige_points = _prestige(f),
 				members = f.Members.Select(_info).ToList() };
+		}
+
+		/// <summary>
+		/// The prestige of the sectors the faction holds.
+		/// </summary>
+		private int _prestige(FactionState f)
+		{
+			return _sectors.Values.Where(s => s.Holder == f.Dto.light_data.faction_tag).Sum(s => s.Prestige);
 		}
 
 		private void _join(FactionState f, Install i, Role role, MessageType message)
@@ -905,8 +913,7 @@ namespace GameServer
 
 		private FactionOnSector _onSector(FactionState f, SectorState s)
 		{
-			Faction dto = _faction(f);
-			return new FactionOnSector { faction_light_data = dto.light_data, faction_name = dto.name, prestige_points = dto.prestige_points,
+			return new FactionOnSector { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, prestige_points = _prestige(f),
 				total_troops_count = s == null ? _sectors.Values.Sum(x => _soldiers(x, f)) : _soldiers(s, f),
 				total_territories_count = f.Members.Sum(i => i.Buildings.Count), total_average_abilities = new Abilities() };
 		}
@@ -928,7 +935,7 @@ namespace GameServer
 
 		private FactionInFight _inFight(FactionState f, int before, int after, int prestigeWon)
 		{
-			int prestige = _faction(f).prestige_points;
+			int prestige = _prestige(f);
 			return new FactionInFight { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, total_troops_count_before = before,
 				total_troops_count_after = after, total_average_abilities = new Abilities(), prestige_points_before = prestige, prestige_points_after = prestige + prestigeWon };
 		}
