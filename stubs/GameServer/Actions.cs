@@ -598,7 +598,7 @@ namespace GameServer
 				case ActionType.GET_SECTORS:
 					// every sector within the radius, held or not
 					o.get_sectors = new CAOGetSectors { sectors = _sectorsAround(a.get_sectors.central_sector_id, a.get_sectors.radius)
-						.Select(id => _sectorLight(_sectors.ContainsKey(id) ? _sectors[id] : new SectorState { Id = id })).ToList() };
+						.Select(id => _sectorLight(_sectorOrBlank(id))).ToList() };
 					return 0;
 
 				case ActionType.GET_MY_SECTORS:
@@ -611,8 +611,7 @@ namespace GameServer
 
 				case ActionType.GET_SECTOR_DETAILS:
 				{
-					SectorState s;
-					if (!_sectors.TryGetValue(a.get_sector_details.sector_id, out s)) s = new SectorState { Id = a.get_sector_details.sector_id };
+					SectorState s = _sectorOrBlank(a.get_sector_details.sector_id);
 					FactionState holder = s.Holder == null ? null : _factions[s.Holder];
 					o.get_sector_details = new CAOGetSectorDetails { sector = new SectorFullDetailsAndFightsFull {
 						sector = new SectorFullDetails { mid_data = _sectorMid(s, me),
@@ -873,6 +872,15 @@ namespace GameServer
 				_sectors.Add(id, s = new SectorState { Id = id });
 			}
 			return s;
+		}
+
+		/// <summary>
+		/// The sector's state, or a blank one (held by none, no troops) that is not kept.
+		/// </summary>
+		private SectorState _sectorOrBlank(long id)
+		{
+			SectorState s;
+			return _sectors.TryGetValue(id, out s) ? s : new SectorState { Id = id };
 		}
 
 		private int _soldiers(SectorState s, FactionState f)
