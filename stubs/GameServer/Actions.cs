@@ -522,6 +522,10 @@ namespace GameServer
 							_leave(mine, member, MessageType.PLAYER_QUIT);
 						}
 						_factions.Remove(mine.Dto.light_data.faction_tag);
+						foreach (SectorState held in _sectors.Values.Where(x => x.Holder == mine.Dto.light_data.faction_tag))
+						{
+							held.Holder = null; // a deleted faction holds no sector
+						}
 					}
 					else if (leader)
 					{
