@@ -335,11 +335,8 @@ namespace GameServer
 
 				case ActionType.GET_LEADERBOARD_LOCAL:
 				{
-					// The stand-in knows no regions: the region is the player's country.
 					Leaderboard board = _leaderboard(me, _installs.Values.Where(i => i.Country == me.Country));
-					string country = me.Country ?? "";
-					FactionLocation location = (((GameSettingsDb)_dbs[DbType.GAME_SETTINGS]).countries ?? new List<FactionLocation>()).Find(c => c.country_code == country);
-					string name = location == null ? country : location.country_name;
+					string name = _region(me);
 					o.get_leaderboard_local = new CAOGetLeaderboardLocal { leaderboard_country = board, leaderboard_region = board, name_country = name, name_region = name };
 					return 0;
 				}
@@ -557,8 +554,7 @@ namespace GameServer
 
 				case ActionType.GET_LOCAL_CHAT:
 				{
-					string country = me.Country ?? "";
-					o.get_local_chat = new CAOGetLocalChat { user_id = me.Id, name_region = country, chat_id = 1,
+					o.get_local_chat = new CAOGetLocalChat { user_id = me.Id, name_region = _region(me), chat_id = 1,
 						chat = new FactionChat { messages = _orNull(_localChat.Where(m => m.timestamp > a.get_local_chat.last_known_message_timestamp).ToList()) } };
 					return 0;
 				}
@@ -770,6 +766,17 @@ namespace GameServer
 			double rad = Math.PI / 180;
 			return 6370.693485653058 * Math.Acos(Math.Min(1, Math.Sin(a.latitude * rad) * Math.Sin(b.latitude * rad)
 				+ Math.Cos(a.latitude * rad) * Math.Cos(b.latitude * rad) * Math.Cos((a.longitude - b.longitude) * rad)));
+		}
+
+		/// <summary>
+		/// The stand-in knows no regions: a player's region is the name of its country (the game
+		/// settings' countries), or the country code where they do not name it.
+		/// </summary>
+		private string _region(Install i)
+		{
+			string country = i.Country ?? "";
+			FactionLocation location = (((GameSettingsDb)_dbs[DbType.GAME_SETTINGS]).countries ?? new List<FactionLocation>()).Find(c => c.country_code == country);
+			return location == null ? country : location.country_name;
 		}
 
 		private UserInfo _info(Install i)
