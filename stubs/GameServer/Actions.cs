@@ -634,11 +634,7 @@ namespace GameServer
 					int mineBefore = _soldiers(s, mine), theirsBefore = _soldiers(s, attacked);
 					if (mineBefore == 0) return 443;
 					bool win = mineBefore > theirsBefore;
-					FactionFightFull fight = new FactionFightFull {
-						light_data = new FactionFightLight { fight_timestamp_ms = _now, fight_uuid = ++_uuid, sector_id = s.Id, my_tc_reward = win ? 50 : 0 },
-						fight_result_type = win ? FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_ATTACK_VICTORY : FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_DEFENSE_VICTORY,
-						attacking_faction = _inFight(mine, mineBefore, win ? mineBefore : 0, win ? 10 : 0),
-						defending_faction = _inFight(attacked, theirsBefore, win ? 0 : theirsBefore, win ? 0 : 10) };
+					int minePrestige = _prestige(mine), theirsPrestige = _prestige(attacked);
 					foreach (Install loser in s.Troops.Keys.Where(i => i.FactionTag == (win ? attacked : mine).Dto.light_data.faction_tag).ToList())
 					{
 						s.Troops.Remove(loser);
@@ -648,6 +644,11 @@ namespace GameServer
 						s.Holder = mine.Dto.light_data.faction_tag;
 					}
 					s.Prestige += 10;
+					FactionFightFull fight = new FactionFightFull {
+						light_data = new FactionFightLight { fight_timestamp_ms = _now, fight_uuid = ++_uuid, sector_id = s.Id, my_tc_reward = win ? 50 : 0 },
+						fight_result_type = win ? FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_ATTACK_VICTORY : FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_DEFENSE_VICTORY,
+						attacking_faction = _inFight(mine, s, mineBefore, minePrestige),
+						defending_faction = _inFight(attacked, s, theirsBefore, theirsPrestige) };
 					_factionFights.Add(fight);
 					mine.Chat.Add(_message(win ? MessageType.FACTION_WAR_VICTORY : MessageType.FACTION_WAR_DEFEAT, me, null, mine));
 					attacked.Chat.Add(_message(win ? MessageType.FACTION_WAR_DEFEND_DEFEAT : MessageType.FACTION_WAR_DEFEND_VICTORY, me, null, mine));
@@ -952,11 +953,14 @@ namespace GameServer
 			return new TroopUnit { type = army.units[0].type, level = army.units[0].level, count = _count(army), owner_id = owner };
 		}
 
-		private FactionInFight _inFight(FactionState f, int before, int after, int prestigeWon)
+		/// <summary>
+		/// A faction in a sector war, once the war is fought: its soldiers on the sector and its
+		/// prestige, before (as given) and now.
+		/// </summary>
+		private FactionInFight _inFight(FactionState f, SectorState s, int troopsBefore, int prestigeBefore)
 		{
-			int prestige = _prestige(f);
-			return new FactionInFight { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, total_troops_count_before = before,
-				total_troops_count_after = after, total_average_abilities = new Abilities(), prestige_points_before = prestige, prestige_points_after = prestige + prestigeWon };
+			return new FactionInFight { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, total_troops_count_before = troopsBefore,
+				total_troops_count_after = _soldiers(s, f), total_average_abilities = new Abilities(), prestige_points_before = prestigeBefore, prestige_points_after = _prestige(f) };
 		}
 
 		private IEnumerable<FactionFightFull> _fightsOf(string tag)
