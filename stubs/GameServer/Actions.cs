@@ -335,11 +335,8 @@ namespace GameServer
 
 				case ActionType.GET_LEADERBOARD_LOCAL:
 				{
-					// The stand-in knows no regions: the region is the player's country.
 					Leaderboard board = _leaderboard(me, _installs.Values.Where(i => i.Country == me.Country));
-					string country = me.Country ?? "";
-					FactionLocation location = (((GameSettingsDb)_dbs[DbType.GAME_SETTINGS]).countries ?? new List<FactionLocation>()).Find(c => c.country_code == country);
-					string name = location == null ? country : location.country_name;
+					string name = _region(me);
 					o.get_leaderboard_local = new CAOGetLeaderboardLocal { leaderboard_country = board, leaderboard_region = board, name_country = name, name_region = name };
 					return 0;
 				}
@@ -414,7 +411,7 @@ namespace GameServer
 					o.search_factions = new CAOSearchFactions { factions = _orNull(_factions.Values
 						.Where(f => f.Dto.light_data.faction_tag.IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0 || (f.Dto.name ?? "").IndexOf(input, StringComparison.OrdinalIgnoreCase) >= 0)
 						.Select(f => new SearchFactionsResult { light_data = f.Dto.light_data, name = f.Dto.name, max_members_count = f.Dto.max_members_count,
-							recruitment_type = f.Dto.recruitment_type, origin_code = f.Dto.origin_code, prestige_points = f.Dto.prestige_points, members_count = f.Members.Count,
+							recruitment_type = f.Dto.recruitment_type, origin_code = f.Dto.origin_code, prestige_points = _prestige(f), members_count = f.Members.Count,
 							matching_territories = sectors.Any(s => _sectors.ContainsKey(s) && _sectors[s].Holder == f.Dto.light_data.faction_tag) }).ToList()) };
 					return 0;
 				}
@@ -522,6 +519,10 @@ namespace GameServer
 							_leave(mine, member, MessageType.PLAYER_QUIT);
 						}
 						_factions.Remove(mine.Dto.light_data.faction_tag);
+						foreach (SectorState held in _sectors.Values.Where(x => x.Holder == mine.Dto.light_data.faction_tag))
+						{
+							held.Holder = null; // a deleted faction holds no sector
+						}
 					}
 					else if (leader)
 					{
@@ -553,8 +554,7 @@ namespace GameServer
 
 				case ActionType.GET_LOCAL_CHAT:
 				{
-					string country = me.Country ?? "";
-					o.get_local_chat = new CAOGetLocalChat { user_id = me.Id, name_region = country, chat_id = 1,
+					o.get_local_chat = new CAOGetLocalChat { user_id = me.Id, name_region = _region(me), chat_id = 1,
 						chat = new FactionChat { messages = _orNull(_localChat.Where(m => m.timestamp > a.get_local_chat.last_known_message_timestamp).ToList()) } };
 					return 0;
 				}
@@ -598,7 +598,7 @@ namespace GameServer
 				case ActionType.GET_SECTORS:
 					// every sector within the radius, held or not
 					o.get_sectors = new CAOGetSectors { sectors = _sectorsAround(a.get_sectors.central_sector_id, a.get_sectors.radius)
-						.Select(id => _sectorLight(_sectors.ContainsKey(id) ? _sectors[id] : new SectorState { Id = id })).ToList() };
+						.Select(id => _sectorLight(_sectorOrBlank(id))).ToList() };
 					return 0;
 
 				case ActionType.GET_MY_SECTORS:
@@ -611,8 +611,7 @@ namespace GameServer
 
 				case ActionType.GET_SECTOR_DETAILS:
 				{
-					SectorState s;
-					if (!_sectors.TryGetValue(a.get_sector_details.sector_id, out s)) s = new SectorState { Id = a.get_sector_details.sector_id };
+					SectorState s = _sectorOrBlank(a.get_sector_details.sector_id);
 					FactionState holder = s.Holder == null ? null : _factions[s.Holder];
 					o.get_sector_details = new CAOGetSectorDetails { sector = new SectorFullDetailsAndFightsFull {
 						sector = new SectorFullDetails { mid_data = _sectorMid(s, me),
@@ -635,11 +634,7 @@ namespace GameServer
 					int mineBefore = _soldiers(s, mine), theirsBefore = _soldiers(s, attacked);
 					if (mineBefore == 0) return 443;
 					bool win = mineBefore > theirsBefore;
-					FactionFightFull fight = new FactionFightFull {
-						light_data = new FactionFightLight { fight_timestamp_ms = _now, fight_uuid = ++_uuid, sector_id = s.Id, my_tc_reward = win ? 50 : 0 },
-						fight_result_type = win ? FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_ATTACK_VICTORY : FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_DEFENSE_VICTORY,
-						attacking_faction = _inFight(mine, mineBefore, win ? mineBefore : 0, win ? 10 : 0),
-						defending_faction = _inFight(attacked, theirsBefore, win ? 0 : theirsBefore, win ? 0 : 10) };
+					int minePrestige = _prestige(mine), theirsPrestige = _prestige(attacked);
 					foreach (Install loser in s.Troops.Keys.Where(i => i.FactionTag == (win ? attacked : mine).Dto.light_data.faction_tag).ToList())
 					{
 						s.Troops.Remove(loser);
@@ -649,6 +644,11 @@ namespace GameServer
 						s.Holder = mine.Dto.light_data.faction_tag;
 					}
 					s.Prestige += 10;
+					FactionFightFull fight = new FactionFightFull {
+						light_data = new FactionFightLight { fight_timestamp_ms = _now, fight_uuid = ++_uuid, sector_id = s.Id, my_tc_reward = win ? 50 : 0 },
+						fight_result_type = win ? FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_ATTACK_VICTORY : FactionFightResultType.FACTION_FIGHT_RESULT_TYPE_DEFENSE_VICTORY,
+						attacking_faction = _inFight(mine, s, mineBefore, minePrestige),
+						defending_faction = _inFight(attacked, s, theirsBefore, theirsPrestige) };
 					_factionFights.Add(fight);
 					mine.Chat.Add(_message(win ? MessageType.FACTION_WAR_VICTORY : MessageType.FACTION_WAR_DEFEAT, me, null, mine));
 					attacked.Chat.Add(_message(win ? MessageType.FACTION_WAR_DEFEND_DEFEAT : MessageType.FACTION_WAR_DEFEND_VICTORY, me, null, mine));
@@ -769,6 +769,17 @@ namespace GameServer
 				+ Math.Cos(a.latitude * rad) * Math.Cos(b.latitude * rad) * Math.Cos((a.longitude - b.longitude) * rad)));
 		}
 
+		/// <summary>
+		/// The stand-in knows no regions: a player's region is the name of its country (the game
+		/// settings' countries), or the country code where they do not name it.
+		/// </summary>
+		private string _region(Install i)
+		{
+			string country = i.Country ?? "";
+			FactionLocation location = (((GameSettingsDb)_dbs[DbType.GAME_SETTINGS]).countries ?? new List<FactionLocation>()).Find(c => c.country_code == country);
+			return location == null ? country : location.country_name;
+		}
+
 		private UserInfo _info(Install i)
 		{
 			return new UserInfo { user_id = i.Id, user_name = i.Name, territories_count = i.Buildings.Count, user_xp_level = i.Xp, geo_coord = i.Geo,
@@ -825,8 +836,16 @@ namespace GameServer
 		{
 			Faction dto = f.Dto;
 			return new Faction { light_data = dto.light_data, name = dto.name, description = dto.description, max_members_count = dto.max_members_count,
-				recruitment_type = dto.recruitment_type, origin_code = dto.origin_code, prestige_points = _sectors.Values.Where(s => s.Holder == dto.light_data.faction_tag).Sum(s => s.Prestige),
+				recruitment_type = dto.recruitment_type, origin_code = dto.origin_code, prestige_points = _prestige(f),
 				members = f.Members.Select(_info).ToList() };
+		}
+
+		/// <summary>
+		/// The prestige of the sectors the faction holds.
+		/// </summary>
+		private int _prestige(FactionState f)
+		{
+			return _sectors.Values.Where(s => s.Holder == f.Dto.light_data.faction_tag).Sum(s => s.Prestige);
 		}
 
 		private void _join(FactionState f, Install i, Role role, MessageType message)
@@ -867,6 +886,15 @@ namespace GameServer
 			return s;
 		}
 
+		/// <summary>
+		/// The sector's state, or a blank one (held by none, no troops) that is not kept.
+		/// </summary>
+		private SectorState _sectorOrBlank(long id)
+		{
+			SectorState s;
+			return _sectors.TryGetValue(id, out s) ? s : new SectorState { Id = id };
+		}
+
 		private int _soldiers(SectorState s, FactionState f)
 		{
 			return s.Troops.Where(t => t.Key.FactionTag == f.Dto.light_data.faction_tag).Sum(t => _count(t.Value));
@@ -905,8 +933,7 @@ namespace GameServer
 
 		private FactionOnSector _onSector(FactionState f, SectorState s)
 		{
-			Faction dto = _faction(f);
-			return new FactionOnSector { faction_light_data = dto.light_data, faction_name = dto.name, prestige_points = dto.prestige_points,
+			return new FactionOnSector { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, prestige_points = _prestige(f),
 				total_troops_count = s == null ? _sectors.Values.Sum(x => _soldiers(x, f)) : _soldiers(s, f),
 				total_territories_count = f.Members.Sum(i => i.Buildings.Count), total_average_abilities = new Abilities() };
 		}
@@ -926,11 +953,14 @@ namespace GameServer
 			return new TroopUnit { type = army.units[0].type, level = army.units[0].level, count = _count(army), owner_id = owner };
 		}
 
-		private FactionInFight _inFight(FactionState f, int before, int after, int prestigeWon)
+		/// <summary>
+		/// A faction in a sector war, once the war is fought: its soldiers on the sector and its
+		/// prestige, before (as given) and now.
+		/// </summary>
+		private FactionInFight _inFight(FactionState f, SectorState s, int troopsBefore, int prestigeBefore)
 		{
-			int prestige = _faction(f).prestige_points;
-			return new FactionInFight { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, total_troops_count_before = before,
-				total_troops_count_after = after, total_average_abilities = new Abilities(), prestige_points_before = prestige, prestige_points_after = prestige + prestigeWon };
+			return new FactionInFight { faction_light_data = f.Dto.light_data, faction_name = f.Dto.name, total_troops_count_before = troopsBefore,
+				total_troops_count_after = _soldiers(s, f), total_average_abilities = new Abilities(), prestige_points_before = prestigeBefore, prestige_points_after = _prestige(f) };
 		}
 
 		private IEnumerable<FactionFightFull> _fightsOf(string tag)
