@@ -14,6 +14,7 @@ using Com.NordeVo.Core;
 using Com.NordeVo.LifeCycle;
 using Com.NordeVo.Protobuf;
 using Player;
+using Shop;
 using SOLDERA.Map.Utils;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -30,9 +31,10 @@ namespace Soldera.Tests
 
 	/// <summary>
 	/// The game as the player runs it (Player.Host), against the server stand-in started in-process on
-	/// a free port; the game settings' calls_url points it there.
+	/// a free port; the game settings' calls_url points it there. It is also the listener a view
+	/// hands the purchases it starts.
 	/// </summary>
-	public sealed class GameRun : IDisposable
+	public sealed class GameRun : IDisposable, IPurchaseListener
 	{
 		public static readonly string Data = Path.GetFullPath(Path.Combine(_here(), "..", "..", "data"));
 		public readonly string Work = Path.Combine(Path.GetTempPath(), "soldera-test-" + Guid.NewGuid().ToString("N"));
@@ -40,6 +42,9 @@ namespace Soldera.Tests
 		public readonly Host Host = new Host();
 		public GameServer.Server Server;
 		public Plugin Plugin;
+		/// <summary>The results of the purchases this listener was handed, and what each asks to accelerate first.</summary>
+		public readonly List<TransactionResult> Purchases = new List<TransactionResult>();
+		public readonly List<IPurchasable> ToAccelerate = new List<IPurchasable>();
 
 		private static string _here([CallerFilePath] string path = null)
 		{
@@ -104,6 +109,12 @@ namespace Soldera.Tests
 		public int Amount(Shop.CurrencyType type)
 		{
 			return Actor<Shop.IWalletProvider>().Wallet.GetItem(type).Amount;
+		}
+
+		public void OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated = null)
+		{
+			Purchases.Add(state);
+			ToAccelerate.Add(needsToBeAccelerated);
 		}
 
 		public bool RunUntil(Func<bool> done)

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using Analytics;
 using HQ;
 using Influence;
 using Quests;
 using Shop;
 using SOLDERA.Map;
+using SOLDERA.UI;
 using Troops;
 using UnityEngine;
 using Users;
@@ -23,24 +26,16 @@ namespace Soldera.Tests
 	/// the launched game, triggered the way the program triggers them.
 	/// </summary>
 	[Collection("EngineRunLoop")]
-	public class GameplayJobsTests : IDisposable, IPurchaseListener
+	public class GameplayJobsTests : IDisposable
 	{
 		private const long _DAY = 86400000L;
 		private readonly GameRun _game = new GameRun();
-		private readonly List<TransactionResult> _results = new List<TransactionResult>();
-		private readonly List<IPurchasable> _toAccelerate = new List<IPurchasable>();
 		private static readonly PropertyInfo _commRoom = typeof(Soldera.CommRoom.CommRoom).GetProperty("instance");
 
 		public void Dispose()
 		{
 			_game.Dispose();
 			_commRoom.SetValue(null, null);
-		}
-
-		void IPurchaseListener.OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated)
-		{
-			_results.Add(state);
-			_toAccelerate.Add(needsToBeAccelerated);
 		}
 
 		/// <summary>The returning player, changed by edit, launched up to the first view.</summary>
@@ -148,21 +143,41 @@ namespace Soldera.Tests
 			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
 			int saves = _game.Logged("SET_BACKUP ok");
 
-			hq.UpgradeVehicleToNextLevel(center, this);
+			hq.UpgradeVehicleToNextLevel(center, _game);
 
-			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.True(center.IsUnderConstruction);
 			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
 
-			hq.AccelerateConstruction(center, this);
+			hq.AccelerateConstruction(center, _game);
 
-			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _results);
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.False(center.IsUnderConstruction);
 			Assert.Equal(1, center.LevelIndex);
 			Assert.Equal(95, _game.Amount(CurrencyType.STRONG_CURRENCY));
 			Assert.Equal(20, _game.Actor<IUserLevelManager>().CurrentLevel.RunningXp);
 			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > saves));
+		}
+
+		[Fact]
+		public void AccelerationShortOfStrongCurrencyIsRefusedAndTheMissingFuelIsOffered()
+		{
+			_launch(saved => saved.shop_data.wallet.items.Find(i => i.type == Dto.CurrencyType.SC).value = 2);
+			IHQManager hq = _game.Actor<IHQManager>();
+			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
+			UserDataAnalytics analytics = _game.Actor<AnalyticsSOLDERAManager>().UserDataAnalytics;
+			hq.UpgradeVehicleToNextLevel(center, _game);
+
+			// the acceleration costs 5 fuel
+			hq.AccelerateConstruction(center, _game);
+
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.USER_CANCELLED }, _game.Purchases);
+			Assert.True(center.IsUnderConstruction);
+			Assert.Equal(2, _game.Amount(CurrencyType.STRONG_CURRENCY));
+			Assert.NotNull(PopupManager.GetInstance().GetPopup<PopupNotEnoughStrongCurrency>());
+			Dto.AnalyticsEvent missing = analytics.Events.Single(e => e.type == Dto.AnalyticsEventType.MissingSC);
+			Assert.Equal(3, missing.event_parameters.Single(p => p.name == "SC").value_int);
 		}
 
 		[Fact]
@@ -172,14 +187,14 @@ namespace Soldera.Tests
 			IHQManager hq = _game.Actor<IHQManager>();
 			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
 			IVehicleOwned center = hq.GetOwnedVehicle(VehicleType.TROOPS_RECRUITMENT);
-			hq.UpgradeVehicleToNextLevel(center, this);
+			hq.UpgradeVehicleToNextLevel(center, _game);
 
-			hq.UpgradeVehicleToNextLevel(hq.GetOwnedVehicle(VehicleType.SCOUT), this);
-			troops.UpgradeTroopToNextLevel(troops.GetTroop(TroopType.SOLDIER), this);
+			hq.UpgradeVehicleToNextLevel(hq.GetOwnedVehicle(VehicleType.SCOUT), _game);
+			troops.UpgradeTroopToNextLevel(troops.GetTroop(TroopType.SOLDIER), _game);
 
-			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION, TransactionResult.ERROR_NEED_ACCELERATION }, _results);
-			Assert.Same(center, _toAccelerate[1]);
-			Assert.Same(center, _toAccelerate[2]);
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION, TransactionResult.ERROR_NEED_ACCELERATION }, _game.Purchases);
+			Assert.Same(center, _game.ToAccelerate[1]);
+			Assert.Same(center, _game.ToAccelerate[2]);
 			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.Equal(300, _game.Amount(CurrencyType.TROOP_CURRENCY));
 			Assert.Equal(0, troops.GetTroop(TroopType.SOLDIER).LevelIndex);
@@ -192,12 +207,12 @@ namespace Soldera.Tests
 			IHQManager hq = _game.Actor<IHQManager>();
 			IVehicleOwned rv = hq.GetOwnedVehicle(VehicleType.RV);
 
-			hq.UpgradeVehicleToNextLevel(rv, this);
+			hq.UpgradeVehicleToNextLevel(rv, _game);
 
-			Assert.Empty(_results);
+			Assert.Empty(_game.Purchases);
 			Assert.Equal(1000, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
-			Assert.True(_game.RunUntil(() => _results.Count > 0));
-			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 0));
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.Contains("SET_RV_LEVEL ok", _game.Server.Log);
 			Assert.Equal(1, rv.LevelIndex);
 			Assert.True(rv.IsUnderConstruction);
@@ -212,10 +227,10 @@ namespace Soldera.Tests
 			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
 			ITroop soldier = troops.GetTroop(TroopType.SOLDIER);
 
-			troops.UpgradeTroopToNextLevel(soldier, this);
+			troops.UpgradeTroopToNextLevel(soldier, _game);
 
-			Assert.True(_game.RunUntil(() => _results.Count > 0));
-			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 0));
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.Contains("SET_TROOP_LEVEL ok", _game.Server.Log);
 			Assert.Equal(1, soldier.LevelIndex);
 			Assert.True(soldier.IsUnderConstruction);
@@ -298,9 +313,9 @@ namespace Soldera.Tests
 			Assert.Equal(QuestType.COUNT_VEHICLE_TYPE_BUILD, quest.QuestType);
 			Assert.False(quest.IsCollectable);
 
-			hq.BuyVehicle(hq.GetVechicleForSale(VehicleType.CC1_PROD), this);
+			hq.BuyVehicle(hq.GetVechicleForSale(VehicleType.CC1_PROD), _game);
 
-			Assert.Equal(new[] { TransactionResult.SUCCESS }, _results);
+			Assert.Equal(new[] { TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.Equal(900, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 			Assert.True(quest.IsCollectable);
 			Assert.True(quest.Collect());
@@ -323,7 +338,7 @@ namespace Soldera.Tests
 			ITask attack = tasks.Find(t => t.IsInstantTask && t.TaskDangerosityIndex == 1);
 			IPlayingDayManager days = _game.Actor<IPlayingDayManager>();
 			int influence = days.RunningDailyInfluencePoints;
-			attack.Run(this);
+			attack.Run(_game);
 			Assert.True(_game.RunUntil(() => attack.IsCollectable));
 			Assert.True(attack.Collect());
 

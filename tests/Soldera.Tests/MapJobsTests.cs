@@ -21,23 +21,15 @@ namespace Soldera.Tests
 	/// map views call.
 	/// </summary>
 	[Collection("EngineRunLoop")]
-	public class MapJobsTests : IDisposable, IPurchaseListener, ITroopConfigurationListener, ILaunchFightListener
+	public class MapJobsTests : IDisposable, ITroopConfigurationListener, ILaunchFightListener
 	{
 		readonly GameRun _game = new GameRun();
-		readonly List<TransactionResult> _purchases = new List<TransactionResult>();
-		readonly List<IPurchasable> _toAccelerate = new List<IPurchasable>();
 		readonly List<LaunchFightResult> _fights = new List<LaunchFightResult>();
 		readonly List<TroopConfigurationRecruitResult> _recruits = new List<TroopConfigurationRecruitResult>();
 
 		public void Dispose()
 		{
 			_game.Dispose();
-		}
-
-		public void OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated = null)
-		{
-			_purchases.Add(state);
-			_toAccelerate.Add(needsToBeAccelerated);
 		}
 
 		public void OnTroopConfigurationConfirmResult(TroopConfigurationConfirmResult result, Dto.CallError error = null) { }
@@ -80,13 +72,13 @@ namespace Soldera.Tests
 		/// <summary>Troops sent from the troops screen to the selected hostile zone, brought there at once (an accelerated trip).</summary>
 		void SendSoldiers(Territory hostile, int count)
 		{
-			Map.SendTransportVehicle(hostile, this);
+			Map.SendTransportVehicle(hostile, _game);
 			ITroopConfigurationManager configurator = _game.Actor<ITroopLogicManager>().TerritoryConfigurator;
 			ITroopConfigSlot slot = configurator.GetSlotWithType(TroopType.SOLDIER);
 			for (int i = 0; i < count; i++) slot.RecruitOne(this, TroopType.SOLDIER);
 			configurator.ConfirmConfiguration(this);
 			Assert.Equal(TerritoryStateType.HOSTILE_ZONE_TROOPS_COMING, hostile.TerritoryStateType);
-			Map.Accelerate(hostile, this);
+			Map.Accelerate(hostile, _game);
 			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.HOSTILE_ZONE_TROOPS_ARRIVED));
 		}
 
@@ -172,11 +164,11 @@ namespace Soldera.Tests
 			Territory target = Select(new TileCoordQr(here.q + 2, here.r).id);
 			int troopCurrency = _game.Amount(CurrencyType.TROOP_CURRENCY), cc1 = _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1);
 
-			Map.SendScoutVehicle(target, this);
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Map.SendScoutVehicle(target, _game);
+			Assert.Equal(TransactionResult.SUCCESS, _game.Purchases[0]);
 			Assert.Equal(TerritoryStateType.SCOUT_VEHICLE_COMING, target.TerritoryStateType);
 			Assert.True(_game.Amount(CurrencyType.TROOP_CURRENCY) < troopCurrency);
-			Map.Accelerate(target, this);
+			Map.Accelerate(target, _game);
 			Assert.True(_game.RunUntil(() => target.TerritoryStateType == TerritoryStateType.SCOUTED));
 			Assert.Contains("GET_SCOUTED_TERRITORY_RESULT ok", _game.Server.Log);
 			int reward = (int)target.Rewards.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1).Value;
@@ -197,15 +189,15 @@ namespace Soldera.Tests
 			TileCoordQr here = Place(TileCoordQr.CreateFromLngLat(2.35, 48.85));
 			int troopCurrency = _game.Amount(CurrencyType.TROOP_CURRENCY);
 
-			Map.SendScoutVehicle(Map.GetOwnedBuildingAtHighestLevel.Territory, this);
+			Map.SendScoutVehicle(Map.GetOwnedBuildingAtHighestLevel.Territory, _game);
 			Territory first = Select(new TileCoordQr(here.q + 2, here.r).id);
-			Map.SendScoutVehicle(first, this);
+			Map.SendScoutVehicle(first, _game);
 			int price = troopCurrency - _game.Amount(CurrencyType.TROOP_CURRENCY);
 			Territory second = Select(new TileCoordQr(here.q - 2, here.r).id);
-			Map.SendScoutVehicle(second, this);
+			Map.SendScoutVehicle(second, _game);
 
-			Assert.Equal(new[] { TransactionResult.ERROR_NOTHING_TO_PURCHASE, TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION }, _purchases);
-			Assert.Same(first, _toAccelerate[2]);
+			Assert.Equal(new[] { TransactionResult.ERROR_NOTHING_TO_PURCHASE, TransactionResult.SUCCESS, TransactionResult.ERROR_NEED_ACCELERATION }, _game.Purchases);
+			Assert.Same(first, _game.ToAccelerate[2]);
 			Assert.Equal(TerritoryStateType.SCOUTABLE, second.TerritoryStateType);
 
 			Assert.True(Map.Cancel(first));
@@ -319,15 +311,15 @@ namespace Soldera.Tests
 			int sc = _game.Amount(CurrencyType.STRONG_CURRENCY);
 
 			// building.json: level 2 costs 800 CC1; the popup offers the missing 300 for fuel and the player presses Cancel
-			Map.UpgradeBuildingToNextLevel(building, this);
+			Map.UpgradeBuildingToNextLevel(building, _game);
 			PopupNotEnoughWeakCurrency popup = PopupManager.GetInstance().GetPopup<PopupNotEnoughWeakCurrency>();
 			Assert.Equal("300", popup.currencies.Find("CC1").GetComponentInChildren<UILabel>().text);
 			popup.OnTouchCancel(null);
-			Assert.Equal(new[] { TransactionResult.USER_CANCELLED }, _purchases);
-			Map.MoveBuilding(building, new TileCoordQr(clean.TerritoryId), this);
+			Assert.Equal(new[] { TransactionResult.USER_CANCELLED }, _game.Purchases);
+			Map.MoveBuilding(building, new TileCoordQr(clean.TerritoryId), _game);
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[1]);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 1));
+			Assert.Equal(TransactionResult.SUCCESS, _game.Purchases[1]);
 			Assert.Contains("SET_BUILDING_LEVEL ok", _game.Server.Log);
 			Assert.Equal(TerritoryStateType.BUILDING_OWNED, clean.TerritoryStateType);
 			Assert.Same(building, clean.BuildingOwned);
@@ -341,10 +333,10 @@ namespace Soldera.Tests
 			Territory territory = LaunchWithCleanZone();
 			int xp = _game.Actor<Users.IUserLevelManager>().CurrentLevel.RunningXp;
 
-			Map.BuildBuildingOnTerritory(territory, this);
+			Map.BuildBuildingOnTerritory(territory, _game);
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[0]);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 0));
+			Assert.Equal(TransactionResult.SUCCESS, _game.Purchases[0]);
 			Assert.Contains("SET_BUILDING_LEVEL ok", _game.Server.Log);
 			Assert.Equal(TerritoryStateType.BUILDING_OWNED, territory.TerritoryStateType);
 			BuildingOwned building = (BuildingOwned)territory.BuildingOwned;
@@ -352,11 +344,11 @@ namespace Soldera.Tests
 			Assert.InRange(building.RemainingTimeInSeconds, 58, 60); // building.json: level 1 takes 60 s
 			Assert.Equal(700, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 
-			Map.Accelerate(territory, this);
+			Map.Accelerate(territory, _game);
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
-			Assert.Equal(TransactionResult.SUCCESS, _purchases[1]);
-			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 1));
+			Assert.Equal(TransactionResult.SUCCESS, _game.Purchases[1]);
+			Assert.Equal(2, _game.Logged("SET_BUILDING_LEVEL ok"));
 			Assert.False(building.IsUpgrading);
 			Assert.True(_game.Amount(CurrencyType.STRONG_CURRENCY) < 100);
 			Assert.Equal(xp + 20, _game.Actor<Users.IUserLevelManager>().CurrentLevel.RunningXp);
@@ -368,21 +360,21 @@ namespace Soldera.Tests
 			_game.LaunchReady();
 			IBuildingOwned building = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
 
-			Map.UpgradeBuildingToNextLevel(building, this);
-			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
+			Map.UpgradeBuildingToNextLevel(building, _game);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 0));
 			Assert.Equal(1, building.LevelIndex);
 			Assert.True(building.IsUpgrading);
 			Assert.Equal(200, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 
-			Assert.True(Map.Cancel(building.Territory, this));
+			Assert.True(Map.Cancel(building.Territory, _game));
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 1));
-			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _purchases);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 1));
+			Assert.Equal(new[] { TransactionResult.SUCCESS, TransactionResult.SUCCESS }, _game.Purchases);
 			Assert.Equal(0, building.LevelIndex);
 			Assert.False(building.IsUpgrading);
 			Assert.Equal(600, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1)); // building.json upgrade_refund_coeff 0.5
 			Assert.Equal(250, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_2));
-			Assert.Equal(2, Array.FindAll(_game.Server.Log, l => l == "SET_BUILDING_LEVEL ok").Length);
+			Assert.Equal(2, _game.Logged("SET_BUILDING_LEVEL ok"));
 		}
 
 		[Fact]
@@ -391,10 +383,10 @@ namespace Soldera.Tests
 			Territory territory = LaunchWithCleanZone();
 			_game.Server.Stop();
 
-			Map.BuildBuildingOnTerritory(territory, this);
+			Map.BuildBuildingOnTerritory(territory, _game);
 
-			Assert.True(_game.RunUntil(() => _purchases.Count > 0));
-			Assert.Equal(TransactionResult.ERROR_CANT_REACH_SERVER, _purchases[0]);
+			Assert.True(_game.RunUntil(() => _game.Purchases.Count > 0));
+			Assert.Equal(TransactionResult.ERROR_CANT_REACH_SERVER, _game.Purchases[0]);
 			Assert.Equal(TerritoryStateType.CLEAN_ZONE, territory.TerritoryStateType);
 			Assert.Equal(1000, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 		}
@@ -410,12 +402,12 @@ namespace Soldera.Tests
 			IBuildingOwned other = Map.GetTerritory(new TileCoordQr(100, 41).id).BuildingOwned;
 			int sc = _game.Amount(CurrencyType.STRONG_CURRENCY);
 
-			Map.MoveBuilding(other, new TileCoordQr(103, 41), this);
-			Map.UpgradeBuildingToNextLevel(other, this);
+			Map.MoveBuilding(other, new TileCoordQr(103, 41), _game);
+			Map.UpgradeBuildingToNextLevel(other, _game);
 
 			Assert.NotNull(upgrading);
-			Assert.Equal(new[] { TransactionResult.ERROR_INVALID_GAME_ACTION, TransactionResult.ERROR_NEED_ACCELERATION }, _purchases);
-			Assert.Same(upgrading, _toAccelerate[1]);
+			Assert.Equal(new[] { TransactionResult.ERROR_INVALID_GAME_ACTION, TransactionResult.ERROR_NEED_ACCELERATION }, _game.Purchases);
+			Assert.Same(upgrading, _game.ToAccelerate[1]);
 			Assert.Equal(0, other.LevelIndex);
 			Assert.Equal(sc, _game.Amount(CurrencyType.STRONG_CURRENCY));
 			Assert.DoesNotContain(_game.Server.Log, l => l.StartsWith("SET_BUILDING_LEVEL"));
