@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Analytics;
+using Boss;
 using HQ;
 using Influence;
 using Quests;
@@ -16,6 +17,7 @@ using Xunit;
 using ZombieAttacks;
 using CurrencyType = Shop.CurrencyType;
 using Dto = Com.NordeVo.Calls.Dto;
+using Enemy = Troops.Enemy;
 using TroopType = Troops.TroopType;
 using VehicleType = HQ.VehicleType;
 
@@ -133,6 +135,23 @@ namespace Soldera.Tests
 			Assert.Equal(TerritoryStateType.SCOUTABLE, nest.TerritoryStateType);
 			Assert.Null(nest.Enemy);
 			Assert.Single(_game.Actor<MapLogicManager>().OwnedTerritories);
+		}
+
+		[Fact]
+		public void BossWhoseTimerEndsRunsAway()
+		{
+			long lair = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id;
+			_launch(saved => saved.territories_data.hostile = new List<Dto.UserTerritoryHostile> { new Dto.UserTerritoryHostile { territory_id = lair, difficulty = 1,
+				enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIE_BOSS, boss_index = 0, life_time_sec = 3600, enemy_life_end_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000 } } });
+			ZombieBossManager bosses = _game.Actor<ZombieBossManager>();
+			Assert.Equal(lair, bosses.CurrentBossTerritoryId);
+			Assert.False(bosses.IsInRunwayMode);
+
+			// as the console's bosstime sets it: the timer ends a second from now
+			((Enemy)bosses.CurrentBoss).StartTimer(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 1000);
+
+			Assert.True(_game.RunUntil(() => bosses.IsInRunwayMode));
+			Assert.Equal(lair, bosses.CurrentBossTerritoryId);
 		}
 
 		[Fact]

@@ -11,6 +11,7 @@ using Troops;
 using UnityEngine;
 using Xunit;
 using Dto = Com.NordeVo.Calls.Dto;
+using Enemy = Troops.Enemy;
 using TroopType = Troops.TroopType;
 
 namespace Soldera.Tests
@@ -251,6 +252,8 @@ namespace Soldera.Tests
 			_game.LaunchReady(WithHostileZone(Dto.TroopType.ZOMBIE_TYPE_3, 30));
 			Place(new TileCoordQr(100, 43));
 			Territory hostile = Select(new TileCoordQr(101, 41).id);
+			// troop.json: a zombie of type 3 has 30 life points
+			Assert.Equal(900, hostile.Enemy.InitialPVCount);
 
 			Map.LaunchFight(hostile, this);
 			Assert.Equal(LaunchFightResult.ERROR_MISSING_FIGHTER, _fights[0]);
@@ -262,6 +265,7 @@ namespace Soldera.Tests
 
 			Assert.Equal(LaunchFightResult.SUCCESS, _fights[1]);
 			Assert.True(hostile.FightingResults.OpponentWins);
+			Assert.Equal(hostile.FightingResults.OpponentLifePointsEnd, ((Enemy)hostile.Enemy).CurrentPVCount);
 			Assert.Equal(CollectResultType.ERROR_NOTHING_TO_COLLECT, Map.CollectFight(hostile).ResultType);
 			Assert.Equal(TerritoryStateType.HOSTILE_ZONE, hostile.TerritoryStateType);
 			Assert.True(hostile.Enemy.CurrentPVRate > 0);
