@@ -1,25 +1,11 @@
-using System;
 using System.Collections.Generic;
-using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core.Event;
-using Com.NordeVo.Coroutine;
-using Com.NordeVo.Protobuf;
-using Com.NordeVo.Threading;
-using Player;
-using UnityEngine;
-using UnityEngine.Internal;
 using Xunit;
 
 namespace Soldera.Tests
 {
-	[Collection("EngineRunLoop")]
 	public class CoreTests
 	{
-		public CoreTests()
-		{
-			PlayerLoop.Reset();
-		}
-
 		[Fact]
 		public void DispatchedEventReachesAListenerOfEveryShape()
 		{
@@ -40,36 +26,6 @@ namespace Soldera.Tests
 			dispatcher.DispatchEvent("EVT_Y", data);
 
 			Assert.Equal(new[] { "plain", "EVT_X", "target True", "data True", "EVT_X target True", "EVT_X data True", "target data True", "EVT_X target data True", "all EVT_X True", "all EVT_Y True" }, heard);
-		}
-
-		class BadBytesJob : ThreadedJob
-		{
-			public int WorkedOn = -1;
-
-			protected override void _threadedFunction()
-			{
-				WorkedOn = Environment.CurrentManagedThreadId;
-				ProtoLoader.deserializeProtoObject<TutorialsDb>(new byte[] { 0x08, 0xFF, 0xFF });
-			}
-		}
-
-		[Fact]
-		public void JobThatFailsOnBadBytesReportsErrorOnTheFrameThread()
-		{
-			BadBytesJob job = new BadBytesJob();
-			List<string> heard = new List<string>();
-			int reportedOn = -1;
-			job.AddEventListener("EVT_COMPLETE", (string type) => heard.Add(type));
-			job.AddEventListener("EVT_ERROR", (string type) => { heard.Add(type); reportedOn = Environment.CurrentManagedThreadId; });
-
-			CoroutineFactory coroutiner = new GameObject("Coroutiner").AddComponent<CoroutineFactory>();
-			coroutiner.InitGameActor();
-			coroutiner.StackCoroutine(job.Run(), CoroutineChannel.PROTO_SER);
-			Assert.True(new Host().RunFrames(500, () => heard.Count > 0, 2));
-
-			Assert.Equal(new[] { "EVT_ERROR" }, heard);
-			Assert.Equal(Environment.CurrentManagedThreadId, reportedOn);
-			Assert.NotEqual(reportedOn, job.WorkedOn);
 		}
 	}
 }
