@@ -6,8 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Text;
+using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
@@ -172,7 +171,6 @@ namespace Soldera.Tests
 	/// </summary>
 	public sealed class OtherDevice
 	{
-		private static readonly ProtoSerializer _model = new ProtoSerializer();
 		private static readonly HttpClient _http = new HttpClient();
 		private readonly string _url;
 		private readonly Inject _inject = new Inject { app_version = "1.0.2", device_model = "pc", lang = "en", build_number = 371, platform = Platform.ANDROID };
@@ -202,18 +200,27 @@ namespace Soldera.Tests
 
 		public CallActionOut Do(CallActionIn action)
 		{
-			MemoryStream proto = new MemoryStream();
-			_model.Serialize(proto, new CallQuery { inject = _inject, actions = new List<CallActionIn> { action } });
-			byte[] body = proto.ToArray();
-			if (_token != null)
-			{
-				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-				Array.Reverse(time);
-				byte[] signedPart = body.Concat(time).ToArray();
-				body = BitConverter.GetBytes(0xBADDCAFEu).Concat(signedPart).Concat(new HMACSHA256(Encoding.UTF8.GetBytes(_token)).ComputeHash(signedPart)).ToArray();
-			}
+			byte[] body = Calls.Write(new CallQuery { inject = _inject, actions = new List<CallActionIn> { action } }, _token);
 			byte[] answer = _http.PostAsync(_url, new ByteArrayContent(body)).Result.Content.ReadAsByteArrayAsync().Result;
-			return ((CallResponse)_model.Deserialize(new MemoryStream(answer), null, typeof(CallResponse))).responses[0];
+			return Calls.Read(answer).responses[0];
+		}
+
+		/// <summary>The game's own call serializers (signed when there is a token), which CallsManager keeps to its kind.</summary>
+		private sealed class Calls : CallsManager
+		{
+			public static byte[] Write(CallQuery query, string token)
+			{
+				ThreadedSerializer job = new ThreadedSerializer { In = query, SigningToken = token, IsSigningOn = token != null };
+				job.SyncRun();
+				return job.Out;
+			}
+
+			public static CallResponse Read(byte[] answer)
+			{
+				ThreadedDeserializer job = new ThreadedDeserializer { In = answer };
+				job.SyncRun();
+				return job.Out;
+			}
 		}
 	}
 }
