@@ -24,7 +24,7 @@ using VehicleType = HQ.VehicleType;
 namespace Soldera.Tests
 {
 	/// <summary>
-	/// The gameplay jobs (zombie attacks, HQ vehicles, troops, quests, daily rewards, tasks, XP) in
+	/// The gameplay jobs (zombie attacks, the boss, HQ vehicles and their fuel, troops, quests, daily rewards, tasks, XP) in
 	/// the launched game, triggered the way the program triggers them.
 	/// </summary>
 	[Collection("EngineRunLoop")]
