@@ -6,14 +6,14 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Text;
+using Com.NordeVo.Calls;
 using Com.NordeVo.Calls.CD2;
 using Com.NordeVo.Calls.Dto;
 using Com.NordeVo.Core;
 using Com.NordeVo.LifeCycle;
 using Com.NordeVo.Protobuf;
 using Player;
+using Shop;
 using SOLDERA.Map.Utils;
 using UnityEngine;
 using UnityEngine.Internal;
@@ -30,9 +30,10 @@ namespace Soldera.Tests
 
 	/// <summary>
 	/// The game as the player runs it (Player.Host), against the server stand-in started in-process on
-	/// a free port; the game settings' calls_url points it there.
+	/// a free port; the game settings' calls_url points it there. It is also the listener a view
+	/// hands the purchases it starts.
 	/// </summary>
-	public sealed class GameRun : IDisposable
+	public sealed class GameRun : IDisposable, IPurchaseListener
 	{
 		public static readonly string Data = Path.GetFullPath(Path.Combine(_here(), "..", "..", "data"));
 		public readonly string Work = Path.Combine(Path.GetTempPath(), "soldera-test-" + Guid.NewGuid().ToString("N"));
@@ -40,6 +41,9 @@ namespace Soldera.Tests
 		public readonly Host Host = new Host();
 		public GameServer.Server Server;
 		public Plugin Plugin;
+		/// <summary>The results of the purchases this listener was handed, and what each asks to accelerate first.</summary>
+		public readonly List<TransactionResult> Purchases = new List<TransactionResult>();
+		public readonly List<IPurchasable> ToAccelerate = new List<IPurchasable>();
 
 		private static string _here([CallerFilePath] string path = null)
 		{
@@ -106,6 +110,12 @@ namespace Soldera.Tests
 			return Actor<Shop.IWalletProvider>().Wallet.GetItem(type).Amount;
 		}
 
+		public void OnPurchaseResult(IPurchasable purchased, TransactionResult state, IPurchasable needsToBeAccelerated = null)
+		{
+			Purchases.Add(state);
+			ToAccelerate.Add(needsToBeAccelerated);
+		}
+
 		public bool RunUntil(Func<bool> done)
 		{
 			return Host.RunFrames(3000, done, 2);
@@ -161,7 +171,6 @@ namespace Soldera.Tests
 	/// </summary>
 	public sealed class OtherDevice
 	{
-		private static readonly ProtoSerializer _model = new ProtoSerializer();
 		private static readonly HttpClient _http = new HttpClient();
 		private readonly string _url;
 		private readonly Inject _inject = new Inject { app_version = "1.0.2", device_model = "pc", lang = "en", build_number = 371, platform = Platform.ANDROID };
@@ -191,18 +200,27 @@ namespace Soldera.Tests
 
 		public CallActionOut Do(CallActionIn action)
 		{
-			MemoryStream proto = new MemoryStream();
-			_model.Serialize(proto, new CallQuery { inject = _inject, actions = new List<CallActionIn> { action } });
-			byte[] body = proto.ToArray();
-			if (_token != null)
-			{
-				byte[] time = BitConverter.GetBytes(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-				Array.Reverse(time);
-				byte[] signedPart = body.Concat(time).ToArray();
-				body = BitConverter.GetBytes(0xBADDCAFEu).Concat(signedPart).Concat(new HMACSHA256(Encoding.UTF8.GetBytes(_token)).ComputeHash(signedPart)).ToArray();
-			}
+			byte[] body = Calls.Write(new CallQuery { inject = _inject, actions = new List<CallActionIn> { action } }, _token);
 			byte[] answer = _http.PostAsync(_url, new ByteArrayContent(body)).Result.Content.ReadAsByteArrayAsync().Result;
-			return ((CallResponse)_model.Deserialize(new MemoryStream(answer), null, typeof(CallResponse))).responses[0];
+			return Calls.Read(answer).responses[0];
+		}
+
+		/// <summary>The game's own call serializers (signed when there is a token), which CallsManager keeps to its kind.</summary>
+		private sealed class Calls : CallsManager
+		{
+			public static byte[] Write(CallQuery query, string token)
+			{
+				ThreadedSerializer job = new ThreadedSerializer { In = query, SigningToken = token, IsSigningOn = token != null };
+				job.SyncRun();
+				return job.Out;
+			}
+
+			public static CallResponse Read(byte[] answer)
+			{
+				ThreadedDeserializer job = new ThreadedDeserializer { In = answer };
+				job.SyncRun();
+				return job.Out;
+			}
 		}
 	}
 }
