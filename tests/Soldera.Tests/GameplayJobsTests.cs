@@ -138,6 +138,25 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void TwoNestsWithoutTimersGetEachItsTimedEntryWhenTheirTimersBegin()
+		{
+			long first = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id, second = new SOLDERA.Map.Utils.TileCoordQr(103, 41).id;
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.ZOMBIE_TYPE_1, count = 4 } } };
+			_launch(saved => saved.territories_data.hostile = new[] { first, second }.Select(id => new Dto.UserTerritoryHostile { territory_id = id, difficulty = 1,
+				enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIE_NEST, army = zombies, attack_range = 1, enemy_initial_attack_range = 1, life_time_sec = 6 * 3600 } }).ToList());
+			MapLogicManager map = _game.Actor<MapLogicManager>();
+			long end = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000;
+
+			((Enemy)map.GetTerritory(first).Enemy).StartTimer(end);
+			((Enemy)map.GetTerritory(second).Enemy).StartTimer(end);
+			((Enemy)map.GetTerritory(first).Enemy).StartTimer(end);
+
+			List<Activities.IActivity> entries = new List<Activities.IActivity>();
+			for (IEnumerator<Activities.IActivity> it = _game.Actor<Activities.IActivityProvider>().AllActivities; it.MoveNext();) entries.Add(it.Current);
+			Assert.Equal(2, entries.Count(a => a.ActivityType == Activities.ActivityType.NEST_LOCATED && a.ActivityCountdown != null));
+		}
+
+		[Fact]
 		public void BossWhoseTimerEndsRunsAway()
 		{
 			long lair = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id;

@@ -20,6 +20,8 @@ namespace Activities
 
         ITerritory                      bossTerritory;
         ITerritory                      nestTerritory;
+        List<ITerritory>                pendingBossTerritories = new List<ITerritory>();
+        List<ITerritory>                pendingNestTerritories = new List<ITerritory>();
 
         public CmdActivities(IActivityManager i_activityManager, Com.NordeVo.Localization.ILocalizer i_localizer, IEventDispatcher i_frontDispatcher) : base()
         {            
@@ -128,32 +130,49 @@ namespace Activities
         }
 
         /// <summary>
-        /// Only one pending boss territory is held; a second boss arriving before the first timer
-        /// starts overwrites it.
+        /// Boss territories waiting for their timer are kept in a pending list, so several bosses
+        /// can wait at once.
         /// </summary>
         void createBossActivity(ITerritory territory)
         {
-            bossTerritory = territory;
-
-            if(bossTerritory.Enemy.EnemyCountdown == null)
+            if(territory.Enemy.EnemyCountdown == null)
             {
                 Debug.LogWarning("createBossActivity countdown is null");
             }
 
             // Without a countdown the entry waits until the enemy's timer begins, so the boss
             // entry always carries a timer.
-            if (bossTerritory.Enemy.EnemyCountdown == null)
+            if (territory.Enemy.EnemyCountdown == null)
             {
-                bossTerritory.Enemy.AddEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateBossActivity);
+                if (!pendingBossTerritories.Contains(territory))
+                {
+                    pendingBossTerritories.Add(territory);
+                }
+                territory.Enemy.AddEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateBossActivity);
             }
             else
             {
+                pendingBossTerritories.Remove(territory);
+                bossTerritory = territory;
                 endCreateBossActivity(null);
             }   
         }
 
         void endCreateBossActivity(IEventData eventData)
         {
+            if (bossTerritory == null)
+            {
+                for (int i = pendingBossTerritories.Count - 1; i >= 0; i--)
+                {
+                    if (pendingBossTerritories[i].Enemy != null && pendingBossTerritories[i].Enemy.EnemyCountdown != null)
+                    {
+                        bossTerritory = pendingBossTerritories[i];
+                        pendingBossTerritories.RemoveAt(i);
+                        endCreateBossActivity(null);
+                    }
+                }
+                return;
+            }
             // Removing the listener is harmless on the direct path and stops a repeated timer
             // event from adding the entry twice.
             bossTerritory.Enemy.RemoveEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateBossActivity);
@@ -167,34 +186,51 @@ namespace Activities
                 activity.Dispose();
             }
 
-            // Cleared so the next boss starts from an empty pending slot.
+            // Cleared so that the next timer event looks the boss up in the pending list.
             bossTerritory = null;
         }
 
         /// <summary>
-        /// Same deferred pattern as the boss entry, with its own pending slot and suffix.
+        /// Same deferred pattern as the boss entry, with its own pending list and suffix.
         /// </summary>
         void createNestActivity(ITerritory territory)
         {
-            nestTerritory = territory;
-
-            if (nestTerritory.Enemy.EnemyCountdown == null)
+            if (territory.Enemy.EnemyCountdown == null)
             {
                 Debug.LogWarning("createNestActivity countdown is null");
             }
 
-            if (nestTerritory.Enemy.EnemyCountdown == null)
+            if (territory.Enemy.EnemyCountdown == null)
             {
-                nestTerritory.Enemy.AddEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateNestActivity);
+                if (!pendingNestTerritories.Contains(territory))
+                {
+                    pendingNestTerritories.Add(territory);
+                }
+                territory.Enemy.AddEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateNestActivity);
             }
             else
             {
+                pendingNestTerritories.Remove(territory);
+                nestTerritory = territory;
                 endCreateNestActivity(null);
             }
         }
 
         void endCreateNestActivity(IEventData eventData)
         {
+            if (nestTerritory == null)
+            {
+                for (int i = pendingNestTerritories.Count - 1; i >= 0; i--)
+                {
+                    if (pendingNestTerritories[i].Enemy != null && pendingNestTerritories[i].Enemy.EnemyCountdown != null)
+                    {
+                        nestTerritory = pendingNestTerritories[i];
+                        pendingNestTerritories.RemoveAt(i);
+                        endCreateNestActivity(null);
+                    }
+                }
+                return;
+            }
             nestTerritory.Enemy.RemoveEventListener("EVT_ENEMY_TIMER_BEGAN", endCreateNestActivity);
 
             string activityTitle = localizer.GetLocalizedText("ACTIVITY_NEST_LOCATED_TITLE", "Nest located !");
