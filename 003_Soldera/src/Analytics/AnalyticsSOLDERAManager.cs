@@ -155,6 +155,13 @@ namespace Analytics
 			Com.NordeVo.Calls.Dto.AnalyticsEvent evt = data.ToDto();
 
 			// Security to avoid being sure any client param/value (duration, etc.) is sent to server
+			if (_userData == null &&
+			    (AnalyticsEventType.BUILDING_UPGRADED == evt.type ||
+			     AnalyticsEventType.RV_UPGRADED == evt.type ||
+			     AnalyticsEventType.VEHICLE_UPGRADED == evt.type)) {
+				// Without user data no elapsed time or count can be computed, so the event is dropped.
+				valid = false;
+			} else
 			if (AnalyticsEventType.BUILDING_UPGRADED == evt.type) {
 				// Elapsed time is measured from the previous upgrade, e.g. 1,000,000 then
 				// 1,060,000 gives ElapsedTimeMs 60,000. With no previous date, the event only
