@@ -22,9 +22,9 @@ namespace Analytics
             AnalyticsTransactionData data = new AnalyticsTransactionData();
             data.AddParameter(PARAMETER_SKU, sku);
             // Price arrives as text and is stored as a decimal, which is the type the senders
-            // unbox it as. decimal.Parse follows the current culture and throws on null or
-            // malformed text.
-            data.AddParameter(PARAMETER_PRICE, decimal.Parse(price));
+            // unbox it as. The text is written in the culture of the device that made it, so a
+            // comma is read as the decimal point; it throws on null or malformed text.
+            data.AddParameter(PARAMETER_PRICE, decimal.Parse(price.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
             data.AddParameter(PARAMETER_CURRENCY, currency);
             // Receipt and signature are stored only when given, so ContainsParameter reports them
             // absent otherwise.
