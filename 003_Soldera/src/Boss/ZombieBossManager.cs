@@ -208,9 +208,9 @@ namespace Boss
 		{
 			// isInRunawayMode is not reset here; StopRunawayMode has to clear it before another
 			// warning can start.
-			if (!isInRunawayMode) { return; }
-
 			removeCountdown(ref runawayModeCountdown);
+
+			if (!isInRunawayMode) { return; }
 
 			evt.EnemyTerritoryId = currentBossTerritoryId;
 			DispatchEvent ("EVT_ZOMBIE_WARNING_MODE_ENDED");
@@ -282,6 +282,11 @@ namespace Boss
 		{
 			evtSetUserBackupChanged = null;
 			countdownProvider = null;
+			if (backupProvider != null)
+			{
+				backupProvider.RemoveEventListener ("EVT_CHANGE", onBackupChanged);
+				backupProvider.RemoveEventListener ("EVT_READY_FOR_GAME_INIT", checkReady);
+			}
 			backupProvider = null;
 			troopLogicManager = null;
 			mapLogic = null;
