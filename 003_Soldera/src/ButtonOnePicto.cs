@@ -90,7 +90,7 @@ public class ButtonOnePicto : BaseButton {
 
                 // The refresh event is received by this subclass's OnChangeNotifState override
                 // through virtual dispatch.
-                _sectorProvider.AddEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", base.OnChangeNotifState);
+                _sectorProvider.AddEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", OnChangeNotifState);
 			break;
 			
 			case ContextualMenu.eButtonType.HISTORIQUE_SECTOR:
@@ -218,7 +218,7 @@ public class ButtonOnePicto : BaseButton {
 	
 	public void OnDestroy() {
 		if(type == ContextualMenu.eButtonType.MANAGE_SECTOR && _sectorProvider != null) {
-            _sectorProvider.RemoveEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", base.OnChangeNotifState);
+            _sectorProvider.RemoveEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", OnChangeNotifState);
 		}
 	}
 }
