@@ -62,6 +62,7 @@ public abstract class CallHandlerBase : EventDispatcher, ICallActionHandler
 	private IEnumerator waitAndRepeatCall()
 	{
 		yield return new WaitForSeconds(waitInterval);
+		waitAndRepeatCallId = null;
 		buildCall();
 	}
 
