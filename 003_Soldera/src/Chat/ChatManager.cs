@@ -89,7 +89,7 @@ namespace Chat
 		{
 			if( message == null ) return;
 
-			if( IsMessageCollected( message ) ) return;
+			if( _isMessageCollectedFactionDependant( message ) ) return;
 
 			if( !message.IsPermanent ) { Debug.LogError( "Attempt to set a message as collected, but it's not a 'permanent' message!" ); return; }
 			if( !message.IsCollectable ) { Debug.LogError( "Attempt to set a message as collected, but it's not a 'collectable' message!" ); return; }
@@ -539,6 +539,8 @@ namespace Chat
 			_stopCoroutineGetMessagesFromServer();
 			_caiGetMessages = null;
 			_caiPostMessage = null;
+
+			if( _aiMessages == null ) return;
 
 			int cnt = _aiMessages == null ? 0 : _aiMessages.Count;
 			for( int i = 0; i < cnt; i++ )

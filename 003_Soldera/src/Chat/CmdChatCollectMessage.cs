@@ -25,6 +25,9 @@ namespace Chat {
 			}
 
 			if (_chatManager.IsMessageCollected(message)) {
+				// Collected in another faction: no second reward, but it is marked collected for this
+				// one too, so it leaves the list.
+				_chatManager.SetMessageCollected(message);
 				return;
 			}
 
