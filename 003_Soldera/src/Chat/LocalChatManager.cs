@@ -588,6 +588,10 @@ namespace Chat
             this._caiGetMessages = null;
             this._caiPostMessage = null;
             this._caiReportMessage = null;
+            if (this._aiMessages == null)
+            {
+                return;
+            }
             int num = (this._aiMessages == null) ? 0 : this._aiMessages.Count;
             int i = 0;
             while (i < num)
