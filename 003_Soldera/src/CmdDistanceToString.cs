@@ -62,7 +62,7 @@ class CmdDistanceToString : BasicController {
     }
 
     public static string Get(double distance, ILocalizer localizer, bool convertToMiles = false) {
-        if(CmdDistanceToString.thresholds == null) CmdDistanceToString.init();
+        if(CmdDistanceToString.thresholds == null || CmdDistanceToString.thresholds.Count == 0) CmdDistanceToString.init();
         // Negative distances, such as -1 from an unknown position, give an empty string.
         if (distance < 0)
         {
