@@ -92,10 +92,9 @@ namespace Com.NordeVo.Calls
 						}
 					}
 
-					// localizedError is used here as the fallback text, so for a chat ban the
-					// formatted ban message is shown when the key has no simpler translation, and
-					// an empty fallback otherwise.
-					localizedErrorLabel = localizer.GetLocalizedText(evt.Error.message, localizedError);
+					// For a chat ban the formatted ban message is kept; otherwise the key is
+					// translated with an empty fallback.
+					localizedErrorLabel = string.IsNullOrEmpty(localizedError) ? localizer.GetLocalizedText(evt.Error.message, localizedError) : localizedError;
 				}
 
 				// When the error message has no translation, a generic per-action text is used;
