@@ -122,6 +122,9 @@ namespace Soldera.Tests
 			PlayerLoop.SetApplicationPause(true);
 
 			Assert.True(EtceteraAndroid.ScheduledNotifications.Count > before);
+			var purposes = new List<Com.NordeVo.Core.Notifications.NotificationId>();
+			for (IEnumerator<INotification> it = scheduler.ScheduledNotifications; it.MoveNext();) purposes.Add(it.Current.PurposeId);
+			Assert.Contains(Com.NordeVo.Core.Notifications.NotificationId.NOTIFICATION_LOCAL_ZOMBIE_NIGHT_ATTACK_IMMINENT, purposes);
 			UserBackup onDisk = _savedOnDevice().backup;
 			Assert.Equal(1, onDisk.notifications_register_count);
 			Assert.True(onDisk.settings_data.notification_settings.Single(s => s.instal_id == "install-1").has_enabled_notifications);

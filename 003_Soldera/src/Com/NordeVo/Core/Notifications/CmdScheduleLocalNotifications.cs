@@ -289,9 +289,9 @@ namespace Com.NordeVo.Core.Notifications
 		/// </summary>
 		private void ScheduleImminentZNA()
 		{
-			// The created notification is not passed to the scheduler here.
+			// Each created notification is passed to the scheduler.
 			for(int i = 1; i < 8; i++) {
-                createZombieNightAttackNotification(i);
+                scheduler.Schedule( createZombieNightAttackNotification(i) );
 			}
 		}
 
@@ -391,19 +391,19 @@ namespace Com.NordeVo.Core.Notifications
 				return;
 
 			NotificationData data1 = _notifConfigProvider.GetData(NotificationId.NOTIFICATION_LOCAL_LONG_TIME_NO_SEE_1);
-			scheduler.Schedule( this.createNotification(data1, DateUtils.GetDaysFromNowDateTimeAt( 3,17,0,0), data1.IsPostponable));
+			scheduler.Schedule( this.createNotification(data1, DateUtils.GetDaysFromNowDateTimeAt( 3,17,0,0), data1 != null && data1.IsPostponable));
 
 			NotificationData data2 = _notifConfigProvider.GetData(NotificationId.NOTIFICATION_LOCAL_LONG_TIME_NO_SEE_2);
-			scheduler.Schedule( this.createNotification(data2, DateUtils.GetDaysFromNowDateTimeAt( 5,17,0,0), data2.IsPostponable));
+			scheduler.Schedule( this.createNotification(data2, DateUtils.GetDaysFromNowDateTimeAt( 5,17,0,0), data2 != null && data2.IsPostponable));
 			
 			NotificationData data3 = _notifConfigProvider.GetData(NotificationId.NOTIFICATION_LOCAL_LONG_TIME_NO_SEE_3);
-			scheduler.Schedule( this.createNotification(data3, DateUtils.GetDaysFromNowDateTimeAt( 10,17,0,0), data3.IsPostponable));
+			scheduler.Schedule( this.createNotification(data3, DateUtils.GetDaysFromNowDateTimeAt( 10,17,0,0), data3 != null && data3.IsPostponable));
 			
 			NotificationData data4 = _notifConfigProvider.GetData(NotificationId.NOTIFICATION_LOCAL_LONG_TIME_NO_SEE_4);
-			scheduler.Schedule( this.createNotification(data4, DateUtils.GetDaysFromNowDateTimeAt( 20,17,0,0), data4.IsPostponable));
+			scheduler.Schedule( this.createNotification(data4, DateUtils.GetDaysFromNowDateTimeAt( 20,17,0,0), data4 != null && data4.IsPostponable));
 			
 			NotificationData data5 = _notifConfigProvider.GetData(NotificationId.NOTIFICATION_LOCAL_LONG_TIME_NO_SEE_5);
-			scheduler.Schedule( this.createNotification(data5, DateUtils.GetDaysFromNowDateTimeAt( 30,17,0,0), data5.IsPostponable));
+			scheduler.Schedule( this.createNotification(data5, DateUtils.GetDaysFromNowDateTimeAt( 30,17,0,0), data5 != null && data5.IsPostponable));
 			
 		}
 		
