@@ -189,6 +189,8 @@ namespace Com.NordeVo.Core {
 				actor.Dispose();
 			}
 			
+			_disposeOnReloadActors.Clear();
+			
 			// Cached type lookups may point to disposed actors, so the whole cache is dropped.
 			_foundGameActorsFromType.Clear();
 			
