@@ -250,6 +250,7 @@ namespace Com.NordeVo.Coroutine {
 
 				if ( _waiting.Contains ( coroutiner ) ) {
 					_waiting.Remove ( coroutiner );
+					coroutiner.Cancel();
 					return true;
 				} else if ( !_running.Contains ( coroutiner ) ) return false;
 
