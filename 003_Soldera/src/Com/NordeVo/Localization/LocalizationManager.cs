@@ -333,6 +333,13 @@ namespace Com.NordeVo.Localization
       }
       
       protected override void _saveLocalVersionFromSerializer() {
+        if(_serializer.Failed) {
+          Debug.LogError("TextCategDbUpdateAware" + "::" + "_saveLocalVersionFromSerializer" + " - Db saving error!");
+          // Released so that no completion is reported for labels that were not saved.
+          ReleaseDb();
+          DispatchEvent(BasicEventTypes.ERROR);
+          return;
+        }
         PlayerPrefs.SetInt(_pp_key_local_version, _serializer.Version);
         // The labels of the current language come from the save job, not from a new read.
         _labels = _serializer.Out;
@@ -373,6 +380,7 @@ namespace Com.NordeVo.Localization
         public string CurrentLanguage;
         public LocalizedLabels Out;
         public int Version;
+        public bool Failed;
         
         public ThreadedSerializer() {}
         
@@ -400,8 +408,9 @@ namespace Com.NordeVo.Localization
             }
             
           }catch(Exception) {
-            // A null output marks the save as failed, even if some files were already written.
+            // The failed flag marks the save as failed, even if some files were already written.
             Out = null;
+            Failed = true;
           }
         }
         
@@ -409,6 +418,7 @@ namespace Com.NordeVo.Localization
           ThreadedJob job = base.Reset();
           // A null base result means the job could not be reset, so fields are left as they are.
           if(job == null) return null;
+          Failed = false;
           
           FilePath = null;
           In = null;
@@ -421,6 +431,7 @@ namespace Com.NordeVo.Localization
         
         public override void Dispose () {
           if(_disposed) return;
+          Failed = false;
           
           FilePath = null;
           In = null;
