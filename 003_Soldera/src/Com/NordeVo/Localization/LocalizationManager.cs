@@ -346,6 +346,7 @@ namespace Com.NordeVo.Localization
       }
       
       protected override int _getVersionFromDb() {
+        if(_labels == null) return -1;
         return _labels.version;
       }
 

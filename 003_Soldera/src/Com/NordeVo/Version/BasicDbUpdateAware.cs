@@ -319,6 +319,11 @@ namespace Com.NordeVo.Version
 		
 		protected virtual int _getVersionFromDb()
 		{
+			if (_db == null)
+			{
+				return -1;
+			}
+			
 			FieldInfo fieldInfo = _db.GetType().GetField("version", BindingFlags.Instance | BindingFlags.Public);
 			
 			if (fieldInfo != null)
