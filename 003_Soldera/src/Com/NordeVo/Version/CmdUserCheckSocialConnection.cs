@@ -371,6 +371,7 @@ namespace Com.NordeVo.Version
 			_userSocialId = null;
 			_otherBackup = null;
 			_frontDispatcher = null;
+			_cai = null;
 			
 			base.Dispose();
 		}
