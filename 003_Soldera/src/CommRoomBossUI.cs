@@ -83,14 +83,18 @@ public class CommRoomBossUI : MonoBehaviour
 	void interpolateIPs ()
 	{
 		Debug.Log("will set target");
+		if(influencePointsAnimated == null) {
+			influencePointsAnimated = new FloatInterpolator(0);
+			influencePointsAnimated.interpolationEndedCallback = bounce;
+		}
 		// Resets to 0 so each call counts up from zero over AnimationDuration seconds.
 		influencePointsAnimated.setTarget(0);
 		influencePointsAnimated.setTarget(_influencePoints, AnimationDuration, AnimatedInterpolationMode.Linear); 
 	}
 	
 	/// <summary>
-	/// Interpolators are created lazily here, so a count set before the first frame can meet a null
-	/// field.
+	/// Interpolators are created lazily here; the count interpolator may also be created when a count
+	/// is set before the first frame.
 	/// </summary>
 	private void Update () {
 		if(influencePointsAnimated == null) {
