@@ -32,8 +32,10 @@ public class CrossFade : FullScreenFX
 	override protected void _play ()
 	{
 		// Every play makes two new full-screen textures.
+		if (from != null) from.Release ();
 		from = new RenderTexture (Screen.width, Screen.height, 24, RenderTextureFormat.Default);
 		from.Create();
+		if (to != null) to.Release ();
 		to = new RenderTexture (Screen.width, Screen.height, 24, RenderTextureFormat.Default);
 		to.Create ();
 
