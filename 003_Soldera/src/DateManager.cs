@@ -289,8 +289,8 @@ public class DateManager : BasicModel, ICallActionHandler, IDateManager, IDatePr
     {
         DateTime result = DateUtils.DateUTCFromTimestamp(timestamp);
         if (localTime){
-            // The offset is subtracted, not added. With a +2h offset, 12:00 UTC shows as 10:00.
-            result = result.Add(-UTCToLocalOffset);
+            // The offset is added. With a +2h offset, 12:00 UTC shows as 14:00.
+            result = result.Add(UTCToLocalOffset);
         }
         return result.ToString(timeFormat);
     }
