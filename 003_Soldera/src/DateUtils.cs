@@ -11,7 +11,7 @@ public static class DateUtils{
 	public const int TeaTime = 17;
 	private static readonly DateTime epoch = new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc );
 
-    private static string dateTimeFormat="Y-m-d H:i:s";
+    private static string dateTimeFormat="yyyy-MM-dd HH:mm:ss";
 	
 	public static DateTime EPOCH {
 		get {
