@@ -49,9 +49,12 @@ public class EventUI : MonoBehaviour
 
 		// Listeners are registered before the first refresh so a state change fired during setup
 		// still reaches this button.
-		_webviewProvider.AddEventListener("EVT_EVENTS_LOADING_STATE_CHANGED", Load);
-		_webviewProvider.AddEventListener("EVT_EVENTS_COUNTDOWN_STATE_CHANGED", UpdateCountdownState);
-		_webviewProvider.AddEventListener("EVT_EVENTS_COUNT_CHANGED", UpdateEventCount);
+		if(_webviewProvider != null)
+		{
+			_webviewProvider.AddEventListener("EVT_EVENTS_LOADING_STATE_CHANGED", Load);
+			_webviewProvider.AddEventListener("EVT_EVENTS_COUNTDOWN_STATE_CHANGED", UpdateCountdownState);
+			_webviewProvider.AddEventListener("EVT_EVENTS_COUNT_CHANGED", UpdateEventCount);
+		}
 
 		// Update Display 
 		Load();
@@ -109,12 +112,15 @@ public class EventUI : MonoBehaviour
 				// The previous countdown's tick listener is dropped first so the label is never
 				// driven by two countdowns at once.
 				if(countdown != null)
+				{
 					countdown.RemoveTickListener(OnUpdateCountdown);
+					countdown.RemoveEventListener("EVENT_ENDED", OnCountdownEnded);
+				}
 
 				countdown = _webviewProvider.EventCountdown;
 				countdown.AddTickListener(OnUpdateCountdown, TickInterval.SECOND_1);
-				// The "EVENT_ENDED" listener is added on every countdown state change and never
-				// removed here.
+				// The "EVENT_ENDED" listener is added on every countdown state change after the
+				// previous countdown's one is removed.
 				countdown.AddEventListener("EVENT_ENDED", OnCountdownEnded);
 			}
 			else
@@ -197,6 +203,7 @@ public class EventUI : MonoBehaviour
 			// Removed through the provider's current countdown rather than the cached field; the
 			// two can differ if the provider has swapped countdowns.
 			_webviewProvider.EventCountdown.RemoveTickListener(OnUpdateCountdown);
+			countdown.RemoveEventListener("EVENT_ENDED", OnCountdownEnded);
 			countdown = null;
 		}
 
