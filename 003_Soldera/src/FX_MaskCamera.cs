@@ -40,6 +40,6 @@ public class FX_MaskCamera : MonoBehaviour
 			fxMaterial.SetVector("offset", Vector2.up);
 			
 		}
-		buffer.Release();
+		RenderTexture.ReleaseTemporary(buffer);
 	}
 }

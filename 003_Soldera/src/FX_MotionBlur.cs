@@ -51,12 +51,13 @@ public class FX_MotionBlur : MonoBehaviour
 	
 	void OnRenderImage(RenderTexture src, RenderTexture dest)
 	{
-		if (!use) return;
+		if (!use) { Graphics.Blit(src, dest); return; }
 		fxMaterial.SetVector("blurVector", blurVector * factor);
 		fxMaterial.SetTexture("_MainTex", src);
 		
 		RenderTexture temp = RenderTexture.GetTemporary(Screen.width, Screen.height, 24, RenderTextureFormat.ARGBHalf);
-		
-		temp.Release();
+		Graphics.Blit(src, temp, fxMaterial);
+		Graphics.Blit(temp, dest);
+		RenderTexture.ReleaseTemporary(temp);
 	}
 }

@@ -144,6 +144,8 @@ namespace UnityEngine
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
 
+		public static void ReleaseTemporary(RenderTexture temp) { }
+
 		// nothing is drawn into it
 		public bool Create() { return true; }
 
@@ -461,6 +463,14 @@ namespace UnityEngine
 		}
 
 		public void RequestCharactersInTexture(string characters) { }
+	}
+
+	// Copies between render textures: nothing is drawn here.
+	public static class Graphics
+	{
+		public static void Blit(Texture source, RenderTexture dest) { }
+
+		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 	}
 
 	// Editor drawing: nothing to draw on.
