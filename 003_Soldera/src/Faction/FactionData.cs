@@ -96,7 +96,9 @@ namespace Faction
 					_iMembers.Add(res);
 					// Dictionary.Add throws on a duplicate user id, which would leave the lists
 					// partly filled.
-					_dMembers.Add(res.UserId, res);
+					if (null != res.UserId) {
+						_dMembers.Add(res.UserId, res);
+					}
 					if (res.IsMe) {
 						_me = res;
 					}
@@ -151,14 +153,17 @@ namespace Faction
 			for (int i = 0; i < size; ++i) {
 				FactionUserData data = FactionUserDataProviderPool.GetPooledFactionUserProvider();
 				UserInfo inf = dto.members[i];
-				// Unlike UpdateMemberLists, the result is not checked, so a member whose update
-				// failed and was released is still added.
-				data.UpdateWithDto(inf, (inf.user_id == meUserId) && (null != meUserId), configProvider);
-				_aMembers.Add(data);
-				_iMembers.Add(data);
-				_dMembers.Add(data.UserId, data);
-				if (data.IsMe) {
-					_me = data;
+				// As in UpdateMemberLists, a member whose update failed and was released is skipped.
+				FactionUserData res = data.UpdateWithDto(inf, (inf.user_id == meUserId) && (null != meUserId), configProvider);
+				if (null != res) {
+					_aMembers.Add(res);
+					_iMembers.Add(res);
+					if (null != res.UserId) {
+						_dMembers.Add(res.UserId, res);
+					}
+					if (res.IsMe) {
+						_me = res;
+					}
 				}
 			}
 			_sortMembers();

@@ -54,8 +54,8 @@ namespace Faction
 				return null;
 			}
 
-			// An empty id is only logged; the member is still filled in, and an empty or null id
-			// can then fail as a dictionary key in FactionData.
+			// An empty id is only logged; the member is still filled in (FactionData keys no member
+			// with a null id).
 			if (string.IsNullOrEmpty(dto.user_id)) {
 				Debug.LogError("id is null or empty in faction member");
 			}
