@@ -46,11 +46,15 @@ namespace Fight
 					return _meLosses.GetEnumerator();
 				}
 				
+				if (_data == null)
+				{
+					return null;
+				}
 				// The cache is assigned before the loop, so an exception mid-loop leaves a partial
 				// list that later calls return as is.
 				_meLosses = new List<IFighterState>();
-				// MeStart is null when _data is null, so MoveNext would throw; this getter needs
-				// data present.
+				// MeStart is null when _data is null; that case returns null above, before any
+				// cache is assigned.
 				IEnumerator<IFighterState> meStart = this.MeStart;
 				while(meStart.MoveNext())
 				{
@@ -88,6 +92,10 @@ namespace Fight
 					return _oppLosses.GetEnumerator();
 				}
 				
+				if (_data == null)
+				{
+					return null;
+				}
 				// Same rules as MeLosses, applied to the opponent's start and end states.
 				_oppLosses = new List<IFighterState>();
 				IEnumerator<IFighterState> opponentStart = this.OpponentStart;
