@@ -149,9 +149,9 @@ namespace Fight
 				f.averageDefenseMe += f._meStart [i].Abilities.Defense;
 				f.averageSpeedMe += f._meStart [i].Abilities.Speed;
 			}
-			f.averageAttackMe = (int)Math.Round ((float)f.averageAttackMe / (float)f.fightersCountMe, MidpointRounding.AwayFromZero);
-			f.averageDefenseMe = (int)Math.Round ((float)f.averageDefenseMe / (float)f.fightersCountMe, MidpointRounding.AwayFromZero);
-			f.averageSpeedMe = (int)Math.Round ((float)f.averageSpeedMe / (float)listCount, MidpointRounding.AwayFromZero);
+			f.averageAttackMe = f.fightersCountMe == 0 ? 0 : (int)Math.Round ((float)f.averageAttackMe / (float)f.fightersCountMe, MidpointRounding.AwayFromZero);
+			f.averageDefenseMe = f.fightersCountMe == 0 ? 0 : (int)Math.Round ((float)f.averageDefenseMe / (float)f.fightersCountMe, MidpointRounding.AwayFromZero);
+			f.averageSpeedMe = listCount == 0 ? 0 : (int)Math.Round ((float)f.averageSpeedMe / (float)listCount, MidpointRounding.AwayFromZero);
 			// Compute averages and count
 			f.averageAttackOpponent = 0;
 			f.averageDefenseOpponent = 0;
@@ -166,9 +166,9 @@ namespace Fight
 				f.averageDefenseOpponent += f._oppStart [i].Abilities.Defense;
 				f.averageSpeedOpponent += f._oppStart [i].Abilities.Speed;
 			}
-			f.averageAttackOpponent = (int)Math.Round ((float)f.averageAttackOpponent / (float)f.fightersCountOpponent, MidpointRounding.AwayFromZero);
-			f.averageDefenseOpponent = (int)Math.Round ((float)f.averageDefenseOpponent / (float)f.fightersCountOpponent, MidpointRounding.AwayFromZero);
-			f.averageSpeedOpponent = (int)Math.Round ((float)f.averageSpeedOpponent / (float)listCount, MidpointRounding.AwayFromZero);
+			f.averageAttackOpponent = f.fightersCountOpponent == 0 ? 0 : (int)Math.Round ((float)f.averageAttackOpponent / (float)f.fightersCountOpponent, MidpointRounding.AwayFromZero);
+			f.averageDefenseOpponent = f.fightersCountOpponent == 0 ? 0 : (int)Math.Round ((float)f.averageDefenseOpponent / (float)f.fightersCountOpponent, MidpointRounding.AwayFromZero);
+			f.averageSpeedOpponent = listCount == 0 ? 0 : (int)Math.Round ((float)f.averageSpeedOpponent / (float)listCount, MidpointRounding.AwayFromZero);
 			return f;
 		}
 
