@@ -186,6 +186,7 @@ namespace FightAnimationSystem
 			if (fightTurns == null)
 			{
 				endFight();
+				this.delayedActionManager.HasStarted = true;
 			}
 			else
 			{
