@@ -11,10 +11,12 @@ public class FillRateTest01_Camera : MonoBehaviour
 		GetComponent<Camera>().enabled = false;
 		rt = new RenderTexture(Screen.width, Screen.height, 32, RenderTextureFormat.ARGBHalf);
 		rt.Create();
+		GetComponent<Camera>().targetTexture = rt;
 	}
 	
 	void OnRenderImage(RenderTexture src, RenderTexture dest)
 	{
 		rt.DiscardContents(true, true);
+		Graphics.Blit(src, dest);
 	}
 }
