@@ -35,9 +35,9 @@ namespace Influence
 		public PlayingDay(IDateProvider mDate, ICountdownProvider mCountdown, ITransactionProvider mTransaction, UserDataInfluence userDayData)
 		{
 			long start = userDayData.DailyStartDate;
-			// When a stored start lies before the end, the start is reset to exactly 24 hours
+			// When a stored start lies at or after the end, the start is reset to exactly 24 hours
 			// (86,400,000 ms) before the end.
-			if(start < userDayData.DailyEndDate) {
+			if(start >= userDayData.DailyEndDate) {
 				start = userDayData.DailyEndDate - (1000 * 60 * 60 * 24);
 			}
 			_init(mDate, mCountdown, mTransaction,
