@@ -285,7 +285,8 @@ namespace Influence{
 				{_transactionProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", _checkReady);}
 				
 				if(null != _tutoLinProvider)
-				{_tutoLinProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", _checkReady);}
+				{_tutoLinProvider.RemoveEventListener("EVT_READY_FOR_GAME_INIT", _checkReady);
+				 _tutoLinProvider.RemoveEventListener(TutorialEvent.EVT_TUTO_LINEAR_ON_STEP_CHANGED, _onTutoStepChanged);}
 
 				if(null != _lifeCycleProvider)
 				{
