@@ -1757,6 +1757,13 @@ public class MapController : CorePluginScriptDispatcher
             _bossProvider.RemoveEventListener("EVT_ZOMBIE_WARNING_MODE_ENDED", onZombieAttackEnded);
         }
 
+        if( _locationManager != null )
+        {
+            _locationManager.RemoveEventListener(LocationEvent.EVT_DID_UPDATE_LOCATION, onDidUpdateLocation);
+            _locationManager.RemoveEventListener(LocationEvent.EVT_DID_UPDATE_LOCATION_STATE, OnDidUpdateLocationState);
+            _locationManager.RemoveEventListener(LocationEvent.EVT_DID_EXCEED_MOVEMENT_DURING_LOCKED_LOCATION, OnExceedMovementInTutoLinear);
+        }
+
         // external's map dispatcher events
         if(ZZMap != null)
         {
