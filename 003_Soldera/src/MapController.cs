@@ -1003,12 +1003,13 @@ public class MapController : CorePluginScriptDispatcher
 
     public void StartMoveBuilding(SOLDERA.Map.ITerritory territory)
     {
+        // Made first: a move still running ends while this one wakes, before its state is set.
+        moveBuilding = Instantiate<GameObject>(Resources.Load<GameObject>("UI/MoveBuildingMenu")).GetComponent<MapMoveBuildingUI>();
         IsMovingBuilding = true;
         PreventFlowUI = true;
         MapManagerProvider.MapUIManagers.GetComponent<SOLDERA.Map.UI.MapUI>().ShowSideMenus(false);
         ZZMap.getLayer<MapLayerSprites>().ShowVehicles(false);
 
-        moveBuilding = Instantiate<GameObject>(Resources.Load<GameObject>("UI/MoveBuildingMenu")).GetComponent<MapMoveBuildingUI>();
         moveBuilding.territoryToMove = territory;
         moveBuilding.AddEventListener("MOVE_BUILDING_ENDED_EVENT", EndMoveBuilding);
     }

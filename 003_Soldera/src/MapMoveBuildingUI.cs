@@ -49,7 +49,7 @@ public class MapMoveBuildingUI : Com.NordeVo.Core.Event.MonoBehaviourDispatcher
         // clears Instance before this one takes its place.
         if (Instance != null)
         {
-            Instance.Destroy();
+            DestroyImmediate(Instance.gameObject);
         }
 
         Instance = this;

@@ -76,6 +76,11 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 
+		public static void DestroyImmediate(Object obj)
+		{
+			if (!IsNull(obj)) Registry.DestroyNow(obj);
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
