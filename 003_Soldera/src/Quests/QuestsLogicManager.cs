@@ -178,11 +178,11 @@ namespace Quests
 		#region Data methods
 		private void _onDbChanged()
 		{
-			this._build(true, true);
+			this._checkReady();
 		}
 		private void _onBackupChanged()
 		{
-			this._build(true, true);
+			this._checkReady();
 		}
 		
 		/// <summary>
