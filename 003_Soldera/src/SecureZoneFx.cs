@@ -197,9 +197,9 @@ public class SecureZoneFx : MonoBehaviour
 
         if (!externalUse)
         {
-            // Invoke finds the single-parameter Destroy(float) method, not the zero-argument one,
-            // and is removed only outside test mode.
-            Invoke("Destroy", AnimationTime + 2);
+            // Invoke calls the zero-argument delayedDestroyed method, and is removed only outside
+            // test mode.
+            Invoke("delayedDestroyed", AnimationTime + 2);
         }
     }
 
