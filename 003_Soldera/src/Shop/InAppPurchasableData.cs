@@ -40,7 +40,7 @@ namespace Shop {
 		}
 
 		/// <summary>
-		/// Throws if Earnings is null, because ToDto is called on it with no check.
+		/// Earnings is written as null when the data has none.
 		/// </summary>
 		public static ShopProduct ToDto(IInAppPurchasableData data)
 		{
@@ -52,7 +52,7 @@ namespace Shop {
 				highlight_type = IAPHighlightTypeUtility.ToDto(data.HighlightType),
 				discout_sku = data.DiscountedPriceSku,
 				discount_value = data.DiscountValue,
-				earnings = data.Earnings.ToDto(),
+				earnings = data.Earnings != null ? data.Earnings.ToDto() : null,
 				regular_sku = data.RegularPriceSku,
 				discount_end_timestamp = data.DiscountEndTimestamp,
 				promo_data = PromoPackData.ToDto(data.Promo)
