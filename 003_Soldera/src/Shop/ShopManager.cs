@@ -610,6 +610,9 @@
            /// with no wallet item are skipped.
            /// </summary>
            private void _onDbChanged() {
+               if (_wallet == null) {
+                   return;
+               }
                for (int i = 0, l = _dbProvider.CurrenciesCount; i < l; i++) {
                    Currency curr = _dbProvider.CurrenciesData[i];
                    WalletItem w = _wallet.GetMutableItem(curr.Type);
