@@ -33,7 +33,7 @@ namespace Shop {
 					_zero._aItems = new List<TransactionItem>();
 				}
 
-				_zero._aItems.Clear();
+				_zero.Clear();
 				return _zero;
 			}
 		}
