@@ -308,18 +308,20 @@ namespace SOLDERA.Map
         }
 
         /// <summary>
-        /// Returns the first row whose id matches, or null when none does.
+        /// Returns the last row whose id matches, so a newer row wins over an older one that is
+        /// still waiting to be destroyed, or null when none does.
         /// </summary>
         private ActivityItemUI GetActivityItem(string uniqueId)
         {
+            ActivityItemUI found = null;
             foreach (Transform t in scrollView.transform)
             {
                 ActivityItemUI item = t.GetComponent<ActivityItemUI>();
                 if (item.ActivityId == uniqueId)
-                    return item;
+                    found = item;
             }
 
-            return null;
+            return found;
         }
     }
 }
