@@ -117,6 +117,7 @@ namespace SOLDERA.Map
                 Unload();
                 return;
             }
+            Unload();
             activity = i_activity;
 
             Activities.ActivityType type = activity.ActivityType;
