@@ -21,6 +21,7 @@ namespace SOLDERA.Map
 
 		private IBuildingOwned building;
 		private ITerritory territory;
+		private ITaskTimed listenedTask;
 
 		private int index;
 
@@ -132,6 +133,7 @@ namespace SOLDERA.Map
 			// OnRunningTaskChanged reloads them, and the old task's listeners are removed first
 			// through OnRemoveListeners.
 			ITaskTimed timeTask = territory.RunningTask;
+			listenedTask = timeTask;
 
 			if (timeTask != null) {
 
@@ -343,7 +345,7 @@ namespace SOLDERA.Map
 		
 
 		/// <summary>
-		/// The removal mirrors OnLoad and uses the territory and task that are current now.
+		/// The removal mirrors OnLoad and uses the current territory and the task that OnLoad listened to.
 		/// </summary>
 		private void OnRemoveListeners() {
 
@@ -360,7 +362,7 @@ namespace SOLDERA.Map
 			territory.RemoveEventListener ("EVT_TASKS_LIST_RUNNING_TASK_CHANGED", OnRunningTaskChanged);
 			
 			
-			ITaskTimed timeTask = territory.RunningTask;
+			ITaskTimed timeTask = listenedTask;
 			
 			if (timeTask != null) {
 				
