@@ -163,7 +163,7 @@ namespace SOLDERA.Map {
                 // current price without waiting for a change event.
                 OnTimeTaskAccelerationPriceChanged( null );
             }
-            else
+            else if ( exploreButtonTransform != null )
             {
 		        // For a task that has not started, the explore button shows the full duration and
 		        // is drawn in front of its sibling widgets.
@@ -313,7 +313,7 @@ namespace SOLDERA.Map {
 
             // An inactive price label is skipped. The value is shown as an absolute number, so a
             // price stored as a negative amount still displays as positive.
-            if ( !accelerateButtonTransform.gameObject.activeInHierarchy ) {
+            if ( accelerateButtonTransform == null || !accelerateButtonTransform.gameObject.activeInHierarchy ) {
                 return;
             }
 
