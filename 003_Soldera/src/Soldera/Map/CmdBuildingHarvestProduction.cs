@@ -286,7 +286,7 @@ namespace SOLDERA.Map {
                             troopsLevels[((TroopLevelSpecs)curCell).TroopType] = curCell.LevelIndex;
                             // A troop change makes a new period only when the current army holds
                             // that troop type.
-                            if(curArmy == null || curArmy.GetUnit(
+                            if(curArmy == null || curRealLevelIndex < 0 || curArmy.GetUnit(
                                     ((TroopLevelSpecs)curCell).TroopType
                                 ) == null
                             ) continue;
