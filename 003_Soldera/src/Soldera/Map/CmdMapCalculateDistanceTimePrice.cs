@@ -295,6 +295,7 @@ namespace SOLDERA.Map
             _scoutDistanceToAmountConverter    = null;
             _sendTroopsDistanceToDurationConverter = null;
             _defaultConverter                  = null;
+            _rvLevelBase = -1;
         }
 
         public override void Dispose()
