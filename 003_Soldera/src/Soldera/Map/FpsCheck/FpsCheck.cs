@@ -111,9 +111,12 @@ namespace Soldera.Map.FpsCheck
 		public override void Dispose ()
 		{
 			base.Dispose ();
-			// Saving on dispose keeps a partial reading for the next session. It also writes an
-			// empty histogram if the last Stop had already reset the data.
-			this.mainMedianFps.SavePlayerPrefs();
+			// Saving on dispose keeps a partial reading for the next session. It is skipped once
+			// Stop has run, since Stop may already have reset the data.
+			if (this.mainMedianFps.IsRunning)
+			{
+				this.mainMedianFps.SavePlayerPrefs();
+			}
 			this.mainMedianFps.RemoveEventListener(FpsCheck.FpsCheckEvent.DATA_IS_READY, FpsDataReceived);
 			this.alertMedianFps.RemoveEventListener(FpsCheck.FpsCheckEvent.DATA_IS_READY, AlertFpsDataReceived);
 		}
