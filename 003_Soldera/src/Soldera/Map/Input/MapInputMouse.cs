@@ -104,7 +104,7 @@ namespace SOLDERA.Map.Input
 				// A release within the threshold is a tap, not the end of a drag.
 				if(dragOffsetFromStart.magnitude < clickToDragThreshold)
 				{
-					if(EnableTouch)
+					if(EnableTouch && !isZooming)
 					{
 						eventDispatchManager.DispatchEvent(MapInputEvents.EVENT_MapTouch);
 					}
@@ -186,6 +186,10 @@ namespace SOLDERA.Map.Input
 			//==== Handling Drag ====
 			if(UnityEngine.Input.touchCount == 1)
 			{
+				// The drag goes on from the remaining finger, so the map does not jump from the
+				// pinch center to it.
+				if(previousTouchCount == 2)
+					dragPreviousPosition = UnityEngine.Input.touches[0].position;
 				updateDrag(UnityEngine.Input.touches[0].position);
 			}
 
