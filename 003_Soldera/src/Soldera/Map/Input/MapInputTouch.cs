@@ -10,6 +10,8 @@ namespace SOLDERA.Map.Input
 	public class MapInputTouch : MapInput
 	{
 		private Touch previousTouch;
+		private bool touchStoppedSlide;
+		private bool touchWasPinch;
 		private float swipeVelocity;
 		private Vector3 swipeDifference;
 		
@@ -72,6 +74,7 @@ namespace SOLDERA.Map.Input
 			
 			if(UnityEngine.Input.touchCount == 2)
 			{
+				touchWasPinch = true;
 				// Moving from one finger to two ends the pan and any momentum before the pinch
 				// starts.
 				if(previousTouchCount == 1)
@@ -124,6 +127,8 @@ namespace SOLDERA.Map.Input
 					UnityEngine.Touch touch = UnityEngine.Input.GetTouch(0);
 					if(touch.phase == TouchPhase.Began)
 					{
+						touchStoppedSlide = descelarationMode;
+						touchWasPinch = false;
 						eventDispatchManager.DispatchEvent(MapInputEvents.EVENT_MapPress);
 						FinaliseSwipe();
 						FinaliseDrag();
@@ -132,9 +137,9 @@ namespace SOLDERA.Map.Input
 					
 					// Tap only for a single, unmoved finger that never became a pinch and that did
 					// not stop a running slide.
-					if(touch.phase == TouchPhase.Ended && touch.tapCount == 1 && previousTouchCount < 2)
+					if(touch.phase == TouchPhase.Ended && touch.tapCount == 1 && previousTouchCount < 2 && !touchWasPinch)
 					{
-						if(dragOffsetFromStart.magnitude < clickToDragThreshold && !descelarationMode && EnableTouch)
+						if(dragOffsetFromStart.magnitude < clickToDragThreshold && !descelarationMode && !touchStoppedSlide && EnableTouch)
 						{
 							// A nonzero swipeDifference means the finger moved between frames, so
 							// only a release is sent.
