@@ -22,8 +22,8 @@ namespace SOLDERA.Map
 			
 			LineRenderer lineRenderer = GetComponent<LineRenderer>();
 			
-        	// Only positions 0 and 1 are set; Awake sets 5 vertices, so the other three keep their
-        	// defaults.
+        	// Positions 0 and 1 are set; Awake sets 2 vertices, so every vertex is
+        	// covered.
         	if (lineRenderer != null)
 			{
 				lineRenderer.SetPosition(0, lineStart);
@@ -41,7 +41,7 @@ namespace SOLDERA.Map
 			
 			lineRenderer.SetColors(color1, color2);
 			lineRenderer.SetWidth(0.2F, 0.2F);
-			lineRenderer.SetVertexCount(5);
+			lineRenderer.SetVertexCount(2);
 			
 		}
 		
