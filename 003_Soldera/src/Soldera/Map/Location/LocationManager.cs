@@ -708,13 +708,13 @@ namespace SOLDERA.Map.Location
                     _waitAndRelaodSetInitRvLocation = null;
                 }
 
-                setInitRvLocationCAIn = null;
-
                 // A result without init_rv_location is handled as an error, so it is retried.
                 if (null == result.init_rv_location) {
                     OnCallActionError(result);
                     return;
                 }
+
+                setInitRvLocationCAIn = null;
 
                 // jetlag is in whole hours. For example, 2 gives an offset of 2:00:00.
                 _dates.UTCToLocalOffset = new TimeSpan(result.init_rv_location.jetlag, 0, 0);
@@ -737,6 +737,7 @@ namespace SOLDERA.Map.Location
                 if (NeedToSwitchToAutoModeOnEnable) {
                     if(needVerbose)
 						UnityEngine.Debug.LogWarning("LOCATION SERVICES RE-ENABLED : switch to autolocation mode.");
+                    needToSwitchToAutoModeOnEnable = false;
                     LocationMode = LocationMode.AUTO_MODE;
                     notifyBackupHasChanged();
                 }
