@@ -275,9 +275,11 @@ namespace SOLDERA.Map
             if (layer != null)
             {
                 selectedVehicle = layer.GetVehicle(destinationId);
-                // This assumes GetVehicle found a vehicle; an unknown id would leave
-                // selectedVehicle null.
-                layer.RefreshMotionLine(selectedVehicle.VehicleComing,TerritoryMapUIState.SELECTED);
+                // An unknown id leaves selectedVehicle null, and then no motion line is refreshed.
+                if (selectedVehicle != null)
+                {
+                    layer.RefreshMotionLine(selectedVehicle.VehicleComing,TerritoryMapUIState.SELECTED);
+                }
             }
         }
 
@@ -661,8 +663,8 @@ namespace SOLDERA.Map
             HqMapFrameBuffer = GameObject.Find("HqMapFrameBuffer");
 
             // locationProvider is only assigned in the non-lite branch above, so the lite path
-            // reaches this line with whatever value was there before.
-            initialGeoloc = locationProvider.LastKnownPosition;
+            // may reach this line without one.
+            initialGeoloc = locationProvider != null ? locationProvider.LastKnownPosition : null;
 
             // With no known position the map starts at longitude 0, latitude 0.
             if (initialGeoloc == null)
@@ -753,7 +755,7 @@ namespace SOLDERA.Map
 
             // Without a first fix the camera zooms out to level 2 at once, since a zero time means
             // no animation.
-            if (!locationProvider.HasBeenLocatedOnce)
+            if (locationProvider != null && !locationProvider.HasBeenLocatedOnce)
             {
                 //To deal with the situation where position is not known
                 //(e.g. first start)
@@ -1266,20 +1268,11 @@ namespace SOLDERA.Map
 
         public void ZoomMap(float newZoomValue, float time = -1, ZoomEndCallback zoomEndCallback = null)
         {
-            // The interpolator and its end callback are made only once. The zoomEndCallback passed
-            // on the first call is therefore the one kept for all later zooms.
+            // The interpolator is made only once. Its end callback is set on each animated zoom,
+            // so the zoomEndCallback of the latest call is the one used.
             if (animatedOrtho == null)
             {
                 animatedOrtho = new FloatInterpolator(Mathf.Log(mapCamera.orthographicSize));
-                animatedOrtho.interpolationEndedCallback = delegate()
-                {
-                    if (zoomEndCallback != null)
-                    {
-                        zoomEndCallback();
-                    }
-                    DispatchEvent("EVT_MAP_END_ANIMATED_ZOOM");
-                    redispatchEvent(MapInputEvents.EVENT_MapEndZoom);
-                };
             }
 
             // A negative time means "pick automatically": one second per level between the current
@@ -1299,6 +1292,15 @@ namespace SOLDERA.Map
 
             // The zoom is interpolated in log space, so each level takes the same time. Update
             // turns it back with Mathf.Exp.
+            animatedOrtho.interpolationEndedCallback = delegate()
+            {
+                if (zoomEndCallback != null)
+                {
+                    zoomEndCallback();
+                }
+                DispatchEvent("EVT_MAP_END_ANIMATED_ZOOM");
+                redispatchEvent(MapInputEvents.EVENT_MapEndZoom);
+            };
             animatedOrtho.setTarget(Mathf.Log(mapCamera.orthographicSize));
             animatedOrtho.setTarget(Mathf.Log(ConvertZoomToOrthographicSize(newZoomValue)), time);
         }
@@ -1511,9 +1513,10 @@ namespace SOLDERA.Map
             // so the map under the base view follows its pan. NGUI y becomes map z.
             Vector3 pos = nguiToMap(tileLayer.GetPosition()) * mapCamera.orthographicSize / 360;
 
-            // The offset is taken relative to the last known player position, so the base view
-            // stays anchored there.
-            offsetFromInitialLocation = pos - locationProvider.LastKnownPosition.position - worldOffset;
+            // The offset is taken relative to the last known player position, or the start
+            // position when none is known, so the base view stays anchored there.
+            TileCoordQr anchor = locationProvider.LastKnownPosition != null ? locationProvider.LastKnownPosition : initialGeoloc;
+            offsetFromInitialLocation = pos - anchor.position - worldOffset;
             internalMoveLayers();
 
             Shader.SetGlobalVector("_HqOffset", pos);
