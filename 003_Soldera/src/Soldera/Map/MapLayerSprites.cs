@@ -97,7 +97,7 @@ namespace SOLDERA.Map
                     sprite.RefreshTerritorySprite(territory, state);
                 }
             }
-            else
+            else if (!MapSpriteTerritoryUtils.TerritoryNeedsNoSprite(territory.TerritoryStateType, state))
             {
                 // Create the sprite and subscribe it.
                 sprite = territorySubscriber.Register(territory, state) as MapSpriteTerritory;
