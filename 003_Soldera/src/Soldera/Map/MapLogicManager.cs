@@ -2114,9 +2114,10 @@ namespace SOLDERA.Map
 					
 					// A new building starts at the bought level, counted from now, and is checked
 					// against the unlock state.
-					BuildingOwned owned = _buildNewOwnedBuilding(building.LevelIndex, terr.TerritoryId, true, _dates.SafeNowTimestampUTC, 0, true);
+					BuildingOwned owned = _buildNewOwnedBuilding(building.LevelIndex, terr.TerritoryId, true, _dates.SafeNowTimestampUTC, 0, true, false);
 					owned.Territory = terr;
 					_setTerritoryState(terr, _terrStatesFactory.GetStateBuildingOwned(owned, terr.Army as TroopArmy, terr.BaseInfluencePoints));
+					_checkConstructionTimer(owned);
 					_setOwnedCounts(owned);
 				
 					MapEvent evt = _getEvent();
@@ -2839,6 +2840,8 @@ namespace SOLDERA.Map
 				pair.Value.Dispose();
 			}
 			remarquableTerrs.Clear();
+			_dLoadingTerritories.Clear();
+			_dVehicleComing.Clear();
 			lostTerrs.Clear();
 			lostTerrIds.Clear();
 			ownedTerrs.Clear();
@@ -2859,6 +2862,8 @@ namespace SOLDERA.Map
 			
 			_tutoQr = null;
 			_upgradingBuilding = null;
+			_buildingForSale = null;
+			buildingForSaleTemplate = null;
 		}
 		
 		//// INIT
