@@ -147,7 +147,7 @@ namespace   SOLDERA.Map
 			if (!mode){
 				// Carries the current tile texture back from the HQ material so switching the mode
 				// does not lose it.
-				hqMaterial.SetTexture("_MainTex",defaultMaterial.GetTexture("_MainTex"));
+				defaultMaterial.SetTexture("_MainTex",hqMaterial.GetTexture("_MainTex"));
 			}
 			meshRenderer.material = mode ? hqMaterial : defaultMaterial;
 		}
@@ -189,7 +189,7 @@ namespace   SOLDERA.Map
 				else
 				{
 					validate( texture, "From pool: " + texture.name );
-					renderer.material.SetFloat( "_FadeValue", 1 );
+					setAlpha( 1 );
 					transition = false;
 				}
 
