@@ -247,12 +247,13 @@ namespace Soldera.Map.Particles
             ++deadParticles;
 
             // Looping systems reuse the slot at once; non-looping ones never requeue it, and can
-            // self-destruct only when autoDestruct is set and no particle is still visible.
+            // self-destruct only when autoDestruct is set and no particle is still visible or
+            // waiting to spawn.
             if (loop)
             {
                 availableParticles.Enqueue(particle.ID);
             }
-            else if (autoDestruct && !hasVisibleParticles)
+            else if (autoDestruct && !hasVisibleParticles && (availableParticles.Count == 0))
             {
                 destroy();
             }
@@ -275,7 +276,10 @@ namespace Soldera.Map.Particles
 
             for (var i = 0; i < maxParticlesCount; i++)
             {
-                availableParticles.Enqueue(i);
+                if (!particles[i].isAlive)
+                {
+                    availableParticles.Enqueue(i);
+                }
             }
         }
 
