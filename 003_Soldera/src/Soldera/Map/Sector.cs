@@ -349,7 +349,7 @@ namespace SOLDERA.Map
 				return false;
 
 			// The pending fight is kept in a field because the transaction callback takes no
-			// arguments. A second collect before the callback overwrites it.
+			// arguments. Each callback restores its own fight before running.
 			toCollectFight = FightHistory.GetSectorFight(i_fightId);
 
 			if (toCollectFight == null || toCollectFight.IsFightCollectedMyFaction) {
@@ -357,13 +357,16 @@ namespace SOLDERA.Map
 				return false;
 			}
 
-			collectRewards (toCollectFight.MyReward);
+			collectRewards (toCollectFight);
 
 			return true;
 		}
 
-		private void collectRewards(Transaction i_rewards){
-			transactionProvider.ExecuteTransactionAndGetRemainder (i_rewards, false, false, ondidCollectReward);
+		private void collectRewards(ISectorFight i_fight){
+			transactionProvider.ExecuteTransactionAndGetRemainder (i_fight.MyReward, false, false, () => {
+				toCollectFight = i_fight;
+				ondidCollectReward ();
+			});
 		}
 		/// <summary>
 		/// Runs after the reward transaction. It marks the pending fight collected, recomputes the
