@@ -284,9 +284,12 @@ namespace SOLDERA.Map
             }
             factionFightsData = i_factionFightsData;
             myFactionTag = i_myFactionTag;
-            // The light data is read before the nested objects. A null light_data returns null
-            // there without stopping this method.
-            UpdateFromDto(i_dto.light_data);
+            // The light data is read before the nested objects. A null light_data stops this
+            // method, which then returns null.
+            if (UpdateFromDto(i_dto.light_data) == null)
+            {
+                return null;
+            }
             // Nested objects are taken from the pools only once and then kept, so an update while
             // in use does not take more from the pools.
             if (attackingFaction == null)
@@ -357,9 +360,12 @@ namespace SOLDERA.Map
             sectorId = -1;
             fightTimestampUtc = -1;
             hasReward = false;
-            // Only a fight filled through UpdateFromDto has a myReward, so Reset on a fresh
-            // instance throws NullReferenceException.
-            myReward = myReward.Multiply(0.0);
+            // Only a fight filled through UpdateFromDto has a myReward, so a fresh instance has
+            // nothing to zero.
+            if (myReward != null)
+            {
+                myReward = myReward.Multiply(0.0);
+            }
             // Fields are set to null after release so the next update takes new objects from the
             // pool and never shares ones already handed back.
             FactionInFightPool.ReleasePooledObject(attackingFaction);

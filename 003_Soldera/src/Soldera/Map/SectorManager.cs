@@ -1048,9 +1048,10 @@ namespace SOLDERA.Map
 			// position does not matter.
 			for (int i = 0; i < newSize; ++i)
 			{
-				globalFightHistoryMutable[i].UpdateFromDto(i_get_faction_fights_history.fights_history[i], _userDataFactionFights,
-					factionsProvider.MyFaction == null ? null : factionsProvider.MyFaction.FactionTag);
-				globalFightHistoryById.Add(globalFightHistoryMutable[i].FightId, globalFightHistoryMutable[i]);
+				// A fight dto without light data leaves the slot its old id, so it is not indexed.
+				if (globalFightHistoryMutable[i].UpdateFromDto(i_get_faction_fights_history.fights_history[i], _userDataFactionFights,
+					factionsProvider.MyFaction == null ? null : factionsProvider.MyFaction.FactionTag) != null)
+					globalFightHistoryById.Add(globalFightHistoryMutable[i].FightId, globalFightHistoryMutable[i]);
 			}
 
 			DispatchEvent("EVT_DID_REFRESH_GLOBAL_FIGHT_HISTORY");
