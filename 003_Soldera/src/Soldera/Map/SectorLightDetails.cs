@@ -65,7 +65,7 @@ namespace SOLDERA.Map
             }
             else
             {
-                factionData.UpdateWithDto(i_dto.faction_data);
+                factionData = factionData.UpdateWithDto(i_dto.faction_data);
             }
             // The coordinate object is kept and only its id is changed, so code holding
             // SectorCoord sees the new sector.
