@@ -695,10 +695,9 @@ namespace SOLDERA.Map
 			}
 			string tag = factionsProvider.MyFaction.FactionTag;
 
-			if (globalFightHistoryExposed != null)
+			if (globalFightHistoryExposed != null && globalFightHistoryExposed.Count > 0)
 			{
-				// Index 0 is taken as the newest fight. An existing but empty history list would
-				// throw here.
+				// Index 0 is taken as the newest fight. An empty history list is skipped.
 				var fight = globalFightHistoryExposed[0]; // latest fight in the history
 				if (fight != null)
 				{
@@ -1094,7 +1093,7 @@ namespace SOLDERA.Map
 			if (_fullDetailedSectors.Count > _MAX_FULL_DETAILED_CACHE)
 			{
 				// _fullDetailedSectors contains sectors ordered from the less recently used to the last one.
-				lastEntry = (id == lastRequestedSectorId) ? s : _fullDetailedSectors[0];
+				lastEntry = (id == lastRequestedSectorId) ? _fullDetailedSectors[0] : s;
 				_fullDetailedSectors.Remove(lastEntry);
 				lastEntry.ResetFullData();
 			}
@@ -1176,12 +1175,15 @@ namespace SOLDERA.Map
 			}
 
 			unstackFightTimeCoroutine();
-			// This is now minus the earliest attack timestamp, so it is positive only once that
-			// attack time has passed. When no sectors arrive, the timestamp stays -1.
-			TimeSpan ts = dates.SafeNowUTC.Subtract(DateUtils.DateUTCFromTimestamp(nextSectorFightEnd));
-			// stackFightTimeCoroutine only stacks when fightTimeId is non-null, and it was just
+			// This is the earliest attack timestamp minus now, so it is positive only while that
+			// attack time is still ahead. When no sectors arrive, the timestamp stays -1.
+			TimeSpan ts = DateUtils.DateUTCFromTimestamp(nextSectorFightEnd).Subtract(dates.SafeNowUTC);
+			// stackFightTimeCoroutine only stacks when fightTimeId is null, and it was just
 			// cleared by unstackFightTimeCoroutine.
-			stackFightTimeCoroutine((float) ts.TotalSeconds);
+			if (ts.TotalSeconds > 0)
+			{
+				stackFightTimeCoroutine((float) ts.TotalSeconds);
+			}
 
 			DispatchEvent("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION");
 
@@ -1498,7 +1500,7 @@ namespace SOLDERA.Map
 
 		private void stackFightTimeCoroutine(float i_nbSecs)
 		{
-			if (fightTimeId != null)
+			if (fightTimeId == null)
 			{
 				fightTimeId = coroutiner.StackCoroutine(endNextFightCoroutine(i_nbSecs), CoroutineChannel.DEFAULT);
 			}
