@@ -176,11 +176,13 @@ public abstract class AnimatedInterpolatorGeneric<T> : IAnimatedInterpolatorGene
 	/// </summary>
 	public virtual void setTarget (T targetValue, float time, float delay, AnimationCurve animationCurve)
 	{
-		// Only the zero-time, zero-delay branch sets value directly, and it leaves startValue,
-		// targetValue, endTime and registration untouched.
+		// Only the zero-time, zero-delay branch sets value directly; it also settles startValue and
+		// targetValue, and leaves endTime and registration untouched.
 		this.duration = time;
 		if (time == 0f && delay == 0f)
 		{
+			this.startValue = targetValue;
+			this.targetValue = targetValue;
 			this.value = targetValue;
 		}
 		else
