@@ -29,6 +29,7 @@ namespace SOLDERA.Map.Sprite
                 return;
             }
             this.DispatchEvent(MapSpriteEvents.EVENT_SpriteWasRemoved, LocationMarker);
+            LocationMarker = null;
         }
 
         /// <summary>
