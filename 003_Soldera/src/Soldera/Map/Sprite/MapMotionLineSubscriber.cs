@@ -60,6 +60,7 @@ namespace SOLDERA.Map.Sprite
             // add the motionline script and attach to target
             MotionLine motionLine = motionLineObject.AddComponent<MotionLine>();
             motionLine.init(destination, vehicle, map.worldOffset, 0.05f);
+            motionLineObject.SetActive(enabled);
 
             lines.Add(vehicle.CoordTo.id, motionLine);
         }
