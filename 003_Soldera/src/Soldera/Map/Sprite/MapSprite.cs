@@ -231,6 +231,7 @@ namespace SOLDERA.Map.Sprite
         public void SetParameters(Vector2 vector, float time = 0)
         {
             animatableParameters.setTarget(vector, time);
+            registerToAnimationBatch();
         }
         public void setFxColor(Color color, float time = 0)
         {
@@ -299,11 +300,11 @@ namespace SOLDERA.Map.Sprite
                 _bounds.center += parent.bounds.center;
             }
 
-            _scaledBounds.center = _bounds.center;
             // Hit-testing uses these scaled bounds. The unscaled _bounds ignore the animated
             // scale.
             _scaledBounds.width = _bounds.width * scale.x;
             _scaledBounds.height = _bounds.height * scale.z;
+            _scaledBounds.center = _bounds.center;
 
             // Only dirty children are rebuilt. Clean children keep their previous vertices even
             // though this parent's TRS has changed.
