@@ -143,12 +143,12 @@ namespace SOLDERA.Map.Sprite {
             removeAllChildren ( true );
         }
         private void removeAllChildren ( bool refreshLayer ) {
-            // Children are removed by pair.Value.name, not by the dictionary key, so a child added
-            // under an id that differs from its name stays in the map until the Clear below.
-            Loop.forEach ( children, pair => {
-                removeChild ( pair.Value.name, false );
+            // Children are removed by the dictionary key, so a child added under an id that
+            // differs from its name is still destroyed and detached.
+            Loop.forEach ( new List< string > ( children.Keys ), key => {
+                removeChild ( key, false );
             } );
-            // Clear also drops any entries that the name-based removal above did not match.
+            // Clear also drops any entries that remain after the removal above.
             children.Clear ();
             if ( refreshLayer ) {
                 manager.RefreshLayer ( layer );
