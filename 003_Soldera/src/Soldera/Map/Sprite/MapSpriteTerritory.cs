@@ -592,7 +592,7 @@ namespace SOLDERA.Map.Sprite
 
             // This dereferences highlight before the null check below, so a refresh must never run
             // before the highlight sub-sprite has been created.
-            highlight.scaleTo(Vector3.zero, 0f, 0f,
+            highlight.scaleTo((spriteFirstRefresh || !needHighlight) ? Vector3.zero : Vector3.one, 0f, 0f,
                 AnimatedInterpolationMode.EaseInOut);
 
             bool needToRegisterAsPostProcessed = false;
@@ -646,7 +646,10 @@ namespace SOLDERA.Map.Sprite
                 if (isTroopComingOrArrived)
                 {
                     needToRegisterAsPostProcessed = true;
-                    savedBeforeBouncingColors = mainIcon.getColors();
+                    if (!mainIconIsBouncing)
+                    {
+                        savedBeforeBouncingColors = mainIcon.getColors();
+                    }
                     mainIconIsBouncing = true;
                 }
                 else
