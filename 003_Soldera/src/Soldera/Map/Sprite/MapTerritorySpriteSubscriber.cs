@@ -119,7 +119,7 @@ namespace SOLDERA.Map.Sprite
             ITerritory territory = data as ITerritory;
             if (territory != null)
             {
-                return territorySprites[territory.TerritoryId];
+                return GetSprite(territory.TerritoryId);
             }
             return null;
         }
