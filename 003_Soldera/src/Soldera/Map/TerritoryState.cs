@@ -377,9 +377,11 @@ namespace SOLDERA.Map
                 }
 
                 _buildingOwned = (BuildingOwned)value;
-                // A null value goes through here as well; the earlier release of the old building
-                // only runs when one was set.
-                _buildingOwned.AddListener(_onBuildingEvent);
+                // A null value only clears the field; the listener is added when a building is set.
+                if (_buildingOwned != null)
+                {
+                    _buildingOwned.AddListener(_onBuildingEvent);
+                }
             }
         }
 
