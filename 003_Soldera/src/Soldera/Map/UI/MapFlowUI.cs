@@ -225,7 +225,10 @@ namespace SOLDERA.Map.UI
             PopupScoutResult popup = PopupManager.GetInstance().CreatePopupScoutResult(territory);
             popup.OnCollect = OnTouchScoutResultCollect;
             // Later handlers read mapEvent, so it is pointed at the territory whose result is on
-            // screen. This assumes Start has already created mapEvent.
+            // screen. A new mapEvent is created when the field is not set.
+            if (mapEvent == null) {
+                mapEvent = new MapEvent();
+            }
             mapEvent.Territory = territory;
         }
 
@@ -235,6 +238,9 @@ namespace SOLDERA.Map.UI
 			popup.OnCollect = OnTouchCollectFightResults;
 			popup.OnRetry = OnTouchRetryFightResults;
 			popup.OnLater = OnTouchLaterFightResults;
+            if (mapEvent == null) {
+                mapEvent = new MapEvent();
+            }
             mapEvent.Territory = territory;
             // The popup is built and mapEvent updated before the dispatch, so listeners receive
             // the territory being displayed.
