@@ -304,6 +304,11 @@ namespace SOLDERA.Map.UI
         return;
       }
       
+      //the onboarding interface is already on screen
+      if(null != manualGeolocGo){
+        return;
+      }
+
       //go in lite ui mode 
              mapUI.LiteUIMode = true; 
       
