@@ -1137,6 +1137,11 @@ namespace SOLDERA.Map.UI
 				__shopManager = null;
 			}
 
+			if( __mapProvider != null )
+			{
+				__mapProvider.RemoveEventListener("EVT_MAP_TERRITORY_SELECTED_CHANGED", OnSelectTerritory);
+			}
+
 			__tutoManager = null;
 			__transactionProvider = null;
 			__factionsProvider = null;
