@@ -76,7 +76,7 @@ namespace SOLDERA.Map.UI
 			{
 				// Frames are children of their widgets and may already be gone if a widget was
 				// destroyed.
-				if (highlights[i].gameObject != null)
+				if (highlights[i] != null)
 				{
 					GameObject.Destroy(highlights[i].gameObject);
 				}
