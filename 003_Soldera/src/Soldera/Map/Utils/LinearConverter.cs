@@ -37,6 +37,7 @@ namespace SOLDERA.Map.Utils
 			{
 				keyframes.Add(new Keyframe(pair.Key, pair.Value));
 			});
+			keyframes.Sort((x, y) => x.time.CompareTo(y.time));
 			
 			// Needs at least two keys: none fails here, and one fails at the extrapolation below.
 			threshold = keyframes[0].time;
