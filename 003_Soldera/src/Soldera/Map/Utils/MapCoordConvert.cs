@@ -16,8 +16,8 @@ namespace SOLDERA.Map.Utils
 
         /// <summary>
         /// Spherical law of cosines on a sphere of radius FinalFactor km. Inputs are in degrees.
-        /// Rounding can push the cosine just above 1 for identical or very close points, and
-        /// Math.Acos then returns NaN.
+        /// Rounding can push the cosine just above 1 for identical or very close points, so it is
+        /// clamped to the range -1..1 before Math.Acos.
         /// </summary>
         public static double GetDistance(double srcLat, double srcLng, double destLat, double destLng)
         {
@@ -26,7 +26,7 @@ namespace SOLDERA.Map.Utils
             double deltaLng = (srcLng - destLng) * PiDividedBy180;
 
             double x = Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(deltaLng);
-            x = Math.Acos(x);
+            x = Math.Acos(Math.Max(-1.0, Math.Min(1.0, x)));
             // x is the angular distance (in radians) between the two points.
             // Multiplying by the earth's radius (6370.693485653058 km) you get the distance in kilometers.
             return x * FinalFactor;// distance in km
