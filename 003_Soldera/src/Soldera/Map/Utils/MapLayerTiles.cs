@@ -60,7 +60,7 @@ namespace SOLDERA.Map.Utils
 					Directory.CreateDirectory(MapLayerTiles.tileTextureDirectory);
 				}
 				
-				FileStream fixedTileFile = File.OpenWrite(filename);
+				FileStream fixedTileFile = new FileStream(filename, FileMode.Create, FileAccess.Write);
 				fixedTileFile.Write(textureBytes, 0, textureBytes.Length);
 				fixedTileFile.Close();
 				
