@@ -38,7 +38,7 @@ namespace SOLDERA.Map.Utils
 		{
 			get
 			{
-				if (bypassLock)
+				if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 				{
 					return list.Count;
 				}
@@ -54,7 +54,7 @@ namespace SOLDERA.Map.Utils
 		
 		public List<T> GetValues()
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				// Returns a copy, so it can be enumerated outside the lock.
 				return new List<T>(list);
@@ -70,7 +70,7 @@ namespace SOLDERA.Map.Utils
 		
 		public bool Contains(T item)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				return list.Contains(item);
 			}
@@ -85,7 +85,7 @@ namespace SOLDERA.Map.Utils
 		
 		public void Add(T item)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				list.Add(item);
 			}
@@ -100,7 +100,7 @@ namespace SOLDERA.Map.Utils
 		
 		public bool Remove(T item)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				return list.Remove(item);
 			}
@@ -115,7 +115,7 @@ namespace SOLDERA.Map.Utils
 		
 		public void RemoveAt(int index)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				list.RemoveAt(index);
 			}
@@ -130,7 +130,7 @@ namespace SOLDERA.Map.Utils
 		
 		public void Clear()
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				list.Clear();
 			}
@@ -145,7 +145,7 @@ namespace SOLDERA.Map.Utils
 		
 		public T Find(Predicate<T> match)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				return list.Find(match);
 			}
@@ -160,7 +160,7 @@ namespace SOLDERA.Map.Utils
 		
 		public void ForEach(Action<T> action)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				list.ForEach(enumerator => action(enumerator));
 			}
@@ -171,15 +171,21 @@ namespace SOLDERA.Map.Utils
 					// Set inside the lock, so calls back into this list from action take the
 					// unlocked path.
 					bypassLock = true;
-					list.ForEach(enumerator => action(enumerator));
-					bypassLock = false;
+					try
+					{
+						list.ForEach(enumerator => action(enumerator));
+					}
+					finally
+					{
+						bypassLock = false;
+					}
 				}
 			}
 		}
 		
 		public void Apply(Action<List<T>> action)
 		{
-			if (bypassLock)
+			if (bypassLock && System.Threading.Monitor.IsEntered(locker))
 			{
 				// action gets the underlying list itself, not a copy, so its changes persist.
 				action(list);
@@ -189,8 +195,14 @@ namespace SOLDERA.Map.Utils
 				lock (locker)
 				{
 					bypassLock = true;
-					action(list);
-					bypassLock = false;
+					try
+					{
+						action(list);
+					}
+					finally
+					{
+						bypassLock = false;
+					}
 				}
 			}
 		}
