@@ -59,8 +59,8 @@ namespace SOLDERA.Sound {
 			base.build ();
 			Users.UserDataSettings userSettings = backupProvider.UserBackup.SettingsData;
 
-			// IsInOffMode takes the value of IsMusicOn as it stands.
-			IsInOffMode = userSettings.IsMusicOn;
+			// IsInOffMode takes the opposite value of IsMusicOn.
+			IsInOffMode = !userSettings.IsMusicOn;
 		}
 
 		protected override void init ()
@@ -311,6 +311,7 @@ namespace SOLDERA.Sound {
 			i_source.clip = sounds [i_themeId];
 			i_source.spatialBlend = 0;
 			i_source.Play ();
+			isPlaying = true;
 			// loop is set after Play, and timeToNextInterlude is taken from the clip length so
 			// updateLoopMusic can switch themes just before the clip ends.
 			i_source.loop = i_loop;
