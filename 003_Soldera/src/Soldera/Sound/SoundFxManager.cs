@@ -153,8 +153,8 @@ namespace SOLDERA.Sound
             base.build();
 
             Users.UserDataSettings settings = backupProvider.UserBackup.SettingsData;
-            // Copies the user's sound-effects setting into IsInOffMode as stored.
-            IsInOffMode = settings.IsSoundFxOn;
+            // IsInOffMode is the inverse of the user's sound-effects setting.
+            IsInOffMode = !settings.IsSoundFxOn;
         }
 
         protected override void init()
