@@ -914,7 +914,7 @@ namespace SOLDERA.Tile
             this.SelectTile(tile);
             this.ScaleAtPoint(Vector3.zero, this.GetDefaultScale());
             // Set after scaling; the root position is written as given and is not clamped by Move.
-            this.SetPosition(tile.GetPosition());
+            this.SetPosition(-tile.GetPosition() * this.GetScale());
         }
 
         public bool IsBuyMode()
