@@ -88,6 +88,10 @@ namespace SOLDERA.Timer
 			this.startDateTime = startDateTime;
 			this.endDateTime = endDateTime;
 
+			_timeSpan = TimeSpan.MinValue;
+			_isStarted = false;
+			_isEnded = false;
+
 			_update();
 
 			// Start and end events are armed only if those times have not passed yet at Init. A
@@ -198,8 +202,8 @@ namespace SOLDERA.Timer
 
 		public TimeSpan GetTimeSpan () {
 
-			// TimeSpan.MinValue marks the span as not yet computed. The cached value is never
-			// reset, even when Init is called again with new dates.
+			// TimeSpan.MinValue marks the span as not yet computed. The cached value is reset
+			// when Init is called again with new dates.
 			if ( TimeSpan.MinValue == _timeSpan ) _timeSpan = GetEndDateTime() - GetStartDateTime();
 			return _timeSpan;
 
