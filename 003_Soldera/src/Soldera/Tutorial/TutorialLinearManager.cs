@@ -193,7 +193,7 @@ namespace SOLDERA.Tutorial {
 						// _linearCurrentStep is never null after a non-empty build.
 						if (i == 0 && j == 0) {
 							_linearCurrentStep = step;
-						} else if (step != null && step.IsKeyStep && step.IndexInGlobal <= lastKeyStepInDb) {
+						} else if (_tutorialId == TutorialId.TUT_LINEAR_MAIN && step != null && step.IsKeyStep && step.IndexInGlobal <= lastKeyStepInDb) {
 							step.IsComplete = false;
 							_linearCurrentStep = step;
 						}
@@ -206,7 +206,9 @@ namespace SOLDERA.Tutorial {
 						_dLinearSteps.Add(step.Type, step);
 						// Called after IsComplete is set but before the next step is added. Only
 						// the last step of a section can mark the section complete.
-						_checkSectionCompletion(step);
+						if (j == stepsCount - 1) {
+							_checkSectionCompletion(step);
+						}
 					}
 
 					_aiLinearSections.Add(section);
@@ -243,7 +245,7 @@ namespace SOLDERA.Tutorial {
 			_checkSectionCompletion(_linearCurrentStep);
 
 			var saveToUser = false;
-            if (_linearCurrentStep.IsKeyStep) {
+            if (_tutorialId == TutorialId.TUT_LINEAR_MAIN && _linearCurrentStep.IsKeyStep) {
 				saveToUser = true;
 				_manager.UserDataTutorial.LinearData.Step.IsComplete = true;
 			}
@@ -272,7 +274,7 @@ namespace SOLDERA.Tutorial {
 				}
 			} else {
 				_linearCurrentStep = (TutorialLinearStep)newLinearCurrentStep;
-				if (_linearCurrentStep.IsKeyStep) {
+				if (_tutorialId == TutorialId.TUT_LINEAR_MAIN && _linearCurrentStep.IsKeyStep) {
 					saveToUser = true;
 					// The new key step is saved as not yet complete. A restart resumes here even
 					// if later non-key steps were done.
