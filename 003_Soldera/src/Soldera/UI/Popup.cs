@@ -183,7 +183,7 @@ namespace SOLDERA.UI
     /// PRIVATES
     public virtual void Update()
     {
-      if (Input.GetKeyDown(KeyCode.Escape))
+      if (Input.GetKeyDown(KeyCode.Escape) && IsOnTop())
       {
         // During the linear tutorial the back key does not close popups; it asks whether to quit,
         // and the handler is removed only after the alert answers.

@@ -131,7 +131,7 @@ namespace SOLDERA.UI
 		public override void Update()
 		{
 			//Answer escape key press.
-			if (Input.GetKeyDown (KeyCode.Escape))
+			if (Input.GetKeyDown (KeyCode.Escape) && IsOnTop())
 			{
 				// Escape counts as Collect, so the collect callback runs as if the button had been
 				// tapped.

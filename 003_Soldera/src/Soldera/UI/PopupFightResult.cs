@@ -214,7 +214,7 @@ namespace SOLDERA.UI
         {
             // Escape does nothing while the fight animation runs. During the unfinished linear
             // tutorial it offers to quit. Otherwise it collects the cached territory.
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape) && IsOnTop())
             {
                 if (isFightAimationRunning)
                     return;

@@ -101,7 +101,7 @@ namespace SOLDERA.UI
         public override void Update() {
 
             // The back key applies the report in the same way as the OK button.
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape) && IsOnTop())
             {
                 OnTouchApplyReport(null);
                 return;
