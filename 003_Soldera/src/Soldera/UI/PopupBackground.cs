@@ -49,6 +49,7 @@ namespace SOLDERA.UI
 			tweenAlpha.from = this.ALPHA_BEGIN;
 			tweenAlpha.to = this.ALPHA_END;
 			tweenAlpha.method = this.TWEEN_METHOD;
+			tweenAlpha.AddOnFinished(OnCompleteTween);
 			// The tween is added stopped and disabled so nothing plays until Show or Hide.
 			tweenAlpha.StopAllCoroutines();
 			tweenAlpha.enabled = false;
