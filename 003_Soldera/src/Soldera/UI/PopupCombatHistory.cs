@@ -447,7 +447,12 @@ namespace SOLDERA.UI
 
         public void OnFactionError()
         {
-            popupFactionInfo.Hide();
+            _factionsProvider.RemoveEventListener("EVT_FACTION_ON_UPDATE", OnFactionUpdate);
+            _factionsProvider.RemoveEventListener("EVT_FACTION_ON_ERROR", OnFactionError);
+            if (popupFactionInfo != null)
+            {
+                popupFactionInfo.Hide();
+            }
         }
 
         public void OnTouchContextualBubbleBackground(UIContextualBubble bubble)
