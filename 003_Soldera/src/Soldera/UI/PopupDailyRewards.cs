@@ -61,8 +61,8 @@ namespace SOLDERA.UI
 		 */
 		public override void Awake () {
 			base.Awake();
-			// The grade bonus is added to this field in loadGradeReward, so it starts from zero
-			// here; a second Load on the same instance would add the bonus again.
+			// The grade bonus is stored in this field by loadGradeReward on each Load; it starts
+			// from zero here.
 			currentGradeSCValue = 0;
 
 			localizer = Com.NordeVo.Core.Plugin.Instance.GetGameActor<Com.NordeVo.Localization.ILocalizer>();
@@ -248,8 +248,8 @@ namespace SOLDERA.UI
 		}
 
 		/// <summary>
-		/// currencies must not be null, because GetItem is called even when hasRewards is false,
-		/// for example with zero points and a null Reward.
+		/// currencies may be null, for example with zero points and a null Reward; every currency
+		/// slot is then hidden.
 		/// </summary>
 		private void loadRewards(Shop.Transaction currencies, bool hasRewards)
 		{
@@ -278,23 +278,23 @@ namespace SOLDERA.UI
 			//	Keep only actual rewards
 
 			bool hasRewardsDisplayed = false;
-			TransactionItem tcValue = currencies.GetItem(CurrencyType.TROOP_CURRENCY);
+			TransactionItem tcValue = currencies != null ? currencies.GetItem(CurrencyType.TROOP_CURRENCY) : null;
 			if (tcValue != null && tcValue.Value != 0 && hasRewards){	hasRewardsDisplayed = true; tcTransform.GetComponentInChildren<UILabel>().text = tcValue.Value.ToString(); }
 			else tcTransform.gameObject.SetActive(false);
 
-			TransactionItem cc1Value = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1);
+			TransactionItem cc1Value = currencies != null ? currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1) : null;
 			if (cc1Value != null && cc1Value.Value != 0 && hasRewards){	hasRewardsDisplayed = true; cc1Transform.GetComponentInChildren<UILabel>().text = cc1Value.Value.ToString(); }
 			else cc1Transform.gameObject.SetActive(false);
 
-			TransactionItem cc2Value = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_2);
+			TransactionItem cc2Value = currencies != null ? currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_2) : null;
 			if (cc2Value != null && cc2Value.Value != 0 && hasRewards){	hasRewardsDisplayed = true; cc2Transform.GetComponentInChildren<UILabel>().text = cc2Value.Value.ToString(); }
 			else cc2Transform.gameObject.SetActive(false);
 
-			TransactionItem cc3Value = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_3);
+			TransactionItem cc3Value = currencies != null ? currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_3) : null;
 			if (cc3Value != null && cc3Value.Value != 0 && hasRewards){	hasRewardsDisplayed = true; cc3Transform.GetComponentInChildren<UILabel>().text = cc3Value.Value.ToString(); }
 			else cc3Transform.gameObject.SetActive(false);
 
-			TransactionItem scValue = currencies.GetItem(CurrencyType.STRONG_CURRENCY);
+			TransactionItem scValue = currencies != null ? currencies.GetItem(CurrencyType.STRONG_CURRENCY) : null;
 			if (scValue != null && scValue.Value != 0 && hasRewards){ hasRewardsDisplayed = true; scTransform.GetComponentInChildren<UILabel>().text = scValue.Value.ToString(); }
 			else scTransform.gameObject.SetActive(false);
 
@@ -353,14 +353,15 @@ namespace SOLDERA.UI
 				int gradeDailyBonusSC = currentGrade.DailyBonusStrongCurrency;
 
 				// SC Reward:
-				currentGradeSCValue += gradeDailyBonusSC;
+				currentGradeSCValue = gradeDailyBonusSC;
 				Debug.Log(currentGradeSCValue);
 				if (currentGradeSCValue > 0){
 					// Adds to the same Reward transaction that loadRewards already displayed, so
 					// the SC slot above does not include this bonus. Example: 50 SC from the
 					// reward plus a 20 bonus shows 50 in the slot and 20 here, and 70 is
-					// collected.
-					dailyInfluence.Reward.AddValueForCurrencyType(CurrencyType.STRONG_CURRENCY, currentGradeSCValue);
+					// collected. A day that an earlier Load marked for collection has it already.
+					if (!dailyInfluence.WillBeCollected)
+						dailyInfluence.Reward.AddValueForCurrencyType(CurrencyType.STRONG_CURRENCY, currentGradeSCValue);
 					scAmountLabelTransform.GetComponent<UILabel>().text = currentGradeSCValue.ToString();
 				} else scAmountLabelTransform.gameObject.SetActive(false);
 
