@@ -105,6 +105,10 @@ namespace SOLDERA.UI
                 return;
             }
 
+            if (enemy != null && enemy.EnemyCountdown != null)
+            {
+                enemy.EnemyCountdown.RemoveTickListener(tickListener);
+            }
             // A direct cast, so data of another type throws InvalidCastException instead of
             // yielding null.
             enemy = (Troops.IEnemy)GetData();
