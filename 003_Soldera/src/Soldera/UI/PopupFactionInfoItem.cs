@@ -62,6 +62,8 @@ namespace SOLDERA.UI
             // only changes the crest id, not the object.
             blazonUI = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
             blazonUI.transform.parent = blazonContainer;
+            blazonUI.transform.localPosition = Vector3.zero;
+            blazonUI.transform.localScale = Vector3.one;
 
             uiBlazon = blazonUI.GetComponent<UIBlazon>();
 
@@ -221,7 +223,7 @@ namespace SOLDERA.UI
             // possible action.
             if (item is PopupFactionInfoItem && buttonsList.Count > 0)
             {
-                UIContextualBubble bubble = UIContextualBubble.CreateContextualBubble();
+                UIContextualBubble bubble = contextualBubble = UIContextualBubble.CreateContextualBubble();
                 PopupFactionInfoItem factionItem = item as PopupFactionInfoItem;
                 string text = string.Empty;
                 UIContextualBubbleButton.Color color = UIContextualBubbleButton.Color.Default;
