@@ -161,10 +161,14 @@ public class TroopsSectorUI : CorePluginScript, ITroopConfigurationListener
 		// user, right for the opponent.
 		GameObject blazonInstance = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 		blazonInstance.transform.parent = userBlazonTransform;
+		blazonInstance.transform.localPosition = Vector3.zero;
+		blazonInstance.transform.localScale = Vector3.one;
 		leftBlazon = blazonInstance.GetComponent<UIBlazon>();
 		
 		blazonInstance = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 		blazonInstance.transform.parent = opponentBlazonTransform;
+		blazonInstance.transform.localPosition = Vector3.zero;
+		blazonInstance.transform.localScale = Vector3.one;
 		rightBlazon = blazonInstance.GetComponent<UIBlazon>();
 		
 		cancelButtonTransform.GetComponentInChildren<UILabel>().text = _localizer.GetLocalizedText("BUTTON_CANCEL", "CANCEL");

@@ -136,6 +136,8 @@ namespace SOLDERA.UI
 			if(null != blazonUI)
 			{
 				blazonUI.transform.parent = blazon;
+				blazonUI.transform.localPosition = Vector3.zero;
+				blazonUI.transform.localScale = Vector3.one;
 				UIBlazon uiBlazon = blazonUI.GetComponent<UIBlazon>();
 				uiBlazon.SetData(faction.BlazonId);
 			}

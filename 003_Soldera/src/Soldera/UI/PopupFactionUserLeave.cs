@@ -74,6 +74,8 @@ namespace SOLDERA.UI
 			// Every Load instantiates another blazon under the container.
 			GameObject blazonUI = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 			blazonUI.transform.parent = blazon;
+			blazonUI.transform.localPosition = Vector3.zero;
+			blazonUI.transform.localScale = Vector3.one;
 			UIBlazon uiBlazon = blazonUI.GetComponent<UIBlazon>();
 			uiBlazon.SetData(faction.BlazonId);
 

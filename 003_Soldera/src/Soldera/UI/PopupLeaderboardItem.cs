@@ -165,6 +165,8 @@ namespace SOLDERA.UI
 
             GameObject go = GameObject.Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
             go.transform.parent = userBlazonTransform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localScale = Vector3.one;
             blazon = go.GetComponent<UIBlazon>();
         }
 

@@ -158,6 +158,8 @@ namespace SOLDERA.UI
             GameObject prefab = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 
             prefab.transform.parent = blazonLeft;
+            prefab.transform.localPosition = Vector3.zero;
+            prefab.transform.localScale = Vector3.one;
 
             UIBlazon blazonUI = prefab.GetComponent<UIBlazon>();
             blazonUI.SetData(sector.FoSBlazonId);
@@ -173,6 +175,8 @@ namespace SOLDERA.UI
             prefab = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 
             prefab.transform.parent = blazonRight;
+            prefab.transform.localPosition = Vector3.zero;
+            prefab.transform.localScale = Vector3.one;
 
             blazonUI = prefab.GetComponent<UIBlazon>();
             blazonUI.SetData(myFaction.FoSBlazonId);

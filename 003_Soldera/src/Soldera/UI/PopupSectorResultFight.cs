@@ -316,6 +316,8 @@ namespace SOLDERA.UI
             // anchor.
             instance = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
             instance.transform.parent = blazonLeft;
+            instance.transform.localPosition = Vector3.zero;
+            instance.transform.localScale = Vector3.one;
             blazon = instance.GetComponent<UIBlazon>();
             blazon.SetData(attackFaction.BlazonId);
 
@@ -329,6 +331,8 @@ namespace SOLDERA.UI
 
             instance = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
             instance.transform.parent = blazonRight;
+            instance.transform.localPosition = Vector3.zero;
+            instance.transform.localScale = Vector3.one;
             blazon = instance.GetComponent<UIBlazon>();
             blazon.SetData(defenseFaction.BlazonId);
 

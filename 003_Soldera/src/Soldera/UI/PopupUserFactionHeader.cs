@@ -73,6 +73,8 @@ namespace SOLDERA.UI
 			{
 				GameObject blazonUI = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 				blazonUI.transform.parent = blazonWidget.transform;
+				blazonUI.transform.localPosition = Vector3.zero;
+				blazonUI.transform.localScale = Vector3.one;
 				uiBlazon = blazonUI.GetComponent<UIBlazon>();
 			}
 			nameLabel = root.FindChild("Name").GetComponent<UILabel>();

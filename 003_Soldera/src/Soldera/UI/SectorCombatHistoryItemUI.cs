@@ -125,9 +125,13 @@ namespace SOLDERA.UI
 			// their anchors, so the item owns these child objects.
 			GameObject gameObject = Object.Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
 			gameObject.transform.parent = attackerBlazonTransform;
+			gameObject.transform.localPosition = Vector3.zero;
+			gameObject.transform.localScale = Vector3.one;
 			leftBlazon = gameObject.GetComponent<UIBlazon>();
 			gameObject = (Object.Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject);
 			gameObject.transform.parent = defenderBlazonTransform;
+			gameObject.transform.localPosition = Vector3.zero;
+			gameObject.transform.localScale = Vector3.one;
 			rightBlazon = gameObject.GetComponent<UIBlazon>();
 			factionNameLeft = attackerBlazonTransform.FindChild("FactionNameLeft").GetComponent<UILabel>();
 			factionNameRight = defenderBlazonTransform.FindChild("FactionNameRight").GetComponent<UILabel>();

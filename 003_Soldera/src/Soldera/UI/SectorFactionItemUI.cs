@@ -314,6 +314,8 @@ namespace SOLDERA.UI
 
                 GameObject blazonObject = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
                 blazonObject.transform.parent = this.blazonContainer;
+                blazonObject.transform.localPosition = Vector3.zero;
+                blazonObject.transform.localScale = Vector3.one;
                 UIBlazon blazon = blazonObject.GetComponent<UIBlazon>();
                 blazon.SetData(factionOnSectorLight.FoSBlazonId);
 

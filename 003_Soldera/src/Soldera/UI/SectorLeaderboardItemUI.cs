@@ -98,6 +98,8 @@ namespace SOLDERA.UI
             // create the blazon
             GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/UI/BlazonUI"));
             go.transform.parent = blazonTransform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localScale = Vector3.one;
             factionBlazon = go.GetComponent<UIBlazon>();
         }
 
