@@ -87,6 +87,8 @@ namespace SOLDERA.UI
 
             GameObject instance = Instantiate(Resources.Load("Prefabs/UI/BlazonUI")) as GameObject;
             instance.transform.parent = blazon;
+            instance.transform.localPosition = Vector3.zero;
+            instance.transform.localScale = Vector3.one;
             UIBlazon uiBlazon = instance.GetComponent<UIBlazon>();
             uiBlazon.SetData(factionData.BlazonId);
 
