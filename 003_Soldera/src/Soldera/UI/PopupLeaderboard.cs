@@ -143,7 +143,8 @@ namespace SOLDERA.UI
 			this._frontDispatcher.DispatchEvent(global::Faction.FactionEvent.EVT_CTR_STOP_REQUESTING_WORLD_LEADERBOARD);
 
 			// All three tabs are loaded up front and the league tab is selected first.
-			this.leagueTab.Load();
+			if(this.leagueTab != null)
+				this.leagueTab.Load();
 			this.worldwideTab.Load();
 			this.localTab.Load();
 
