@@ -215,7 +215,7 @@ namespace SOLDERA.UI
             // An empty button list shows no bubble at all.
             if (item is PopupLeaderboardFactionItem && buttonsList.Count > 0)
             {
-                UIContextualBubble contextualBubble = UIContextualBubble.CreateContextualBubble();
+                contextualBubble = UIContextualBubble.CreateContextualBubble();
                 PopupLeaderboardFactionItem faction = item as PopupLeaderboardFactionItem;
                 string msg = string.Empty;
                 UIContextualBubbleButton.Color color = UIContextualBubbleButton.Color.Default;
@@ -249,8 +249,8 @@ namespace SOLDERA.UI
                 Vector3 vect = Vector3.zero;
                 // Offsets the bubble by half the row height; with HEIGHT 56 that is -28.
                 vect.y = -(rootWidget.height / 2);
-                // The bubble is a local variable here, so the contextualBubble field used in
-                // OnTouchContextualBubbleBackground stays null.
+                // The bubble is kept in the contextualBubble field, which
+                // OnTouchContextualBubbleBackground uses to hide it.
                 contextualBubble.Show(faction.transform, vect);
             }
 
