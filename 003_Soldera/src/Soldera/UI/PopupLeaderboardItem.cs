@@ -252,7 +252,7 @@ namespace SOLDERA.UI
                 chatKeyboardText = chatKeyboard.text;
                 // Blank or whitespace-only input sends nothing. Newlines become spaces before
                 // posting.
-                if (chatKeyboardText != null && chatKeyboardText.Trim().Length != 0)
+                if (chatKeyboardText != null && chatKeyboardText.Trim().Length != 0 && chatFactionMember != null)
                 {
                     chatKeyboardText = Com.NordeVo.Utility.StringUtility.ReplaceNewlines(chatKeyboardText, " ");
                     // chatFactionMember is filled only when the tapped user's faction was found
