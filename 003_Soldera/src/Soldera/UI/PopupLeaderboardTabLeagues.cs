@@ -576,7 +576,10 @@ namespace SOLDERA.UI
 		
 		public void OnTouchRetryRefresh(Transform transform)
 		{
-			OnLoadMain();
+			loaderAnimation.gameObject.SetActive(true);
+			loaderMessage.gameObject.SetActive(false);
+			loaderButton.gameObject.SetActive(false);
+			gradeProvider.RefreshData();
 		}
 		
 		public void OnLoadInformation()
