@@ -561,6 +561,12 @@ namespace SOLDERA.UI
             OnNo = null;
             OnYes = null;
 
+            if (__factionsProvider != null)
+            {
+                __factionsProvider.RemoveEventListener("EVT_FACTION_DID_PROCESS_FIGHT_RESULT", OnRefresh);
+                __factionsProvider.RemoveEventListener("EVT_FACTION_DID_FAIL_FIGHT_RESULT", OnErrorRefresh);
+            }
+
             base.OnDestroy();
         }
     }
