@@ -121,10 +121,9 @@ namespace SOLDERA.UI
 
 			root = base.gameObject.transform;
 
-			// Takes the first UIScrollView in the scene, not necessarily one under this popup's
-			// root.
-			scrollView = GameObject.FindObjectOfType (typeof(UIScrollView)) as UIScrollView;
-			dragScrollView = GameObject.FindObjectOfType(typeof(UIDragScrollView)) as UIDragScrollView;
+			// Takes the first UIScrollView under this popup's root.
+			scrollView = root.GetComponentInChildren<UIScrollView>();
+			dragScrollView = root.GetComponentInChildren<UIDragScrollView>();
 
 			// Runs before the listeners are attached, so the list reflects only the initialization
 			// state at Awake time.

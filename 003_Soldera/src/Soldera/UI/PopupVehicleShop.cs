@@ -70,8 +70,8 @@ namespace SOLDERA.UI
             this._shopProvider = Plugin.Instance.GetGameActor<IHQShopProvider>();
 
             this.hqUI = FindObjectOfType(typeof(HQUI)) as HQUI;
-            this.scrollView = FindObjectOfType(typeof(UIScrollView)) as UIScrollView;
-            this.dragScrollView = FindObjectOfType(typeof(UIDragScrollView)) as UIDragScrollView;
+            this.scrollView = this.root.GetComponentInChildren<UIScrollView>();
+            this.dragScrollView = this.root.GetComponentInChildren<UIDragScrollView>();
 
             this.loaderTransform = NGUIUtility.GetInstance().Find(this.root, "Loader");
             this.loaderTransform.gameObject.SetActive(false);
