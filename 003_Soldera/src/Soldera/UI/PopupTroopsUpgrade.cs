@@ -69,8 +69,16 @@ namespace SOLDERA.UI
 
 		private void OnUnloadTroops ()
 		{
-			// Only children of content are destroyed here; items parented under secondLine are not
-			// removed, so calling Refresh again adds a second set there.
+			// Children of both content and secondLine are destroyed here, so calling Refresh again
+			// does not add a second set.
+			foreach ( Transform item in this.secondLine )
+			{
+				if ( item != null && item.gameObject != null )
+				{
+					Destroy(item.gameObject);
+				}
+			}
+
 			foreach ( Transform item in this.content )
 			{
 				if ( item != null && item.gameObject != null )
