@@ -558,9 +558,11 @@ namespace SOLDERA.UI
             SetTitle(_localizer.GetLocalizedText("POPUP_USER_FACTION_TAB_CREATE_FACTION_TITLE", "Create a faction"));
 
             mainNameTransform.GetComponent<UISprite>().enabled = true;
-            // Re-enables what SetDataFaction disabled for the name field.
+            // Re-enables what SetDataFaction disabled for the name and origin fields.
             labelName.gameObject.GetComponent<UIInput>().enabled = true;
             labelName.gameObject.GetComponent<BoxCollider>().enabled = true;
+            inputOrigin.enabled = true;
+            inputOrigin.gameObject.GetComponent<BoxCollider>().enabled = true;
         }
 
         /// <summary>
