@@ -438,8 +438,14 @@ namespace SOLDERA.UI
 		{
 			// Exclude, promote and demote do not rebuild the list or close the faction view on
 			// success; other actions such as quitting reload and notify the parent popup.
-			if(actionType == FactionActionType.EXCLUDE_MEMBER || actionType == FactionActionType.DOWNGRADE_FACTION_USER || actionType == FactionActionType.UPGRADE_FACTION_USER)
+			if(actionType == FactionActionType.EXCLUDE_MEMBER)
 			{
+				return;
+			}
+
+			if(actionType == FactionActionType.DOWNGRADE_FACTION_USER || actionType == FactionActionType.UPGRADE_FACTION_USER)
+			{
+				this.OnHideLoader();
 				return;
 			}
 
