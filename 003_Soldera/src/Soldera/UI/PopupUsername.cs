@@ -87,6 +87,7 @@ namespace SOLDERA.UI
 
         public void SetMode(Mode mode)
         {
+            this.mode = mode;
             // Both indicators are hidden first, so exactly one of the OK button or the loader is
             // visible after the switch.
             okButton.gameObject.SetActive(false);
