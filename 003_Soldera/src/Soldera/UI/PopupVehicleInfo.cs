@@ -143,7 +143,7 @@ namespace SOLDERA.UI {
 			UILabel rvBuildingsTitle = rvBuildings.transform.FindChild("Title").GetComponent<UILabel>();
 			UILabel rvBuildingsAmount = rvBuildings.transform.FindChild("Amount").GetComponent<UILabel>();
 
-			Transaction transaction = vehicle.Level.MaxCurrenciesStock;
+			Transaction transaction = (vehicle.ActiveLevel != null) ? vehicle.ActiveLevel.MaxCurrenciesStock : vehicle.Level.MaxCurrenciesStock;
 			if (vehicle.ActiveLevel != null) {
 				transaction = vehicle.ActiveLevel.MaxCurrenciesStock;
 			}
@@ -180,7 +180,7 @@ namespace SOLDERA.UI {
 
 			capacityTitle.text = _localizer.GetLocalizedText("LABEL_HOLDS_MAX", "Holds Max");
 
-			Transaction maxCurrenciesStockTransaction = vehicle.Level.MaxCurrenciesStock;
+			Transaction maxCurrenciesStockTransaction = (vehicle.ActiveLevel != null) ? vehicle.ActiveLevel.MaxCurrenciesStock : vehicle.Level.MaxCurrenciesStock;
 			if (vehicle.ActiveLevel != null) {
 				maxCurrenciesStockTransaction = vehicle.ActiveLevel.MaxCurrenciesStock;
 			}
@@ -207,7 +207,7 @@ namespace SOLDERA.UI {
 
 			productionTitle.text = _localizer.GetLocalizedText("LABEL_PRODUCTION_PER_HOUR", "Production Per Hour");
 
-			Transaction productionPerHourTransaction = vehicle.Level.ProductionPerHour;
+			Transaction productionPerHourTransaction = (vehicle.ActiveLevel != null) ? vehicle.ActiveLevel.ProductionPerHour : vehicle.Level.ProductionPerHour;
 			if (vehicle.ActiveLevel != null) {
 				productionPerHourTransaction = vehicle.ActiveLevel.ProductionPerHour;
 			}
