@@ -100,7 +100,7 @@ namespace SOLDERA.UI
 
 			string vehicleTitle = vehicle.Description.Title;
 			// Levels are zero-based internally, so LevelIndex 2 is shown as "LEVEL 3".
-			string nextLevelText = (vehicle.NextLevel.LevelIndex + 1).ToString();
+			string nextLevelText = vehicle.HasNextLevel ? (vehicle.NextLevel.LevelIndex + 1).ToString() : string.Empty;
 			string title = _localizer.GetLocalizedText("POPUP_VEHICLE_UPGRADE_TITLE", new string[] { vehicleTitle, nextLevelText }, "UPGRADE {0} TO LEVEL {1}");
 
 			SetTitle(title);
@@ -121,9 +121,12 @@ namespace SOLDERA.UI
 				upgrade.transform.FindChild("Time").GetComponentInChildren<UILabel>().text = _dates.GetTimeSpanToLocalizedString(DateUtils.GetSecondsToTimeSpan(vehicle.NextLevel.LevelPrice.TimeInSeconds));
 
 
-			// Exactly one of the three property layouts is filled, chosen by vehicle type. Each
-			// branch also fills the unlocks list.
-			if (vehicle.VehicleType == global::HQ.VehicleType.RV)
+			// When a next level exists, exactly one of the three property layouts is filled, chosen
+			// by vehicle type. Each branch also fills the unlocks list.
+			if (!vehicle.HasNextLevel)
+			{
+			}
+			else if (vehicle.VehicleType == global::HQ.VehicleType.RV)
 				OnLoadRV();
 			else if (vehicle.VehicleType == global::HQ.VehicleType.TROOPS_TRANSPORT)
 				OnLoadTransportVehicle();
