@@ -168,6 +168,7 @@ namespace SOLDERA.UI
             Transform construction2Transform = NGUIUtility.GetInstance().Find(destroyedResourcesTransform, "CC2");
             Transform construction3Transform = NGUIUtility.GetInstance().Find(destroyedResourcesTransform, "CC3");
             Transform silverTransform = NGUIUtility.GetInstance().Find(destroyedResourcesTransform, "SC");
+            destroyedResourcesTransform.gameObject.SetActive(true);
 
             // Losses arrive as negative amounts; multiplying by -1 turns, for example, -250 into
             // 250 for display.
@@ -177,6 +178,7 @@ namespace SOLDERA.UI
             // The int cast makes a loss such as 0.4 count as zero, which hides the row.
             if (null != levels && (int) levels.Value != 0) {
                 hasDestroyedResources = true;
+                levelsTransform.gameObject.SetActive(true);
                 levelsTransform.GetComponentInChildren<UILabel>().text = levels.Value.ToString ();
             }
             else {
@@ -186,6 +188,7 @@ namespace SOLDERA.UI
             TransactionItem metal = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_1);
             if (null != metal && (int) metal.Value != 0) {
                 hasDestroyedResources = true;
+                construction1Transform.gameObject.SetActive(true);
                 construction1Transform.GetComponentInChildren<UILabel>().text = metal.Value.ToString ();
             }
             else {
@@ -195,6 +198,7 @@ namespace SOLDERA.UI
             TransactionItem metalTwo = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_2);
             if (null != metalTwo && (int) metalTwo.Value != 0) {
                 hasDestroyedResources = true;
+                construction2Transform.gameObject.SetActive(true);
                 construction2Transform.GetComponentInChildren<UILabel>().text = metalTwo.Value.ToString ();
             }
             else {
@@ -204,6 +208,7 @@ namespace SOLDERA.UI
             TransactionItem metalThree = currencies.GetItem(CurrencyType.CONSTRUCTION_CURRENCY_3);
             if (null != metalThree && (int) metalThree.Value != 0) {
                 hasDestroyedResources = true;
+                construction3Transform.gameObject.SetActive(true);
                 construction3Transform.GetComponentInChildren<UILabel>().text = metalThree.Value.ToString ();
             }
             else {
@@ -213,6 +218,7 @@ namespace SOLDERA.UI
             TransactionItem silver = currencies.GetItem(CurrencyType.STRONG_CURRENCY);
             if (null != silver && (int) silver.Value != 0) {
                 hasDestroyedResources = true;
+                silverTransform.gameObject.SetActive(true);
                 silverTransform.GetComponentInChildren<UILabel>().text = silver.Value.ToString ();
             }
             else {
