@@ -394,6 +394,7 @@ namespace SOLDERA.UI
                 this.loaderTransform.gameObject.SetActive(true);
                 this.loaderAnimation.gameObject.SetActive(false);
                 this.loaderButton.gameObject.SetActive(false);
+                this.loaderMessage.gameObject.SetActive(true);
                 this.loaderMessage.GetComponent<UILabel>().text = localizer.GetLocalizedText("QUESTS_PANEL_DAILY_EMPTY_MESSAGE", "You've done all your daily quests.\nCome back tomorrow for more quests.");
             }
         }

@@ -375,6 +375,7 @@ namespace SOLDERA.UI
                 this.loaderTransform.gameObject.SetActive(true);
                 this.loaderAnimation.gameObject.SetActive(false);
                 this.loaderButton.gameObject.SetActive(false);
+                this.loaderMessage.gameObject.SetActive(true);
                 // This assumes the player always owns an RV, because the result is used without a
                 // null check.
                 IVehicleOwned vehicle = this.hqInventoryProvider.GetOwnedVehicleAtHighestLevel(VehicleType.RV);
