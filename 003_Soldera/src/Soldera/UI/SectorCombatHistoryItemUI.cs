@@ -364,9 +364,9 @@ namespace SOLDERA.UI
 		public void OnCollectFightReward()
 		{
 			Plugin.Instance.DispatchEventToController("EVT_CTRL_PARTICLE_START_NEW_SYSTEM", _particleEvent);
-			// Only the sector listener is removed here; a listener added on the provider stays
-			// until OnDestroy.
+			// Listeners on both the sector and the provider are removed here.
 			sector.RemoveEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnCollectFightReward);
+			_sectorProvider.RemoveEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnCollectFightReward);
 			Load();
 		}
 
