@@ -93,6 +93,7 @@ namespace SOLDERA.UI
         public IFactionsProvider __factionsProvider;
         private ISectorProvider __sectorProvider;
         private ITroopLogicProvider __troopLogicProvider;
+        private ISector listenedSector;
 
         public void Awake()
         {
@@ -127,7 +128,7 @@ namespace SOLDERA.UI
             // data arrives.
             this.panelNotInSector.SetActive(false);
             // Reading _sectorProvider here resolves it through the plugin. OnDestroy removes this
-            // listener only if that field is still set at that point.
+            // listener.
             _sectorProvider.AddEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", this.OnRefreshSideSector);
         }
 
@@ -212,8 +213,11 @@ namespace SOLDERA.UI
 
             // Remove before add so that repeated Load calls on the same sector never register the
             // handler twice.
+            if (listenedSector != null)
+                listenedSector.RemoveEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnRefreshSideSector);
             sector.RemoveEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnRefreshSideSector);
             sector.AddEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnRefreshSideSector);
+            listenedSector = sector;
 
 			if(deployed) 
             {
@@ -407,14 +411,18 @@ namespace SOLDERA.UI
             // The timer is stopped before Reset, because Reset does not touch the countdown.
             onCountdownEnded();
 
-            Reset();
-            // Reset has already set __sectorProvider to null, so this block does not run after the
-            // Reset above.
-            if (__sectorProvider != null)
+            // Listeners are removed before Reset clears the cached sector provider.
+            if (_sectorProvider != null)
             {
-                __sectorProvider.RemoveEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", OnRefreshSideSector);
+                _sectorProvider.RemoveEventListener("EVT_SECTOR_DID_REFRESH_SECTORS_OF_MY_FACTION", OnRefreshSideSector);
                 __sectorProvider = null;
             }
+            if (listenedSector != null)
+            {
+                listenedSector.RemoveEventListener("EVT_DID_COLLECT_FIGHT_ON_SECTOR", OnRefreshSideSector);
+                listenedSector = null;
+            }
+            Reset();
         }
     }
 }
