@@ -6,6 +6,7 @@ public abstract class UIBasicSprite : UIWidget
 	public enum Flip
 	{
 		Nothing,
+		Horizontally,
 		Vertically,
 	}
 

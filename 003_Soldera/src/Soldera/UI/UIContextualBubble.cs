@@ -277,7 +277,7 @@ namespace SOLDERA.UI
 				if (localPosition.x > screenBoundary.GetCenter().x)
 				{
 					localPosition.x -= offsetX * 2;
-					pointerSprite.flip = UIBasicSprite.Flip.Vertically;
+					pointerSprite.flip = UIBasicSprite.Flip.Horizontally;
 					isPointerLeft = true;
 				}
 			}
