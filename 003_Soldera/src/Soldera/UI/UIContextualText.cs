@@ -205,6 +205,7 @@ namespace SOLDERA.UI
 
 		public void OnDestroy()
 		{
+			contextualTexts.Remove(this);
 			OnBackground = null;
 		}
 	}
