@@ -460,8 +460,8 @@ namespace SOLDERA.Utility
 
 		public Camera GetCamera(Transform tranform)
 		{
-			// Uses this component's own layer; the transform argument is not read.
-			int layer = gameObject.layer;
+			// Uses the layer of the given transform.
+			int layer = tranform.gameObject.layer;
 			foreach (Camera camera in FindObjectsOfType<Camera>()) {
 				if (camera.LayerCullingIncludes(layer)) {
 					return camera;
