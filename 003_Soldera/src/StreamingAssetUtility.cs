@@ -188,9 +188,9 @@ public class StreamingAssetUtility : UnityEngine.MonoBehaviour {
 			while(!www.isDone)
 				yield return null;
 			
-			wwwTexture = prepareTexture(path, www);
+			wwwTexture = string.IsNullOrEmpty(www.error) ? prepareTexture(path, www) : null;
 			
-			if(addToTextureCache)
+			if(addToTextureCache && wwwTexture != null)
 			{
 				addTextureToCache(path, tag, wwwTexture);
 			}
@@ -403,7 +403,7 @@ public class StreamingAssetUtility : UnityEngine.MonoBehaviour {
         }
         else
         {
-            Texture2D internalTexture = textureSource.textureNonReadable;
+            Texture2D internalTexture = textureSource.texture;
             Texture2D cachedTexture = new Texture2D(internalTexture.width, internalTexture.height, TextureFormat.RGBA32, true);
             // Copies only mip level 0; Apply then generates the lower mips.
             cachedTexture.SetPixels(internalTexture.GetPixels(0, 0, internalTexture.width, internalTexture.height));

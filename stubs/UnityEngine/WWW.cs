@@ -69,7 +69,9 @@ namespace UnityEngine
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
 
 		// the downloaded image as a texture (see Texture2D.LoadImage)
-		public Texture2D textureNonReadable
+		public Texture2D textureNonReadable { get { return texture; } }
+
+		public Texture2D texture
 		{
 			get
 			{
