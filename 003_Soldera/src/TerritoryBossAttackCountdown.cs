@@ -105,6 +105,20 @@ public class TerritoryBossAttackCountdown : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Removes the listeners added to the current countdown, if any.
+	/// </summary>
+	private void RemoveCountdownListeners()
+	{
+		if(countdown != null)
+		{
+			countdown.RemoveEventListener("EVENT_STARTED", this.OnCountdownStarted);
+			countdown.RemoveEventListener("EVENT_ENDED", this.OnCountdownEnded);
+			countdown.RemoveTickListener(this.OnCountdownTick);
+			countdown = null;
+		}
+	}
+
+	/// <summary>
 	/// Gets the countdown label.
 	/// </summary>
 	/// <returns>The countdown label.</returns>
@@ -300,5 +314,6 @@ public class TerritoryBossAttackCountdown : MonoBehaviour
 	/// </summary>
 	public void OnDestroy()
 	{
+		RemoveCountdownListeners();
 	}
 }
