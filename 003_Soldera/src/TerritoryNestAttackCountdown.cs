@@ -312,5 +312,20 @@ public class TerritoryNestAttackCountdown : MonoBehaviour
     /// </summary>
     public void OnDestroy()
     {
+        RemoveCountdownListeners();
+    }
+
+    /// <summary>
+    /// Detaches this badge from the current countdown, if any.
+    /// </summary>
+    private void RemoveCountdownListeners()
+    {
+        if (countdown != null)
+        {
+            countdown.RemoveEventListener("EVENT_STARTED", this.OnCountdownStarted);
+            countdown.RemoveEventListener("EVENT_ENDED", this.OnCountdownEnded);
+            countdown.RemoveTickListener(this.OnCountdownTick);
+            countdown = null;
+        }
     }
 }
