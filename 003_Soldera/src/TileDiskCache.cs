@@ -255,11 +255,15 @@ public class TileDiskCache : ILifeCycleAware
     {
         if (this.state == CacheState.Error) return;
 
-        // Without an index file the state stays Initialising, because onComplete never runs, so
-        // addFile and disk writes do nothing until a Reset.
+        // Without an index file onComplete never runs, so an empty index is created and the cache
+        // is marked Ready here.
         if (!File.Exists(_cacheDbFileFullPath))
         {
             createCache();
+            if (this.state == CacheState.Initialising)
+            {
+                _state = CacheState.Ready;
+            }
             return;
         }
 
