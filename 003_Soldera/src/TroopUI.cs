@@ -394,7 +394,7 @@ public class TroopUI : MonoBehaviour, ITroopConfigurationListener
 	public void OnRefreshFillButton ()
 	{
 		// Locked troops never get fill labels or a fill button.
-		if (_troop.IsLocked == false) {
+		if (null != _slot && _troop.IsLocked == false) {
 			_fillTitle.text =  _localizer.GetLocalizedText("BUTTON_FILL_WITH", "FILL WITH") + " " + _slot.MissingSoldiersToFill (_troop.TroopType).ToString ();
 			_fillPrice.text = Math.Abs (_troop.RecruitPrice.GetUniqueItemValue () * _slot.MissingSoldiersToFill (_troop.TroopType)).ToString ();
 			_fillButton.gameObject.SetActive (_slot.CanFill (_troop.TroopType));
