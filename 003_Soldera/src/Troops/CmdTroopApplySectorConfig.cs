@@ -200,7 +200,7 @@ namespace Troops
 
 		public void OnTroopConfigurationConfirmResult(TroopConfigurationConfirmResult result, CallError error = null)
 		{
-			// Both fields must be set here; they are dereferenced without null checks below.
+			// The manager must be set here; it is dereferenced without a null check below.
 			var configManager = this._configManager;
 			var configListener = this._configListener;
 
@@ -219,7 +219,7 @@ namespace Troops
 				troop.Amount = _configWalletCopy.GetItem(CurrencyType.TROOP_CURRENCY).Amount;
 			}
 
-			configListener.OnTroopConfigurationConfirmResult(result);
+			if (configListener != null) configListener.OnTroopConfigurationConfirmResult(result);
 
 			// Si le serveur est injoignable on laisse le configurateur actif pour retente l'appel un peu plus tard
 			// Dans tout les autres cas on supprime le configurateur (succes, erreur client ou serveur, ...)
