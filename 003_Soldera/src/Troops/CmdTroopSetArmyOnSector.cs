@@ -77,7 +77,7 @@ namespace Troops
 			// away still finds it.
 			_evt = troopEventToController;
 			_sector = sector;
-			_cai = _callsMaker.AddCallAction(CallActionsUtility.Instance.BuildSetTroopArmyOnSector(_evt.SectorId, _evt.Army, _evt.ArmyOld, _evt.aboveFactionTag, _evt.aboveFactionSoldiersCount, _evt.underFactionTag, _evt.underFactionSoldiersCount), this);
+			_cai = _callsMaker.AddCallAction(CallActionsUtility.Instance.BuildSetTroopArmyOnSector(_sector.SectorId, _evt.Army, _evt.ArmyOld, _evt.aboveFactionTag, _evt.aboveFactionSoldiersCount, _evt.underFactionTag, _evt.underFactionSoldiersCount), this);
 		}
 
 		/// <summary>
