@@ -100,6 +100,8 @@ namespace Troops
 
 		private Countdown _countdown;
 
+		private Countdown _shieldCountdown;
+
 		private ICountdownProvider _countdownProvider;
 
 		private IDateProvider _dateProvider;
@@ -411,11 +413,11 @@ namespace Troops
 				{
 					return null;
 				}
-				if (_countdown != null)
+				if (_shieldCountdown != null)
 				{
-					return _countdown;
+					return _shieldCountdown;
 				}
-				return _countdown = _countdownProvider.GetCountdown(_dateProvider.SafeNowUTC, DateUtils.DateUTCFromTimestamp(_sector.ShieldEndTimestampUtc), false);
+				return _shieldCountdown = _countdownProvider.GetCountdown(_dateProvider.SafeNowUTC, DateUtils.DateUTCFromTimestamp(_sector.ShieldEndTimestampUtc), false);
 			}
 		}
 
@@ -805,6 +807,11 @@ namespace Troops
 				_countdown.RemoveEventListener("EVENT_ENDED", _onAttackCountdownEnded);
 				_countdown.Dispose();
 				_countdown = null;
+			}
+			if (_shieldCountdown != null)
+			{
+				_shieldCountdown.Dispose();
+				_shieldCountdown = null;
 			}
 			_countdownProvider = null;
 			_dateProvider = null;
