@@ -307,7 +307,8 @@ namespace Troops
         {
             get 
             {
-                return Description.Title;
+                Description description = Description;
+                return description == null ? null : description.Title;
             }
         }
         
