@@ -298,6 +298,21 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void TroopUpgradeEndedWhileAwayIsToBeViewedOnce()
+		{
+			// the soldiers' level 2 was bought an hour ago and took 600 s
+			_launch(saved => saved.troop_data.troops[0].level = new Dto.UserDataLevel { index = 1, start_time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3600000, time_sec = 600, viewed = true });
+			ITroopLogicManager troops = _game.Actor<ITroopLogicManager>();
+			ITroop soldier = troops.GetTroop(TroopType.SOLDIER);
+			Assert.False(troops.HasTroopCurrentlyUpgrading);
+			Assert.True(troops.HasTroopsToBeViewed);
+
+			Assert.True(troops.SetTroopViewed(soldier));
+
+			Assert.False(troops.HasTroopsToBeViewed);
+		}
+
+		[Fact]
 		public void DailyRewardIsCollectedOnceIntoTheWallet()
 		{
 			_launch();

@@ -209,7 +209,7 @@ namespace Troops
 			_checkConstructionTimer (troop);
 			// A troop whose upgrade is still running is not added here; it is added when the
 			// upgrade finishes.
-			if (!troop.IsViewed && !troop.IsUnderConstruction)
+			if (!troop.IsViewed && !troop.IsUnderConstruction && !_aTroopsToBeViewed.Contains (troop))
 				_aTroopsToBeViewed.Add (troop);
 			return troop;
 		}
@@ -342,7 +342,7 @@ namespace Troops
 
 			// The production start is when the upgrade ended: the running countdown's end if there
 			// is one, else start + duration. Example: start 1000000 ms, 60 s gives 1060000.
-			long troopStartUpgradeTimestamp = troop.Countdown == null ? troop.CurrentLevelConstructionStartTime + Convert.ToInt64 (troop.CurrentLevelConstructionDurationInSeconds * 1000) : DateUtils.GetTimestampUTC(troop.Countdown.GetEndDateTime());
+			long troopStartUpgradeTimestamp = troop.Countdown == null ? troop.CurrentLevelConstructionStartTime + Convert.ToInt64 ((troop.CurrentLevelConstructionDurationInSeconds > 0 ? troop.CurrentLevelConstructionDurationInSeconds : troop.LevelPrice.TimeInSeconds) * 1000) : DateUtils.GetTimestampUTC(troop.Countdown.GetEndDateTime());
 			// Start time and duration are cleared before _checkConstructionTimer so it drops the
 			// countdown instead of restarting it.
 			troop.CurrentLevelConstructionStartTime = 0;
