@@ -176,15 +176,15 @@ public class TroopsAttackUI :  CorePluginScript, ITroopConfigurationListener
 		
 		if (vehicle != null) 
 		{
-			// Level is the fallback when no active level exists, but the sprite line below reads
-			// ActiveLevel directly, so it needs ActiveLevel to be non-null.
+			// Level is the fallback when no active level exists, and the sprite line below reads
+			// the chosen level.
 			IVehicleLevel vehicleLevelData = (IVehicleLevel)vehicle.Level;
 			
 			if (vehicle.ActiveLevel != null) {
 				vehicleLevelData = vehicle.ActiveLevel;
 			}
 			
-			vehicleTransform.GetComponent<UISprite>().spriteName = vehicle.ActiveLevel.Description.Asset.Id;
+			vehicleTransform.GetComponent<UISprite>().spriteName = vehicleLevelData.Description.Asset.Id;
 			
 			vehicleMessage.gameObject.SetActive(true);
 			String levelName = vehicleLevelData.LevelName;
@@ -307,10 +307,11 @@ public class TroopsAttackUI :  CorePluginScript, ITroopConfigurationListener
 			Transform attackProperties = zombiesProperties.FindChild("Attack");
 			UIEvolveValues attackEvolveValues = attackProperties.GetComponent<UIEvolveValues>();
 			int attackValue = zombieAbilities.Attack;
-			// Abilities are totals, so they are divided by the army size to give a per-soldier
-			// figure; with 0 soldiers the raw total is kept so there is no division by zero. The
+			// Army abilities are totals, so they are divided by the army size to give a per-soldier
+			// figure; a boss's own abilities are shown as they are. With 0 soldiers the raw total is
+			// kept so there is no division by zero. The
 			// division is on integers, so 10 attack over 3 soldiers shows 3.
-			if (zombieArmy.TotalSoldiers > 0) {
+			if (enemy.EnemyType != EnemyType.ZOMBIE_BOSS && zombieArmy.TotalSoldiers > 0) {
 				attackValue = attackValue / zombieArmy.TotalSoldiers;
 			}
 			// Old and new are set to the same value so the enemy stats show without a change
@@ -321,7 +322,7 @@ public class TroopsAttackUI :  CorePluginScript, ITroopConfigurationListener
 			Transform defenseProperties = zombiesProperties.FindChild("Defense");
 			UIEvolveValues defenseEvolveValues = defenseProperties.GetComponent<UIEvolveValues>();
 			int defenseValue = zombieAbilities.Defense;
-			if (zombieArmy.TotalSoldiers > 0) {
+			if (enemy.EnemyType != EnemyType.ZOMBIE_BOSS && zombieArmy.TotalSoldiers > 0) {
 				defenseValue = defenseValue / zombieArmy.TotalSoldiers;
 			}
 			defenseEvolveValues.SetOldValue(defenseValue);
@@ -330,7 +331,7 @@ public class TroopsAttackUI :  CorePluginScript, ITroopConfigurationListener
 			Transform speedProperties = zombiesProperties.FindChild("Speed");
 			UIEvolveValues speedEvolveValues = speedProperties.GetComponent<UIEvolveValues>();
 			int speedValue = zombieAbilities.Speed;
-			if (zombieArmy.TotalSoldiers > 0) {
+			if (enemy.EnemyType != EnemyType.ZOMBIE_BOSS && zombieArmy.TotalSoldiers > 0) {
 				speedValue = speedValue / zombieArmy.TotalSoldiers;
 			}
 			speedEvolveValues.SetOldValue(speedValue);
