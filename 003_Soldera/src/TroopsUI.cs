@@ -450,8 +450,9 @@ public partial class TroopsUI : Scene, SOLDERA.UI.IPopupListener, TutorialPanelP
         else
         {
             sectorTroopConfigurationManager = Plugin.Instance.GetGameActor<ITroopLogicProvider>().SectorConfigurator;
-            // Unlike the territory branch, nothing is removed first; a second activation on this
-            // path could register the handler again.
+            // As in the territory branch, the listener is removed before it is added, so repeated
+            // activations never register it twice.
+            sectorTroopConfigurationManager.RemoveEventListener("EVT_TROOP_CONF_DISPOSED", OnDisposeConfigurationSector);
             sectorTroopConfigurationManager.AddEventListener("EVT_TROOP_CONF_DISPOSED", OnDisposeConfigurationSector);
 
             // When the sector configurator is not ready, everything is hidden behind a busy popup.
