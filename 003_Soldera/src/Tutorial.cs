@@ -85,12 +85,16 @@ public class Tutorial : MonoBehaviour
         Debug.Log ("Mask created");
         buffer = RenderTexture.GetTemporary(maskTexture.width, maskTexture.height, 24, RenderTextureFormat.Default);
         blurMaterial.SetVector ("offset", Vector2.right);
+        Graphics.Blit (src, buffer, blurMaterial);
         blurMaterial.SetVector ("offset", Vector2.up);
+        Graphics.Blit (buffer, dest, blurMaterial);
         for (int i = 0; i < 5; i++) {
             blurMaterial.SetVector ("offset", Vector2.right);
+            Graphics.Blit (dest, buffer, blurMaterial);
             blurMaterial.SetVector ("offset", Vector2.up);
+            Graphics.Blit (buffer, dest, blurMaterial);
         }
-        buffer.Release ();
+        RenderTexture.ReleaseTemporary (buffer);
 
     }
     private void Update()
