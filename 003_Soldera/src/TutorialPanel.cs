@@ -953,11 +953,13 @@ public class TutorialPanel : MonoBehaviour, IBubbleListener, IPopupListener
 
     /// <summary>
     /// Clears the tile so the tile-camera branch in LoadFocusArrowOn is not taken for a plain world
-    /// position. delayTransform is left as it is.
+    /// position. delayTransform is cleared so an earlier followed transform is not used.
     /// </summary>
     public void FocusArrowOn(Vector3 wordPosition, float angle, string text, float delay)
 
     {
+
+        delayTransform = null;
 
         delayTileCoordinate = null;
 
@@ -2687,6 +2689,8 @@ public class TutorialPanel : MonoBehaviour, IBubbleListener, IPopupListener
                     focusDelay == null ? DELAY_FOCUS : focusDelay.Value);
 
             } else if (focusPosition != null && focusSize != null) {
+
+                delayTransform = null;
 
                 FocusArrowOn(focusPosition.Value, focusSize.Value,
 
