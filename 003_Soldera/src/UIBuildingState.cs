@@ -23,7 +23,7 @@ public class UIBuildingState : MonoBehaviour
 	private Material activeWithBorderMaterial;
     private Material deactiveMaterial;
 
-    private bool isShouldUpdate;
+    private bool isShouldUpdate = true;
     
 	// Use this for initialization
     public void Awake()
