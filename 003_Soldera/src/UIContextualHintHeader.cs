@@ -107,16 +107,6 @@ public class UIContextualHintHeader : MonoBehaviour {
 		// Events Connection
 		__zombieAttackProvider = Plugin.Instance.GetGameActor<ZombieAttacks.IZombieAttackGlobalManager>();
 
-
-		// In warning mode the object destroys itself before any child is looked up, so the fields
-		// stay null and CreateContextualHints returns a reference to an object that is being
-		// destroyed.
-		if(__zombieAttackProvider.IsInWarningMode)
-		{
-			Hide();
-			return;
-		}
-
 		// Tree Views
 		root = this.gameObject.transform;
 		NGUIUtility.GetInstance().RelateParentChild(
@@ -161,6 +151,14 @@ public class UIContextualHintHeader : MonoBehaviour {
 
 		// Refresh UI Screen size on Awake (initialization)
 		NGUIUtility.GetInstance().RefreshScreenSize();
+
+		// In warning mode the object destroys itself once its children are looked up, so the
+		// reference CreateContextualHints returns stays usable until the destroy completes.
+		if(__zombieAttackProvider.IsInWarningMode)
+		{
+			Destroy(gameObject);
+			return;
+		}
 	}
 
 	public Vector3 GetDefaultPosition() {
