@@ -360,7 +360,7 @@ public class UIContextualHints : MonoBehaviour {
 	private void ShowButton() {
 		// Animate the Bubble changing the Anchor
 		float difference = bubbleWidget.bottomAnchor.absolute - bubbleDefaultBottomAnchor;
-		bubbleWidget.bottomAnchor.absolute = -(int) bubbleDefaultBottomAnchor;
+		bubbleWidget.bottomAnchor.absolute = (int) bubbleDefaultBottomAnchor;
 		bubbleWidget.height += (int) difference;
 		
 		// Then change bubble's position to adjust to top anchor
