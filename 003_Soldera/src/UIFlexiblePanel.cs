@@ -162,14 +162,17 @@ public class UIFlexiblePanel : MonoBehaviour
 		{
 			tweenHeight.StopAllCoroutines();
 			tweenHeight.ResetToBeginning();
+			tweenHeight.enabled = false;
 		}
 
 		if (tweenRotate != null)
 		{
 			tweenRotate.StopAllCoroutines();
 			tweenRotate.ResetToBeginning();
+			tweenRotate.enabled = false;
 		}
 		
+		isAnimating = false;
 		isCollapsed = collapsed;
 		if (isCollapsed)
 		{
@@ -320,6 +323,10 @@ public class UIFlexiblePanel : MonoBehaviour
 	{
 		isAnimating = false;
 
+		// Flips the state instead of reading the direction, so it depends on each tween finish
+		// matching exactly one Collapse or Expand.
+		isCollapsed = !isCollapsed;
+
 		if (tweenHeight.direction == AnimationOrTween.Direction.Reverse && OnDidExpand != null)
 		{
 			OnDidExpand(this);
@@ -328,10 +335,6 @@ public class UIFlexiblePanel : MonoBehaviour
 		{
 			OnDidCollapse(this);
 		}
-		
-		// Flips the state instead of reading the direction, so it depends on each tween finish
-		// matching exactly one Collapse or Expand.
-		isCollapsed = !isCollapsed;
 		
 		if (alignContent != null)
 		{
