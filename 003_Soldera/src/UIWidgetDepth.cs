@@ -70,17 +70,18 @@ public class UIWidgetDepth : MonoBehaviour {
 		}
 		
 		// Without an explicit reference the parent is used; with neither, nothing changes.
-		if (null == respect) {
+		Transform reference = respect;
+		if (null == reference) {
 			
-			respect = root.parent;			
-			if (null == respect) {
+			reference = root.parent;
+			if (null == reference) {
 				return;
 			}
 			
 		}
 		
 		UIWidget root_widget	= root.GetComponent<UIWidget>();
-		UIWidget respect_widget = respect.GetComponent<UIWidget>();
+		UIWidget respect_widget = reference.GetComponent<UIWidget>();
 		
 		if (null != root_widget && null != respect_widget) {		   
 			
