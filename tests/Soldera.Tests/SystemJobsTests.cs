@@ -156,8 +156,7 @@ namespace Soldera.Tests
 			Assert.True(_game.RunUntil(() => _game.Logged("SET_BACKUP ok") > 0 && _savedOnDevice().saved_on_server));
 			UserBackup saved = _savedOnDevice().backup;
 			Assert.Equal("Bob", saved.username);
-			// The music switch is kept as the game reads it back: the manager's off mode.
-			Assert.True(saved.settings_data.music_on);
+			Assert.False(saved.settings_data.music_on);
 		}
 
 		[Fact]

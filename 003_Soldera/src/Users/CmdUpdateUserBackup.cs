@@ -304,8 +304,8 @@ namespace Users {
 			if(null == bup.settings_data) {
 				bup.settings_data = new UserSettingData();
 			}
-			bup.settings_data.music_on = _musicManager.IsInOffMode;
-			bup.settings_data.sound_fx_on = _soundFxManager.IsInOffMode;
+			bup.settings_data.music_on = !_musicManager.IsInOffMode;
+			bup.settings_data.sound_fx_on = !_soundFxManager.IsInOffMode;
 			// The notifications flag is always written as true, whatever the scheduler's state.
 			bup.settings_data.notifs_on = true;
 			bup.settings_data.notification_settings = _notifs.UserData.ToDto();
