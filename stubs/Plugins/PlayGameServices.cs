@@ -72,6 +72,9 @@ public static class PlayGameServices
 		return null;
 	}
 
+	public static void signOut() {
+	}
+
 	public static void authenticate() {
 		GPGManager.authenticationFailed("unavailable");
 	}

@@ -72,6 +72,7 @@ namespace Users
 				return false;
 			}
 			_onPlayerLoggedOut();
+			PlayGameServices.signOut();
 			return true;
 		}
 
