@@ -344,9 +344,12 @@ namespace Users
                 return false;
             }
             long fightId = fight.fight_uuid;
+            if (_dCollectedFightsIdsTmp.ContainsKey(fightId)) {
+                return false;
+            }
             if(IsFightCollected(fightId)){
-                // Throws if the same collected fight id is fed twice in one pass, because it is
-                // then missing from the main set and Add repeats.
+                // The id moves to the tmp set, where a later feed of it in the same pass finds
+                // it.
                 _dCollectedFightsIdsTmp.Add(fightId,1);
                 _dCollectedFightsIds.Remove(fightId);
                 return false;
