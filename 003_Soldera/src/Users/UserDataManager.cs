@@ -86,7 +86,11 @@ namespace Users
             // The defaults may already be loaded before this listener was added, in which case no
             // event will come and the build is done directly.
             if (_dbDefaultManager.IsDbLoaded == true)
+            {
+                _defaultUserHasBeenLoadedOnce = true;
                 _buildDefaultUser(_dbDefaultManager.GetDb<UserBackup>());
+                _checkReady();
+            }
         }
 
         /// <summary>
