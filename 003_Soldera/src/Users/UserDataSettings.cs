@@ -27,7 +27,7 @@ namespace  Users
         }
 
         /// <summary>
-        /// Throws when NotificationSettings is null, as after FromDto(null).
+        /// Leaves notification_settings null when NotificationSettings is null, as after FromDto(null).
         /// </summary>
         public UserSettingData ToDto()
         {
@@ -36,7 +36,7 @@ namespace  Users
                 music_on = IsMusicOn,
                 sound_fx_on = IsSoundFxOn,
                 notifs_on = IsNotifsOn,
-                notification_settings = NotificationSettings.ToDto(),
+                notification_settings = NotificationSettings?.ToDto(),
             };
         }
 
