@@ -31,15 +31,15 @@ namespace Users
 		}
 		
 		/// <summary>
-		/// Throws if TravelPrice is null; FromDto leaves it null whenever the DTO has no travel
-		/// price.
+		/// Leaves travel_price null if TravelPrice is null; FromDto leaves it null whenever the
+		/// DTO has no travel price.
 		/// </summary>
 		public UserVehicleComing ToDto()
 		{
 			return new UserVehicleComing()
 				{
 					territory_id_from = TerritoryIdFrom,
-					travel_price = TravelPrice.ToDto()
+					travel_price = null == TravelPrice ? null : TravelPrice.ToDto()
 				};
 		}
 	}
