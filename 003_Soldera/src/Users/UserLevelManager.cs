@@ -97,6 +97,8 @@ namespace Users {
 			// A non-negative diff means the current level is complete; diff is the overflow.
 			var diff = currentLevel.RunningXp - currentLevel.TotalXp;
 
+			xpDispatchDelay = dispatchDelay;
+
 			if (diff >= 0) {
 				if (HasNextLevel) {
 					computeLevelUp (diff);
@@ -105,8 +107,6 @@ namespace Users {
 					currentLevel.RunningXp = currentLevel.TotalXp;
 				}
 			}
-
-			xpDispatchDelay = dispatchDelay;
 
 			if (!isDispatchingLevelUp)
 				DispatchUpdate (UserLevelEvent.EVT_USER_XP_UP);
@@ -233,7 +233,7 @@ namespace Users {
 		}
 
 		private void build() {
-			if(!backupProvider.IsReady) {return;}
+			if(!backupProvider.IsReady || xpLevels.Count == 0) {return;}
 
 			var levelsData = backupProvider.UserBackup.XpLevelsData;
 			int levelIndex = 0;
