@@ -117,8 +117,8 @@ namespace ZombieAttacks
                 }
             }
 
-            // Passes the troop count of the last fight only, not the running lostTroops total.
-            addDefeatedBuildings(new DefeatedBuildingsReport(defBuildingsIdsAndInfluence, lostTroopsOnBuilding));
+            // Passes the running lostTroops total across all fights.
+            addDefeatedBuildings(new DefeatedBuildingsReport(defBuildingsIdsAndInfluence, lostTroops));
 
             lostInfluenceOnBuilding = 0;
 
