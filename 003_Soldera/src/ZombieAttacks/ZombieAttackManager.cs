@@ -84,9 +84,9 @@ namespace ZombieAttacks
         public IZombieAttackReport Report { get { return report; } }
 
         /// <summary>
-        /// Returns the live merged report, not lastAppliedReport.
+        /// Returns the stored snapshot of the last applied report.
         /// </summary>
-        public IZombieAttackReport LastAppliedReport { get { return report; } }
+        public IZombieAttackReport LastAppliedReport { get { return lastAppliedReport; } }
 
         public bool HasUnseenAppliedReport { get { return hasUnseenAppliedReport; } }
 
