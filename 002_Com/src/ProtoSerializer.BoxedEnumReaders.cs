@@ -12,7 +12,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     /// object, so a caller can reach any enum reader through one method shape. Every method below
     /// follows the same pattern, with only the enum type changed.
     /// </summary>
-    internal static object _0(object value, ProtoReader reader)
+    internal static object ReadBoxedActionType(object value, ProtoReader reader)
     {
         // This check has to come first. Unboxing a null object into a value type throws
         // NullReferenceException, so a null value never reaches the cast below.
@@ -28,11 +28,11 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// Same null-to-default rule as _0, applied to SocialIdType. Callers must use the returned
-    /// object: a boxed enum is never changed in place, so the value passed in does not reflect what
-    /// was read.
+    /// Same null-to-default rule as ReadBoxedActionType, applied to SocialIdType. Callers must use
+    /// the returned object: a boxed enum is never changed in place, so the value passed in does not
+    /// reflect what was read.
     /// </summary>
-    internal static object _5(object value, ProtoReader reader)
+    internal static object ReadBoxedSocialIdType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -41,7 +41,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(SocialIdType), reader);
     }
 
-    internal static object _14(object value, ProtoReader reader)
+    internal static object ReadBoxedDbType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -50,7 +50,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(DbType), reader);
     }
 
-    internal static object _57(object value, ProtoReader reader)
+    internal static object ReadBoxedIapStatus(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -59,7 +59,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(IapStatus), reader);
     }
 
-    internal static object _111(object value, ProtoReader reader)
+    internal static object ReadBoxedAnalyticsEventType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -68,7 +68,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(AnalyticsEventType), reader);
     }
 
-    internal static object _155(object value, ProtoReader reader)
+    internal static object ReadBoxedTaskType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -77,7 +77,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TaskType), reader);
     }
 
-    internal static object _159(object value, ProtoReader reader)
+    internal static object ReadBoxedScoutedResultType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -86,7 +86,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(ScoutedResultType), reader);
     }
 
-    internal static object _178(object value, ProtoReader reader)
+    internal static object ReadBoxedQuestType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -95,7 +95,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(QuestType), reader);
     }
 
-    internal static object _208(object value, ProtoReader reader)
+    internal static object ReadBoxedTutorialsLinearSectionType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -104,7 +104,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TutorialsLinearSectionType), reader);
     }
 
-    internal static object _209(object value, ProtoReader reader)
+    internal static object ReadBoxedTutorialsLinearStepType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -113,7 +113,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TutorialsLinearStepType), reader);
     }
 
-    internal static object _210(object value, ProtoReader reader)
+    internal static object ReadBoxedTutorialId(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -122,7 +122,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TutorialId), reader);
     }
 
-    internal static object _216(object value, ProtoReader reader)
+    internal static object ReadBoxedNotificationId(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -131,7 +131,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(NotificationId), reader);
     }
 
-    internal static object _219(object value, ProtoReader reader)
+    internal static object ReadBoxedShopCategory(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -140,7 +140,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(ShopCategory), reader);
     }
 
-    internal static object _220(object value, ProtoReader reader)
+    internal static object ReadBoxedShopProductHighlightType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -149,7 +149,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(ShopProductHighlightType), reader);
     }
 
-    internal static object _225(object value, ProtoReader reader)
+    internal static object ReadBoxedLevelType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -158,7 +158,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(LevelType), reader);
     }
 
-    internal static object _230(object value, ProtoReader reader)
+    internal static object ReadBoxedSpecialtyType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -167,7 +167,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(SpecialtyType), reader);
     }
 
-    internal static object _236(object value, ProtoReader reader)
+    internal static object ReadBoxedEnemyType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -176,7 +176,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(EnemyType), reader);
     }
 
-    internal static object _243(object value, ProtoReader reader)
+    internal static object ReadBoxedVehicleCategType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -185,7 +185,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(VehicleCategType), reader);
     }
 
-    internal static object _254(object value, ProtoReader reader)
+    internal static object ReadBoxedAnalyticsClientTutoLinEventType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -194,7 +194,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(AnalyticsClientTutoLinEventType), reader);
     }
 
-    internal static object _284(object value, ProtoReader reader)
+    internal static object ReadBoxedTerritoryNextState(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -203,7 +203,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TerritoryNextState), reader);
     }
 
-    internal static object _296(object value, ProtoReader reader)
+    internal static object ReadBoxedLocationState(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -212,7 +212,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(LocationState), reader);
     }
 
-    internal static object _297(object value, ProtoReader reader)
+    internal static object ReadBoxedLocationMode(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -221,7 +221,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(LocationMode), reader);
     }
 
-    internal static object _307(object value, ProtoReader reader)
+    internal static object ReadBoxedResourceType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -230,7 +230,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(ResourceType), reader);
     }
 
-    internal static object _312(object value, ProtoReader reader)
+    internal static object ReadBoxedPlatform(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -239,7 +239,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(Platform), reader);
     }
 
-    internal static object _313(object value, ProtoReader reader)
+    internal static object ReadBoxedCurrencyType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -248,7 +248,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(CurrencyType), reader);
     }
 
-    internal static object _314(object value, ProtoReader reader)
+    internal static object ReadBoxedVehicleType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -257,7 +257,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(VehicleType), reader);
     }
 
-    internal static object _315(object value, ProtoReader reader)
+    internal static object ReadBoxedTroopType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -266,7 +266,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(TroopType), reader);
     }
 
-    internal static object _318(object value, ProtoReader reader)
+    internal static object ReadBoxedFighterType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -275,7 +275,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(FighterType), reader);
     }
 
-    internal static object _324(object value, ProtoReader reader)
+    internal static object ReadBoxedRole(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -284,7 +284,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(Role), reader);
     }
 
-    internal static object _325(object value, ProtoReader reader)
+    internal static object ReadBoxedRecruitmentType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -293,7 +293,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(RecruitmentType), reader);
     }
 
-    internal static object _328(object value, ProtoReader reader)
+    internal static object ReadBoxedMessageType(object value, ProtoReader reader)
     {
         if (value != null)
         {
@@ -302,7 +302,7 @@ public sealed partial class ProtoSerializer : ProtoBuf.Meta.TypeModel
         return ProtoSerializer.Read(default(MessageType), reader);
     }
 
-    internal static object _334(object value, ProtoReader reader)
+    internal static object ReadBoxedFactionFightResultType(object value, ProtoReader reader)
     {
         if (value != null)
         {

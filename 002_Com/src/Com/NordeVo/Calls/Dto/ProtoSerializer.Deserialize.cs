@@ -19,12 +19,12 @@ namespace Com.NordeVo.Calls.Dto {
             // A few keys go to helpers that take the untyped value instead of a cast Read
             // overload, so no cast happens here for those keys. They keep their place in the
             // numbering like every other case.
-            case 0: return _0(value, source);
+            case 0: return ReadBoxedActionType(value, source);
             case 1: return Read((CallQuery)value, source);
             case 2: return Read((CallResponse)value, source);
             case 3: return Read((KinesisCallWrapper)value, source);
             case 4: return Read((Inject)value, source);
-            case 5: return _5(value, source);
+            case 5: return ReadBoxedSocialIdType(value, source);
             case 6: return Read((SocialId)value, source);
             // From here on, a call usually has its input type (CAI...) followed by its output type
             // (CAO...). Message types nested in those calls sit where the model lists them, which
@@ -38,7 +38,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 11: return Read((CAOGetToken)value, source);
             case 12: return Read((CAIGetTerritories)value, source);
             case 13: return Read((CAOGetTerritories)value, source);
-            case 14: return _14(value, source);
+            case 14: return ReadBoxedDbType(value, source);
             case 15: return Read((DbVersion)value, source);
             case 16: return Read((CAIGetDbs)value, source);
             case 17: return Read((CAOGetDbs)value, source);
@@ -81,7 +81,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 54: return Read((CAOGetNewTasks)value, source);
             case 55: return Read((CAIVerifyIap)value, source);
             case 56: return Read((CAOVerifyIap)value, source);
-            case 57: return _57(value, source);
+            case 57: return ReadBoxedIapStatus(value, source);
             case 58: return Read((CAIAttackZombieTask)value, source);
             case 59: return Read((CAOAttackZombieTask)value, source);
             case 60: return Read((CAIGetDailyRewards)value, source);
@@ -135,7 +135,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 108: return Read((CAISendAnalytics)value, source);
             case 109: return Read((CAOSendAnalytics)value, source);
             case 110: return Read((AnalyticsEvent)value, source);
-            case 111: return _111(value, source);
+            case 111: return ReadBoxedAnalyticsEventType(value, source);
             case 112: return Read((AnalyticsParam)value, source);
             case 113: return Read((Faction)value, source);
             case 114: return Read((CAIGetFactions)value, source);
@@ -179,13 +179,13 @@ namespace Com.NordeVo.Calls.Dto {
             case 152: return Read((CAOGetScoutedTerritoryResultTutorial)value, source);
             case 153: return Read((CAIAttackHostileTerritoryTutorial)value, source);
             case 154: return Read((CAOAttackHostileTerritoryTutorial)value, source);
-            case 155: return _155(value, source);
+            case 155: return ReadBoxedTaskType(value, source);
             // The full namespace ties this case to the Dto Task type, whatever other Task types
             // the usings bring into scope.
             case 156: return Read((Com.NordeVo.Calls.Dto.Task)value, source);
             case 157: return Read((ZombieAttack)value, source);
             case 158: return Read((LostTerritory)value, source);
-            case 159: return _159(value, source);
+            case 159: return ReadBoxedScoutedResultType(value, source);
             case 160: return Read((FightTurnResults)value, source);
             case 161: return Read((FightTurn)value, source);
             case 162: return Read((FighterState)value, source);
@@ -204,7 +204,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 175: return Read((Grade)value, source);
             case 176: return Read((GradeSubdivision)value, source);
             case 177: return Read((QuestsDb)value, source);
-            case 178: return _178(value, source);
+            case 178: return ReadBoxedQuestType(value, source);
             case 179: return Read((QuestsList)value, source);
             case 180: return Read((Quest)value, source);
             case 181: return Read((QuestParamCountScout)value, source);
@@ -234,42 +234,42 @@ namespace Com.NordeVo.Calls.Dto {
             case 205: return Read((FactionSectorLeaderReward)value, source);
             case 206: return Read((FactionUserRights)value, source);
             case 207: return Read((TutorialsDb)value, source);
-            case 208: return _208(value, source);
-            case 209: return _209(value, source);
-            case 210: return _210(value, source);
+            case 208: return ReadBoxedTutorialsLinearSectionType(value, source);
+            case 209: return ReadBoxedTutorialsLinearStepType(value, source);
+            case 210: return ReadBoxedTutorialId(value, source);
             case 211: return Read((LinearTutorialDb)value, source);
             case 212: return Read((LinearTutorialSection)value, source);
             case 213: return Read((LinearTutorialStep)value, source);
             case 214: return Read((NotificationsDb)value, source);
             case 215: return Read((NotificationData)value, source);
-            case 216: return _216(value, source);
+            case 216: return ReadBoxedNotificationId(value, source);
             case 217: return Read((Currency)value, source);
             case 218: return Read((ShopDb)value, source);
-            case 219: return _219(value, source);
-            case 220: return _220(value, source);
+            case 219: return ReadBoxedShopCategory(value, source);
+            case 220: return ReadBoxedShopProductHighlightType(value, source);
             case 221: return Read((ShopProduct)value, source);
             case 222: return Read((PromoData)value, source);
             case 223: return Read((Abilities)value, source);
             case 224: return Read((LevelPrice)value, source);
-            case 225: return _225(value, source);
+            case 225: return ReadBoxedLevelType(value, source);
             case 226: return Read((LevelConstraint)value, source);
             case 227: return Read((UserLevel)value, source);
             case 228: return Read((BuildingLevel)value, source);
             case 229: return Read((FighterDef)value, source);
-            case 230: return _230(value, source);
+            case 230: return ReadBoxedSpecialtyType(value, source);
             case 231: return Read((SpecialtyDef)value, source);
             case 232: return Read((Specialty)value, source);
             case 233: return Read((TroopLevel)value, source);
             case 234: return Read((Troop)value, source);
             case 235: return Read((ZombieBoss)value, source);
-            case 236: return _236(value, source);
+            case 236: return ReadBoxedEnemyType(value, source);
             case 237: return Read((Enemy)value, source);
             case 238: return Read((Asset)value, source);
             case 239: return Read((LocalizationSet)value, source);
             case 240: return Read((Description)value, source);
             case 241: return Read((TroopDb)value, source);
             case 242: return Read((BuildingDb)value, source);
-            case 243: return _243(value, source);
+            case 243: return ReadBoxedVehicleCategType(value, source);
             case 244: return Read((VehicleCateg)value, source);
             case 245: return Read((VehicleMaxCount)value, source);
             case 246: return Read((VehicleLevel)value, source);
@@ -280,7 +280,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 251: return Read((CheatData)value, source);
             case 252: return Read((RateThisAppCycleData)value, source);
             case 253: return Read((UserAnalyticsData)value, source);
-            case 254: return _254(value, source);
+            case 254: return ReadBoxedAnalyticsClientTutoLinEventType(value, source);
             case 255: return Read((UserNotificationSetting)value, source);
             case 256: return Read((UserTutorialData)value, source);
             case 257: return Read((UserTutorialDataLinear)value, source);
@@ -310,7 +310,7 @@ namespace Com.NordeVo.Calls.Dto {
             case 281: return Read((UserTroopData)value, source);
             case 282: return Read((UserTerritoriesData)value, source);
             case 283: return Read((UserTerritoryScouted)value, source);
-            case 284: return _284(value, source);
+            case 284: return ReadBoxedTerritoryNextState(value, source);
             case 285: return Read((UserTerritoryLoading)value, source);
             case 286: return Read((UserTerritoryHostileTroopsComing)value, source);
             case 287: return Read((UserTerritoryOwned)value, source);
@@ -322,8 +322,8 @@ namespace Com.NordeVo.Calls.Dto {
             case 293: return Read((UserTerritoryHostileTroopsArrived)value, source);
             case 294: return Read((UserTasksList)value, source);
             case 295: return Read((UserVehicleComing)value, source);
-            case 296: return _296(value, source);
-            case 297: return _297(value, source);
+            case 296: return ReadBoxedLocationState(value, source);
+            case 297: return ReadBoxedLocationMode(value, source);
             case 298: return Read((UserLocationData)value, source);
             case 299: return Read((MapTilesDb)value, source);
             case 300: return Read((MapTileFile)value, source);
@@ -333,34 +333,34 @@ namespace Com.NordeVo.Calls.Dto {
             case 304: return Read((PlayerLocalTerritoryInfo)value, source);
             case 305: return Read((BuildingInfo)value, source);
             case 306: return Read((BuildingResourceInfo)value, source);
-            case 307: return _307(value, source);
+            case 307: return ReadBoxedResourceType(value, source);
             case 308: return Read((TroopInfo)value, source);
             case 309: return Read((AnalyticsPayload)value, source);
             case 310: return Read((Leaderboard)value, source);
             case 311: return Read((FactionChat)value, source);
-            case 312: return _312(value, source);
-            case 313: return _313(value, source);
-            case 314: return _314(value, source);
-            case 315: return _315(value, source);
+            case 312: return ReadBoxedPlatform(value, source);
+            case 313: return ReadBoxedCurrencyType(value, source);
+            case 314: return ReadBoxedVehicleType(value, source);
+            case 315: return ReadBoxedTroopType(value, source);
             case 316: return Read((TroopUnit)value, source);
             case 317: return Read((TroopArmy)value, source);
-            case 318: return _318(value, source);
+            case 318: return ReadBoxedFighterType(value, source);
             case 319: return Read((FighterId)value, source);
             case 320: return Read((WalletItem)value, source);
             case 321: return Read((Wallet)value, source);
             case 322: return Read((GeoCoord)value, source);
             case 323: return Read((UserInfo)value, source);
-            case 324: return _324(value, source);
-            case 325: return _325(value, source);
+            case 324: return ReadBoxedRole(value, source);
+            case 325: return ReadBoxedRecruitmentType(value, source);
             case 326: return Read((Sector)value, source);
             case 327: return Read((FactionLightData)value, source);
-            case 328: return _328(value, source);
+            case 328: return ReadBoxedMessageType(value, source);
             case 329: return Read((ChatMessage)value, source);
             case 330: return Read((LabelValue)value, source);
             case 331: return Read((LocalizedLabels)value, source);
             case 332: return Read((FactionFightSnapshotFactionData)value, source);
             case 333: return Read((FactionFightSnapshotFightStats)value, source);
-            case 334: return _334(value, source);
+            case 334: return ReadBoxedFactionFightResultType(value, source);
             case 335: return Read((FactionFightSnapshot)value, source);
             case 336: return Read((FactionFightPlayersDetails)value, source);
             }
