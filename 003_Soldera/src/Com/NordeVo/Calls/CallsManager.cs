@@ -875,7 +875,7 @@ namespace Com.NordeVo.Calls
 				
 			private Com.NordeVo.Core.Event.IEventDispatcher _frontDispatcher;
 			
-			private List<CallAction> _a;
+			private List<CallAction> _aActions;
 			
 			private Dictionary<string, CallAction> _hById;
 			
@@ -891,7 +891,7 @@ namespace Com.NordeVo.Calls
 			{
 				_frontDispatcher = frontDispatcher;
 				
-				_a = new List<CallAction> ();
+				_aActions = new List<CallAction> ();
 				_hById = new Dictionary<string, CallAction> ();
 				_hByType = new Dictionary<ActionType, CallAction> ();
 				
@@ -901,13 +901,13 @@ namespace Com.NordeVo.Calls
 			
 			public int Count {
 				get {
-					return _a.Count;
+					return _aActions.Count;
 				}
 			}
 			
 			public List<CallAction> CallActions {
 				get {
-					return _a;
+					return _aActions;
 				}
 			}
 			
@@ -925,7 +925,7 @@ namespace Com.NordeVo.Calls
 				if (action == null)
 					return;
 				
-				_a.Add (action);
+				_aActions.Add (action);
 				
 				// Dictionary.Add throws on a duplicate type or id. AddCallAction in the manager
 				// merges same-type actions so the type never repeats.
@@ -970,12 +970,12 @@ namespace Com.NordeVo.Calls
 				
 
                 int i;
-				int length = _a.Count;
+				int length = _aActions.Count;
 				
 				res.actions = new List<CallActionIn>();
 				
 				for (i = 0; i < length; i++) {
-					res.actions.Add(_a[i].CAI);
+					res.actions.Add(_aActions[i].CAI);
 				}
 				
 				res.inject = inject;
@@ -985,9 +985,9 @@ namespace Com.NordeVo.Calls
 			
 			public void SortActions()
 			{
-				if (_a == null) return;
+				if (_aActions == null) return;
 				
-				_a.Sort(_actionsSorter);
+				_aActions.Sort(_actionsSorter);
 			}
 			
 			/// <summary>
@@ -1025,8 +1025,8 @@ namespace Com.NordeVo.Calls
 				
 				int i;
                 int j;
-				for (i = 0; i < _a.Count; i++) {
-					ca = _a[i];
+				for (i = 0; i < _aActions.Count; i++) {
+					ca = _aActions[i];
 
 					if (ca.Handlers == null)
 						continue;
@@ -1119,9 +1119,9 @@ namespace Com.NordeVo.Calls
 				
 				// Any action the server did not answer gets error 2001, so each handler is always
 				// notified once per call.
-				if (resolved.Count < _a.Count) {
-					for (i = 0; i < _a.Count; i++) {
-						ca = _a [i];
+				if (resolved.Count < _aActions.Count) {
+					for (i = 0; i < _aActions.Count; i++) {
+						ca = _aActions [i];
 
 						if (ca.Handlers == null || resolved.Contains (ca)) continue;
 							
@@ -1139,7 +1139,7 @@ namespace Com.NordeVo.Calls
 			
 			public void Dispose ()
 			{
-				_a.Clear ();
+				_aActions.Clear ();
 				_hById.Clear ();
 				_hByType.Clear ();
 			}
