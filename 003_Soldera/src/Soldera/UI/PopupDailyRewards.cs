@@ -104,7 +104,7 @@ namespace SOLDERA.UI
 			// The popup can only be left through Collect or Escape, never by tapping outside it.
 			SetCancelOnTouchBackground(false);
 
-			//	Patch size popup (Issue 9747)
+			//	Patch size popup
 			float currentCameraAspect = SOLDERA.Utility.NGUIUtility.GetInstance().GetCamera().aspect;
 
 			// Narrow screens (aspect below 1.4, such as 4:3 at 1.33) get fixed anchor offsets on
