@@ -83,7 +83,7 @@ namespace Soldera.Tests
 			Assert.True(_game.RunUntil(() => hostile.TerritoryStateType == TerritoryStateType.HOSTILE_ZONE_TROOPS_ARRIVED));
 		}
 
-		// 3.24 Location and HQ placement
+		// Location and HQ placement
 		[Fact]
 		public void AutoLocateWithoutGpsFallsBackToManualAndThePlacementGetsTheServerTimeZone()
 		{
@@ -137,7 +137,7 @@ namespace Soldera.Tests
 			Assert.Equal(1, updates);
 		}
 
-		// 3.2 Map browsing: other players
+		// Map browsing: other players
 		[Fact]
 		public void NearbyPlayerShowsOnTheMapOnceThePlayerIsPlacedAndCanBeSelected()
 		{
@@ -156,7 +156,7 @@ namespace Soldera.Tests
 			Assert.Same(Map.PlayersOnMap[0], Map.SelectedPlayer);
 		}
 
-		// 3.3 Scouting
+		// Scouting
 		[Fact]
 		public void ScoutSentToATerritoryBringsBackItsEnemyAndReward()
 		{
@@ -224,7 +224,7 @@ namespace Soldera.Tests
 			Assert.Contains("GET_SCOUTED_TERRITORY_RESULT ok", _game.Server.Log);
 		}
 
-		// 3.4 Attacking a territory
+		// Attacking a territory
 		[Fact]
 		public void SoldiersSentToAHostileZoneWinItAndLeaveItClean()
 		{
@@ -272,7 +272,7 @@ namespace Soldera.Tests
 			Assert.Equal(cc1, _game.Amount(CurrencyType.CONSTRUCTION_CURRENCY_1));
 		}
 
-		// 3.8 Troops on a territory
+		// Troops on a territory
 		[Fact]
 		public void SoldiersRecruitedOnABuildingStopAtItsCapAndLandInTheArmyTheServerGets()
 		{
@@ -294,7 +294,7 @@ namespace Soldera.Tests
 			Assert.Equal(250, _game.Amount(CurrencyType.TROOP_CURRENCY));
 		}
 
-		// 3.6 Buildings on territories
+		// Buildings on territories
 		/// <summary>The returning player's saved game with a clean zone at (102, 41) and this much CC1, launched.</summary>
 		Territory LaunchWithCleanZone(int cc1 = 1000)
 		{

@@ -91,7 +91,7 @@ namespace Soldera.Tests
 			return CallActionsUtility.Instance.BuildEditFaction("", recruitment, 3, null, name, "FR");
 		}
 
-		// 3.10 ------------------------------------------------------------------------------------
+		// Factions --------------------------------------------------------------------------------
 
 		[Fact]
 		public void FactionLeaderInvitesAPlayerWhoThenShowsAmongTheMembers()
@@ -303,7 +303,7 @@ namespace Soldera.Tests
 			Assert.Equal(2, _game.Logged("FACTION_SEND_PLAYER_INVITATION error 433"));
 		}
 
-		// 3.11 ------------------------------------------------------------------------------------
+		// Chat ------------------------------------------------------------------------------------
 
 		[Fact]
 		public void LocalChatMessageIsReadBackAndAnotherPlayersOneCanBeReported()
@@ -376,7 +376,7 @@ namespace Soldera.Tests
 			Assert.Equal("Bea", chat.GetMessageAtIndex(0).AuthorUserName);
 		}
 
-		// 3.12 ------------------------------------------------------------------------------------
+		// Leaderboards ----------------------------------------------------------------------------
 
 		[Fact]
 		public void WorldLeaderboardRanksThePlayerAheadOfAPlayerWithFewerTerritories()
@@ -432,7 +432,7 @@ namespace Soldera.Tests
 			Assert.Equal(1, _game.Logged("GET_FACTIONS_WORLD_LEADERBOARD ok"));
 		}
 
-		// 3.13 ------------------------------------------------------------------------------------
+		// Shop ------------------------------------------------------------------------------------
 
 		[Fact]
 		public void RefillingAWeakCurrencyIsPaidInStrongCurrency()
@@ -468,7 +468,7 @@ namespace Soldera.Tests
 			Assert.Equal(100, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
-		// 3.14 ------------------------------------------------------------------------------------
+		// Starter pack ----------------------------------------------------------------------------
 
 		[Fact]
 		public void StarterPackIsOfferedForItsLengthAndItsPurchaseEndsUnpaid()
@@ -493,7 +493,7 @@ namespace Soldera.Tests
 			Assert.Equal(100, _game.Amount(CurrencyType.STRONG_CURRENCY));
 		}
 
-		// 3.26 -----------------------------------------------------------------------------------
+		// Achievements ---------------------------------------------------------------------------
 
 		[Fact]
 		public void QuestAchievementIsKeptForLaterWhileNotSignedIn()

@@ -21,7 +21,7 @@ namespace Soldera.Tests
 	/// Console, life cycle, localization, forced update / DB update / reload, events web view.
 	/// </summary>
 	[Collection("EngineRunLoop")]
-	public class SystemJobs2Tests : IDisposable
+	public class LifeCycleAndUpdateTests : IDisposable
 	{
 		private readonly GameRun _game = new GameRun();
 		private readonly List<string> _logs = new List<string>();
