@@ -160,12 +160,12 @@ namespace Chat
         /// </summary>
         public void SetRefreshMode(ChatDataRefreshMode mode)
         {
-            float num = (mode == ChatDataRefreshMode.FAST) ? this._refreshFrequencySecondsFast : this._refreshFrequencySecondsNormal;
-            if (num == this._refreshFrequencySeconds)
+            float frequencySeconds = (mode == ChatDataRefreshMode.FAST) ? this._refreshFrequencySecondsFast : this._refreshFrequencySecondsNormal;
+            if (frequencySeconds == this._refreshFrequencySeconds)
             {
                 return;
             }
-            this._refreshFrequencySeconds = num;
+            this._refreshFrequencySeconds = frequencySeconds;
             if (mode == ChatDataRefreshMode.FAST)
             {
                 this._loadMessagesFromServer();
@@ -382,11 +382,11 @@ namespace Chat
                 {
                     this._myUserId = result.get_local_chat.user_id;
                 }
-                bool flag = false;
+                bool regionChanged = false;
                 if (result.get_local_chat != null && result.get_local_chat.name_region != null && this._regionName != result.get_local_chat.name_region)
                 {
                     this._regionName = result.get_local_chat.name_region;
-                    flag = true;
+                    regionChanged = true;
                 }
                 // A new chat id means the region's chat changed. If this was an incremental fetch,
                 // the local messages belong to the old chat, so everything is dropped and the
@@ -410,7 +410,7 @@ namespace Chat
                 {
                     this._startCoroutineGetMessagesFromServer(this._refreshFrequencySecondsFast);
                     base.DispatchEvent("EVT_CHAT_ON_ERROR_GET", this._getEvent(ErrorsUtils.GetError(2001)));
-                    if (flag)
+                    if (regionChanged)
                     {
                         base.DispatchEvent("EVT_CHAT_REGION_CHANGED", null);
                     }
@@ -420,59 +420,59 @@ namespace Chat
                 ChatEvent eventData = this._getEvent(null);
                 this._aAdded.Clear();
                 this._aRemoved.Clear();
-                int num = 0;
+                int i = 0;
                 List<ChatMessageDto> messages = result.get_local_chat.chat.messages;
-                int num2 = (messages == null) ? 0 : messages.Count;
+                int count = (messages == null) ? 0 : messages.Count;
                 // _dTmpMessages collects the messages that survive this update, keyed by id. The
                 // permanent list is rebuilt from this answer alone, so a permanent notice the
                 // server no longer sends disappears.
                 this._dTmpMessages.Clear();
                 this._aMessagesPermanent.Clear();
-                num = 0;
-                while (num < num2)
+                i = 0;
+                while (i < count)
                 {
-                    ChatMessageDto chatMessage = messages[num];
-                    ChatMessage chatMessage2;
+                    ChatMessageDto chatMessage = messages[i];
+                    ChatMessage message;
                     long uuid = chatMessage.uuid;
                     // Messages with id 0 are skipped, since they cannot be keyed.
                     if (uuid != 0L)
                     {
                         if (this._dMessages.ContainsKey(uuid))
                         {
-                            chatMessage2 = this._dMessages[uuid];
+                            message = this._dMessages[uuid];
                             // Removing known messages from _dMessages leaves only the ones missing
                             // from this answer, which _addToRemoveIfPermanent then sorts.
                             this._dMessages.Remove(uuid);
                         }
                         else
                         {
-                            chatMessage2 = this._createMessage(chatMessage);
-                            this._aAdded.Add(chatMessage2);
-                            if (!chatMessage2.IsPermanent)
+                            message = this._createMessage(chatMessage);
+                            this._aAdded.Add(message);
+                            if (!message.IsPermanent)
                             {
                                 // New normal messages go in at the front. When the cap is exceeded
                                 // the oldest at the end is pushed out, so with a cap of 50 a 51st
                                 // message evicts the last one.
-                                this._aMessagesNormal.Insert(0, chatMessage2);
+                                this._aMessagesNormal.Insert(0, message);
                                 if (this._aMessagesNormal.Count > this._maxMessagesCount)
                                 {
-                                    ChatMessage chatMessage3 = (ChatMessage)this._aMessagesNormal[this._aMessagesNormal.Count - 1];
-                                    this._aMessagesNormal.Remove(chatMessage3);
-                                    this._aRemoved.Add(chatMessage3);
+                                    ChatMessage evictedMessage = (ChatMessage)this._aMessagesNormal[this._aMessagesNormal.Count - 1];
+                                    this._aMessagesNormal.Remove(evictedMessage);
+                                    this._aRemoved.Add(evictedMessage);
                                 }
                             }
                         }
-                        if (chatMessage2.IsPermanent)
+                        if (message.IsPermanent)
                         {
-                            this._aMessagesPermanent.Add(chatMessage2);
-                            this._dTmpMessages.Add(uuid, chatMessage2);
+                            this._aMessagesPermanent.Add(message);
+                            this._dTmpMessages.Add(uuid, message);
                         }
                         else
                         {
-                            this._dTmpMessages.Add(uuid, chatMessage2);
+                            this._dTmpMessages.Add(uuid, message);
                         }
                     }
-                    num++;
+                    i++;
                 }
                 // Messages absent from this answer: permanent ones are removed, and normal ones
                 // are kept because the answer only holds messages newer than the timestamp sent.
@@ -497,19 +497,19 @@ namespace Chat
                 this._dMessages = this._dTmpMessages;
                 this._dTmpMessages = dMessages;
                 this._dTmpMessages.Clear();
-                if (flag)
+                if (regionChanged)
                 {
                     base.DispatchEvent("EVT_CHAT_REGION_CHANGED", null);
                 }
                 // Removed messages go back to the pool only after UPDATED, so listeners can still
                 // read them during the event.
                 base.DispatchEvent("EVT_CHAT_UPDATED", eventData);
-                num2 = this._aRemoved.Count;
-                num = 0;
-                while (num < num2)
+                count = this._aRemoved.Count;
+                i = 0;
+                while (i < count)
                 {
-                    this._releaseMessage((ChatMessage)this._aRemoved[num]);
-                    num++;
+                    this._releaseMessage((ChatMessage)this._aRemoved[i]);
+                    i++;
                 }
                 this._startCoroutineGetMessagesFromServer(-1f);
                 return;
@@ -592,9 +592,9 @@ namespace Chat
             {
                 return;
             }
-            int num = (this._aiMessages == null) ? 0 : this._aiMessages.Count;
+            int count = (this._aiMessages == null) ? 0 : this._aiMessages.Count;
             int i = 0;
-            while (i < num)
+            while (i < count)
             {
                 ChatMessage message = (ChatMessage)this._aiMessages[i];
                 ChatMessagePool.ReleasePooledMessage(message);
