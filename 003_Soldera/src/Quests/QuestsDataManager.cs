@@ -135,29 +135,29 @@ namespace Quests
 
       if (db != null)
       {
-        int num3;
-        List<QuestsList> list2;
+        int i;
+        List<QuestsList> questsLists;
         if (db.daily_quests != null)
         {
-          list2 = db.daily_quests;
-          int count = list2.Count;
-          num3 = 0;
-          while (num3 < count)
+          questsLists = db.daily_quests;
+          int count = questsLists.Count;
+          i = 0;
+          while (i < count)
           {
-            _dailyQuestsListsData.Add(QuestsListData.FromDto(list2[num3], _localizer));
-            num3++;
+            _dailyQuestsListsData.Add(QuestsListData.FromDto(questsLists[i], _localizer));
+            i++;
           }
         }
 
         if (db.survival_quests != null)
         {
-          list2 = db.survival_quests;
-          int count = list2.Count;
-          num3 = 0;
-          while (num3 < count)
+          questsLists = db.survival_quests;
+          int count = questsLists.Count;
+          i = 0;
+          while (i < count)
           {
-            _survivalQuestsListsData.Add(QuestsListData.FromDto(list2[num3], _localizer));
-            num3++;
+            _survivalQuestsListsData.Add(QuestsListData.FromDto(questsLists[i], _localizer));
+            i++;
           }
 
         }

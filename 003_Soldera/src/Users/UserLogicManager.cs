@@ -193,11 +193,11 @@ namespace Users {
             if (this._serverSocialIds == null) {
                 return false;
             }
-            int num = this._serverSocialIds.Count;
-            SocialId obj;
-            for (int i = 0; i < num; i++) {
-                obj = this._serverSocialIds[i];
-                if (obj.type == socialId.type && obj.value == socialId.value) {
+            int count = this._serverSocialIds.Count;
+            SocialId serverSocialId;
+            for (int i = 0; i < count; i++) {
+                serverSocialId = this._serverSocialIds[i];
+                if (serverSocialId.type == socialId.type && serverSocialId.value == socialId.value) {
                     return true;
                 }
             }
@@ -208,12 +208,12 @@ namespace Users {
             if (this._serverSocialIds == null) {
                 return null;
             }
-            int num = this._serverSocialIds.Count;
-            SocialId obj;
-            for (int i = 0; i < num; i++) {
-                obj = this._serverSocialIds[i];
-                if (obj.type == socialType) {
-                    return obj;
+            int count = this._serverSocialIds.Count;
+            SocialId serverSocialId;
+            for (int i = 0; i < count; i++) {
+                serverSocialId = this._serverSocialIds[i];
+                if (serverSocialId.type == socialType) {
+                    return serverSocialId;
                 }
             }
             return null;
