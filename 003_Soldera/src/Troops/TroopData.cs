@@ -45,15 +45,15 @@ namespace Troops
 			troopData._type = TroopTypeUtility.FromDto(dto.type);
 			troopData._levels = new List<ITroopLevelData>();
 			// A null levels list gives a troop with no levels rather than an error.
-			int num = ((dto.levels != null) ? dto.levels.Count : 0);
-			int num2 = 0;
-			num2 = 0;
+			int levelsCount = ((dto.levels != null) ? dto.levels.Count : 0);
+			int levelIndex = 0;
+			levelIndex = 0;
 			IFighterFavorites favourites = FighterFavorites.FromDto(dto);
-			for (; num2 < num; num2++)
+			for (; levelIndex < levelsCount; levelIndex++)
 			{
 				// The fourth argument is true for every level except the last, so only the last
 				// level reports no level above it.
-				troopData._levels.Add(TroopLevelData.FromDto(dto.levels[num2], troopData._type, num2, num2 < num - 1, favourites, localizer));
+				troopData._levels.Add(TroopLevelData.FromDto(dto.levels[levelIndex], troopData._type, levelIndex, levelIndex < levelsCount - 1, favourites, localizer));
 			}
 			return troopData;
 		}

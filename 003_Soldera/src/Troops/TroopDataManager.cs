@@ -254,23 +254,23 @@ namespace Troops
 			_upgradeRefundCoeff = Math.Abs(troopDb.upgrade_refund_coeff);
 			_travelRefundCoeff = Math.Abs(troopDb.traveling_refund_coeff);
 			int count = troopDb.troops.Count;
-			int num = 0;
-			for (; num < count; num++)
+			int i = 0;
+			for (; i < count; i++)
 			{
-				Com.NordeVo.Calls.Dto.Troop dto = troopDb.troops[num];
+				Com.NordeVo.Calls.Dto.Troop dto = troopDb.troops[i];
 				TroopData troopData = TroopData.FromDto(dto, _localizer);
 				// Assumes every troop has at least one level. The first level's price constraint
 				// decides at which unlocker vehicle level the troop type becomes unlocked.
 				if (troopData.Levels[0].LevelPrice != null && troopData.Levels[0].LevelPrice.HasLevelConstraint)
 				{
-					List<TroopType> value = null;
-					if (!_dUnlocks.TryGetValue(troopData.Levels[0].LevelPrice.LevelConstraint.Index, out value))
+					List<TroopType> unlockedTypes = null;
+					if (!_dUnlocks.TryGetValue(troopData.Levels[0].LevelPrice.LevelConstraint.Index, out unlockedTypes))
 					{
-						_dUnlocks.Add(troopData.Levels[0].LevelPrice.LevelConstraint.Index, value = new List<TroopType>());
+						_dUnlocks.Add(troopData.Levels[0].LevelPrice.LevelConstraint.Index, unlockedTypes = new List<TroopType>());
 					}
-					if (!value.Contains(troopData.Type))
+					if (!unlockedTypes.Contains(troopData.Type))
 					{
-						value.Add(troopData.Type);
+						unlockedTypes.Add(troopData.Type);
 					}
 				}
 				// When a troop type appears twice, the first entry wins.
@@ -281,10 +281,10 @@ namespace Troops
 				}
 			}
 			count = troopDb.zombies.Count;
-			num = 0;
-			for (; num < count; num++)
+			i = 0;
+			for (; i < count; i++)
 			{
-				Com.NordeVo.Calls.Dto.Troop dto = troopDb.zombies[num];
+				Com.NordeVo.Calls.Dto.Troop dto = troopDb.zombies[i];
 				TroopData troopData = TroopData.FromDto(dto, _localizer);
 				if (!_dZombies.ContainsKey(troopData.Type))
 				{
@@ -293,12 +293,12 @@ namespace Troops
 				}
 			}
 			count = troopDb.bosses.Count;
-			num = 0;
-			for (; num < count; num++)
+			i = 0;
+			for (; i < count; i++)
 			{
-				ZombieBoss dto2 = troopDb.bosses[num];
-				ZombieBossData item = ZombieBossData.FromDto(num, dto2, _localizer);
-				_aBosses.Add(item);
+				ZombieBoss bossDto = troopDb.bosses[i];
+				ZombieBossData bossData = ZombieBossData.FromDto(i, bossDto, _localizer);
+				_aBosses.Add(bossData);
 			}
 			((IEventDispatcher)_dbManager).RemoveEventListener("EVT_COMPLETE", _onDbManagerEvent);
 			// The first build marks the model ready; a later build dispatches EVT_CHANGE instead.
