@@ -261,10 +261,10 @@ namespace Troops
 			}
 			// The count and the price are read before the slot is cleared, so they follow the new
 			// type: a full MyTerritoriesCount.
-			int num = MissingSoldiersToFill(troopType);
+			int missingSoldiersCount = MissingSoldiersToFill(troopType);
 			Transaction transaction = PriceToFill(troopType);
-			TroopType troopType2 = ((_slot.Unit != null) ? _slot.Unit.TroopType : TroopType.NONE);
-			if (troopType2 != TroopType.NONE && troopType2 != troopType)
+			TroopType currentTroopType = ((_slot.Unit != null) ? _slot.Unit.TroopType : TroopType.NONE);
+			if (currentTroopType != TroopType.NONE && currentTroopType != troopType)
 			{
 				// Switching type: remove the temporary soldiers and clear the slot before the new
 				// type is set.
@@ -283,7 +283,7 @@ namespace Troops
 			_recruitingTroopConfigurationListener = recruitListener;
 			_recruitingTroopRecruitPurchasable.Price = transaction;
 			_recruitingTroopRecruitPurchasable.PurchasableName = troop.PurchasableName;
-			_recruitingTroopRecruitPurchasable.SoldiersCount = num;
+			_recruitingTroopRecruitPurchasable.SoldiersCount = missingSoldiersCount;
 			_transactionProvider.StartInGamePurchase(_recruitingTroopRecruitPurchasable, this, (IWallet)_wallet, false, true);
 		}
 
@@ -294,13 +294,13 @@ namespace Troops
 
 		public Transaction PriceToFill(TroopType troopType)
 		{
-			int num = MissingSoldiersToFill(troopType);
-			if (num == 0)
+			int missingSoldiersCount = MissingSoldiersToFill(troopType);
+			if (missingSoldiersCount == 0)
 			{
 				return Transaction.ZERO;
 			}
 			ITroop troop = GetTroop(troopType);
-			return troop.RecruitPrice.Multiply(num);
+			return troop.RecruitPrice.Multiply(missingSoldiersCount);
 		}
 
 		public int MissingSoldiersToFill(TroopType troopType)
@@ -315,12 +315,12 @@ namespace Troops
 			}
 			// A slot that is empty or holds another type needs the full territory count. Only the
 			// same type counts the soldiers already there.
-			TroopType troopType2 = ((_slot.Unit != null) ? _slot.Unit.TroopType : TroopType.NONE);
-			if (troopType2 == TroopType.NONE)
+			TroopType currentTroopType = ((_slot.Unit != null) ? _slot.Unit.TroopType : TroopType.NONE);
+			if (currentTroopType == TroopType.NONE)
 			{
 				return _sector.MyTerritoriesCount;
 			}
-			if (troopType2 != troopType)
+			if (currentTroopType != troopType)
 			{
 				return _sector.MyTerritoriesCount;
 			}
@@ -515,10 +515,10 @@ namespace Troops
 		public void ConfirmConfiguration(ITroopConfigurationListener confirmListener)
 		{
 			_cleanConfiguration();
-			TroopConfigEvent obj = _evtTroopConfig();
-			obj.TroopSectorConfigurationManager = this;
-			obj.ConfigListener = confirmListener;
-			_frontDispatcher.DispatchEvent("EVT_TROOP_CTRL_APPLY_SECTOR_CONFIG", obj);
+			TroopConfigEvent troopConfigEvent = _evtTroopConfig();
+			troopConfigEvent.TroopSectorConfigurationManager = this;
+			troopConfigEvent.ConfigListener = confirmListener;
+			_frontDispatcher.DispatchEvent("EVT_TROOP_CTRL_APPLY_SECTOR_CONFIG", troopConfigEvent);
 		}
 
 		public ISector Sector
@@ -632,11 +632,11 @@ namespace Troops
 			{
 				return null;
 			}
-			Troop value = null;
+			Troop troop = null;
 			// An unknown type gives null. Callers such as PriceToFill use the result without
 			// checking it.
-			_dTroops.TryGetValue(troopType, out value);
-			return value;
+			_dTroops.TryGetValue(troopType, out troop);
+			return troop;
 		}
 
 		public IEnumerator<ITroop> AllTroops
@@ -841,25 +841,25 @@ namespace Troops
 			// With no unit or no level data, the slot adds nothing, and the result is just the
 			// others' averages.
 			ITroopLevelData troopLevelData = ((unit == null) ? null : GetTroopLevelData(unit.TroopType, unit.TroopLevelIndex));
-			int num = ((troopLevelData == null) ? 0 : _slot.Unit.SoldiersCount);
-			int num2 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Speed);
-			int num3 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Attack);
-			int num4 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Defense);
-			double num5 = _countOthers + Convert.ToDouble(num);
-			int num6 = 0;
-			int num7 = 0;
-			int num8 = 0;
+			int soldiersCount = ((troopLevelData == null) ? 0 : _slot.Unit.SoldiersCount);
+			int speed = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Speed);
+			int attack = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Attack);
+			int defense = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Defense);
+			double totalSoldiers = _countOthers + Convert.ToDouble(soldiersCount);
+			int averageSpeed = 0;
+			int averageAttack = 0;
+			int averageDefense = 0;
 			// With zero troops in total, every average stays 0 instead of dividing by zero.
-			if (num5 > 0.0)
+			if (totalSoldiers > 0.0)
 			{
-				num6 = Convert.ToInt32(Math.Round((_countOthers * _averageSpdOthers + Convert.ToDouble(num * num2)) / num5));
-				num7 = Convert.ToInt32(Math.Round((_countOthers * _averageAttackOthers + Convert.ToDouble(num * num3)) / num5));
-				num8 = Convert.ToInt32(Math.Round((_countOthers * _averageDefOthers + Convert.ToDouble(num * num4)) / num5));
+				averageSpeed = Convert.ToInt32(Math.Round((_countOthers * _averageSpdOthers + Convert.ToDouble(soldiersCount * speed)) / totalSoldiers));
+				averageAttack = Convert.ToInt32(Math.Round((_countOthers * _averageAttackOthers + Convert.ToDouble(soldiersCount * attack)) / totalSoldiers));
+				averageDefense = Convert.ToInt32(Math.Round((_countOthers * _averageDefOthers + Convert.ToDouble(soldiersCount * defense)) / totalSoldiers));
 			}
-			_averageAttack.NewValue = num7;
-			_averageDef.NewValue = num8;
-			_averageSpd.NewValue = num6;
-			_totSoldiersMyFaction.NewValue = Convert.ToInt32(num5);
+			_averageAttack.NewValue = averageAttack;
+			_averageDef.NewValue = averageDefense;
+			_averageSpd.NewValue = averageSpeed;
+			_totSoldiersMyFaction.NewValue = Convert.ToInt32(totalSoldiers);
 			DispatchEvent("EVT_TROOP_CONF_TOTAL_PROP_CHANGED");
 		}
 
@@ -939,13 +939,13 @@ namespace Troops
 			_slot.UnlockLevelIndex = 0;
 			ITroopUnit unit = _slot.Unit;
 			ITroopLevelData troopLevelData = ((unit == null) ? null : GetTroopLevelData(unit.TroopType, unit.TroopLevelIndex));
-			int num = ((troopLevelData == null) ? 0 : _slot.Unit.SoldiersCount);
-			int num2 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Speed);
-			int num3 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Attack);
-			int num4 = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Defense);
+			int soldiersCount = ((troopLevelData == null) ? 0 : _slot.Unit.SoldiersCount);
+			int speed = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Speed);
+			int attack = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Attack);
+			int defense = ((troopLevelData == null) ? 0 : troopLevelData.Abilities.Defense);
 			// Other troops are the faction total minus this slot's soldiers. A unit with no level
 			// data counts as 0 soldiers, so all the faction troops are treated as others.
-			_countOthers = Convert.ToDouble(_sector.FoSTotalTroopsCount - num);
+			_countOthers = Convert.ToDouble(_sector.FoSTotalTroopsCount - soldiersCount);
 			// When no other troops remain, the others' averages are set to 0 so nothing is divided
 			// by zero.
 			if (_countOthers <= 0.0)
@@ -959,28 +959,28 @@ namespace Troops
 				// Strip this unit's share out of the faction totals so only the other troops
 				// remain. Example: 10 troops averaging 5 attack make 50; this unit has 4 soldiers
 				// at 8 attack, giving 32; the other 6 average (50 - 32) / 6 = 3.
-				_averageAttackOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageAttack) - (double)(num * num3)) / _countOthers;
-				_averageSpdOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageSpeed) - (double)(num * num2)) / _countOthers;
-				_averageDefOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageLifePoints) - (double)(num * num4)) / _countOthers;
+				_averageAttackOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageAttack) - soldiersCount * attack) / _countOthers;
+				_averageSpdOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageSpeed) - soldiersCount * speed) / _countOthers;
+				_averageDefOthers = (Convert.ToDouble(_sector.FoSTotalTroopsCount * _sector.FoSAverageLifePoints) - soldiersCount * defense) / _countOthers;
 			}
 			// The starting values are worked out with the same formula RefreshAverages uses, so
 			// the comparators begin equal to what a refresh with no change would give.
-			double num5 = _countOthers + Convert.ToDouble(num);
-			int num6 = 0;
-			int num7 = 0;
-			int num8 = 0;
-			if (num5 > 0.0)
+			double totalSoldiers = _countOthers + Convert.ToDouble(soldiersCount);
+			int averageSpeed = 0;
+			int averageAttack = 0;
+			int averageDefense = 0;
+			if (totalSoldiers > 0.0)
 			{
-				num6 = Convert.ToInt32(Math.Round((_countOthers * _averageSpdOthers + Convert.ToDouble(num * num2)) / num5));
-				num7 = Convert.ToInt32(Math.Round((_countOthers * _averageAttackOthers + Convert.ToDouble(num * num3)) / num5));
-				num8 = Convert.ToInt32(Math.Round((_countOthers * _averageDefOthers + Convert.ToDouble(num * num4)) / num5));
+				averageSpeed = Convert.ToInt32(Math.Round((_countOthers * _averageSpdOthers + Convert.ToDouble(soldiersCount * speed)) / totalSoldiers));
+				averageAttack = Convert.ToInt32(Math.Round((_countOthers * _averageAttackOthers + Convert.ToDouble(soldiersCount * attack)) / totalSoldiers));
+				averageDefense = Convert.ToInt32(Math.Round((_countOthers * _averageDefOthers + Convert.ToDouble(soldiersCount * defense)) / totalSoldiers));
 			}
 			// The comparators are created here and later only get NewValue, so they can compare
 			// the value before editing with the value after.
-			_averageAttack = new TroopConfigPropComparator(num7);
-			_averageDef = new TroopConfigPropComparator(num8);
-			_averageSpd = new TroopConfigPropComparator(num6);
-			_totSoldiersMyFaction = new TroopConfigPropComparator(Convert.ToInt32(num5));
+			_averageAttack = new TroopConfigPropComparator(averageAttack);
+			_averageDef = new TroopConfigPropComparator(averageDefense);
+			_averageSpd = new TroopConfigPropComparator(averageSpeed);
+			_totSoldiersMyFaction = new TroopConfigPropComparator(Convert.ToInt32(totalSoldiers));
 		}
 
 		private void _onUsrWalletEvent(string evtType)
@@ -998,9 +998,9 @@ namespace Troops
 				// from 120 to 150, so the clone gets +30 on top of what configuration has already
 				// spent from it.
 				int amount = _walletProvider.Wallet.GetItem(CurrencyType.STRONG_CURRENCY).Amount;
-				int num = amount - _usrWalletScValue;
+				int amountDifference = amount - _usrWalletScValue;
 				_usrWalletScValue = amount;
-				_wallet.GetMutableItem(CurrencyType.STRONG_CURRENCY).Amount += num;
+				_wallet.GetMutableItem(CurrencyType.STRONG_CURRENCY).Amount += amountDifference;
 				break;
 			}
 			}
