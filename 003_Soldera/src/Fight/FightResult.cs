@@ -70,12 +70,12 @@ namespace Fight
 			f._meEnd = new List<IFighterState> ();
 			listCount = dto.me_end == null ? 0 : dto.me_end.Count;
 			for (int i = 0; i < listCount; i++) {
-				var f2 = FighterState.FromDto (dto.me_end [i]);
+				var endState = FighterState.FromDto (dto.me_end [i]);
 				// Set the actual remaining defense to the fighter's full defense
-				f2.ActualRemainingDefense = f2.Abilities.Defense;
-				f._meEnd.Add (f2);
-				if (!dTroops.ContainsKey (f2.FighterId.TroopType)) {
-					dTroops.Add (f2.FighterId.TroopType, f2);
+				endState.ActualRemainingDefense = endState.Abilities.Defense;
+				f._meEnd.Add (endState);
+				if (!dTroops.ContainsKey (endState.FighterId.TroopType)) {
+					dTroops.Add (endState.FighterId.TroopType, endState);
 				}
 			}
 			// Opponent start
@@ -88,12 +88,12 @@ namespace Fight
 			f._oppEnd = new List<IFighterState> ();
 			listCount = dto.opp_end == null ? 0 : dto.opp_end.Count;
 			for (int i = 0; i < listCount; i++) {
-				var f2 = FighterState.FromDto (dto.opp_end [i]);
+				var endState = FighterState.FromDto (dto.opp_end [i]);
 				// Set the actual remaining defense to the fighter's full defense
-				f2.ActualRemainingDefense = f2.Abilities.Defense;
-				f._oppEnd.Add (f2);
-				if (!dTroops.ContainsKey (f2.FighterId.TroopType)) {
-					dTroops.Add (f2.FighterId.TroopType, f2);
+				endState.ActualRemainingDefense = endState.Abilities.Defense;
+				f._oppEnd.Add (endState);
+				if (!dTroops.ContainsKey (endState.FighterId.TroopType)) {
+					dTroops.Add (endState.FighterId.TroopType, endState);
 				}
 			}
 			f._timestamp = dto.time;

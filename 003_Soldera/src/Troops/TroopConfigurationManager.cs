@@ -968,9 +968,9 @@ namespace Troops
 			case "EVT_WALLET_AMOUNT_CHANGED":
 			{
 				int amount = _walletProvider.Wallet.GetItem(CurrencyType.STRONG_CURRENCY).Amount;
-				int num = amount - _usrWalletScValue;
+				int amountDifference = amount - _usrWalletScValue;
 				_usrWalletScValue = amount;
-				_wallet.GetMutableItem(CurrencyType.STRONG_CURRENCY).Amount += num;
+				_wallet.GetMutableItem(CurrencyType.STRONG_CURRENCY).Amount += amountDifference;
 				break;
 			}
 			}

@@ -264,15 +264,15 @@ namespace SOLDERA.Map
         /// </summary>
         private bool _initConverter(IEnumerator<int> keys, IEnumerator<int> values, LinearConverter converter)
         {
-            int num = 0;
+            int pairsCount = 0;
 
             while (keys.MoveNext() && values.MoveNext())
             {
                 converter.SetKey(keys.Current, values.Current);
-                ++num;
+                ++pairsCount;
             }
 
-            if (num > 1)
+            if (pairsCount > 1)
             {
                 converter.ApplyChanges();
                 return true;
