@@ -1,6 +1,6 @@
 // Part of the stand-in for the game's server: reads the bundled DB content of data/ (one JSON file
-// per DbType, field names = the DTO field names, enums by name) into the DTO objects of ComNordeVoCallsDto, and the
-// other JSON files of data/ the server answers from (events.json).
+// per DbType, field names = the DTO field names, enums by name) into the DTO objects of
+// ComNordeVoCallsDto, and the other JSON files of data/ the server answers from (events.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
