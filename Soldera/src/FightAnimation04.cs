@@ -257,8 +257,9 @@ public class FightAnimation04 : MonoBehaviourDispatcher, IFightAnimation
 			spriteCamera = SOLDERA.Utility.NGUIUtility.GetInstance().GetCamera();
 			transform.localScale = Vector3.one * 0.2F;
 			backgroundWidthRatio = 5;
-			bossProvider = Plugin.Instance.GetGameActor<Boss.IZombieBossProvider>();
 		}
+
+		bossProvider = Plugin.Instance.GetGameActor<Boss.IZombieBossProvider>();
 
 		characters = new FightAnimationCharacters( spriteCamera.orthographicSize * spriteCamera.aspect / transform.localScale.y );
 
