@@ -40,5 +40,21 @@ namespace Soldera.Tests
 			Assert.Equal(4, oppLosses.Current.FightersCount);
 			Assert.Equal(40, oppLosses.Current.Abilities.Defense);
 		}
+
+		[Fact]
+		public void FightBetweenTwoArmiesOfSoldiersRecordsEachHitOnTheSideHit()
+		{
+			Dto.Fight dto = new Dto.Fight { opponent_wins = false, territory_id = 9,
+				me_start = new List<Dto.FighterState> { State(Dto.TroopType.SOLDIER, 5, 50) }, opp_start = new List<Dto.FighterState> { State(Dto.TroopType.SOLDIER, 4, 40) },
+				turns = new List<Dto.FightTurn> { Turn(true, Dto.TroopType.SOLDIER, 4, 40), Turn(false, Dto.TroopType.SOLDIER, 2, 20) },
+				me_end = new List<Dto.FighterState> { State(Dto.TroopType.SOLDIER, 4, 40) }, opp_end = new List<Dto.FighterState> { State(Dto.TroopType.SOLDIER, 2, 20) } };
+
+			FightResult fight = FightResult.FromDto(dto);
+			IEnumerator<IFighterState> meEnd = fight.MeEnd, oppEnd = fight.OpponentEnd;
+
+			Assert.True(meEnd.MoveNext() && oppEnd.MoveNext());
+			Assert.Equal(40, meEnd.Current.ActualRemainingDefense);
+			Assert.Equal(20, oppEnd.Current.ActualRemainingDefense);
+		}
 	}
 }

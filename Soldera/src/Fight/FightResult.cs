@@ -56,10 +56,11 @@ namespace Fight
 			var f = new FightResult ();
 			f._opponentWins = dto.opponent_wins;
 			var listCount = 0;
-			// Maps each troop type to the first end state found with that type. My end list is
-			// scanned before the opponent's. Later entries of the same type are not tracked by the
-			// turn replay.
+			// Maps each troop type to the first end state found with that type, one map for each
+			// side, as both sides may field the same type. Later entries of the same type on one
+			// side are not tracked by the turn replay.
 			var dTroops = new Dictionary<TroopType, IFighterState> ();
+			var dOppTroops = new Dictionary<TroopType, IFighterState> ();
 			// Me start
 			f._meStart = new List<IFighterState> ();
 			listCount = dto.me_start == null ? 0 : dto.me_start.Count;
@@ -92,8 +93,8 @@ namespace Fight
 				// Set the actual remaining defense to the fighter's full defense
 				endState.ActualRemainingDefense = endState.Abilities.Defense;
 				f._oppEnd.Add (endState);
-				if (!dTroops.ContainsKey (endState.FighterId.TroopType)) {
-					dTroops.Add (endState.FighterId.TroopType, endState);
+				if (!dOppTroops.ContainsKey (endState.FighterId.TroopType)) {
+					dOppTroops.Add (endState.FighterId.TroopType, endState);
 				}
 			}
 			f._timestamp = dto.time;
@@ -121,11 +122,13 @@ namespace Fight
 			if (f.fightTurns != null) {
 				for (int i = 0; i < f.fightTurns.Count; i++) {
 					var results = f.fightTurns [i].DamagedFightersResults;
+					// The side hit is the one that does not attack in this turn.
+					var dDamaged = f.fightTurns [i].OpponentAttacks ? dTroops : dOppTroops;
 					// Rewinds the enumerator before walking it.
 					results.Reset ();
 					while (results.MoveNext ()) {
-						if (dTroops.ContainsKey (results.Current.DamagedFighter.TroopType)) {
-							dTroops [results.Current.DamagedFighter.TroopType].ActualRemainingDefense = results.Current.RemainingLifePointsCount;
+						if (dDamaged.ContainsKey (results.Current.DamagedFighter.TroopType)) {
+							dDamaged [results.Current.DamagedFighter.TroopType].ActualRemainingDefense = results.Current.RemainingLifePointsCount;
 						}
 					}
 				}
