@@ -21,8 +21,8 @@ namespace FightAnimationSystem
                 // rebuilt without this sprite.
                 if (parent != null)
                 {
-                    parent.RemoveChild(this);
                     parent.MeshIsDirty = true;
+                    parent.RemoveChild(this);
                 }
 
                 if (value != null)
