@@ -271,13 +271,13 @@ public class BaseButton : EventDispatcher, IDisposable, IContextualMenuButton {
 	
 	
 	/// <summary>
-	/// Order matters: listeners registered on this dispatcher are removed by base.Dispose before
-	/// EVT_DESTROY_CONTEXTUAL_BUTTON is dispatched, and the GameObject is destroyed last.
+	/// Order matters: EVT_DESTROY_CONTEXTUAL_BUTTON is dispatched before base.Dispose removes the
+	/// listeners registered on this dispatcher, and the GameObject is destroyed last.
 	/// </summary>
 	public override void Dispose() {
+		DispatchEvent(EVT_DESTROY_CONTEXTUAL_BUTTON);
 		base.Dispose();
 		UIbutton.onClick.Clear();
-		DispatchEvent(EVT_DESTROY_CONTEXTUAL_BUTTON);
 		GameObject.Destroy(btn.gameObject);
 	}
 }
