@@ -2,7 +2,7 @@ using UnityEngine;
 using SOLDERA.Map;
 
 /// <summary>
-/// Only forwards the buffer to the material; the camera image is not blitted to dest here.
+/// Copies the camera image to dest and forwards the buffer to the material.
 /// </summary>
 public class RadarSecondary : MonoBehaviour {
 
@@ -10,6 +10,7 @@ public class RadarSecondary : MonoBehaviour {
     public Material fxMaterial;
 
     void OnRenderImage(RenderTexture src,RenderTexture dest) {
+        Graphics.Blit(src,dest);
         if ( buffer == null )
             return;
 
