@@ -284,8 +284,8 @@ public class UIScrollViewContainer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removes an item while keeping the anchored row on screen by moving the clip offset by the
-	/// removed row's height and gap.
+	/// Removes an item while keeping the anchored row on screen: when the removed row was above it,
+	/// the view moves back by that row's height and gap.
 	/// </summary>
 	public void Pull(object data) {
 		if (dataList == null || childProvider == null || scrollView == null) {
@@ -313,14 +313,14 @@ public class UIScrollViewContainer : MonoBehaviour {
 		if (removeIndex < trackIndex) {
 			dataList.Remove(removeData);
 			Load(dataList);
-			scrollViewClipOffset.y -= (widgetSize.height + widgetOffset);
+			scrollViewClipOffset.y += (widgetSize.height + widgetOffset);
 			scrollView.panel.clipOffset = scrollViewClipOffset;
-			// The position is restored because Load resets the scroll view.
+			// Load resets the scroll view: the position is restored, moved with the clip offset.
+			localPositionScrollView.y -= (widgetSize.height + widgetOffset);
 			scrollView.transform.localPosition = localPositionScrollView;
 		} else if (removeIndex > trackIndex) {
 			dataList.Remove(removeData);
 			Load(dataList);
-			scrollViewClipOffset.y += (widgetSize.height + widgetOffset);
 			scrollView.panel.clipOffset = scrollViewClipOffset;
 			scrollView.transform.localPosition = localPositionScrollView;
 		} else {
