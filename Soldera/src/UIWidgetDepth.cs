@@ -87,7 +87,7 @@ public class UIWidgetDepth : MonoBehaviour {
 			
 			
 			MinMax respect_depth_min_max = GetDepth(respect_widget);
-			// Stick and unmatched modes leave the depth at 0.
+			// Unmatched modes leave the depth at 0.
 			int new_depth = 0;
 			if (depth == Depth.Above) {
 				new_depth = respect_widget.depth + 1;
@@ -99,6 +99,8 @@ public class UIWidgetDepth : MonoBehaviour {
 				new_depth = (int)respect_depth_min_max.min - 1;
 			} else if (depth == Depth.Equal) {
 				new_depth = respect_widget.depth;
+			} else if (depth == Depth.Stick) {
+				new_depth = stickDepth;
 			}
 			
 			// Depths are applied to the whole object, not just its own widget.
