@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Analytics;
@@ -375,6 +376,32 @@ namespace Soldera.Tests
 			Assert.Equal(400, _game.Amount(CurrencyType.TROOP_CURRENCY));
 			Assert.DoesNotContain(quest, new List<IQuest> { daily.GetAvailableQuestAtIndex(0), daily.GetAvailableQuestAtIndex(1) });
 			Assert.True(((IQuestsListLogicManager)daily).IsCollectedQuestId(quest.QuestId));
+		}
+
+		[Fact]
+		public void GradeQuestFollowsThePlayersGrade()
+		{
+			// the server holds a newer quests DB: its first survival quest is to reach grade 3, division 2
+			string served = Path.Combine(_game.Work, "served");
+			Directory.CreateDirectory(served);
+			foreach (string f in Directory.GetFiles(GameRun.Data))
+			{
+				File.Copy(f, Path.Combine(served, Path.GetFileName(f)));
+			}
+			string quests = Path.Combine(served, "quests.json");
+			File.WriteAllText(quests, File.ReadAllText(quests).Replace("\"version\": 1", "\"version\": 2")
+				.Replace("\"TERRITORY_SIZE\"", "\"UPGRADE_GRADE\"").Replace("\"quest_param_territory_size\": {\"target\": 3}", "\"quest_param_upgrade_grade\": {\"target\": 7, \"grade_index\": 2, \"division_index\": 1}"));
+			_game.Server = new GameServer.Server();
+			_game.Server.Start(_game.Port, served);
+			_game.Launch(GameRun.ReturningPlayer());
+			Assert.True(_game.RunUntil(() => _game.Plugin.IsReady && Application.loadedLevelName != Player.Host.FirstScene));
+			IQuest quest = _game.Actor<IQuestsProvider>().SurvivalQuests.GetAvailableQuestAtIndex(0);
+			Assert.Equal(QuestType.UPGRADE_GRADE, quest.QuestType);
+
+			// the launch told the quests the player's grade: the first division of the first grade
+			Assert.Equal(0, _game.Actor<Leaderboard.Grade.IGradeProvider>().GetCurrentUserGradeData().GlobalIndex);
+			Assert.Equal(0, quest.CurrentProgressionValue);
+			Assert.False(quest.IsCollectable);
 		}
 
 		[Fact]

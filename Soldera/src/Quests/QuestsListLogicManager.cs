@@ -472,11 +472,11 @@ namespace Quests
                 }
                 else if (type == QuestType.UPGRADE_GRADE)
                 {
-                    QuestParametersUpgradeGrade lParameters = (QuestParametersUpgradeGrade)lQuest.QuestParam;
+                    global::Leaderboard.Grade.IGrade lGrade = (global::Leaderboard.Grade.IGrade)parameters;
                     // Three divisions per grade flatten grade and division into one level. For
                     // example, grade 2 division 1 gives 2 * 3 + 1 = 7. The value comes from the
-                    // quest's own parameters, not from the call's parameters.
-                    Int32 lGradeLevel = (lParameters.GradeIndex * 3 + lParameters.DivisionIndex);
+                    // player's grade given in the call's parameters.
+                    Int32 lGradeLevel = (lGrade.GradeIndex * 3 + lGrade.SubdivisionIndex);
                     if (lGradeLevel > lQuest.CurrentProgressionValue)
                     {
                         lQuest.CurrentProgressionValue = lGradeLevel;
