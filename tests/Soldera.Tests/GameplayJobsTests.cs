@@ -332,6 +332,28 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void DayEndingWhileTheRewardIsShownIsRewardedOnceThatRewardIsCollected()
+		{
+			// today, 7 points, ends in 5 s; yesterday, 4 points, to reward
+			long end = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 5000;
+			_launch(saved => saved.dr_data = new List<Dto.UserInfluenceData> {
+				new Dto.UserInfluenceData { daily_ip_count = 7, daily_ip_start_date = end - _DAY, daily_ip_end_date = end },
+				new Dto.UserInfluenceData { daily_ip_count = 4, daily_ip_start_date = end - 2 * _DAY, daily_ip_end_date = end - _DAY } });
+			IPlayingDayProvider days = _game.Actor<IPlayingDayProvider>();
+			IPlayingDay yesterday = days.EndedDay;
+			IPlayingDay today = days.RunningDay;
+			Assert.Equal(4, yesterday.InfluencePoints);
+			yesterday.WillBeCollected = true;
+
+			Assert.True(_game.RunUntil(() => today.IsEnded));
+			Assert.True(yesterday.Collect());
+
+			Assert.Equal(7, days.EndedDay.InfluencePoints);
+			Assert.True(days.RunningDay.IsRunning);
+			Assert.True(_game.RunUntil(() => days.HasCollectableFinishedDayToProcess));
+		}
+
+		[Fact]
 		public void ProductionLeftForHoursIsCappedAtTheProducersMaxStockAndCollectedOnce()
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

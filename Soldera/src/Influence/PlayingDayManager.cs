@@ -380,7 +380,9 @@ namespace Influence{
 		{
 			bool setChanged = false;
 			bool getRewards = false;
-			if(null != _dayRunning && _dayRunning.IsEnded)
+			// A day ending while the ended day is marked for collection stays the running day until
+			// that day is collected.
+			if(null != _dayRunning && _dayRunning.IsEnded && (null == _dayEnded || !_dayEnded.WillBeCollected))
 			{
 				if(null == _dayEnded)
 				{
@@ -497,6 +499,7 @@ namespace Influence{
 				_releaseDay(_dayEnded);
 				_dayEnded = null;
 				DispatchEvent(PlayingDayEvent.EVT_PLAYING_DAY_IP_COLLECTED);
+				_checkDays();
 			}
 		}
 	}
