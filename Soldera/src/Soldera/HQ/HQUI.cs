@@ -329,14 +329,13 @@ namespace SOLDERA.HQ {
             }
 
             // If a zombie warning is already running, inputs are locked at once instead of waiting
-            // for the "began" event. The "ended" listener is always added so inputs come back when
-            // the warning stops.
+            // for the "began" event. The "began" and "ended" listeners are always added, so later
+            // warnings lock inputs too and inputs come back when a warning stops.
             if (this.zombieAttackProvider != null) {
                 if (this.zombieAttackProvider.IsInWarningMode) {
                     this.onZombieAttackBegan();
-                } else {
-                    this.zombieAttackProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_BEGAN", this.onZombieAttackBegan);
                 }
+                this.zombieAttackProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_BEGAN", this.onZombieAttackBegan);
                 this.zombieAttackProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_ENDED", this.onZombieAttackEnded);
             }
             // A boss in runway mode locks the HQ the same way a zombie warning does, through the
@@ -344,9 +343,8 @@ namespace SOLDERA.HQ {
             if (this.bossProvider != null) {
                 if (this.bossProvider.IsInRunwayMode) {
                     this.onZombieAttackBegan();
-                } else {
-                    this.bossProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_BEGAN", this.onZombieAttackBegan);
                 }
+                this.bossProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_BEGAN", this.onZombieAttackBegan);
                 this.bossProvider.AddEventListener("EVT_ZOMBIE_WARNING_MODE_ENDED", this.onZombieAttackEnded);
             }
 
@@ -896,13 +894,14 @@ namespace SOLDERA.HQ {
                     this.factionButton.gameObject.SetActive(false);
                 }
 
-                // This is the base layout for a travelling vehicle. The nested block below
-                // overrides it when the vehicle is under construction, so construction wins if
-                // both flags are set. The price label is filled in both cases.
+                // This is the base layout for a travelling vehicle: its travel can be cancelled
+                // or accelerated. The nested block below overrides it when the vehicle is under
+                // construction, so construction wins if both flags are set. The price label is
+                // filled in both cases.
                 if (vehicle.IsTravelling || vehicle.IsUnderConstruction) {
-                    this.cancelButton.gameObject.SetActive(false);
+                    this.cancelButton.gameObject.SetActive(true);
                     this.upgradeButton.gameObject.SetActive(vehicle.HasNextLevel);
-                    this.accelerateButton.gameObject.SetActive(false);
+                    this.accelerateButton.gameObject.SetActive(true);
                     this.upgradeTroopsButton.gameObject.SetActive(false);
 
                     if (vehicle.IsUnderConstruction) {
