@@ -383,6 +383,23 @@ public class TroopsSectorUI : CorePluginScript, ITroopConfigurationListener
 			// OnActive.
 			_sectorProvider.RequestFullDetailsForSector(sectorId, true);
 		}
+		else if (result == TroopConfigurationConfirmResult.ERROR_CANT_REACH_SERVER)
+		{
+			string title = _localizer.GetLocalizedText("TITLE_SORRY", "Sorry");
+			string desc = _localizer.GetLocalizedText("MESSAGE_CANT_REACH_SERVER", "Can't reach server. Retry?");
+			string textNo = _localizer.GetLocalizedText("BUTTON_NO", "NO");
+			string textYes = _localizer.GetLocalizedText("BUTTON_YES", "YES");
+
+			PopupQuestion popupQuestion = PopupManager.GetInstance().CreatePopupQuestion(title, desc, textNo, textYes);
+			popupQuestion.OnNo = OnTouchRetryNo;
+			popupQuestion.OnYes = OnTouchRetryYes;
+		}
+		else if (result != TroopConfigurationConfirmResult.ERROR_USER_CANCELLED)
+		{
+			string title = _localizer.GetLocalizedText("TITLE_SORRY", "Sorry");
+			string desc = _localizer.GetLocalizedText("ERROR_OCCURED", "Error occured.");
+			PopupManager.GetInstance().CreatePopupMessage(title, desc);
+		}
 	}
 
 	private void OnTouchRetryNo(Popup popup)
