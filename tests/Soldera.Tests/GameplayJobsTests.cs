@@ -175,6 +175,27 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void HeaderDestroyedByASceneChangeNoLongerCountsDownTheNightAttack()
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			_launch(saved => saved.hq_data.vehicles.Add(new Dto.UserVehicleData { type = Dto.VehicleType.CC1_PROD, grid_coord = new Dto.GridCoord { x = 2 }, level = new Dto.UserDataLevel { viewed = true }, collect_time = now - 3600000L }));
+			IZombieNightProvider nights = _game.Actor<ZombieAttackManager>().NightAttackProvider;
+			IVehicleOwned cc1 = _game.Actor<IHQManager>().GetOwnedVehicles(VehicleType.CC1_PROD)[0];
+			Assert.True(_game.RunUntil(() => cc1.ProductionValueToCollect > 0 && nights.ZombieNightAttackCountdown != null));
+			// the collected production flies to the header, which shows the countdown to the night attack
+			_game.Actor<IHQManager>().CollectVehicleProduction(cc1);
+			UILabel time = UnityEngine.Object.FindObjectOfType<SOLDERA.Header.HeaderUI>().transform.FindChild("Container/CollapsePanelUI/Right/Container/AttackWithin/Time").GetComponent<UILabel>();
+			Assert.True(_game.RunUntil(() => !string.IsNullOrEmpty(time.text)));
+
+			// as the intro opens the comm room: a level load destroys the header
+			SceneManager.GetInstance().LoadScene(SceneType.SceneTypeCommRoom);
+			Assert.True(_game.RunUntil(() => Application.loadedLevelName != "introOpening"));
+			string shown = time.text;
+
+			Assert.False(_game.RunUntil(() => time.text != shown));
+		}
+
+		[Fact]
 		public void VehicleUpgradeIsPaidAndItsAccelerationGivesTheLevelAndItsXp()
 		{
 			_launch();

@@ -516,8 +516,8 @@ namespace SOLDERA.Header {
         }
 
         /// <summary>
-        /// Adds a tick listener on every call, and nothing in this class ever removes it. Repeated
-        /// ready events can therefore stack listeners on the same countdown.
+        /// Adds the tick listener on every call; the countdown keeps it once. OnDestroy removes it
+        /// from the current countdown.
         /// </summary>
         private void setZombieAttackCountdown(Timer.Countdown countdown) {
             this.attackImminentLabel.gameObject.SetActive(false);
@@ -1128,6 +1128,9 @@ namespace SOLDERA.Header {
 				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_IS_IN_IMMINENT_ATTACK_CHANGED, onImminentAttackModeChanged);
 				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_HAS_NEXT_ATTACK_CHANGED, onZombieAttackCountownReady);
 				zombieNightProvider.RemoveEventListener(ZombieAttackEvent.EVT_ZOMBIE_ATTACK_ATTACK_COUNTDOWN_READY, onZombieAttackCountownReady);
+				if (zombieNightProvider.ZombieNightAttackCountdown != null) {
+					zombieNightProvider.ZombieNightAttackCountdown.RemoveTickListener(onUpdateZombieAttackTimer);
+				}
 			}
 
             // This getter resolves the actor through plugin. If _onPluginReady never ran, plugin
