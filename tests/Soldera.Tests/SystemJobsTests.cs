@@ -196,6 +196,27 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void FpsCheckAddsUpTheSessionsBetweenItsStopsAndStartsUntilItsTimeIsReached()
+		{
+			Plugin plugin = _launch(GameRun.ReturningPlayer());
+			// Two sessions of 40 s, each ended as a background ends it and started again as the
+			// relaunch does (the relaunch stops at the CommRoom here): the check's 60 s are reached
+			// in the second.
+			for (int session = 0; session < 2; session++)
+			{
+				Assert.False(PlayerPrefs.HasKey(Soldera.Map.FpsCheck.FpsCheck.ExtendedMedianFps));
+				plugin.DispatchEventToController("CTR_EVT_START");
+				for (int i = 0; i < 40 * 30; i++)
+				{
+					plugin.DispatchEventToController("CTR_EVT_UPDATE");
+					PlayerLoop.RunFrame(1f / 30f);
+				}
+				plugin.DispatchEventToController("CTR_EVT_STOP");
+			}
+			Assert.Equal(30, PlayerPrefs.GetInt(Soldera.Map.FpsCheck.FpsCheck.ExtendedMedianFps));
+		}
+
+		[Fact]
 		public void NewUserFunnelStepsGoOutOnceAndInOrderWhileOtherEventsKeepTheirName()
 		{
 			_launch(GameRun.ReturningPlayer());

@@ -75,8 +75,8 @@ namespace Soldera.Map.FpsCheck
 			if (!PlayerPrefs.HasKey(ExtendedMedianFps))
 			{
 				// The main measurement runs only until a median has been saved. Prefs are loaded
-				// only on the first Start of this instance, so later starts don't reload and
-				// double the counts.
+				// on the first Start and again on the first Start after a Stop, since starting
+				// clears the counts that a Stop saved.
 				this.mainMedianFps.Start(GameSettings.GameSettingsManager.FpsCheck_SessionTime, GameSettings.GameSettingsManager.FpsCheck_StartStopMinTime, this.requiresDataLoading);
 				this.requiresDataLoading = false;
 			}
@@ -91,6 +91,7 @@ namespace Soldera.Map.FpsCheck
 		public void Stop (bool forceDataIsReady = false)
 		{
 			this.mainMedianFps.Stop(forceDataIsReady);
+			this.requiresDataLoading = true;
 		}
 
 		public void Update()
