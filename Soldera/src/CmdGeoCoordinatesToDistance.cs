@@ -12,9 +12,10 @@ class CmdGeoCoordinatesToDistance : CmdGeoCoordinatesBase {
 		if (data == null) return;
 		var evt = data as GeoCoordinatesToDistanceEvent;
 		if (evt != null) {
-			// Any pairs the caller supplied are dropped, so distances always come from LatLngs
-			// against the last known position.
-			if (evt.LatLngCouples != null) {
+			// When LatLngs are given, pairs left from an earlier dispatch of the reused event are
+			// dropped and built again from them against the last known position. Pairs supplied
+			// without LatLngs are kept.
+			if (evt.LatLngs != null) {
 				evt.LatLngCouples = null;
 			}
 			if (evt.LatLngCouples == null && evt.LatLngs != null) {

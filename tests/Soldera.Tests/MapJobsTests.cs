@@ -154,6 +154,20 @@ namespace Soldera.Tests
 			Assert.False(Map.IsInFogOfWar(here.id));
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_SELECT_PLAYER_ON_MAP", new MapEvent { PlayerId = Map.PlayersOnMap[0].UserIdZZPlayer });
 			Assert.Same(Map.PlayersOnMap[0], Map.SelectedPlayer);
+
+			// The distances the rows show: to a point (from the player, on a reused event) and
+			// between a given pair.
+			GeoCoordinatesEventBase.LatLng bea = new GeoCoordinatesEventBase.LatLng(48.86, 2.36), kenji = new GeoCoordinatesEventBase.LatLng(35.69, 139.69);
+			GeoCoordinatesToDistanceEvent row = new GeoCoordinatesToDistanceEvent(false);
+			foreach (GeoCoordinatesEventBase.LatLng other in new[] { bea, kenji })
+			{
+				row.LatLngs = new[] { other };
+				_game.Plugin.FrontDispatcher.DispatchEvent(GeoCoordinatesToDistanceEvent.EVT_CTR_GEOCOORDINATES_TO_DISTANCE_PROCESS_DATA, row);
+				Assert.Equal(MapCoordConvert.GetDistance(other.Lat, other.Lng, here.Lat, here.Lng), row.Distances[0]);
+			}
+			GeoCoordinatesToDistanceEvent pair = new GeoCoordinatesToDistanceEvent(new[] { new GeoCoordinatesEventBase.LatLngToDistance(bea, kenji) }, false);
+			_game.Plugin.FrontDispatcher.DispatchEvent(GeoCoordinatesToDistanceEvent.EVT_CTR_GEOCOORDINATES_TO_DISTANCE_PROCESS_DATA, pair);
+			Assert.Equal(MapCoordConvert.GetDistance(bea.Lat, bea.Lng, kenji.Lat, kenji.Lng), pair.Distances[0]);
 		}
 
 		// Scouting
