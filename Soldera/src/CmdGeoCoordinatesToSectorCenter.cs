@@ -2,8 +2,8 @@ using SOLDERA.Map.Utils;
 
 
 /// <summary>
-/// Computes the distance from either the user's last known position or the sector centre to the
-/// sector centre.
+/// Computes the distance from either the position given on the event or the user's last known
+/// position to the sector centre.
 /// </summary>
 class CmdGeoCoordinatesToSectorCenter : CmdGeoCoordinatesBase
 {
@@ -22,15 +22,15 @@ class CmdGeoCoordinatesToSectorCenter : CmdGeoCoordinatesBase
             return;
 
         GeoCoordinatesEventBase.LatLng userLatLng;
-        // When UseUserPosition is false both points are the sector centre, so the distance is that
-        // of a point to itself.
+        // UseUserPosition is set when the event carries the user's position in LatLngValue;
+        // otherwise the last known position is used.
         if(geoEvent.UseUserPosition)
         {
-            userLatLng = new GeoCoordinatesEventBase.LatLng(locationManager.LastKnownPosition);
+            userLatLng = geoEvent.LatLngValue;
         }
         else
         {
-            userLatLng = new GeoCoordinatesEventBase.LatLng(geoEvent.SectorCoordinates.CentralTerritoryQr);
+            userLatLng = new GeoCoordinatesEventBase.LatLng(locationManager.LastKnownPosition);
         }
         GeoCoordinatesEventBase.LatLng sectorCenter = new GeoCoordinatesEventBase.LatLng(geoEvent.SectorCoordinates.CentralTerritoryQr);
 

@@ -155,8 +155,8 @@ namespace Soldera.Tests
 			_game.Plugin.FrontDispatcher.DispatchEvent("EVT_CTR_SELECT_PLAYER_ON_MAP", new MapEvent { PlayerId = Map.PlayersOnMap[0].UserIdZZPlayer });
 			Assert.Same(Map.PlayersOnMap[0], Map.SelectedPlayer);
 
-			// The distances the rows show: to a point (from the player, on a reused event) and
-			// between a given pair.
+			// The distances the rows show: to a point (from the player, on a reused event), between
+			// a given pair, and to a sector's centre from the player or from a given point.
 			GeoCoordinatesEventBase.LatLng bea = new GeoCoordinatesEventBase.LatLng(48.86, 2.36), kenji = new GeoCoordinatesEventBase.LatLng(35.69, 139.69);
 			GeoCoordinatesToDistanceEvent row = new GeoCoordinatesToDistanceEvent(false);
 			foreach (GeoCoordinatesEventBase.LatLng other in new[] { bea, kenji })
@@ -168,6 +168,14 @@ namespace Soldera.Tests
 			GeoCoordinatesToDistanceEvent pair = new GeoCoordinatesToDistanceEvent(new[] { new GeoCoordinatesEventBase.LatLngToDistance(bea, kenji) }, false);
 			_game.Plugin.FrontDispatcher.DispatchEvent(GeoCoordinatesToDistanceEvent.EVT_CTR_GEOCOORDINATES_TO_DISTANCE_PROCESS_DATA, pair);
 			Assert.Equal(MapCoordConvert.GetDistance(bea.Lat, bea.Lng, kenji.Lat, kenji.Lng), pair.Distances[0]);
+			SectorCoordQr sector = SectorCoordQr.FromTileCoordQr(TileCoordQr.CreateFromLngLat(bea.Lng, bea.Lat));
+			TileCoordQr centre = sector.CentralTerritoryQr;
+			foreach (CmdGeoCoordinatesToSectorCenterEvent toCentre in new[] { new CmdGeoCoordinatesToSectorCenterEvent(sector, false), new CmdGeoCoordinatesToSectorCenterEvent(kenji, sector, false) })
+			{
+				_game.Plugin.FrontDispatcher.DispatchEvent(CmdGeoCoordinatesToSectorCenterEvent.EVT_CTR_GEOCOORDINATES_TO_SECTOR_CENTER_PROCESS_DATA, toCentre);
+				GeoCoordinatesEventBase.LatLng from = toCentre.UseUserPosition ? kenji : new GeoCoordinatesEventBase.LatLng(here);
+				Assert.Equal(MapCoordConvert.GetDistance(from.Lat, from.Lng, centre.Lat, centre.Lng), toCentre.Distance);
+			}
 		}
 
 		// Scouting
