@@ -14,14 +14,15 @@ public class DistanceToStringEvent : IEventData {
     }
 
     /// <summary>
-    /// Miles are used only when a region is known and is not metric. A region built from the
-    /// country code sets no conversion, and an invalid code is ignored.
+    /// Miles are used only when a region is known and is not metric. Without a region, one is
+    /// built from the country code; an invalid code is ignored.
     /// </summary>
     public DistanceToStringEvent(double[] distances, RegionInfo region, string countryCode) {
         bool convertToMiles = false;
         if(region == null) {
             try {
                 region = new RegionInfo(countryCode);
+                convertToMiles = !region.IsMetric;
             } catch(System.ArgumentException) {
             }
         } else {
