@@ -13,8 +13,6 @@ namespace SOLDERA.Map.Utils
 		{
 			using (IEnumerator<T> enumerator = collection.GetEnumerator())
 			{
-				enumerator.Reset();
-				
 				while(enumerator.MoveNext())
 				{
 					action(enumerator.Current);
