@@ -139,6 +139,56 @@ namespace Soldera.Tests
 		}
 
 		[Fact]
+		public void NightAndNestAttacksOfOneReportAreEachCountedOnceAlsoInTheAppliedReport()
+		{
+			long nestId = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id;
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.ZOMBIE_TYPE_1, count = 4 } } };
+			_launch(saved =>
+			{
+				saved.last_known_night_attack_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3 * _DAY;
+				_soldiersOnTheTerritory(saved, 10);
+				saved.territories_data.hostile = new List<Dto.UserTerritoryHostile> { new Dto.UserTerritoryHostile { territory_id = nestId, difficulty = 1,
+					enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIE_NEST, army = zombies, attack_range = 1, enemy_initial_attack_range = 1, life_time_sec = 6 * 3600,
+						enemy_life_end_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000 } } };
+			});
+			ZombieAttackManager attacks = _game.Actor<ZombieAttackManager>();
+			Assert.True(_game.RunUntil(() => attacks.Report != null && attacks.Report.TotalAttacksCount == 2));
+			int lost = attacks.Report.Merged.LostTroops;
+			List<IZombieAttack> each = new List<IZombieAttack>();
+			for (IEnumerator<IZombieAttack> it = attacks.Report.Attacks; it.MoveNext();) each.Add(it.Current);
+			Assert.Equal(each.Sum(a => a.LostTroops), lost);
+			_playerOnTheMap();
+
+			attacks.Report.Apply();
+
+			Assert.Equal(lost, attacks.LastAppliedReport.Merged.LostTroops);
+		}
+
+		[Fact]
+		public void TwoNestsEndingTogetherTakeTwoUndefendedTerritoriesAndTheAppliedReportKeepsBoth()
+		{
+			long first = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id, second = new SOLDERA.Map.Utils.TileCoordQr(103, 41).id;
+			Dto.TroopArmy zombies = new Dto.TroopArmy { units = new List<Dto.TroopUnit> { new Dto.TroopUnit { type = Dto.TroopType.ZOMBIE_TYPE_1, count = 4 } } };
+			_launch(saved =>
+			{
+				saved.territories_data.owned.Add(new Dto.UserTerritoryOwned { territory_id = new SOLDERA.Map.Utils.TileCoordQr(104, 41).id, level = new Dto.UserDataLevel(), troops = new Dto.TroopArmy() });
+				saved.territories_data.hostile = new[] { first, second }.Select(id => new Dto.UserTerritoryHostile { territory_id = id, difficulty = 1,
+					enemy = new Dto.Enemy { type = Dto.EnemyType.ZOMBIE_NEST, army = zombies, attack_range = 1, enemy_initial_attack_range = 1, life_time_sec = 6 * 3600,
+						enemy_life_end_timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000 } }).ToList();
+			});
+			ZombieAttackManager attacks = _game.Actor<ZombieAttackManager>();
+			Assert.True(_game.RunUntil(() => attacks.Report != null && attacks.Report.NestAttacksCount == 2));
+			Assert.Equal(2, attacks.Report.Merged.LostTerritories.Count);
+			_playerOnTheMap();
+
+			attacks.Report.Apply();
+
+			Assert.Equal(2, _game.Actor<MapLogicManager>().LostTerritories.Count);
+			Assert.Equal(2, attacks.LastAppliedReport.Merged.LostTerritories.Count);
+			Assert.Equal(2, attacks.LastAppliedReport.Merged.DefeatedBuildings.Count);
+		}
+
+		[Fact]
 		public void TwoNestsWithoutTimersGetEachItsTimedEntryWhenTheirTimersBegin()
 		{
 			long first = new SOLDERA.Map.Utils.TileCoordQr(102, 41).id, second = new SOLDERA.Map.Utils.TileCoordQr(103, 41).id;

@@ -177,7 +177,9 @@ namespace ZombieAttacks
                 }
                 else
                 {
-                    armies.Add(territoryId, army);
+                    // A copy, so a later merge on this territory does not change the army of the
+                    // attack merged in.
+                    armies.Add(territoryId, new TroopArmy().Merge(army));
                 }
             }
         }

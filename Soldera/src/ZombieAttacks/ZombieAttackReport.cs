@@ -47,10 +47,11 @@ namespace ZombieAttacks
 			{
 				if (merged == null)
 				{
-					// The first attack itself becomes the merged result, so later merges mutate
-					// that attack object. Throws when no attack was added yet.
-					merged = (ZombieAttack)attacks[0];
-					for (int i = 1; i < attacks.Count; i++)
+					// The merged result is an attack of its own, of the first attack's type, so the
+					// attacks themselves are left as they are. Throws when no attack was added yet.
+					merged = new ZombieAttack(null);
+					merged.InitFromDto(new Com.NordeVo.Calls.Dto.ZombieAttack(), attacks[0].AttackType);
+					for (int i = 0; i < attacks.Count; i++)
 					{
 						merged.Merge(attacks[i]);
 					}
@@ -86,11 +87,15 @@ namespace ZombieAttacks
 		public void Merge(IZombieAttackReport i_toMerge)
 		{
 			// Reuses AddAttack so the nest and wave counts and the change event stay consistent
-			// with single adds.
+			// with single adds. Each attack is added as a copy of its own, so that disposing
+			// either report leaves the other's attacks whole.
 			IEnumerator<IZombieAttack> enumerator = i_toMerge.Attacks;
 			while (enumerator.MoveNext())
 			{
-				AddAttack(enumerator.Current);
+				ZombieAttack copy = new ZombieAttack(null);
+				copy.InitFromDto(new Com.NordeVo.Calls.Dto.ZombieAttack(), enumerator.Current.AttackType);
+				copy.Merge(enumerator.Current);
+				AddAttack(copy);
 			}
 		}
 
@@ -140,9 +145,8 @@ namespace ZombieAttacks
 
 		public override void Dispose()
 		{
-			// Starts at 1 because attacks[0] is the same object as merged once Merged has been
-			// read, and merged is disposed below.
-			for (int i = 1; i < attacks.Count; i++)
+			// Every attack is this report's own (Merge adds copies), and so is merged, disposed below.
+			for (int i = 0; i < attacks.Count; i++)
 			{
 				attacks[i].Dispose();
 			}
