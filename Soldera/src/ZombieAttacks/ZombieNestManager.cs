@@ -255,17 +255,18 @@ namespace ZombieAttacks
             base.OnCallActionResult(result);
             if( isResultFromGetZombieNests(result) )
             {
-                // The slot is freed before any processing, so a retry scheduled below can start a
-                // new request.
-                stopWaitAndAskForNests();
-                getNestsCAIn.get_zombie_nests_attacks.nests.Clear();
-                getNestsCAIn = null;
-
+                // Checked while the slot is still set, so OnCallActionError recognises the result.
                 if(result.get_zombie_nests_attacks == null)
                 {
                     OnCallActionError(result);
                     return;
                 }
+
+                // The slot is freed before any processing, so a retry scheduled below can start a
+                // new request.
+                stopWaitAndAskForNests();
+                getNestsCAIn.get_zombie_nests_attacks.nests.Clear();
+                getNestsCAIn = null;
 
                 var attackDtos = result.get_zombie_nests_attacks.attacks;
                 var updatedNests = result.get_zombie_nests_attacks.update;
