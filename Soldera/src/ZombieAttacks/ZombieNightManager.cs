@@ -423,7 +423,7 @@ namespace ZombieAttacks
         }
         /// <summary>
         /// A result without a night payload is treated as an error. That is why getAttackReportCAIn
-        /// is cleared first, so OnCallActionError still recognises the result.
+        /// is cleared only after that check, so OnCallActionError still recognises the result.
         /// </summary>
         public override void OnCallActionResult(CallActionOut result)
         {
@@ -454,8 +454,6 @@ namespace ZombieAttacks
 
                 stopWaitAndAskForAttackResult();
 
-                getAttackReportCAIn = null;
-
                 if(result.get_zombie_night_attacks == null)
                 {
                     if(DEV_logAll)
@@ -465,6 +463,8 @@ namespace ZombieAttacks
 
                     return;
                 }
+
+                getAttackReportCAIn = null;
 
                 // The previous imminent time is captured before being overwritten, so a date moved
                 // by the server can be detected below.
