@@ -6,6 +6,7 @@ using Shop;
 using SOLDERA.Map;
 using SOLDERA.Map.Location;
 using SOLDERA.Map.Utils;
+using SOLDERA.Timer;
 using SOLDERA.UI;
 using Troops;
 using UnityEngine;
@@ -459,6 +460,30 @@ namespace Soldera.Tests
 			// two hours of a level 1 building (30 an hour) and of its 2 soldiers (1 an hour each);
 			// the building without soldiers produces nothing
 			Assert.Equal(64, _game.Actor<HQ.IHQManager>().GetOwnedVehicle(HQ.VehicleType.CC1_BUILDING_COLLECT).ProductionValueToCollect);
+		}
+
+		// Sectors
+
+		[Fact]
+		public void PooledCountdownOfASectorRowTakenAgainEndsAndIsLetGoAgain()
+		{
+			_game.LaunchReady();
+			CountdownManager countdowns = _game.Actor<CountdownManager>();
+			IDateProvider dates = _game.Actor<IDateProvider>();
+
+			// as a row of the sector list takes the countdown of an attack, and lets it go when loaded again
+			Countdown first = countdowns.GetCountdown(dates.SafeNowUTC, dates.SafeNowUTC.AddHours(1), true);
+			int held = countdowns.CountdownCount;
+			first.Dispose();
+			Countdown again = countdowns.GetCountdown(dates.SafeNowUTC, dates.SafeNowUTC.AddSeconds(1), true);
+			bool ended = false;
+			again.AddEventListener(Countdown.Event.ENDED, () => ended = true);
+
+			Assert.Same(first, again);
+			Assert.False(again.IsDisposed);
+			Assert.True(_game.RunUntil(() => ended));
+			again.Dispose();
+			Assert.Equal(held - 1, countdowns.CountdownCount);
 		}
 	}
 }

@@ -82,6 +82,10 @@ namespace SOLDERA.Timer
 
         public void Init ( DateTime startDateTime, DateTime endDateTime ) {
 
+			// A countdown taken again from the pool went there disposed: it is in use again.
+			_disposed = false;
+			_isCountdownDisposed = false;
+
 			shouldDispatchOnStartCountdownEvent = false;
 			shouldDispatchOnEndCountdownEvent   = false;
 
